@@ -1,0 +1,179 @@
+using UnityEngine;
+using System.Collections;
+using System.Collections.Generic;
+
+/// <summary>
+/// Teddy missile skill: after 1.8 s fires MagicBulletNumber bullets at random targets in BuffRange,
+/// all launched in the same frame.
+/// </summary>
+public class HeroAttackMissile : HeroAttack
+{
+
+    public List<BattleUnit> targets;
+    public List<GameObject> Effects;//存放喷出的特效
+    public List<GameObject> NeedDestoryObj;
+    public List<int> targetsNum;
+    void Start()
+    {
+        targets = new List<BattleUnit>();
+        Effects = new List<GameObject>();
+        targetsNum = new List<int>();
+
+        mCdTimeByBuff = BufferManager.GetInstance().GetHeroCdTime(GetComponent<Monster>(), EHeroType.Teddy);
+        SkillCDTime = mTemplate.CDTime * (1f - mCdTimeByBuff);
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        if (GameApp.BattleSystem.Context.IsStarted)
+        {
+            if (GetComponent<AttackTarget>().Energy < 1 && GetComponent<AttackTarget>().Energy >= 0f)
+            {
+                SkillCDTime -= Time.deltaTime;
+                GetComponent<AttackTarget>().SetHeroEnergy(1 - SkillCDTime / (mTemplate.CDTime * (1f - mCdTimeByBuff)));
+            }
+
+            if (GetComponent<AttackTarget>().Energy >= 1)
+            {
+                SkillCDTime = mTemplate.CDTime * (1f - mCdTimeByBuff);
+                GetComponent<AttackTarget>().SetHeroEnergy(1);
+            }
+          
+
+            // Re-enables a missile tween that was switched off so every missile arrives.
+            for (int i = 0; i < Effects.Count; i++)
+            {
+                if (Effects[i] != null)
+                {
+                    if (Effects[i].gameObject.GetComponent<TweenPosition>() != null && !Effects[i].gameObject.GetComponent<TweenPosition>().enabled)
+                    {
+                        Effects[i].gameObject.GetComponent<TweenPosition>().enabled = true;
+                    }
+                }
+            }
+            // A voluntary quit clears targets and missiles and stops coroutines so no hit lands
+            // after leaving.
+            if (GameApp.BattleSystem.Context.VoluntarilyQuit)
+            {
+                for (int i = 0; i < targets.Count; i++)
+                {
+                    if (targets[i] != null) Destroy(targets[i]);
+                }
+                targets.Clear();
+                for (int i = 0; i < Effects.Count; i++)
+                {
+                    if (Effects[i] != null) Destroy(Effects[i]);
+                }
+
+                StopAllCoroutines();
+            }
+        }
+    }
+
+   
+    public override void CreatAttack()
+    {
+        if (GetComponent<MovementAgent>().IsMoving)
+        {
+            GetComponent<MovementAgent>().enabled = false;
+        }
+        GetComponent<AIAgent>().enabled = false;
+        if (GetComponent<Animation>().isPlaying)
+        {
+            GetComponent<Animation>().Stop();
+        }
+        GetComponent<Animation>().Play("Skill1");
+        GetComponent<Animation>().wrapMode = WrapMode.Once;
+       
+        StartCoroutine(Init());
+    }
+
+    public IEnumerator Init()
+    {
+        yield return new WaitForSeconds(1.8f);
+       
+        List<AttackTarget> tempList = new List<AttackTarget>();
+        GetComponent<MovementAgent>().enabled = true;
+        if (GameApp.BattleSystem.Context.Settlement != null && GameApp.BattleSystem.Context.Settlement.BattleType != EBattleType.Replay)
+        {
+            GetComponent<AIAgent>().enabled = true;
+        }
+       
+
+        // Live battles choose and record targets; replays and Settlement-less battles replay the
+        // recorded list.
+        if (GameApp.BattleSystem.Context.Settlement != null)
+        {
+            if (GameApp.BattleSystem.Context.Settlement.BattleType != EBattleType.Replay)
+            {
+                List<AttackTarget> targetList = SelectMissileTargets(mTemplate.BuffRange);
+                for (int i = 0; i < mTemplate.MagicBulletNumber; i++)
+                {
+                    if (targetList != null && targetList.Count > 0)
+                    {
+                        // The int overload of Random.Range excludes the max, so num indexes
+                        // safely; duplicates are allowed.
+                        int num = UnityEngine.Random.Range(0, targetList.Count);
+                        tempList.Add(targetList[num]);
+
+                    }
+                }
+                GameApp.BattleSystem.Recorder.RecordMissileTargets(tempList);
+            }
+            else
+            {
+                tempList = GameApp.BattleSystem.Player.mMissleTargets;
+
+            }
+        }
+        else
+        {
+            tempList = GameApp.BattleSystem.Player.mMissleTargets;
+        }
+        if (tempList != null)
+        {
+            for (int i = 0; i <  tempList.Count; i++)
+            {
+                if (tempList[i] != null)
+                {
+                    GameObject temp = GameApp.InstantiatePrefab("Effect/Prefabs", "TeddyBullet6");
+                    temp.transform.position = GetComponent<BattleUnit>().transform.position;
+                    temp.SetActive(true);
+                    if (temp.GetComponent<EffectPrefab>() == null)
+                    {
+                        temp.AddComponent<EffectPrefab>().LifeTime = 1;
+                    }
+                    Vector2 startPos = temp.transform.position;
+                    Vector2 endPos = tempList[i].transform.position;
+                    float distance = Vector2.Distance(startPos, endPos);
+                    // Fixed speed of 100 units per second: a target 250 away takes 2.5 s.
+                    float duration = distance / 100; //注意这个100的速度先写死的
+                    TweenPosition t = TweenPosition.Begin(temp, duration, endPos);
+                    targets.Add(tempList[i].GetComponent<BattleUnit>());
+                    Effects.Add(temp);
+                    t.onFinished.Add(new EventDelegate(OnMovingFinished));
+                }
+            }
+           
+        }
+
+    }
+
+    /// <summary>
+    /// Hits resolve in launch order, consuming index 0 of targets and Effects together; both lists
+    /// must stay the same length.
+    /// </summary>
+    public void OnMovingFinished()
+    {
+        Vector3 pos = targets[0].transform.position;
+        DamgeOnTarget(targets[0].GetComponent<AttackTarget>());
+        targets.Remove(targets[0]);
+        GameObject temp = EffectControl.Instance.CreatNormalEffect("TeddyBullethit1");
+        temp.transform.position = pos;
+
+        Destroy(Effects[0]);
+        Effects.Remove(Effects[0]);
+      
+    }
+}
