@@ -10,6 +10,7 @@ public class GuiController : MonoBehaviour
     private XTable mAttribute;
     public float mUpdateTime;
     private float mTimeLeft;
+    private float mElapsed;
     private XTable mPanelMsg;
 
     public System.Action mEvent;
@@ -31,19 +32,22 @@ public class GuiController : MonoBehaviour
     {
         // BeforeShow runs before the first PresentData, so subclasses can prepare data first.
         this.BeforeShow();
+        this.mElapsed = 0f;
         this.PresentData(0f);
     }
 
     void Update()
     {
         // mTimeLeft starts at 0, so PresentData also runs on the first frame.
+        this.mElapsed += Time.deltaTime;
         this.mTimeLeft -= Time.deltaTime;
         if (this.mTimeLeft <= 0f)
         {
-            // The reset uses subtraction: a time left of -0.1 with an interval of 1 gives 1.1, and
-            // that value is passed as elapsed.
-            this.mTimeLeft = this.mUpdateTime - this.mTimeLeft;
-            this.PresentData(this.mTimeLeft);
+            // The next call is due one interval later; elapsed is the time since the last call.
+            float elapsed = this.mElapsed;
+            this.mElapsed = 0f;
+            this.mTimeLeft = this.mUpdateTime;
+            this.PresentData(elapsed);
         }
     }
 

@@ -1,0 +1,6 @@
+/// <summary>
+/// Guild tech kinds: the TechType column of GuildTechTemplate.
+/// </summary>
+public enum EGuildTechType
+{
+}

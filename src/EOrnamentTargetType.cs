@@ -1,0 +1,6 @@
+/// <summary>
+/// OrnamentTargetTypeID column of OrnamentTemplate.
+/// </summary>
+public enum EOrnamentTargetType
+{
+}

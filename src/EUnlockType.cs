@@ -1,0 +1,6 @@
+/// <summary>
+/// UnlockTypeID column of OrnamentTemplate.
+/// </summary>
+public enum EUnlockType
+{
+}

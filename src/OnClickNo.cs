@@ -1,0 +1,2 @@
+/// <summary>Run when the player declines or closes a window.</summary>
+public delegate void OnClickNo();

@@ -1,0 +1,2 @@
+/// <summary>Run when the player confirms a window.</summary>
+public delegate void OnClickYes();

@@ -1,0 +1,7 @@
+/// <summary>
+/// VIP settings: the palace level from which VIP packs are offered.
+/// </summary>
+public class VipConfig
+{
+    public int OpenPalaceLevel = 1;
+}

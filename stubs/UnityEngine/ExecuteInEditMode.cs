@@ -1,0 +1,11 @@
+// Stand-in for UnityEngine's ExecuteInEditMode: lets a script run in the editor; no effect here.
+using System;
+
+namespace UnityEngine
+{
+    [AttributeUsage(AttributeTargets.Class)]
+    public sealed class ExecuteInEditMode : Attribute
+    {
+
+    }
+}

@@ -1,0 +1,5 @@
+// Stand-in for UnityEngine's FilterMode.
+namespace UnityEngine
+{
+    public enum FilterMode { Point = 0, Bilinear = 1, Trilinear = 2 }
+}

@@ -1,0 +1,5 @@
+// Stand-in for UnityEngine's PrimitiveType: the shapes GameObject.CreatePrimitive knows.
+namespace UnityEngine
+{
+    public enum PrimitiveType { Sphere = 0, Capsule = 1, Cylinder = 2, Cube = 3, Plane = 4, Quad = 5 }
+}
