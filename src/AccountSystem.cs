@@ -399,7 +399,7 @@ public class AccountSystem : KernelSystem
                 //请求拉去剩余玩家数据 进入游戏
                 GameApp.GameWorld.SendLoadTown();
 
-                on_login_finish.Invoke(0);
+                on_login_finish?.Invoke(0);
             }
             else
             {
@@ -407,7 +407,7 @@ public class AccountSystem : KernelSystem
                 tableTrigger["Type"] = data.errcode;
                 tableTrigger["OopsCode"] = 1004;
                 GameApp.GameGui.OpenUI(EUiPanel.WindowOneButton, tableTrigger);
-                on_login_finish.Invoke(1);
+                on_login_finish?.Invoke(1);
             }
         }
     }

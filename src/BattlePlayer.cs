@@ -1216,9 +1216,9 @@ public class BattlePlayer
     {
         int Hero = Coding.To10Coding(keyframe.Substring(4, 2));
         AttackTarget target = SelectActor<AttackTarget>(Hero);
-        // The flag is read from [5..], which overlaps the second character of the 2-character id.
-        // Only a decoded value of exactly 1 shows the shield.
-        bool flag =(Coding.To10Coding(keyframe.Substring(5, keyframe.Length - 5)) == 1)?true:false;
+        // The flag follows the 2-character id, from [6..]. Only a decoded value of exactly 1 shows
+        // the shield.
+        bool flag =(Coding.To10Coding(keyframe.Substring(6, keyframe.Length - 6)) == 1)?true:false;
         if (flag)
         {
             if (target != null && target.GetComponent<ShieldBuff>() != null)
@@ -1244,7 +1244,7 @@ public class BattlePlayer
         AttackTarget target = SelectActor<AttackTarget>(Hero);
         int InstanceID = Coding.To10Coding(keyframe.Substring(6, keyframe.Length - 6));
         TechTemplate techTemplate  =BufferManager.GetInstance().GetBuildingTechTemplate(InstanceID);
-		// A stun adds LifeTimeBuff twice with the same duration. The target must be a monster,
+		// A stun adds one LifeTimeBuff for the tech duration. The target must be a monster,
 		// because target.monster is dereferenced below.
 		target.gameObject.AddComponent<LifeTimeBuff>().InitLifeTimeBuff(ELifeTimeBuff.Stun, techTemplate.Duration, target);
         var dizzy = GameApp.InstantiatePrefab("Effect/Prefabs/Tech", "Dizzy", false);
@@ -1258,6 +1258,5 @@ public class BattlePlayer
             
         }
         dizzy.AddComponent<AutoDestroy>().DelayTime = techTemplate.Duration;
-        target.gameObject.AddComponent<LifeTimeBuff>().InitLifeTimeBuff(ELifeTimeBuff.Stun, techTemplate.Duration, target);
     }
 }

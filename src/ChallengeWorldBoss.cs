@@ -393,8 +393,10 @@ public class ChallengeWorldBoss
     public void AddBossScore(int score)
     {
         // Below the cap, every score is added in full.
-        if (null == mScoreList || mScoreList.Count < MaxRecordScore)
+        if (null == mScoreList) { mScoreList = new List<long>(); }
+        if (mScoreList.Count < MaxRecordScore)
         {
+            mScoreList.Add(score);
             mScore += score;
             return;
         }
@@ -411,6 +413,8 @@ public class ChallengeWorldBoss
 
         if (score > minScore)
         {
+            mScoreList.Remove(minScore);
+            mScoreList.Add(score);
             mScore += score - minScore;
         }
     }

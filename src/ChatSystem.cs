@@ -225,16 +225,12 @@ public class ChatSystem : KernelSystem
             // A set top bit marks the lead byte of a multi-byte sequence.
             if (val >> 7 != 0)
             {
-                // The number of set bits in the high nibble gives the sequence length, e.g. 0xE4
-                // -> 0xE = 1110 -> 3 bytes, so i skips the whole character.
-                int num1 = val >> 4;
+                // The number of leading one bits gives the sequence length, e.g. 0xE4 = 1110xxxx
+                // -> 3 bytes and 0xD0 = 110xxxxx -> 2 bytes, so i skips the whole character.
                 int count = 0;
-                for (; num1 != 0; num1 = num1 >> 1)
+                for (int bits = val; (bits & 0x80) != 0; bits = (bits << 1) & 0xFF)
                 {
-                    if ((num1 & 0x01) != 0)
-                    {
-                        count++;
-                    }
+                    count++;
                 }
                 // For "a中", a adds 1 and the 3-byte character adds 2, for a total of 3.
                 num += 2;

@@ -14,15 +14,17 @@ public class ClientItemTemplate : IConfigTemplate
 	private int mCSubTypeID;
 	private string mSmallIcon;
 	private string mAtlasName;
+	private string mItemName;
 	private ClientItemTemplate()
 	{
 	}
-	private ClientItemTemplate(int TemplateID, int Type, int CSubTypeID, string SmallIcon, string AtlasName){
+	private ClientItemTemplate(int TemplateID, int Type, int CSubTypeID, string SmallIcon, string AtlasName, string ItemName){
 		mTemplateID=TemplateID;
 		mType=Type;
 		mCSubTypeID=CSubTypeID;
 		mSmallIcon=SmallIcon;
 		mAtlasName=AtlasName;
+		mItemName=ItemName;
 	}
 	public int TemplateID{
 		get{
@@ -49,6 +51,11 @@ public class ClientItemTemplate : IConfigTemplate
 			return mAtlasName;
 		}
 	}
+	public string ItemName{
+		get{
+			return mItemName;
+		}
+	}
 	public static ClientItemTemplate GetTemplate(int TemplateID){
 		ClientItemTemplate ret = null;
 		msTemplates.TryGetValue(TemplateID, out ret);
@@ -66,7 +73,8 @@ public class ClientItemTemplate : IConfigTemplate
 			int CSubTypeID=int.Parse(row[2]);
 			string SmallIcon=row[3];
 			string AtlasName=row[4];
-			ClientItemTemplate newTemlate = new ClientItemTemplate(TemplateID, Type, CSubTypeID, SmallIcon, AtlasName);
+			string ItemName=row[5];
+			ClientItemTemplate newTemlate = new ClientItemTemplate(TemplateID, Type, CSubTypeID, SmallIcon, AtlasName, ItemName);
 			// Add throws if two rows share a TemplateID.
 			msTemplates.Add(TemplateID, newTemlate);
 		}

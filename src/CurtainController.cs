@@ -573,7 +573,7 @@ public class CurtainController : GuiController
                 }
 
                 XTable table = new XTable();
-                table["BattleType"] = (int)ECurtainType.ReplayFfortGuildBattle;
+                table["BattleType"] = (int)ECurtainType.ToGuildBattleMap;
                 GameApp.GameGui.OpenUI(EUiPanel.CurtainMap, table);
             }
         }
@@ -617,7 +617,7 @@ public class CurtainController : GuiController
                 }
 
                 XTable table = new XTable();
-                table["BattleType"] = (int)ECurtainType.ReplayFfortGuildBattle;
+                table["BattleType"] = (int)ECurtainType.ToGuildBattleMap;
                 GameApp.GameGui.OpenUI(EUiPanel.CurtainMap, table);
             }
         }

@@ -7,4 +7,5 @@ public enum EGuildPostionType
     King = 1,
     Rider = 2,
     Commoner = 3,
+    Sentry = 4,
 }

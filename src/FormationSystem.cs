@@ -114,6 +114,7 @@ public class FormationSystem : KernelSystem
             buildingProfile.bid = bid;
             buildingProfile.x = x;
             buildingProfile.y = y;
+            buildingProfile.level = level;
             newFormation.Add(buildingProfile.bid, buildingProfile);
             AddBuildingClass(level, type, bid);
             
@@ -140,6 +141,7 @@ public class FormationSystem : KernelSystem
             p.bid = (int)profile.Key;
             p.x = (int)profile.Value.x;
             p.y = (int)profile.Value.y;
+            p.level = (int)profile.Value.level;
             formation.Add(p.bid, p);
         }
         // A repeated profile id from the server makes Add throw.
@@ -279,16 +281,15 @@ public class FormationSystem : KernelSystem
                 }
 
                 occupy[profile.x, profile.y + i] = profile.bid;
-
-                // Type 121 is limited to one per row, and when complete, every row must have one.
-                if (template.Type == 121)
+            }
+            // Type 121 is limited to one per row, and when complete, every row must have one.
+            if (template.Type == 121)
+            {
+                if (exist[profile.x] != 0)
                 {
-                    if (exist[profile.x] != 0)
-                    {
-                        return false;
-                    }
-                    exist[profile.x] = profile.bid;
+                    return false;
                 }
+                exist[profile.x] = profile.bid;
             }
         }
 

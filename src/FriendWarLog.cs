@@ -61,6 +61,7 @@ public class FriendWarLog : MonoBehaviour
     public void InitInfo(MailLog mail)
     {
         mMail = mail;
+        mFrdID = mail.FrdID;
         MailNormalInfo normalInfo = GetComponent<MailNormalInfo>();
         if (normalInfo != null)
             normalInfo.mMail = mail;

@@ -242,8 +242,173 @@ public class GameGui : KernelSystem
 
     public void Update(float elapsed)
     {
+        PollTouch();
         InputCheck();
+        CheckGuideTriggers();
     }
+
+    #region Guide triggers
+    private bool mIsGuideStarted = false;
+    private int mGuidePalaceLevel = 0;
+
+    /// <summary>
+    /// Starts the newbie guide once loading is over (the player's town is loaded and the loading
+    /// screen has gone), then tells it of every rise of the palace level (the level's interface
+    /// rules and the guide sequence that the level starts) and of the win of its dungeon level.
+    /// </summary>
+    private void CheckGuideTriggers()
+    {
+        NGController guide = GameApp.msInstance != null ? GameApp.msInstance.GetNGController() : null;
+        Town town = GameApp.GameWorld != null ? GameApp.GameWorld.PlayerTown : null;
+        if (guide == null || guide.ObjStory == null || town == null || !town.mIsInitOver)
+        {
+            return;
+        }
+
+        if (!mIsGuideStarted)
+        {
+            GameObject loading = mRoot != null ? GameObject.Find("UI Root/Loading") : null;
+            if (loading != null && loading.GetComponent<LoadingController>() != null)
+            {
+                return;
+            }
+            mIsGuideStarted = true;
+            mGuidePalaceLevel = town.PalaceLevel;
+            guide.StartNG();
+            guide.UpdatePalaceRule(mGuidePalaceLevel);
+            return;
+        }
+
+        int level = town.PalaceLevel;
+        if (level > mGuidePalaceLevel)
+        {
+            mGuidePalaceLevel = level;
+            guide.UpdatePalaceRule(level);
+            guide.CheckLoadNode(NG.LoadType.PalaceLevel, EBuildingType.Palace, level);
+        }
+
+        // The dungeon guide starts once its level has been won (CheckPveFinishNode plays it once).
+        int pveLevel = guide.GetGuidePveLevel();
+        if (pveLevel > LocalSaved.Instance.GuidePve && !NGController.mIsNGing && NpcManager.Instance.GetStar(pveLevel) > 0)
+        {
+            guide.CheckPveFinishNode(NG.LoadType.FinishPve, pveLevel);
+        }
+    }
+    #endregion
+
+    #region Touch input
+    // A press released within this time, without moving further than mTapSlop pixels, is a tap.
+    private const float mTapTime = 0.3f;
+    private const float mTapSlop = 8f;
+    // Orthographic-size units per pixel of pinch and per notch of the mouse wheel.
+    private const float mPinchScale = 0.1f;
+    private const float mWheelScale = 5f;
+    private bool mPressing = false;
+    private bool mPressMoved = false;
+    private float mPressTime = 0f;
+    private Vector3 mPressStart;
+    private Vector3 mPressLast;
+    private bool mZooming = false;
+    private float mPinchDistance = 0f;
+
+    /// <summary>
+    /// Turns the frame's pointer input into the town's touch handlers: a press on the scene
+    /// (not on an NGUI widget) goes to OnPressDown, its drags to OnPressMove and its release to
+    /// OnPressUp (a tap when short and still); a two-finger pinch or the mouse wheel zooms through
+    /// OnPressDouble and ends with OnPressDoubleUp. While the guide blocks taps, rays or the
+    /// camera, the blocked part is not fed.
+    /// </summary>
+    private void PollTouch()
+    {
+        if (mRoot == null || Camera.main == null)
+        {
+            return;
+        }
+
+        // Zoom: a pinch of two touches, or the mouse wheel.
+        float zoom = 0f;
+        bool zoomInput = false;
+        if (Input.touchCount >= 2)
+        {
+            Touch t0 = Input.GetTouch(0);
+            Touch t1 = Input.GetTouch(1);
+            float distance = Vector2.Distance(t0.position, t1.position);
+            if (mZooming)
+            {
+                // Fingers moving apart shrink the view (zoom in).
+                zoom = (mPinchDistance - distance) * mPinchScale;
+            }
+            mPinchDistance = distance;
+            zoomInput = true;
+        }
+        else if (Input.mouseScrollDelta.y != 0f)
+        {
+            zoom = -Input.mouseScrollDelta.y * mWheelScale;
+            zoomInput = true;
+        }
+
+        if (zoomInput)
+        {
+            mZooming = true;
+            // A pinch cancels a single-finger press in progress.
+            mPressing = false;
+            if (zoom != 0f && NGController.CanMoveCamera)
+            {
+                OnPressDouble(zoom);
+            }
+            return;
+        }
+        if (mZooming)
+        {
+            mZooming = false;
+            OnPressDoubleUp();
+        }
+
+        Vector3 position = Input.mousePosition;
+        if (Input.GetMouseButtonDown(0))
+        {
+            if (UICamera.isOverUI || !NGController.mIsCanClick || !NGController.CanRay)
+            {
+                return;
+            }
+            mPressing = true;
+            mPressMoved = false;
+            mPressTime = 0f;
+            mPressStart = position;
+            mPressLast = position;
+            OnPressDown();
+            return;
+        }
+
+        if (!mPressing)
+        {
+            return;
+        }
+
+        mPressTime += Time.deltaTime;
+        Vector3 delta = position - mPressLast;
+        if (delta.x != 0f || delta.y != 0f)
+        {
+            mPressLast = position;
+            Vector3 fromStart = position - mPressStart;
+            if (!mPressMoved && new Vector2(fromStart.x, fromStart.y).sqrMagnitude > mTapSlop * mTapSlop)
+            {
+                mPressMoved = true;
+            }
+            // A locked camera still lets the chosen building be dragged.
+            if (mPressMoved && (NGController.CanMoveCamera || MoveType == EMoveType.Facility))
+            {
+                OnPressMove(new Vector2(delta.x, delta.y));
+            }
+        }
+
+        if (Input.GetMouseButtonUp(0) || !Input.GetMouseButton(0))
+        {
+            mPressing = false;
+            OnPressUp(!mPressMoved && mPressTime <= mTapTime);
+        }
+    }
+    #endregion
 
     public void Quit()
     {
@@ -267,9 +432,8 @@ public class GameGui : KernelSystem
         OopsNotify.request req = (OopsNotify.request)obj;
         if (req.otype >= 1000)
         {
-            // Unreachable: this sits inside the otype >= 1000 branch, so otype can never equal 1
-            // here.
-            if (1 == req.otype)
+            // Kind 1 of the notices at 1000 and up (1001) is the change of occupation.
+            if (1001 == req.otype)
             {
                 XTable attr = new XTable();
                 attr["Type"] = (int)WindowOneButtonController.Type.ChangeOccupation;
@@ -659,7 +823,6 @@ public class GameGui : KernelSystem
 
     /// <summary>
     /// Maps an atlas to its gray twin. Atlases without one (Guild, Big4) are returned unchanged.
-    /// AtlasBack has no Googleplay entry, so a Googleplay sprite turned gray cannot be turned back.
     /// </summary>
     public static UIAtlas AtlasToGray( UIAtlas atlas )
     {
@@ -740,6 +903,10 @@ public class GameGui : KernelSystem
         else if (atlas == NGUIHeroGray)
         {
             return NGUIHero;
+        }
+        else if (atlas == GoogleplayGray)
+        {
+            return Googleplay;
         }
 
         return atlas;

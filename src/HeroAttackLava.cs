@@ -136,7 +136,7 @@ public class HeroAttackLava : HeroAttack
         {
             if (temp.GetComponent<BattleUnit>().Type == BattleUnitType.Monster)
             {
-                if (gameObject.GetComponent<Monster>().Template.MonsterType != EMonsterType.Shaman && !gameObject.GetComponent<Monster>().Template.IsItHero || (gameObject.GetComponent<Monster>().Template.IsItHero && gameObject.GetComponent<Monster>().Template.HeroType != EHeroType.JungleDrummer))
+                if (temp.GetComponent<Monster>().Template.MonsterType != EMonsterType.Shaman && !temp.GetComponent<Monster>().Template.IsItHero || (temp.GetComponent<Monster>().Template.IsItHero && temp.GetComponent<Monster>().Template.HeroType != EHeroType.JungleDrummer))
                 {
                     MovementAgent tempmovement = temp.GetComponent<MovementAgent>();
                     tempmovement.StopMove();

@@ -3,7 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 
 /// <summary>
-/// Missile hero skill using the Teddy cooldown buff: fires MagicBulletNumber homing missiles at
+/// MK2 missile hero skill using its own cooldown buff: fires MagicBulletNumber homing missiles at
 /// randomly chosen targets, one every 0.1 s.
 /// </summary>
 public class HeroAttackM2 : HeroAttack
@@ -18,7 +18,7 @@ public class HeroAttackM2 : HeroAttack
         targets = new List<BattleUnit>();
         Effects = new List<GameObject>();
         targetsNum = new List<int>();
-        mCdTimeByBuff = BufferManager.GetInstance().GetHeroCdTime(GetComponent<Monster>(), EHeroType.Teddy);
+        mCdTimeByBuff = BufferManager.GetInstance().GetHeroCdTime(GetComponent<Monster>(), EHeroType.MK2);
         SkillCDTime = mTemplate.CDTime * (1f - mCdTimeByBuff);
     }
 
@@ -53,10 +53,6 @@ public class HeroAttackM2 : HeroAttack
             // so no hit lands after leaving.
             if (GameApp.BattleSystem.Context.VoluntarilyQuit)
             {
-                for (int i = 0; i < targets.Count; i++)
-                {
-                    if (targets[i] != null) Destroy(targets[i]);
-                }
                 targets.Clear();
                 for (int i = 0; i < Effects.Count; i++)
                 {
@@ -164,9 +160,10 @@ public class HeroAttackM2 : HeroAttack
                     // Fixed speed of 75 units per second: a target 150 away is reached in 2 s.
                     float duration = distance / 75; //注意这个75的速度先写死的
                     TweenPosition t = TweenPosition.Begin(temp, duration, new Vector3(endPos.x, endPos.y, -350f));
-                    targets.Add(tempList[i].GetComponent<BattleUnit>());
+                    BattleUnit target = tempList[i].GetComponent<BattleUnit>();
+                    targets.Add(target);
                     Effects.Add(temp);
-                    t.onFinished.Add(new EventDelegate(OnMovingFinished));
+                    t.onFinished.Add(new EventDelegate(() => OnMovingFinished(target, temp)));
                 }
             }
            
@@ -175,19 +172,21 @@ public class HeroAttackM2 : HeroAttack
     }
 
     /// <summary>
-    /// Hits are handled in launch order: targets and Effects are added together and index 0 is
-    /// consumed per finished tween.
+    /// Each finished tween hits the target its missile was launched at and destroys that missile.
     /// </summary>
-    public void OnMovingFinished()
+    public void OnMovingFinished(BattleUnit target, GameObject missile)
     {
-        Vector3 pos = targets[0].transform.position;
-        DamgeOnTarget(targets[0].GetComponent<AttackTarget>());
-        targets.Remove(targets[0]);
-        GameObject temp = GameApp.InstantiatePrefab("Effect/Prefabs/AttackFx", "Missilebullethit1");
-        temp.transform.position = new Vector3(pos.x, pos.y, -360f);
+        if (target != null)
+        {
+            Vector3 pos = target.transform.position;
+            DamgeOnTarget(target.GetComponent<AttackTarget>());
+            GameObject temp = GameApp.InstantiatePrefab("Effect/Prefabs/AttackFx", "Missilebullethit1");
+            temp.transform.position = new Vector3(pos.x, pos.y, -360f);
+        }
+        targets.Remove(target);
 
-        Destroy(Effects[0]);
-        Effects.Remove(Effects[0]);
+        Destroy(missile);
+        Effects.Remove(missile);
       
     }
 }

@@ -56,10 +56,6 @@ public class HeroAttackMissile : HeroAttack
             // after leaving.
             if (GameApp.BattleSystem.Context.VoluntarilyQuit)
             {
-                for (int i = 0; i < targets.Count; i++)
-                {
-                    if (targets[i] != null) Destroy(targets[i]);
-                }
                 targets.Clear();
                 for (int i = 0; i < Effects.Count; i++)
                 {
@@ -150,9 +146,10 @@ public class HeroAttackMissile : HeroAttack
                     // Fixed speed of 100 units per second: a target 250 away takes 2.5 s.
                     float duration = distance / 100; //注意这个100的速度先写死的
                     TweenPosition t = TweenPosition.Begin(temp, duration, endPos);
-                    targets.Add(tempList[i].GetComponent<BattleUnit>());
+                    BattleUnit target = tempList[i].GetComponent<BattleUnit>();
+                    targets.Add(target);
                     Effects.Add(temp);
-                    t.onFinished.Add(new EventDelegate(OnMovingFinished));
+                    t.onFinished.Add(new EventDelegate(() => OnMovingFinished(target, temp)));
                 }
             }
            
@@ -161,19 +158,21 @@ public class HeroAttackMissile : HeroAttack
     }
 
     /// <summary>
-    /// Hits resolve in launch order, consuming index 0 of targets and Effects together; both lists
-    /// must stay the same length.
+    /// Each finished tween hits the target its bullet was launched at and destroys that bullet.
     /// </summary>
-    public void OnMovingFinished()
+    public void OnMovingFinished(BattleUnit target, GameObject missile)
     {
-        Vector3 pos = targets[0].transform.position;
-        DamgeOnTarget(targets[0].GetComponent<AttackTarget>());
-        targets.Remove(targets[0]);
-        GameObject temp = EffectControl.Instance.CreatNormalEffect("TeddyBullethit1");
-        temp.transform.position = pos;
+        if (target != null)
+        {
+            Vector3 pos = target.transform.position;
+            DamgeOnTarget(target.GetComponent<AttackTarget>());
+            GameObject temp = EffectControl.Instance.CreatNormalEffect("TeddyBullethit1");
+            temp.transform.position = pos;
+        }
+        targets.Remove(target);
 
-        Destroy(Effects[0]);
-        Effects.Remove(Effects[0]);
+        Destroy(missile);
+        Effects.Remove(missile);
       
     }
 }

@@ -174,6 +174,7 @@ public class KakaoFriendController : GuiController {
             RankFriendKid kid = new RankFriendKid();
             kid.mRank = 0;
             kid.mPlayerId = friend.mPlayerId;
+            kid.mFBId = friend.mFBid;
             kid.mLevel = friend.mLevel;
             kid.mMedal = friend.mMedal;
             kid.mPlayerName = friend.mPlayerName;

@@ -98,6 +98,14 @@ public class LevelTemplate : IConfigTemplate
 		return "LevelName_" + chapter;
 	}
 	
+	/// <summary>
+	/// The level after this one (TemplateID + 1), or this one when it is the last.
+	/// </summary>
+	public LevelTemplate NextLevel()
+	{
+		LevelTemplate next = GetTemplate(TemplateID + 1);
+		return next != null ? next : this;
+	}
 	public static IConfigTemplate msInstance=new LevelTemplate();
 	public static Dictionary<int, LevelTemplate> msTemplates = new Dictionary<int, LevelTemplate>();
 }

@@ -508,10 +508,11 @@ public class MainMenuController : GuiController
                     mEventChangeTime = 5;
                     mEventCurrentShow++;
 
-                    // This wraps the index to the first notice. If the count drops between
+                    // The notices come first, then the enabled welfare offers; past the last
+                    // offer the index wraps to the first notice. If the counts drop between
                     // rotations, the index still lands back in range, because it is checked after
                     // the increment.
-                    if (mEventCurrentShow >= noticeCount)
+                    if (mEventCurrentShow >= noticeCount + WelfareManager.Ins.mWelfareEnableList.Count)
                     {
                         mEventCurrentShow = 0;
                     }
@@ -797,10 +798,11 @@ public class MainMenuController : GuiController
         // again.
         GameApp.CouldRecommendGuild = false;
 
-        if(null != guildJoinInvitation)
+        if(null == guildJoinInvitation)
         {
-            guildJoinInvitation.gameObject.SetActive(true);
+            return;
         }
+        guildJoinInvitation.gameObject.SetActive(true);
 
         // Only the first suggested guild is offered. One of several localized message texts is
         // picked at random and filled with the guild name.
@@ -1047,7 +1049,7 @@ public class MainMenuController : GuiController
     {
         if (VipLabel.gameObject.activeSelf == true)
         {
-            VipIcon.gameObject.SetActive(symbol);
+            VipLabel.gameObject.SetActive(symbol);
         }
         if (VipIcon.gameObject.activeSelf == true)
         {

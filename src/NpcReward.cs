@@ -37,6 +37,10 @@ public class NpcReward
     public int mSpeederBuilding_1;
     public int mSpeederBuilding_2;
     public int mSpeederBuilding_3;
+    /// <summary>
+    /// Experience for each hero that fought; not a currency, so Values() leaves it out.
+    /// </summary>
+    public int mHeroExp;
 
     /// <summary>
     /// Items other than resources, with their counts.

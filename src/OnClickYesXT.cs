@@ -1,2 +1,4 @@
-/// <summary>Run when the player confirms a window that hands back a table of its choices.</summary>
-public delegate void OnClickYesXT(XTable result);
+/// <summary>
+/// Run when the player confirms a window that asks its caller for a table of values to show next.
+/// </summary>
+public delegate void OnClickYesXT(out XTable result);

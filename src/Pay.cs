@@ -155,8 +155,8 @@ public class Pay : MonoBehaviour
                 {
                     int itemCount = 0;
                     // Month cards count as 1; crystal packs report their crystal amount.
-                    PayTemplate tempPayTemplate = PayTemplate.ProductIdDic[product_id];
-                    switch(tempPayTemplate.PayProductType){
+                    PayTemplate.ProductIdDic.TryGetValue(product_id, out PayTemplate tempPayTemplate);
+                    switch(tempPayTemplate != null ? tempPayTemplate.PayProductType : 0){
                         case EPayProductType.MonthCard:
                             itemCount = 1;
                             break;

@@ -37,6 +37,7 @@ public class SamHeroTreasure
         }
         set
         {
+            bLoad = true;
             mHeroList = value;
             Save();
         }

@@ -612,7 +612,12 @@ public partial class Town {
                 Activity_Point += number;
                 break;
             case ECurrencyType.Point:
-                this.MagicRoom.AddPointNumber(number);
+                if (this.MagicRoom != null) {
+                    this.MagicRoom.AddPointNumber(number);
+                }
+                break;
+            case ECurrencyType.Heart:
+                HeartNumber += number;
                 break;
             case ECurrencyType.SummonKey_1:
             case ECurrencyType.SummonKey_2:

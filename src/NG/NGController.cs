@@ -2,9 +2,8 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using System.Collections;
+using NG;
 
-namespace NG
-{
     public partial class NGController : MonoBehaviour
     {
         //自由房间开放问题
@@ -419,9 +418,7 @@ namespace NG
 
         private void CheckIsOver()
         {
-            mIsLoadOver = mLoadNodes.Count == 0;
-            mIsLoadOver = mClickNodes.Count == 0;
-            mIsLoadOver = mPveNodes.Count == 0;
+            mIsLoadOver = mLoadNodes.Count == 0 && IsClickNodesOver() && IsPveNodesOver();
             // IsLoadNodesOver only follows the load nodes. Click and dungeon guides can still run
             // after it is set.
             IsLoadNodesOver = mLoadNodes.Count == 0;
@@ -703,4 +700,3 @@ namespace NG
         });
         }
     }
-}

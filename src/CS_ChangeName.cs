@@ -1,0 +1,7 @@
+/// <summary>
+/// Castle-protocol rename of the player's town.
+/// </summary>
+public class CS_ChangeName : MSerialize
+{
+    public string Name;
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Castle-protocol request for the lord war result; carries nothing.
+/// </summary>
+public class CS_GetLordWarResult : MSerialize
+{
+}

@@ -1,0 +1,11 @@
+/// <summary>
+/// Login milestones that MCLog reports.
+/// </summary>
+public enum EReportLogin
+{
+    ConnGate,
+    GetImsdkLogin,
+    GetRoleLogin,
+    LoginEnd,
+    GuildVist,
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Kinds of social share; the value is the SocialShareTemplate id.
+/// </summary>
+public enum EShareType
+{
+    PVPBattle = 1,
+}

@@ -1,0 +1,2 @@
+// ETipsType and GuiSystem.ETipsType are one enum, declared in GuiSystem.
+global using ETipsType = GuiSystem.ETipsType;

@@ -1,0 +1,375 @@
+using System;
+using System.Collections.Generic;
+using System.Text;
+using UnityEngine;
+
+/// <summary>
+/// The world: the player's town, the town on screen (the player's, a visited one or a battle
+/// town), the enemy town of the next battle, and the helpers around them.
+/// </summary>
+public class GameWorld : KernelSystem
+{
+    private Town mPlayerTown;
+    private Town mCurrentTown;
+    private bool mIsVisitingTown;
+
+    public Town mEnemyTown;
+
+    public ELodingState mLoadingState;
+
+    public ELoginState mLoginState;
+
+    public string mLoginLogs = string.Empty;
+
+    public string m_loginDate = string.Empty;
+
+    public string m_loginTime = string.Empty;
+
+    public bool mIsPaying;
+
+    // The game-clock second of the player's last touch.
+    public int mLastHandleTime;
+
+    public DailyMedalGift mDaily = new DailyMedalGift();
+
+    // Actions recorded for the behaviour log: the action and its values.
+    public List<KeyValuePair<ERecordAction, int[]>> mRecordActions = new List<KeyValuePair<ERecordAction, int[]>>();
+
+    public EBattlePrepareType mBattlePrepareType;
+
+    private static int msNetOpId;
+
+    private const string EveryDayKey = "EveryDayCallBack";
+
+    public bool Init()
+    {
+        return true;
+    }
+
+    public void Update(float elapsed)
+    {
+    }
+
+    public void Quit()
+    {
+    }
+
+    public Town PlayerTown
+    {
+        get { return mPlayerTown; }
+        set { mPlayerTown = value; }
+    }
+
+    public Town CurrentTown
+    {
+        get { return mCurrentTown; }
+    }
+
+    /// <summary>
+    /// True when the town on screen is the player's own.
+    /// </summary>
+    public bool IsPlayersTown
+    {
+        get { return mPlayerTown != null && mCurrentTown == mPlayerTown; }
+    }
+
+    public bool IsVisitingTown
+    {
+        get { return mIsVisitingTown; }
+        set { mIsVisitingTown = value; }
+    }
+
+    /// <summary>
+    /// Puts a town on screen; isVisiting marks another player's town being visited.
+    /// </summary>
+    public void SetCurrentTown(Town town, bool isVisiting = false)
+    {
+        mCurrentTown = town;
+        mIsVisitingTown = isVisiting && town != mPlayerTown;
+    }
+
+    public void SetLoginLog(ELoginState state, string log)
+    {
+        mLoginState = state;
+        mLoginLogs = log;
+        if (string.IsNullOrEmpty(m_loginDate))
+        {
+            DateTime now = DateTime.Now;
+            m_loginDate = now.ToString("yyyyMMdd");
+            m_loginTime = now.ToString("HHmmss");
+        }
+        Debug.Log("Login " + state + " : " + log);
+    }
+
+    public void AddRecordAction(ERecordAction action, params int[] values)
+    {
+        mRecordActions.Add(new KeyValuePair<ERecordAction, int[]>(action, values));
+        Debug.Log("RecordAction " + action + ":" + string.Join(",", values));
+    }
+
+    /// <summary>
+    /// Saves the player's troops as "type,count;type,count" (no trailing ';'), which the daily
+    /// quests compare with after training.
+    /// </summary>
+    public void SaveTrainingMonster()
+    {
+        if (mPlayerTown == null)
+        {
+            return;
+        }
+        StringBuilder sb = new StringBuilder();
+        foreach (KeyValuePair<EMonsterType, int> kv in mPlayerTown.Monsters)
+        {
+            if (sb.Length > 0)
+            {
+                sb.Append(';');
+            }
+            sb.Append((int)kv.Key).Append(',').Append(kv.Value);
+        }
+        LocalSaved.Instance.TrainingMonster = sb.ToString();
+        LocalSaved.Instance.SavedFile();
+    }
+
+    public void InitDailyMedalGift(long medal)
+    {
+        mDaily.mMedal = (int)medal;
+        mDaily.mIsGet = medal <= 0;
+    }
+
+    public void OpenBattlePrepare(EBattlePrepareType type, int param = 0)
+    {
+        mBattlePrepareType = type;
+        XTable table = new XTable();
+        table["Type"] = (int)type;
+        table["Param"] = param;
+        GameApp.GameGui.OpenUI(EUiPanel.BattlePrepare, table);
+    }
+
+    public void CloseBattlePrepare()
+    {
+        GameApp.GameGui.CloseUI(EUiPanel.BattlePrepare);
+    }
+
+    /// <summary>
+    /// The palace level from which a main-menu feature is shown.
+    /// </summary>
+    public int GetViewStartPalaceLevel(EIconShowState state)
+    {
+        switch (state)
+        {
+            case EIconShowState.Sign7Day:
+                return 1;
+            case EIconShowState.GuildIcon:
+                return 2;
+            case EIconShowState.WorldBoss:
+                return 3;
+        }
+        return 1;
+    }
+
+    /// <summary>
+    /// Asks the server for the player's town; OnSC_LoadTown builds it.
+    /// </summary>
+    public void SendLoadTown()
+    {
+        GameApp.SendToServer(new SprotoType.LoadTown.request(), (int)EServerMsgId.LC_LOAD_TOWN);
+    }
+
+    public void OnSC_LoadTown(Sproto.SprotoTypeBase msg)
+    {
+        SprotoType.LoadTown.response response = (SprotoType.LoadTown.response)msg;
+        if (response.town == null)
+        {
+            Debug.LogError("LoadTown: no town");
+            return;
+        }
+        LoadPlayerTown(response.town);
+        GameApp.LoadActivities(response.town);
+    }
+
+    /// <summary>
+    /// Builds the player's town from the message, puts it on screen and loads its formations.
+    /// </summary>
+    public Town LoadPlayerTown(SprotoType.town.Town townInfo)
+    {
+        Town town = new Town();
+        town.LoadTownInfo(townInfo);
+        mPlayerTown = town;
+        SetCurrentTown(town);
+        GameApp.FormationSystem.Init(town, townInfo);
+        return town;
+    }
+
+    /// <summary>
+    /// Visiting another town needs a server request this client has no message for; the callback
+    /// runs with mEnemyTown left null, which the callers treat as a failed visit.
+    /// </summary>
+    public void RequestVisit(int playerId, Action callback)
+    {
+        Debug.Log("RequestVisit " + playerId + ": no visit service");
+        mEnemyTown = null;
+        if (callback != null)
+        {
+            callback();
+        }
+    }
+
+    /// <summary>
+    /// Searching an opponent (any, or the player with this id) needs a server request this client
+    /// has no message for; it fails.
+    /// </summary>
+    public void SearchEnemy(Action<bool> callback, int playerId = 0)
+    {
+        Debug.Log("SearchEnemy: no match service");
+        if (callback != null)
+        {
+            callback(false);
+        }
+    }
+
+    /// <summary>
+    /// Ends the war on this side: the player's army is home.
+    /// </summary>
+    public void SendEndWar()
+    {
+        if (mPlayerTown != null)
+        {
+            mPlayerTown.IsExpeditions = false;
+        }
+    }
+
+    /// <summary>
+    /// Experience needed to leave a player level (UserTemplate); at the level cap, the last
+    /// level's, so it stays positive.
+    /// </summary>
+    public static int GetExpMaxByLevelUp(int level)
+    {
+        UserTemplate last = null;
+        foreach (UserTemplate template in UserTemplate.msTemplates.Values)
+        {
+            if (template.Level == level)
+            {
+                return template.Exp;
+            }
+            if (last == null || template.Level > last.Level)
+            {
+                last = template;
+            }
+        }
+        return last != null && last.Exp > 0 ? last.Exp : 1;
+    }
+
+    /// <summary>
+    /// Crystals to skip a wait: one a minute begun, at least one for any wait; nothing for no
+    /// wait. Building waits get the player's time-cost discount (a fraction) when isBuild is set.
+    /// </summary>
+    public static int TimeCostCrystal(int seconds, bool isBuild = true, int type = 0)
+    {
+        if (seconds <= 0)
+        {
+            return 0;
+        }
+        int crystal = (seconds + 59) / 60;
+        if (isBuild && GameApp.ActivitiesSystem != null && GameApp.ActivitiesSystem.ActivityBuff != null)
+        {
+            float discount = GameApp.ActivitiesSystem.ActivityBuff.GetBuffValue(EPlayerBuffType.TimeCistDiscount);
+            crystal = Mathf.CeilToInt(crystal * (1f - Mathf.Clamp01(discount)));
+        }
+        return Math.Max(1, crystal);
+    }
+
+    /// <summary>
+    /// Gold to search an opponent: 50 per palace level.
+    /// </summary>
+    public static int FindMachCost(int palaceLevel)
+    {
+        return Math.Max(1, palaceLevel) * 50;
+    }
+
+    /// <summary>
+    /// "1d 2h", "2h 3m", "3m 4s" or "4s"; with showSecond false, seconds are left out once the
+    /// time is a minute or more. Negative times show as 0s.
+    /// </summary>
+    public static string GetTimeString(int seconds, bool showSecond = true)
+    {
+        if (seconds < 0)
+        {
+            seconds = 0;
+        }
+        int day = seconds / 86400;
+        int hour = seconds % 86400 / 3600;
+        int minute = seconds % 3600 / 60;
+        int second = seconds % 60;
+        if (day > 0)
+        {
+            return day + "d " + hour + "h";
+        }
+        if (hour > 0)
+        {
+            return hour + "h " + minute + "m";
+        }
+        if (minute > 0)
+        {
+            return showSecond ? minute + "m " + second + "s" : minute + "m";
+        }
+        return second + "s";
+    }
+
+    /// <summary>
+    /// A new operation id for each request that needs one.
+    /// </summary>
+    public static int NetOpId
+    {
+        get { return ++msNetOpId; }
+    }
+
+    public static string Base64Decode(string text)
+    {
+        if (string.IsNullOrEmpty(text))
+        {
+            return string.Empty;
+        }
+        try
+        {
+            return Encoding.UTF8.GetString(Convert.FromBase64String(text));
+        }
+        catch (FormatException)
+        {
+            return text;
+        }
+    }
+
+    /// <summary>
+    /// True the first time it is asked on a game day.
+    /// </summary>
+    public static bool EveryDayCallBack()
+    {
+        int today = GameApp.GameSystemTime / 86400;
+        if (PlayerPrefs.GetInt(EveryDayKey, -1) == today)
+        {
+            return false;
+        }
+        PlayerPrefs.SetInt(EveryDayKey, today);
+        PlayerPrefs.Save();
+        return true;
+    }
+
+    /// <summary>
+    /// Free crystals come from watching an ad, and ads are never ready here.
+    /// </summary>
+    public static bool CouldGetFreeCrystal()
+    {
+        return ADController.isReady();
+    }
+
+    public static bool PlayAd(int type)
+    {
+        if (!ADController.isReady())
+        {
+            return false;
+        }
+        bool played = false;
+        ADController.showRewardAd(type.ToString(), delegate(bool result) { played = result; });
+        return played;
+    }
+}

@@ -1,0 +1,55 @@
+using UnityEngine;
+
+/// <summary>
+/// Helpers for walking the scene hierarchy.
+/// </summary>
+public static class XUtility
+{
+    /// <summary>
+    /// Finds the first descendant of parent named name, depth first, inactive ones included
+    /// (panels start inactive). Returns null when parent is null or nothing matches.
+    /// </summary>
+    public static GameObject FindGameObjectInChildrenRecursively(GameObject parent, string name)
+    {
+        if (parent == null)
+        {
+            return null;
+        }
+
+        Transform transform = parent.transform;
+        for (int i = 0; i < transform.childCount; i++)
+        {
+            Transform child = transform.GetChild(i);
+            if (child.name == name)
+            {
+                return child.gameObject;
+            }
+
+            GameObject found = FindGameObjectInChildrenRecursively(child.gameObject, name);
+            if (found != null)
+            {
+                return found;
+            }
+        }
+
+        return null;
+    }
+
+    /// <summary>
+    /// Shows or hides an object by turning on or off every renderer in it and its children,
+    /// leaving the objects themselves (and their scripts) active.
+    /// </summary>
+    public static void SetVisibleRecursively(GameObject obj, bool visible)
+    {
+        if (obj == null)
+        {
+            return;
+        }
+
+        Renderer[] renderers = obj.GetComponentsInChildren<Renderer>(true);
+        for (int i = 0; i < renderers.Length; i++)
+        {
+            renderers[i].enabled = visible;
+        }
+    }
+}
