@@ -3,7 +3,9 @@ using UnityEngine;
 
 /// <summary>
 /// The objects the game finds by name, laid out as the engine's scene would hold them: `UI Root`
-/// with its camera, panel root and loading screen, the main camera, and the GameApp object.
+/// with its camera, the panel root (one inactive child per EUiPanel value whose controller class
+/// exists, named as the value), the guide's story, the loading screen, the main camera, and the
+/// GameApp object.
 /// </summary>
 public static class GameScene
 {
@@ -14,24 +16,57 @@ public static class GameScene
     {
         EngineHost.LoadScene(() =>
         {
+            // GameApp comes first, so its Start initialises the systems before the screens start.
+            App = new GameObject("GameApp");
+            App.AddComponent<GameApp>();
+
             UiRoot = new GameObject("UI Root");
             UiRoot.AddComponent<UIRoot>();
-            GameObject uiCamera = new GameObject("Camera");
-            uiCamera.transform.parent = UiRoot.transform;
+            GameObject uiCamera = Child(UiRoot, "Camera");
             uiCamera.AddComponent<Camera>().orthographic = true;
             uiCamera.AddComponent<UICamera>();
-            GameObject panel = new GameObject("UIPanel");
-            panel.transform.parent = UiRoot.transform;
-            panel.AddComponent<UIPanel>();
-            GameObject loading = new GameObject("Loading");
-            loading.transform.parent = UiRoot.transform;
+            GameObject panelRoot = Child(UiRoot, "UIPanel");
+            panelRoot.AddComponent<UIPanel>();
+            foreach (EUiPanel value in Enum.GetValues(typeof(EUiPanel)))
+            {
+                Type controller = ControllerOf(value);
+                if (controller != null && panelRoot.transform.Find(value.ToString()) == null)
+                {
+                    GameObject panel = Child(panelRoot, value.ToString());
+                    panel.SetActive(false);
+                    panel.AddComponent(controller);
+                    if (value == EUiPanel.MainMenu)
+                    {
+                        Child(panel, "GM").AddComponent<GMController>();
+                    }
+                }
+            }
+            Child(panelRoot, "Story").AddComponent<StoryController>();
+            LoadingController loading = Child(UiRoot, "Loading").AddComponent<LoadingController>();
+            loading.Tips = Child(loading.gameObject, "Tips");
+            Child(loading.Tips, "Tip");
+            // The account picker starts hidden; the loading screen shows it when no saved account logs in.
+            loading.ObjLoginSelf = Child(loading.gameObject, "LoginSelf");
+            loading.ObjLoginSelf.SetActive(false);
 
             GameObject mainCamera = new GameObject("Main Camera");
             mainCamera.tag = "MainCamera";
             mainCamera.AddComponent<Camera>();
-
-            App = new GameObject("GameApp");
-            App.AddComponent<GameApp>();
         });
+    }
+
+    private static GameObject Child(GameObject parent, string name)
+    {
+        GameObject child = new GameObject(name);
+        child.transform.parent = parent.transform;
+        return child;
+    }
+
+    // The controller class of a panel is named after it; the guild info panel's class is spelled
+    // GuildInfoConroller.
+    private static Type ControllerOf(EUiPanel value)
+    {
+        Type type = typeof(GameApp).Assembly.GetType(value + "Controller") ?? typeof(GameApp).Assembly.GetType(value + "Conroller");
+        return type != null && typeof(GuiController).IsAssignableFrom(type) ? type : null;
     }
 }

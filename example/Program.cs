@@ -1,18 +1,64 @@
 using System;
+using System.IO;
 using UnityEngine;
 
 /// <summary>
-/// Starts the game as the engine would: lays out the scene, then runs frames and lets the game
-/// print its log to standard output.
+/// Starts the game as the engine would, against the game server stand-in on 127.0.0.1: lays out
+/// the scene, presses start on the loading screen (and the guest button on a first run), runs
+/// frames until the player's town is loaded and prints what it holds.
 /// </summary>
 public static class Program
 {
     public static int Main(string[] args)
     {
-        EngineHost.Reset();
-        GameScene.Load();
-        EngineHost.Frames(30);
-        Debug.Log("Example: GameApp ran " + Time.frameCount + " frames");
-        return EngineHost.Exceptions.Count == 0 ? 0 : 1;
+        using (GameServer server = new GameServer(0))
+        {
+            server.Start();
+            PointSettingsAt(server.Port);
+
+            EngineHost.Reset();
+            GameScene.Load();
+            LoadingController loading = GameScene.UiRoot.transform.Find("Loading").GetComponent<LoadingController>();
+
+            EngineHost.RunUntil(() => loading.m_button_start.gameObject.activeInHierarchy && GameApp.ResLoader.Progress == 1f, 300);
+            loading.m_button_start.Click();
+            EngineHost.RunUntil(() => loading.ObjLoginSelf.activeSelf || TownLoaded(), 300);
+            if (!TownLoaded() && loading.ObjLoginSelf.activeSelf)
+            {
+                Debug.Log("Example: no saved account, playing as a guest");
+                loading.m_button_guest.Click();
+            }
+            bool loaded = EngineHost.RunUntil(TownLoaded, 600);
+            EngineHost.Frames(30);
+
+            if (!loaded)
+            {
+                Debug.Log("Example: the town did not load");
+                return 1;
+            }
+            Town town = GameApp.GameWorld.PlayerTown;
+            Debug.Log("Example: account " + GameApp.AccountSystem.mAccountId + ", town \"" + town.NickName + "\", palace level " + town.PalaceLevel);
+            foreach (Facility facility in town.Facilities.Values)
+            {
+                Debug.Log("Example:   " + facility.FacilityTemplate.Type + " level " + facility.FacilityTemplate.Level + " at " + facility.Location);
+            }
+            Debug.Log("Example: gold " + town.GoldStockTotal + "/" + town.GoldMax + ", main menu open: " + GameApp.GameGui.IsOpenUi(EUiPanel.MainMenu));
+            return 0;
+        }
+    }
+
+    private static bool TownLoaded()
+    {
+        return GameApp.GameWorld.PlayerTown != null && GameApp.GameWorld.PlayerTown.mIsInitOver;
+    }
+
+    // The server list the loading screen reads names the stand-in's address.
+    private static void PointSettingsAt(int port)
+    {
+        string list = Path.Combine(Application.persistentDataPath, "ServerList.json");
+        File.WriteAllText(list, "{\"servers\":[{\"serverId\":1,\"name\":\"Local\",\"serverIp\":\"127.0.0.1\",\"serverPort\":" + port + ",\"status\":3}]}");
+        CommonSettings.ServerListUrl = new Uri(list).AbsoluteUri;
+        CommonSettings.IP = "127.0.0.1";
+        CommonSettings.Port = port;
     }
 }

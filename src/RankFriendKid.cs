@@ -25,13 +25,4 @@ public class RankFriendKid
     /// Raised once the friend's picture has loaded into mFace.
     /// </summary>
     public Action mActionLoadPicture;
-
-    public void SetFace(Texture2D face)
-    {
-        mFace = face;
-        if (mActionLoadPicture != null)
-        {
-            mActionLoadPicture();
-        }
-    }
 }

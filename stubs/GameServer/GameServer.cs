@@ -12,7 +12,10 @@ using SprotoType;
 /// <summary>
 /// The plain server stand-in. It answers account creation (id 1: a uid and a new token), login
 /// (id 2 and the platform login id 6: refused unless the uid and token match the account), the
-/// town load (EServerMsgId.LC_LOAD_TOWN: the town from the data file) and each other request
+/// town load (EServerMsgId.LC_LOAD_TOWN: the town from the data file), a pay order (1900: an order
+/// id and a payload it remembers), a receipt (1901: pushes PayProductNotify on 1903, code 0 for
+/// the receipt of an issued, unused payload of that product, else 2), a gift code (326: 0 for a
+/// code added by AddCdkey, once, else 1) and each other request
 /// that carries a session with an empty reply. Push sends a message to every connected client.
 /// </summary>
 public class GameServer : IDisposable
@@ -21,6 +24,10 @@ public class GameServer : IDisposable
     public const int LOGIN_ID = 2;
     public const int PLATFORM_LOGIN_ID = 6;
     public const int SET_TOWN_NAME_ID = 102;
+    public const int CLAIM_CDKEY_ID = 326;
+    public const int CREATE_PAY_ORDER_ID = 1900;
+    public const int PAY_PRODUCT_ID = 1901;
+    public const int PAY_PRODUCT_NOTIFY_ID = 1903;
 
     private readonly object mLock = new object();
     private readonly List<Client> mClients = new List<Client>();
@@ -39,6 +46,9 @@ public class GameServer : IDisposable
     private long mCastleLevel;
     private long mCastleStyle;
     private readonly List<long[]> mLayout = new List<long[]>();
+    private readonly Dictionary<string, string> mPayloads = new Dictionary<string, string>();
+    private readonly HashSet<string> mCdkeys = new HashSet<string>();
+    private int mOrders;
 
     private class Client
     {
@@ -407,8 +417,92 @@ public class GameServer : IDisposable
             return rename;
         }
 
+        if (id == CREATE_PAY_ORDER_ID)
+        {
+            CreatePayOrder.request request = new CreatePayOrder.request();
+            request.init(data, offset);
+            CreatePayOrder.response order = new CreatePayOrder.response();
+            lock (mLock)
+            {
+                ++mOrders;
+                order.order_id = "order." + mOrders;
+                order.payload = "payload." + mOrders + "." + Guid.NewGuid().ToString("N");
+                mPayloads[order.payload] = request.HasProduct_id ? request.product_id : string.Empty;
+            }
+            return order;
+        }
+
+        if (id == PAY_PRODUCT_ID)
+        {
+            PayProduct.request request = new PayProduct.request();
+            request.init(data, offset);
+            PayProductNotify.request notify = new PayProductNotify.request();
+            notify.product_id = request.HasProduct_id ? request.product_id : string.Empty;
+            notify.code = 2;
+            string payload = PayloadOf(request.HasReceipt ? request.receipt : string.Empty);
+            lock (mLock)
+            {
+                string product;
+                if (payload != null && mPayloads.TryGetValue(payload, out product) && product == notify.product_id)
+                {
+                    mPayloads.Remove(payload);
+                    notify.code = 0;
+                }
+            }
+            Push(PAY_PRODUCT_NOTIFY_ID, notify);
+            return null;
+        }
+
+        if (id == CLAIM_CDKEY_ID)
+        {
+            ClaimCdkey.request request = new ClaimCdkey.request();
+            request.init(data, offset);
+            ClaimCdkey.response claim = new ClaimCdkey.response();
+            lock (mLock)
+            {
+                string cdkey = request.HasCdkey ? request.cdkey : string.Empty;
+                claim.code = mCdkeys.Remove(cdkey) ? 0 : 1;
+                Cdkeys.Add(cdkey);
+            }
+            return claim;
+        }
+
         return null;
     }
+
+    // The developer payload inside a store receipt (Payload.json.developerPayload); null if absent.
+    private static string PayloadOf(string receipt)
+    {
+        try
+        {
+            using (JsonDocument outer = JsonDocument.Parse(receipt))
+            using (JsonDocument android = JsonDocument.Parse(outer.RootElement.GetProperty("Payload").GetString()))
+            using (JsonDocument purchase = JsonDocument.Parse(android.RootElement.GetProperty("json").GetString()))
+            {
+                return purchase.RootElement.GetProperty("developerPayload").GetString();
+            }
+        }
+        catch (Exception)
+        {
+            return null;
+        }
+    }
+
+    /// <summary>
+    /// Makes a gift code redeemable once (the gift code request answers 0 for it, 1 otherwise).
+    /// </summary>
+    public void AddCdkey(string cdkey)
+    {
+        lock (mLock)
+        {
+            mCdkeys.Add(cdkey);
+        }
+    }
+
+    /// <summary>
+    /// The gift codes received so far, in order.
+    /// </summary>
+    public readonly List<string> Cdkeys = new List<string>();
 
     private bool Accepts(string accountId, string token)
     {
