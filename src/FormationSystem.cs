@@ -63,6 +63,7 @@ public class FormationSystem : KernelSystem
     {
         mTown = playerTown;
         mAllFacilitys = mTown.Facilities;
+        mFormations.Clear();
         var ext = townInfo.layout_ext;
         if (ext != null)
         {

@@ -1467,12 +1467,11 @@ public class GameGui : KernelSystem
             }
         }
         // MoveType becomes Camera only in OnPressMove. A drag that panned the camera therefore
-        // keeps gliding on the last mInertiaVelocity after release. OnMoveCamera is invoked here
-        // without a null check.
+        // keeps gliding on the last mInertiaVelocity after release.
         if (MoveType == EMoveType.Camera)
         {
             mUnderInertia = true;
-            OnMoveCamera(true);
+            if (OnMoveCamera != null) { OnMoveCamera(true); }
             mOpenTouch = true;
         }
         // MoveType is always reset to Free, so every gesture starts classified again in

@@ -28,21 +28,25 @@ public partial class NGController : MonoBehaviour
 
     private const string StoryPath = "UI Root/UIPanel/Story";
 
-    void Awake()
+    /// <summary>
+    /// Called from Start: the component is added in GameApp.Awake, before the scene's UI Root
+    /// exists, and the field then holds a blank placeholder. The story overlay sits under the
+    /// panel container and may start inactive, so it is searched for from the container.
+    /// </summary>
+    void FindStory()
     {
-        // The story overlay sits under the panel container and may start inactive, so it is
-        // searched for from the container.
-        if (ObjStory == null)
+        GameObject story = GameObject.Find(StoryPath);
+        if (story == null)
         {
-            ObjStory = GameObject.Find(StoryPath);
-            if (ObjStory == null)
+            GameObject container = GameObject.Find("UI Root/UIPanel");
+            if (container != null)
             {
-                GameObject container = GameObject.Find("UI Root/UIPanel");
-                if (container != null)
-                {
-                    ObjStory = XUtility.FindGameObjectInChildrenRecursively(container, "Story");
-                }
+                story = XUtility.FindGameObjectInChildrenRecursively(container, "Story");
             }
+        }
+        if (story != null)
+        {
+            ObjStory = story;
         }
     }
 

@@ -66,6 +66,7 @@ public partial class NGController : MonoBehaviour
         mIsSendHero = false;
         mIsSendMagic = false;
         StartLateUpdate = false;
+        FindStory();
     }
 
     public void InitNG()

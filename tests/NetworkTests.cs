@@ -1,0 +1,342 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using SprotoType;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class NetworkTests : IDisposable
+    {
+        private readonly string mDir;
+        private readonly GameServer mServer;
+
+        public NetworkTests()
+        {
+            EngineHost.Reset();
+            mDir = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(mDir);
+            Environment.SetEnvironmentVariable("GAME_PERSISTENT_PATH", mDir);
+            mServer = new GameServer(0, null, Path.Combine(mDir, "server.state.json"));
+            mServer.Start();
+            string list = Path.Combine(mDir, "ServerList.json");
+            File.WriteAllText(list, "{\"servers\":[{\"serverId\":1,\"name\":\"Local\",\"serverIp\":\"127.0.0.1\",\"serverPort\":" + mServer.Port + ",\"status\":3}]}");
+            CommonSettings.ServerListUrl = new Uri(list).AbsoluteUri;
+        }
+
+        public void Dispose()
+        {
+            if (GameApp.Client != null)
+            {
+                GameApp.Client.CloseConnectionWithoutRetry();
+            }
+            mServer.Dispose();
+        }
+
+        // Network replies arrive on their own thread: short frames until they are in.
+        private static bool Wait(Func<bool> cond)
+        {
+            return EngineHost.RunUntil(cond, 200000, 0.0005f);
+        }
+
+        private int Count(int id)
+        {
+            return mServer.Requests.Count(r => r == id);
+        }
+
+        // Starts the game as a player does: the loading screen lists the server, Start connects,
+        // and when the automatic login finds no account the guest button creates one.
+        private LoadingController Start()
+        {
+            GameScene.Load();
+            LoadingController loading = GameObject.Find("UI Root/Loading").GetComponent<LoadingController>();
+            Assert.True(Wait(() => loading.m_obj_server.activeSelf));
+            Assert.Equal("Local", loading.m_label_server_name.text);
+            loading.m_button_start.Click();
+            Assert.True(Wait(() => loading == null || loading.ObjLoginSelf.activeSelf));
+            return loading;
+        }
+
+        private void StartToTown()
+        {
+            LoadingController loading = Start();
+            if (loading != null)
+            {
+                loading.m_button_guest.Click();
+            }
+            Assert.True(Wait(() => loading == null));
+        }
+
+        // The game without its loading screen, connected to the server stand-in.
+        private void Connect()
+        {
+            GameScene.Load();
+            UnityEngine.Object.Destroy(GameObject.Find("UI Root/Loading"));
+            EngineHost.Frame();
+            CommonSettings.IP = "127.0.0.1";
+            CommonSettings.Port = mServer.Port;
+            GameApp.msInstance.ConnectServer();
+            Assert.True(Wait(() => GameApp.Client.IsConnected() && mServer.ClientCount == 1));
+        }
+
+        private static XTable AccountFile()
+        {
+            return XDataExchange.Lua.GetTable(XFile.LoadPersisitentFile(CommonSettings.AccountFile));
+        }
+
+        [Fact]
+        public void FirstRunCreatesAGuestAndTheNextRunLogsInWithIt()
+        {
+            LoadingController loading = Start();
+            Assert.True(loading.ObjLoginSelf.activeSelf);
+            loading.m_button_guest.Click();
+            Assert.True(Wait(() => loading == null));
+
+            Assert.True(GameApp.GameWorld.CurrentTown.mIsInitOver);
+            Assert.Equal("Guest10001", GameApp.GameWorld.PlayerTown.NickName);
+            Assert.Equal(10001, AccountFile().Int("AccountId"));
+            Assert.Equal(mServer.Token, AccountFile().String("CheckString"));
+            Assert.Equal(1, Count(GameServer.CREATE_ID));
+
+            EngineHost.Reset();
+            Assert.True(Start() == null);
+            Assert.Equal(10001, GameApp.AccountSystem.mAccountId);
+            Assert.True(GameApp.GameWorld.CurrentTown.mIsInitOver);
+            Assert.Equal(1, Count(GameServer.CREATE_ID));
+            Assert.Equal(2, Count(GameServer.PLATFORM_LOGIN_ID));
+            Assert.Equal(2, Count((int)EServerMsgId.LC_LOAD_TOWN));
+            Assert.Empty(EngineHost.Exceptions);
+        }
+
+        [Fact]
+        public void LoginWithATokenTheServerNoLongerKnowsIsRefused()
+        {
+            StartToTown();
+            mServer.SetAccount("another-device");
+
+            EngineHost.Reset();
+            LoadingController loading = Start();
+
+            Assert.True(loading.ObjLoginSelf.activeSelf);
+            Assert.True(GameApp.GameGui.IsOpenUi(EUiPanel.WindowOneButton));
+            Assert.Equal(-1, LocalSaved.Instance.AccountType);
+            Assert.Null(GameApp.GameWorld.CurrentTown);
+            Assert.Equal(1, Count((int)EServerMsgId.LC_LOAD_TOWN));
+        }
+
+        [Fact]
+        public void LegacyLoginSavesTheAccountAndLoadsTheTownWithNoFinishCallback()
+        {
+            mServer.SetAccount("tok");
+            XFile.CreatePersisitentFile(CommonSettings.AccountFile, "{AccountId = 10001, CheckString = \"tok\"}");
+            Connect();
+            GameApp.AccountSystem.LoadLocalAccountInfo();
+            StringWriter log = new StringWriter();
+            TextWriter stdout = Console.Out;
+            Console.SetOut(log);
+            try
+            {
+                GameApp.AccountSystem.LoginAccount();
+                Assert.True(Wait(() => GameApp.GameWorld.mLoadingState == ELodingState.Finished));
+            }
+            finally
+            {
+                Console.SetOut(stdout);
+            }
+
+            Assert.DoesNotContain("Exception", log.ToString());
+            Assert.Equal("tok", AccountFile().String("CheckString"));
+            Assert.True(Wait(() => GameApp.GameWorld.CurrentTown != null));
+        }
+
+        [Fact]
+        public void RenameIsFreeOnceThenRefusedWhenTheCrystalsAreShort()
+        {
+            StartToTown();
+
+            GameApp.AccountSystem.ChangeName("Ann");
+            Assert.True(Wait(() => GameApp.AccountSystem.ChangeNameNum == 1));
+            Assert.Equal("Ann", GameApp.GameWorld.PlayerTown.NickName);
+            Assert.Equal("Ann", mServer.TownName);
+
+            GameApp.GameWorld.PlayerTown.CrystalNumber = 99;
+            GameApp.AccountSystem.ChangeName("Bob");
+            GameApp.ChatSystem.SendWorldChat("after");
+            Assert.True(Wait(() => Count(530) == 1));
+            Assert.Equal(1, Count(GameServer.SET_TOWN_NAME_ID));
+            Assert.Equal("Ann", GameApp.GameWorld.PlayerTown.NickName);
+            Assert.Equal(99, GameApp.GameWorld.PlayerTown.CrystalNumber);
+            Assert.Equal(1, GameApp.AccountSystem.ChangeNameNum);
+        }
+
+        [Fact]
+        public void BindIsRefusedByEverySignInAndNothingIsSent()
+        {
+            Connect();
+            List<int> codes = new List<int>();
+            GameApp.AccountSystem.BindFackBook(codes.Add);
+            GameApp.AccountSystem.BindGooglePlay(codes.Add);
+            GameApp.AccountSystem.BindGameCenter(codes.Add);
+            GameApp.AccountSystem.BindST(codes.Add);
+            GameApp.ChatSystem.SendWorldChat("after");
+            Assert.True(Wait(() => codes.Count == 4 && Count(530) == 1));
+
+            Assert.Equal(new[] { -1, -1, -1, -1 }, codes);
+            Assert.Equal(0, Count(21));
+        }
+
+        [Fact]
+        public void EveryThreeHundredSecondsTheReconnectCountIsReported()
+        {
+            List<DelayReport.request> reports = new List<DelayReport.request>();
+            mServer.SetHandler(1011, (data, offset) =>
+            {
+                DelayReport.request report = new DelayReport.request();
+                report.init(data, offset);
+                lock (reports) { reports.Add(report); }
+                return null;
+            });
+            Connect();
+
+            EngineHost.Frames(290, 1f);
+            GameApp.ChatSystem.SendWorldChat("after");
+            Assert.True(Wait(() => Count(530) == 1));
+            Assert.Empty(reports);
+            EngineHost.Frames(11, 1f);
+            Assert.True(Wait(() => reports.Count == 1));
+
+            Assert.Equal(3, reports[0].delays[0].dtype);
+            Assert.Equal(NetConnection.ReconnectTotal, reports[0].delays[0].dvalue);
+        }
+
+        [Fact]
+        public void AccountLockStopsTheLoginAndDeactivateClearsTheSaveOnlyWhenAccepted()
+        {
+            mServer.SetAccount("tok");
+            mServer.SetHandler(GameServer.LOGIN_ID, (data, offset) =>
+            {
+                mServer.Push((int)EServerMsgId.LC_ACCOUNT_LOCK, new AccountLock.request());
+                return new Login.response { errcode = 0 };
+            });
+            XFile.CreatePersisitentFile(CommonSettings.AccountFile, "{AccountId = 10001, CheckString = \"tok\"}");
+            Connect();
+            GameApp.AccountSystem.LoadLocalAccountInfo();
+            GameApp.AccountSystem.LoginAccount();
+            Assert.True(Wait(() => !GameApp.AccountSystem.mIsStartLinsenlogin));
+            GameApp.ChatSystem.SendWorldChat("after");
+            Assert.True(Wait(() => Count(530) == 1));
+            Assert.NotEqual(ELodingState.Finished, GameApp.GameWorld.mLoadingState);
+            Assert.Equal(0, Count((int)EServerMsgId.LC_LOAD_TOWN));
+
+            long result = 1;
+            mServer.SetHandler((int)EServerMsgId.LC_DEACTIVATE, (data, offset) => new Deactivate.response { result = result });
+            LocalSaved.Instance.PalaceLevel = 5;
+            GameApp.SendToServer(new Deactivate.request(), (int)EServerMsgId.LC_DEACTIVATE);
+            Assert.True(Wait(() => GameApp.GameGui.IsOpenUi(EUiPanel.WindowOneButton)));
+            Assert.Equal(5, LocalSaved.Instance.PalaceLevel);
+
+            result = 0;
+            GameApp.SendToServer(new Deactivate.request(), (int)EServerMsgId.LC_DEACTIVATE);
+            Assert.True(Wait(() => LocalSaved.Instance.PalaceLevel == 1));
+        }
+
+        [Fact]
+        public void ChatGoesOutAsWorldGuildAndShare()
+        {
+            List<Speak.request> said = new List<Speak.request>();
+            mServer.SetHandler(530, (data, offset) =>
+            {
+                Speak.request speak = new Speak.request();
+                speak.init(data, offset);
+                lock (said) { said.Add(speak); }
+                return null;
+            });
+            Connect();
+
+            GameApp.ChatSystem.SendWorldChat("hello");
+            GameApp.ChatSystem.SendGuildChat(EMessageType.Normal, "guild");
+            GameApp.ChatSystem.SendGuildChat(EMessageType.Share, "ignored", "report:7");
+            Assert.True(Wait(() => said.Count == 3));
+
+            Assert.Equal(new long[] { 1, 2, 2 }, said.Select(s => s.type));
+            Assert.Equal("hello", said[0].msg);
+            Assert.Equal("guild", said[1].msg);
+            Assert.False(said[2].HasMsg);
+            Assert.Equal(1, said[2].op);
+            Assert.Equal("report:7", said[2].op_data);
+        }
+
+        private static guild.MsgData Msg(string name, long time)
+        {
+            return new guild.MsgData { type = 1, name = name, msg = "hi " + name, timestamp = time };
+        }
+
+        [Fact]
+        public void ReceivedChatDropsMutedSendersAndMovesTheCatchUpPointOnlyForward()
+        {
+            Connect();
+            List<string> shown = new List<string>();
+            GameApp.ChatSystem.ActionReceiveChat = (msgs, isNew) => shown.AddRange(msgs.Select(m => m.SenderName));
+            GameApp.ChatSystem.SetMute("Troll");
+
+            mServer.Push((int)EServerMsgId.LC_CHAT_MESSAGE, new MsgNotify.request { msgs = new List<guild.MsgData> { Msg("Ann", 200), Msg("Troll", 300) } });
+            Assert.True(Wait(() => shown.Count == 1));
+            Assert.Equal("Ann", shown[0]);
+            Assert.Equal(200, GameApp.ChatSystem.LastReceiveTime);
+            Assert.Equal(200, LocalSaved.Instance.LastReceiveTime);
+
+            mServer.Push((int)EServerMsgId.LC_CHAT_MESSAGE, new MsgNotify.request { msgs = new List<guild.MsgData> { Msg("Troll", 400) } });
+            mServer.Push((int)EServerMsgId.LC_CHAT_MESSAGE, new MsgNotify.request { msgs = new List<guild.MsgData> { Msg("Cid", 150) } });
+            Assert.True(Wait(() => shown.Count == 2));
+            Assert.Equal("Cid", shown[1]);
+            Assert.Equal(200, GameApp.ChatSystem.LastReceiveTime);
+        }
+
+        [Fact]
+        public void DelayedMessagesAreFetchedFromTheLastReceivedTime()
+        {
+            LocalSaved.Instance.LastReceiveTime = 500;
+            long asked = -1;
+            mServer.SetHandler(531, (data, offset) =>
+            {
+                LoadDelayedMsg.request request = new LoadDelayedMsg.request();
+                request.init(data, offset);
+                asked = request.timestamp;
+                return new LoadDelayedMsg.response { msgs = new List<guild.MsgData> { Msg("Ann", 600), Msg("Bob", 700) } };
+            });
+            Connect();
+            List<string> shown = new List<string>();
+            GameApp.ChatSystem.ActionReceiveChat = (msgs, isNew) => shown.AddRange(msgs.Select(m => m.SenderName));
+
+            GameApp.ChatSystem.LoadOutlineMsg();
+            Assert.True(Wait(() => shown.Count == 2));
+
+            Assert.Equal(500, asked);
+            Assert.Equal(new[] { "Ann", "Bob" }, shown);
+            Assert.Equal(700, GameApp.ChatSystem.LastReceiveTime);
+        }
+
+        [Fact]
+        public void BanNoticeShowsTheBannedTip()
+        {
+            Connect();
+            mServer.Push((int)EServerMsgId.LC_BAN_SPEAK_NOTIFY, new BanSpeakNofity.request { end_ts = 1700000000 });
+            Assert.True(Wait(() => GameApp.GameGui.Alert.CurrentText != null));
+            Assert.Equal(Localization.Get("Tips_Chat_Banned"), GameApp.GameGui.Alert.CurrentText);
+        }
+
+        [Fact]
+        public void InputLengthCountsEachMultiByteCharacterAsTwo()
+        {
+            Assert.Equal(12, ChatSystem.CalculateInputCharacterCount("Привет"));
+            Assert.Equal(3, ChatSystem.CalculateInputCharacterCount("a中"));
+            Assert.Equal(3, ChatSystem.CalculateInputCharacterCount("😀a"));
+            Assert.True(ChatSystem.IsInputCharacterValidate(new string('a', 120)));
+            Assert.False(ChatSystem.IsInputCharacterValidate(new string('a', 121)));
+            Assert.True(ChatSystem.IsInputCharacterValidate(new string('Ж', 60)));
+            Assert.False(ChatSystem.IsInputCharacterValidate(new string('Ж', 60) + "a"));
+        }
+    }
+}
