@@ -29,6 +29,11 @@ public class EventController : GuiController
     {
         GameApp.GameGui.OpenedUI(gameObject);
         Tips.SetActive(false);
+        // Each icon the list clones from the model is a button.
+        if (IconModel.GetComponent<UIButton>() == null)
+        {
+            IconModel.gameObject.AddComponent<UIButton>();
+        }
         RefreshIcon();
     }
 
