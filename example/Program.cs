@@ -42,7 +42,8 @@ public static class Program
             {
                 Debug.Log("Example:   " + facility.FacilityTemplate.Type + " level " + facility.FacilityTemplate.Level + " at " + facility.Location);
             }
-            Debug.Log("Example: gold " + town.GoldStockTotal + "/" + town.GoldMax + ", main menu open: " + GameApp.GameGui.IsOpenUi(EUiPanel.MainMenu));
+            MainMenuController menu = (MainMenuController)GameApp.GameGui.GetUI(EUiPanel.MainMenu);
+            Debug.Log("Example: main menu shows " + menu.PlayerName.text + ", level " + menu.Level.text + ", gold " + menu.GoldValue.text + "/" + menu.GoldMaxValue.text + ", builders " + menu.BuilderValue.text + (menu.IsOpen ? "" : " (hidden while the guide runs)"));
             return 0;
         }
     }

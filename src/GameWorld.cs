@@ -185,6 +185,9 @@ public class GameWorld : KernelSystem
         }
         LoadPlayerTown(response.town);
         GameApp.LoadActivities(response.town);
+        GameApp.InitPayment(response.town);
+        // The town comes on screen under its main menu.
+        GameApp.GameGui.OpenUI(EUiPanel.MainMenu);
     }
 
     /// <summary>

@@ -10,75 +10,44 @@ namespace Game.Tests
 {
     public class NetworkTests : IDisposable
     {
-        private readonly string mDir;
+        private readonly TestGame mGame = new TestGame();
         private readonly GameServer mServer;
 
         public NetworkTests()
         {
-            EngineHost.Reset();
-            mDir = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(mDir);
-            Environment.SetEnvironmentVariable("GAME_PERSISTENT_PATH", mDir);
-            mServer = new GameServer(0, null, Path.Combine(mDir, "server.state.json"));
-            mServer.Start();
-            string list = Path.Combine(mDir, "ServerList.json");
-            File.WriteAllText(list, "{\"servers\":[{\"serverId\":1,\"name\":\"Local\",\"serverIp\":\"127.0.0.1\",\"serverPort\":" + mServer.Port + ",\"status\":3}]}");
-            CommonSettings.ServerListUrl = new Uri(list).AbsoluteUri;
+            mServer = mGame.Server;
         }
 
         public void Dispose()
         {
-            if (GameApp.Client != null)
-            {
-                GameApp.Client.CloseConnectionWithoutRetry();
-            }
-            mServer.Dispose();
+            mGame.Dispose();
         }
 
-        // Network replies arrive on their own thread: short frames until they are in.
         private static bool Wait(Func<bool> cond)
         {
-            return EngineHost.RunUntil(cond, 200000, 0.0005f);
+            return TestGame.Wait(cond);
         }
 
         private int Count(int id)
         {
-            return mServer.Requests.Count(r => r == id);
+            return mGame.Count(id);
         }
 
-        // Starts the game as a player does: the loading screen lists the server, Start connects,
-        // and when the automatic login finds no account the guest button creates one.
         private LoadingController Start()
         {
-            GameScene.Load();
-            LoadingController loading = GameObject.Find("UI Root/Loading").GetComponent<LoadingController>();
-            Assert.True(Wait(() => loading.m_obj_server.activeSelf));
+            LoadingController loading = mGame.Start();
             Assert.Equal("Local", loading.m_label_server_name.text);
-            loading.m_button_start.Click();
-            Assert.True(Wait(() => loading == null || loading.ObjLoginSelf.activeSelf));
             return loading;
         }
 
         private void StartToTown()
         {
-            LoadingController loading = Start();
-            if (loading != null)
-            {
-                loading.m_button_guest.Click();
-            }
-            Assert.True(Wait(() => loading == null));
+            mGame.StartToTown();
         }
 
-        // The game without its loading screen, connected to the server stand-in.
         private void Connect()
         {
-            GameScene.Load();
-            UnityEngine.Object.Destroy(GameObject.Find("UI Root/Loading"));
-            EngineHost.Frame();
-            CommonSettings.IP = "127.0.0.1";
-            CommonSettings.Port = mServer.Port;
-            GameApp.msInstance.ConnectServer();
-            Assert.True(Wait(() => GameApp.Client.IsConnected() && mServer.ClientCount == 1));
+            mGame.Connect();
         }
 
         private static XTable AccountFile()

@@ -1,0 +1,87 @@
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// The game started as a player starts it, against the server stand-in on a free loopback
+    /// port, with its save files in a fresh folder.
+    /// </summary>
+    public class TestGame : IDisposable
+    {
+        public readonly string Dir;
+        public readonly GameServer Server;
+
+        public TestGame()
+        {
+            EngineHost.Reset();
+            Dir = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(Dir);
+            Environment.SetEnvironmentVariable("GAME_PERSISTENT_PATH", Dir);
+            Server = new GameServer(0, null, Path.Combine(Dir, "server.state.json"));
+            Server.Start();
+            string list = Path.Combine(Dir, "ServerList.json");
+            File.WriteAllText(list, "{\"servers\":[{\"serverId\":1,\"name\":\"Local\",\"serverIp\":\"127.0.0.1\",\"serverPort\":" + Server.Port + ",\"status\":3}]}");
+            CommonSettings.ServerListUrl = new Uri(list).AbsoluteUri;
+        }
+
+        public void Dispose()
+        {
+            if (GameApp.Client != null)
+            {
+                GameApp.Client.CloseConnectionWithoutRetry();
+            }
+            Server.Dispose();
+        }
+
+        // Network replies arrive on their own thread: short frames until they are in.
+        public static bool Wait(Func<bool> cond)
+        {
+            return EngineHost.RunUntil(cond, 200000, 0.0005f);
+        }
+
+        public int Count(int id)
+        {
+            return Server.Requests.Count(r => r == id);
+        }
+
+        // The loading screen lists the server, Start connects, and when the automatic login finds
+        // no account the account picker shows.
+        public LoadingController Start()
+        {
+            GameScene.Load();
+            LoadingController loading = GameObject.Find("UI Root/Loading").GetComponent<LoadingController>();
+            Assert.True(Wait(() => loading.m_obj_server.activeSelf));
+            loading.m_button_start.Click();
+            Assert.True(Wait(() => loading == null || loading.ObjLoginSelf.activeSelf));
+            return loading;
+        }
+
+        // Plays as a guest until the loading screen closes over the player's town.
+        public Town StartToTown()
+        {
+            LoadingController loading = Start();
+            if (loading != null)
+            {
+                loading.m_button_guest.Click();
+            }
+            Assert.True(Wait(() => loading == null));
+            return GameApp.GameWorld.PlayerTown;
+        }
+
+        // The game without its loading screen, connected to the server stand-in.
+        public void Connect()
+        {
+            GameScene.Load();
+            UnityEngine.Object.Destroy(GameObject.Find("UI Root/Loading"));
+            EngineHost.Frame();
+            CommonSettings.IP = "127.0.0.1";
+            CommonSettings.Port = Server.Port;
+            GameApp.msInstance.ConnectServer();
+            Assert.True(Wait(() => GameApp.Client.IsConnected() && Server.ClientCount == 1));
+        }
+    }
+}
