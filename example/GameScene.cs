@@ -34,10 +34,14 @@ public static class GameScene
                 {
                     GameObject panel = Child(panelRoot, value.ToString());
                     panel.SetActive(false);
-                    panel.AddComponent(controller);
+                    Component component = panel.AddComponent(controller);
                     if (value == EUiPanel.MainMenu)
                     {
                         Child(panel, "GM").AddComponent<GMController>();
+                    }
+                    if (component is CurtainController curtain)
+                    {
+                        curtain.TipsKeys.Add("Curtain_Tips_1");
                     }
                 }
             }

@@ -45,7 +45,7 @@ namespace UnityEngine
             {
                 build();
                 foreach (Component c in Scene.Deferred.ToArray())
-                    if (!c.mDestroyed && !(c is Transform)) FillPlaceholders(c, 0);
+                    if (!c.mDestroyed && !(c is Transform)) FillPlaceholders(c, new List<Type>());
             }
             finally
             {
@@ -67,9 +67,12 @@ namespace UnityEngine
 
         const BindingFlags Fields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 
-        static void FillPlaceholders(Component c, int depth)
+        // Placeholders of the game's own scripts are filled in turn (rows inside lists inside panels),
+        // down to a type that already stands above them, which ends a cycle.
+        static void FillPlaceholders(Component c, List<Type> above)
         {
-            if (depth >= 2 || c.GetType().Assembly == typeof(EngineHost).Assembly) return;
+            if (c.GetType().Assembly == typeof(EngineHost).Assembly || above.Contains(c.GetType()) || above.Count >= 6) return;
+            above.Add(c.GetType());
             for (Type t = c.GetType(); t != null && t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType)
             {
                 foreach (FieldInfo f in t.GetFields(Fields))
@@ -88,7 +91,7 @@ namespace UnityEngine
                         if (concrete == null) continue;
                         Component added = Placeholder(c, f.Name).AddComponent(concrete);
                         f.SetValue(c, added);
-                        if (added != null) FillPlaceholders(added, depth + 1);
+                        if (added != null) FillPlaceholders(added, above);
                     }
                     else if (ft.IsArray && IsSceneType(ft.GetElementType()))
                         f.SetValue(c, Array.CreateInstance(ft.GetElementType(), 0));
@@ -96,6 +99,7 @@ namespace UnityEngine
                         f.SetValue(c, Activator.CreateInstance(ft));
                 }
             }
+            above.RemoveAt(above.Count - 1);
         }
 
         static bool IsSceneType(Type t) { return t == typeof(GameObject) || typeof(Component).IsAssignableFrom(t); }
