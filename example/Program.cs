@@ -20,15 +20,16 @@ public static class Program
             GameScene.Load();
             LoadingController loading = GameScene.UiRoot.transform.Find("Loading").GetComponent<LoadingController>();
 
-            EngineHost.RunUntil(() => loading.m_button_start.gameObject.activeInHierarchy && GameApp.ResLoader.Progress == 1f, 300);
+            // Network replies come on their own thread: short frames until they are in.
+            EngineHost.RunUntil(() => loading.m_obj_server.activeSelf, 200000, 0.0005f);
             loading.m_button_start.Click();
-            EngineHost.RunUntil(() => loading.ObjLoginSelf.activeSelf || TownLoaded(), 300);
-            if (!TownLoaded() && loading.ObjLoginSelf.activeSelf)
+            EngineHost.RunUntil(() => loading == null || loading.ObjLoginSelf.activeSelf, 200000, 0.0005f);
+            if (loading != null && loading.ObjLoginSelf.activeSelf)
             {
                 Debug.Log("Example: no saved account, playing as a guest");
                 loading.m_button_guest.Click();
             }
-            bool loaded = EngineHost.RunUntil(TownLoaded, 600);
+            bool loaded = EngineHost.RunUntil(() => loading == null, 200000, 0.0005f) && TownLoaded();
             EngineHost.Frames(30);
 
             if (!loaded)
