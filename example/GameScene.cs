@@ -35,9 +35,13 @@ public static class GameScene
                     GameObject panel = Child(panelRoot, value.ToString());
                     panel.SetActive(false);
                     Component component = panel.AddComponent(controller);
-                    if (value == EUiPanel.MainMenu)
+                    if (component is MainMenuController menu)
                     {
                         Child(panel, "GM").AddComponent<GMController>();
+                        // The count of new things sits on its badge, which hides when there are none.
+                        GameObject badge = Child(panel, "NewBadge");
+                        badge.AddComponent<UISprite>();
+                        menu.NewValue = Child(badge, "NewValue").AddComponent<UILabel>();
                     }
                     if (component is CurtainController curtain)
                     {

@@ -279,7 +279,6 @@ public class BattleSystem : KernelSystem
             settlement.IsQuit = mContext.VoluntarilyQuit;
             settlement.LoadReplay().ReplayInfo = mRecorder.GetRecord();
         }
-        mContext.IsStarted = false;
         GameApp.NormalSpeed();
     }
 

@@ -113,5 +113,167 @@ namespace Game.Tests
 
             Assert.True(shield.EffectShield.activeSelf);
         }
+
+        // Starts a live battle of the player's town, with no defending buildings.
+        private Town LiveBattle()
+        {
+            Town town = LogIn();
+            GameApp.BattleSystem.EnterBattle(town, null, new BattleSettlement(EBattleType.Pve), null);
+            return town;
+        }
+
+        // A live monster of a side at x, its AI off so only the skills move it.
+        private static Monster Spawn(int templateId, BattleUnitSide side, float x)
+        {
+            Monster monster = Monster.Create(templateId, side, 0, 0, 0, 0, 1, null, false, false, false, true, false);
+            monster.transform.position = new Vector3(x, 0f, 0f);
+            monster.GetComponent<AIAgent>().enabled = false;
+            return monster;
+        }
+
+        [Fact]
+        public void PlaybackPlaysMagicAttacksMovesDamageDeathsBuffsAndStun()
+        {
+            Town town = LogIn();
+            BattlePlayer player = GameApp.BattleSystem.Player;
+            Recorder recorder = new Recorder();
+            recorder.Start();
+            recorder.Record_EnterBattle(EBattleType.Replay, BattleSystem.TownTable(town));
+            recorder.Record_BuildingTech(new Dictionary<int, TechTemplate> { { 7, TechTemplate.GetTemplate(5) } });
+            recorder.Record_CreateMonster(0, false, 1, 100, 11, 40, BattleUnitSide.SideB, false, false, 0, 0);
+            recorder.Record_CreateMonster(0, false, 1, 100, 11, 41, BattleUnitSide.SideA, false, false, 0, 0);
+            recorder.Update(0.5f);
+            recorder.Record_BuffAdd(true, 1, new List<KeyValuePair<EHeroType, int>> { new KeyValuePair<EHeroType, int>(EHeroType.Duke, 1) });
+            recorder.Record('3', Coding.To64Coding(1, 2) + Coding.To64Coding(150, 4) + Coding.To64Coding(250, 4) + "1");
+            recorder.Record('5', Coding.To64Coding(40, 2) + Coding.To64Coding(41, 1) + Coding.To64Coding(1));
+            recorder.Update(0.5f);
+            recorder.Record('6', Coding.To64Coding(40, 2) + Coding.To64Coding(150, 3) + Coding.To64Coding(250, 3) + Coding.To64Coding(0, 3));
+            recorder.Record('4', Coding.To64Coding(40, 2) + Coding.To64Coding(41, 2) + Coding.To64Coding(1, 2));
+            recorder.Record('7', Coding.To64Coding(41, 2) + Coding.To64Coding(30));
+            recorder.Record('o', Coding.To64Coding(41, 2) + Coding.To64Coding(7));
+            recorder.Update(0.5f);
+            recorder.Record('8', Coding.To64Coding(40, 2) + Coding.To64Coding(0, 1) + Coding.To64Coding(5));
+
+            GameObject dizzy = new GameObject("Dizzy");
+            dizzy.AddComponent<Animation>();
+            dizzy.SetActive(false);
+            Resources.Provide("Effect/Prefabs/Tech/Dizzy", dizzy);
+            Assert.True(player.Begin(recorder.GetRecord()));
+            EngineHost.Frames(8, 0.1f);
+            Monster attacker = player.SelectActor<Monster>(40);
+            AttackTarget target = player.SelectActor<AttackTarget>(41);
+            Assert.Contains(PassiveSkillTemplate.GetTemplate(1), BufferManager.GetInstance().AttackBuffList);
+            Assert.Contains(BattleUnit.Instances, u => u.Type == BattleUnitType.Magic && u.transform.position.x == 1.5f);
+            Assert.Equal(1, attacker.GetComponent<MovementAgent>().AttackTemplateId);
+            EngineHost.Frames(5, 0.1f);
+            Assert.False(attacker.GetComponent<MovementAgent>().IsMoving);
+            Assert.Equal(new Vector3(1.5f, 2.5f, 0f), attacker.transform.position);
+            Assert.Equal(target.HealthMax - 30f, target.Health);
+            Assert.Single(target.GetComponents<LifeTimeBuff>(), b => b.BuffType == ELifeTimeBuff.Stun);
+            Assert.True(attacker.GetComponent<AttackTarget>().Health > 0f);
+            EngineHost.Frames(6, 0.1f);
+            Assert.True(attacker.GetComponent<AttackTarget>().Health <= 0f);
+            Assert.Empty(EngineHost.Exceptions);
+        }
+
+        [Fact]
+        public void ReplaySpeedScalesThePlaybackClock()
+        {
+            Town town = LogIn();
+            BattlePlayer player = GameApp.BattleSystem.Player;
+            Recorder recorder = new Recorder();
+            recorder.Start();
+            recorder.Record_EnterBattle(EBattleType.Replay, BattleSystem.TownTable(town));
+            recorder.Update(1f);
+            recorder.Record_CreateMonster(0, false, 1, 100, 11, 40, BattleUnitSide.SideB, false, false, 0, 0);
+            Assert.True(player.Begin(recorder.GetRecord()));
+            EngineHost.Frame(0.1f);
+
+            player.ReplayPlaySpeed(SpeedEnum.Double);
+            Assert.Equal(2f, Time.timeScale);
+            EngineHost.Frames(5, 0.1f);
+            Assert.NotNull(player.SelectActor<Monster>(40));
+            player.ReplayPlaySpeed(SpeedEnum.Normal);
+            Assert.Equal(1f, Time.timeScale);
+        }
+
+        [Fact]
+        public void LavaTauntsOnlyMonstersItMayPullRaisesItsDefenceAndChargesAgain()
+        {
+            LiveBattle();
+            Monster lava = Spawn(1081, BattleUnitSide.SideA, 0f);
+            Monster near = Spawn(11, BattleUnitSide.SideB, 2f);
+            Monster shaman = Spawn(11, BattleUnitSide.SideB, 3f);
+            shaman.Template = (MonsterTemplate)Activator.CreateInstance(typeof(MonsterTemplate), System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance,
+                null, new object[] { 41, (int)EMonsterType.Shaman, 1, 4, "Monster/Shaman", 1 }, null);
+            Monster far = Spawn(11, BattleUnitSide.SideB, 40f);
+            Monster ally = Spawn(11, BattleUnitSide.SideA, 1f);
+            AttackTarget hero = lava.GetComponent<AttackTarget>();
+
+            Assert.IsType<HeroAttackLava>(GameApp.BattleSystem.CreatHeroSkill(EHeroType.Lava, lava.BattleUnitComp.InstanceId));
+            Assert.Equal(0f, hero.Energy);
+            EngineHost.Frames(13, 0.1f);
+            Assert.Same(hero, near.GetComponent<AIAgent>().AttackTargets[0]);
+            Assert.DoesNotContain(hero, shaman.GetComponent<AIAgent>().AttackTargets);
+            Assert.DoesNotContain(hero, far.GetComponent<AIAgent>().AttackTargets);
+            Assert.DoesNotContain(hero, ally.GetComponent<AIAgent>().AttackTargets);
+            Assert.Equal(12f + 50f, hero.PhysicalDefense);
+            EngineHost.Frames(30, 0.1f);
+            Assert.Equal(12f, hero.PhysicalDefense);
+            Assert.True(near.GetComponent<AttackTarget>().Health < 100f);
+            Assert.Equal(100f, far.GetComponent<AttackTarget>().Health);
+            Assert.Equal(100f, ally.GetComponent<AttackTarget>().Health);
+            Assert.True(EngineHost.RunUntil(() => hero.Energy >= 1f, 120, 0.1f));
+        }
+
+        [Theory]
+        [InlineData(1031, EHeroType.MK2)]
+        [InlineData(1041, EHeroType.Teddy)]
+        public void EachMissileHitsItsOwnTargetAndQuitOnlyClearsTheList(int heroTemplate, EHeroType heroType)
+        {
+            LiveBattle();
+            UnityEngine.Random.InitState(3);
+            Monster hero = Spawn(heroTemplate, BattleUnitSide.SideA, 0f);
+            AttackTarget near = Spawn(11, BattleUnitSide.SideB, 0.5f).GetComponent<AttackTarget>();
+            AttackTarget far = Spawn(11, BattleUnitSide.SideB, 7.9f).GetComponent<AttackTarget>();
+            near.HealthMax = near.Health = far.HealthMax = far.Health = 10000f;
+            dynamic skill = GameApp.BattleSystem.CreatHeroSkill(heroType, hero.BattleUnitComp.InstanceId);
+            Assert.True(EngineHost.RunUntil(() => GameApp.BattleSystem.Recorder.GetFrames().Exists(f => f[0] == 'd'), 200, 0.02f));
+            EngineHost.Frames(60, 0.02f);
+            string ids = GameApp.BattleSystem.Recorder.GetFrames().Find(f => f[0] == 'd').Substring(4);
+            int nearId = near.GetComponent<BattleUnit>().InstanceId;
+            int nearHits = Enumerable.Range(0, ids.Length / 2).Count(i => Coding.To10Coding(ids.Substring(i * 2, 2)) == nearId);
+            int farHits = ids.Length / 2 - nearHits;
+            Assert.True(nearHits > 0 && farHits > 0, ids);
+            Assert.Equal((10000f - near.Health) * farHits, (10000f - far.Health) * nearHits, 2);
+            Assert.Empty((List<BattleUnit>)skill.targets);
+
+            GameApp.BattleSystem.CreatHeroSkill(heroType, hero.BattleUnitComp.InstanceId);
+            Assert.True(EngineHost.RunUntil(() => ((List<BattleUnit>)skill.targets).Count > 0, 200, 0.02f));
+            GameApp.BattleSystem.Context.VoluntarilyQuit = true;
+            EngineHost.Frame(0.02f);
+            Assert.Empty((List<BattleUnit>)skill.targets);
+            Assert.NotNull(near.GetComponent<BattleUnit>());
+            Assert.NotNull(far.GetComponent<BattleUnit>());
+        }
+
+        [Fact]
+        public void MedusaStonesAndHurtsEnemiesInRangeOnly()
+        {
+            LiveBattle();
+            Monster medusa = Spawn(1271, BattleUnitSide.SideA, 0f);
+            AttackTarget near = Spawn(11, BattleUnitSide.SideB, 3f).GetComponent<AttackTarget>();
+            AttackTarget far = Spawn(11, BattleUnitSide.SideB, 40f).GetComponent<AttackTarget>();
+            AttackTarget ally = Spawn(11, BattleUnitSide.SideA, 2f).GetComponent<AttackTarget>();
+            near.HealthMax = near.Health = 1000f;
+
+            GameApp.BattleSystem.CreatHeroSkill(EHeroType.Medusa, medusa.BattleUnitComp.InstanceId);
+            EngineHost.Frames(13, 0.1f);
+            Assert.Contains(near.GetComponents<LifeTimeBuff>(), b => b.BuffType == ELifeTimeBuff.Stone);
+            Assert.True(near.Health < 1000f);
+            Assert.Empty(far.GetComponents<LifeTimeBuff>());
+            Assert.Empty(ally.GetComponents<LifeTimeBuff>());
+            Assert.Equal(100f, far.Health);
+        }
     }
 }

@@ -1,4 +1,5 @@
-// Stand-in for UnityEngine's Resources: text and images come from the game's Resources folder when present; any other art is a blank placeholder.
+// Stand-in for UnityEngine's Resources: text and images come from the game's Resources folder when present; art the scene layout provides
+// (Resources.Provide) comes back as given; any other art is a blank placeholder.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -9,6 +10,7 @@ namespace UnityEngine
     {
         static readonly Dictionary<string, Object> msCache = new Dictionary<string, Object>();
         static readonly Dictionary<string, GameObject> msPrefabs = new Dictionary<string, GameObject>();
+        static readonly Dictionary<string, Object> msProvided = new Dictionary<string, Object>();
 
         static readonly HashSet<string> msImageExtensions = new HashSet<string>(StringComparer.OrdinalIgnoreCase) { ".png", ".jpg", ".jpeg", ".tga", ".psd" };
 
@@ -16,6 +18,24 @@ namespace UnityEngine
         {
             msCache.Clear();
             msPrefabs.Clear();
+            msProvided.Clear();
+        }
+
+        /// <summary>
+        /// Gives the asset that Load returns for the path (until EngineHost.Reset), for art the stand-in has no file for.
+        /// A scene root object given here leaves the scene and becomes a prefab, as a loaded one is.
+        /// </summary>
+        public static void Provide(string path, Object asset)
+        {
+            msProvided[path] = asset;
+            GameObject go = asset as GameObject;
+            if (go != null && go.transform.parent == null && !go.mIsAsset)
+            {
+                bool wasActive = go.activeInHierarchy;
+                Scene.Roots.Remove(go);
+                go.mIsAsset = true;
+                if (wasActive) Scene.RefreshTree(go);
+            }
         }
 
         public static Object Load(string path) { return Load(path, typeof(Object)); }
@@ -26,6 +46,13 @@ namespace UnityEngine
         {
             if (path == null) return null;
             Type type = systemTypeInstance ?? typeof(Object);
+            Object given;
+            if (msProvided.TryGetValue(path, out given) && given)
+            {
+                if (type.IsInstanceOfType(given)) return given;
+                GameObject owner = given as GameObject;
+                return owner != null && typeof(Component).IsAssignableFrom(type) ? owner.GetComponent(type) : null;
+            }
             string key = type.FullName + ":" + path;
             Object cached;
             if (msCache.TryGetValue(key, out cached) && cached) return cached;
