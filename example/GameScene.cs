@@ -42,6 +42,17 @@ public static class GameScene
                         GameObject badge = Child(panel, "NewBadge");
                         badge.AddComponent<UISprite>();
                         menu.NewValue = Child(badge, "NewValue").AddComponent<UILabel>();
+                        // Each resource figure counts up inside its bar; the event picture is a button.
+                        menu.CrystalValue = Figure(panel, "CrystalValue");
+                        menu.BloodValue = Figure(panel, "BloodValue");
+                        menu.LabelWhiteIronMineral = Figure(panel, "LabelWhiteIronMineral");
+                        menu.MeatValue = Figure(panel, "MeatValue");
+                        menu.GoldValue = Figure(panel, "GoldValue");
+                        menu.ExpValue = Figure(panel, "ExpValue");
+                        menu.TextureEvent = Child(panel, "TextureEvent").AddComponent<UITexture>();
+                        menu.TextureEvent.gameObject.AddComponent<UIButton>();
+                        menu.Light = Child(panel, "Light");
+                        menu.Light.AddComponent<Animation>();
                     }
                     if (component is CurtainController curtain)
                     {
@@ -68,6 +79,13 @@ public static class GameScene
         GameObject child = new GameObject(name);
         child.transform.parent = parent.transform;
         return child;
+    }
+
+    private static UILabel Figure(GameObject panel, string name)
+    {
+        GameObject bar = Child(panel, name + "Bar");
+        bar.AddComponent<NumberTrance>();
+        return Child(bar, name).AddComponent<UILabel>();
     }
 
     // The controller class of a panel is named after it; the guild info panel's class is spelled
