@@ -14,6 +14,12 @@ public static class GameScene
 
     public static void Load()
     {
+        // The project's user layers: buildings answer taps on layer 8.
+        string[] layers = { "Facility", "VIP", "Bean", "BlackMarket", "Champion", "Dragon", "PVE" };
+        for (int i = 0; i < layers.Length; i++)
+        {
+            LayerMask.SetName(8 + i, layers[i]);
+        }
         EngineHost.LoadScene(() =>
         {
             // GameApp comes first, so its Start initialises the systems before the screens start.
@@ -70,7 +76,20 @@ public static class GameScene
 
             GameObject mainCamera = new GameObject("Main Camera");
             mainCamera.tag = "MainCamera";
-            mainCamera.AddComponent<Camera>();
+            // The town camera zooms by its orthographic size.
+            mainCamera.AddComponent<Camera>().orthographic = true;
+
+            // Art the engine stand-in has no file for: the free-room hint plays an Animator; the
+            // range indicator has its rings.
+            GameObject freeRoomHint = new GameObject("Latticegow2");
+            freeRoomHint.AddComponent<Animator>();
+            Resources.Provide("Effect/Prefabs/Latticegow2", freeRoomHint);
+            GameObject range = new GameObject("Facilityrange");
+            foreach (string ring in new[] { "Facilityrange2", "Facilityrange3" })
+            {
+                Child(range, ring).SetActive(false);
+            }
+            Resources.Provide("Effect/Prefabs/Facilityrange", range);
         });
     }
 

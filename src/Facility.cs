@@ -87,6 +87,11 @@ public class Facility
             mGameObject.transform.parent = parent;
         }
         SetPosition(GridManager.RoomPosition(mLocationRows, mLocationColumns));
+        // The building answers taps over the rooms it covers, on the facility layer.
+        BoxCollider box = mGameObject.AddComponent<BoxCollider>();
+        box.size = new Vector3(GridManager.Width * mFacilityTemplate.Tile, GridManager.Height, 1f);
+        box.center = box.size * 0.5f;
+        mGameObject.layer = LayerMask.NameToLayer("Facility");
         BattleUnit.AttachToFacility(this, mGameObject);
         return mGameObject;
     }

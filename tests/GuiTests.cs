@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using SprotoType;
 using UnityEngine;
@@ -25,6 +26,7 @@ namespace Game.Tests
             GameScene.Load();
             EngineHost.Frames(2);
             PlainPanels("Arrows", "BuildFunction", "BuildOKorNo");
+            ProvideArt();
             GameApp.msInstance.InitTemplateConfig();
             using (GameServer server = new GameServer(0))
             {
@@ -36,8 +38,41 @@ namespace Game.Tests
             LocalSaved.Instance.MagicRoomClick = 0;
             LocalSaved.Instance.LaboratoryClick = 0;
             LocalSaved.Instance.GuidePve = 0;
+            Camera.main.orthographic = true;
+            GameGui.SetDefaultCameraPosition(GameApp.GameWorld.PlayerTown.PalaceLevel);
             return GameApp.GameWorld.PlayerTown;
         }
+
+        // The game takes layer 8 as the Facility layer; the stand-in numbers layers as first asked.
+        private static readonly int FacilityLayer;
+        static GuiTests() { FacilityLayer = LayerMask.NameToLayer("Facility"); }
+
+        // Art the engine stand-in lacks, given as the scene layout gives it (and a building's hit box).
+        private static void ProvideArt()
+        {
+            GameObject hint = new GameObject("Latticegow2");
+            hint.AddComponent<Animator>();
+            Resources.Provide("Effect/Prefabs/Latticegow2", hint);
+            GameObject range = new GameObject("Facilityrange");
+            foreach (string ring in new[] { "Facilityrange2", "Facilityrange3" })
+            {
+                GameObject child = new GameObject(ring);
+                child.transform.parent = range.transform;
+                child.SetActive(false);
+            }
+            Resources.Provide("Effect/Prefabs/Facilityrange", range);
+        }
+
+        private static Facility HitBox(Facility f)
+        {
+            BoxCollider box = f.GameObject.AddComponent<BoxCollider>();
+            box.size = new Vector3(GridManager.Width * f.FacilityTemplate.Tile, GridManager.Height, 1f);
+            box.center = box.size * 0.5f;
+            f.GameObject.layer = FacilityLayer;
+            return f;
+        }
+
+        private static void Tap(Vector3 at) { Drag(at, at); }
 
         private static GameObject Child(string parentPath, string name)
         {
@@ -46,18 +81,14 @@ namespace Game.Tests
             return go;
         }
 
-        // Builds the objects along a path under UI Root that do not exist yet.
+        // The objects along a path under UI Root, made where missing.
         private static GameObject Nested(string path)
         {
             Transform parent = GameObject.Find("UI Root").transform;
             foreach (string name in path.Split('/'))
             {
-                Transform next = parent.Find(name);
-                if (next == null)
-                {
-                    next = new GameObject(name).transform;
-                    next.parent = parent;
-                }
+                Transform next = parent.Find(name) ?? new GameObject(name).transform;
+                next.parent = parent;
                 parent = next;
             }
             return parent.gameObject;
@@ -208,69 +239,47 @@ namespace Game.Tests
             Input.SetMouseScroll(new Vector2(0f, 100f));
             EngineHost.Frame();
             Assert.Equal(25f, Camera.main.orthographicSize);
-            Input.SetMouseScroll(Vector2.zero);
-            EngineHost.Frame();
             Assert.Empty(EngineHost.Exceptions);
         }
 
-        private static Facility Worker(Town town)
-        {
-            foreach (Facility f in town.Facilities.Values)
-            {
-                if (f.FacilityTemplate.BuildType == EBuildingType.Worker) { return f; }
-            }
-            return null;
-        }
+        private static Facility Worker(Town town) { return town.Facilities.Values.First(f => f.FacilityTemplate.BuildType == EBuildingType.Worker); }
 
         private static Vector3 ScreenOf(int rows, int columns)
         {
             return Camera.main.WorldToScreenPoint(new Vector3(columns * GridManager.Width + 1f, rows * GridManager.Height + 1f, 0f));
         }
 
-        // A press that starts on the chosen building drags it (the engine stand-in's rays hit nothing,
-        // so the press is marked as on the building the way OnPressDown marks it).
-        private static void DragChosen(Vector3 to)
-        {
-            Input.SetMouse(to + new Vector3(40f, 40f, 0f), 0, true);
-            Input.SetMouseButton(0, true);
-            EngineHost.Frame();
-            Gui.MoveType = EMoveType.Facility;
-            Input.SetMouse(to);
-            EngineHost.Frame();
-            Input.SetMouseButton(0, false);
-            Input.SetMouse(to, 0, false);
-            EngineHost.Frame();
-        }
+        private static Vector3 ScreenOf(Facility f) { return ScreenOf(f.LocationRows, f.LocationColumns); }
 
         [Fact]
-        public void ChosenBuildingDragsToAFreePlaceAndIsRefusedOnAnother()
+        public void TappedBuildingDragsToAFreePlaceAndIsRefusedOnAnother()
         {
             Town town = LoadTown();
-            Facility worker = Worker(town);
-            Facility palace = town.Palace;
+            Facility worker = HitBox(Worker(town));
             FacilityLocation free = null;
             for (int r = 0; r < town.RowsNumber && free == null; r++)
                 for (int c = 0; c < town.ColumnsNumber && free == null; c++)
                     if (r != worker.LocationRows && town.IsCanMoveToNewLocation(worker, new FacilityLocation(r, c))) { free = new FacilityLocation(r, c); }
             Assert.NotNull(free);
 
-            Gui.SetCholiseFacilityActive(worker);
+            Tap(ScreenOf(worker));
             Assert.Same(worker, Gui.ChoisedFacility);
             Assert.True(Gui.GetUI(EUiPanel.Arrows).IsOpen);
-            DragChosen(ScreenOf(free.Rows, free.Columns));
+            Drag(ScreenOf(worker), ScreenOf(free.Rows, free.Columns));
             Assert.True(Gui.IsCanMoveNow);
             Gui.OnSaveFacilityNewLocation();
             Assert.Equal(free.Rows, worker.LocationRows);
             Assert.Equal(free.Columns, worker.LocationColumns);
             Assert.Null(Gui.ChoisedFacility);
 
-            Gui.SetCholiseFacilityActive(worker);
-            DragChosen(ScreenOf(palace.LocationRows, palace.LocationColumns));
+            Tap(ScreenOf(worker));
+            Drag(ScreenOf(worker), ScreenOf(town.Palace));
             Assert.False(Gui.IsCanMoveNow);
-            Assert.Equal(palace.LocationRows, Gui.ChoisedLocation.Rows);
-            Gui.OnSaveFacilityNewLocation();
+            Assert.Equal(town.Palace.LocationRows, Gui.ChoisedLocation.Rows);
+            Tap(ScreenOf(town.RowsNumber + 5, 0));
             Assert.Equal(free.Rows, worker.LocationRows);
             Assert.Equal(free.Columns, worker.LocationColumns);
+            Assert.Null(Gui.ChoisedFacility);
             Assert.False(Gui.GetUI(EUiPanel.Arrows).IsOpen);
             Assert.Empty(EngineHost.Exceptions);
         }
@@ -280,7 +289,6 @@ namespace Game.Tests
         {
             Town town = LoadTown();
             Building added = town.AddBuilding(Worker(town).FacilityTemplate);
-            Assert.NotNull(added);
             Gui.SetVirtualBuildingToChoiseFacility(added);
             Assert.True(Gui.IsBuild);
             Assert.True(Gui.GetUI(EUiPanel.BuildOKorNo).IsOpen);
@@ -292,10 +300,13 @@ namespace Game.Tests
             FormationController formation = (FormationController)Gui.GetUI(EUiPanel.Formation);
             formation.State = FormationController.EFormationState.Edit;
             Assert.True(Gui.IsEdit);
-            Facility worker = Worker(town);
+            Facility worker = HitBox(Worker(town));
             int rows = worker.LocationRows;
-            Gui.SetCholiseFacilityActive(worker);
-            Gui.OnSaveFacilityNewLocation();
+            EngineHost.Frames(20);
+            Tap(ScreenOf(worker));
+            Assert.True(Gui.GetUI(EUiPanel.Arrows).IsOpen);
+            Assert.False(Gui.GetUI(EUiPanel.BuildFunction).IsOpen);
+            Tap(ScreenOf(town.RowsNumber + 5, 0));
             Assert.Equal(rows, worker.LocationRows);
             Assert.Null(Gui.ChoisedFacility);
             formation.State = FormationController.EFormationState.Normal;
@@ -303,18 +314,48 @@ namespace Game.Tests
             Assert.Empty(EngineHost.Exceptions);
         }
 
-        [Fact(Skip = "The free-room hint prefab Effect/Prefabs/Latticegow2 loads as a blank placeholder without the Animator that ShowFreeRooms reads.")]
-        public void TapOnEmptyGroundWithABuildingChosenShowsTheFreeRooms()
+        [Fact]
+        public void TapOnEmptyGroundWithABuildingChosenShowsTheFreeRoomsForOnePlay()
         {
             Town town = LoadTown();
-            Gui.SetCholiseFacilityActive(Worker(town));
-            Input.SetMouse(new Vector3(10f, 10f, 0f), 0, true);
-            EngineHost.Frame();
-            Input.SetMouse(new Vector3(10f, 10f, 0f), 0, false);
-            EngineHost.Frame();
-            Assert.Null(Gui.ChoisedFacility);
+            int free = town.CanBornRooms(false).Count;
+            Assert.NotEqual(0, free);
+            Facility worker = HitBox(Worker(town));
+            Tap(ScreenOf(worker));
+            Tap(ScreenOf(town.RowsNumber + 5, 0));
+            Assert.Equal(free, GameObject.FindObjectsOfType<Animator>().Length);
+            Assert.False(GameObject.FindObjectsOfType<Animator>()[0].GetBool("IsLoop"));
+
+            Tap(ScreenOf(worker));
+            Tap(ScreenOf(town.RowsNumber + 5, 0));
+            Assert.Equal(free, GameObject.FindObjectsOfType<Animator>().Length);
+            EngineHost.Frames(40, 0.05f);
+            Assert.Empty(GameObject.FindObjectsOfType<Animator>());
             Assert.Empty(EngineHost.Exceptions);
-            Assert.NotNull(GameObject.Find("Latticegow2(Clone)") ?? GameObject.Find("Latticegow2"));
+        }
+
+        [Fact]
+        public void TappedAttackBuildingShowsItsRangeWhichFollowsItAndGoesWithTheChoice()
+        {
+            Town town = LoadTown();
+            string sheet = File.ReadAllText(Path.Combine(EngineHost.ResourcesPath, "GameConfig/FacilityTemplate.datasheet"));
+            FacilityTemplate.msInstance.LoadDataSheet(sheet.TrimEnd() + "\n2201\tCannon\tBuilding_Cannon\tCannon\t22\t1\t1\t1\t1\tfalse\tfalse\ttrue\ttrue\t0\t0\t0\t0\t20\t5\t2");
+            Facility cannon = HitBox(town.AddBuilding(FacilityTemplate.GetTemplate(2201)));
+            Tap(ScreenOf(cannon));
+            Transform range = GameObject.Find("Facilityrange").transform, outer = range.Find("Facilityrange2"), inner = range.Find("Facilityrange3");
+            Assert.Equal((Vector2)cannon.GameObject.transform.position + new Vector2(0f, 4f), (Vector2)range.position);
+            Assert.True(outer.gameObject.activeSelf && inner.gameObject.activeSelf);
+            Assert.Equal(new Vector3(4f, 4f, 4f), outer.localScale);
+            Assert.Equal(Vector3.one, inner.localScale);
+
+            int column = cannon.LocationColumns;
+            Drag(ScreenOf(cannon), ScreenOf(cannon.LocationRows, column + 1));
+            Assert.Equal((column + 1) * GridManager.Width, range.position.x);
+
+            Gui.SetCholiseFacilityActive(Worker(town));
+            EngineHost.Frame();
+            Assert.Null(GameObject.Find("Facilityrange"));
+            Assert.Empty(EngineHost.Exceptions);
         }
 
         [Fact]
@@ -368,11 +409,11 @@ namespace Game.Tests
             Assert.Empty(EngineHost.Exceptions);
         }
 
-        // A sequence of the guide's own steps: Save, hide (one path not in the scene), say, click,
-        // move the camera; then a second node that shows again.
-        private static NG.LoadNode Sequence(int loadId)
+        // Starts, from the saved step as a palace upgrade would, a sequence of the guide's own steps:
+        // Save, hide (one path not in the scene), say, click, move the camera; then a node that shows again.
+        private static void StartSequence(int savedStep)
         {
-            NG.LoadNode load = new NG.LoadNode { LoadId = loadId, LoadType = NG.LoadType.PalaceLevel, BuildingType = EBuildingType.Palace, BuldingLevel = 99 };
+            NG.LoadNode load = new NG.LoadNode { LoadId = 50, LoadType = NG.LoadType.PalaceLevel, BuildingType = EBuildingType.Palace, BuldingLevel = 99 };
             NG.Node first = new NG.Node();
             first.Add(NG.NodeChild.Save());
             first.Add(NG.NodeChild.Hidden(new[] { "UI Root/UIPanel/Story/Target", "UI Root/UIPanel/Nowhere/Ghost" }));
@@ -384,7 +425,11 @@ namespace Game.Tests
             second.Add(NG.NodeChild.Show(new[] { "UI Root/UIPanel/Story/Target" }));
             load.Nodes.Add(first);
             load.Nodes.Add(second);
-            return load;
+            Guide.InitNG();
+            LoadNodes()[50] = load;
+            Gui.ActiveUIPanel = EUiPanel.MainMenu;
+            LocalSaved.Instance.NG = savedStep;
+            Guide.CheckLoadNode(NG.LoadType.PalaceLevel, EBuildingType.Palace, 99);
         }
 
         private static UIButton SequenceScene()
@@ -403,12 +448,7 @@ namespace Game.Tests
             LoadTown();
             UIButton go = SequenceScene();
             GameObject target = GameObject.Find("UI Root/UIPanel/Story/Target");
-            Guide.InitNG();
-            LoadNodes()[50] = Sequence(50);
-            Gui.ActiveUIPanel = EUiPanel.MainMenu;
-            LocalSaved.Instance.NG = 0;
-
-            Guide.CheckLoadNode(NG.LoadType.PalaceLevel, EBuildingType.Palace, 99);
+            StartSequence(0);
             EngineHost.Frames(20);
             Assert.True(NGController.mIsNGing);
             Assert.True(Guide.ObjStory.activeSelf);
@@ -425,7 +465,7 @@ namespace Game.Tests
             Assert.True(target.activeSelf);
             EngineHost.Frames(40);
             Assert.False(NGController.mIsNGing);
-            Assert.False(GameObject.Find("UI Root/UIPanel").transform.Find("Story").gameObject.activeSelf);
+            Assert.False(Guide.ObjStory.activeSelf);
             Assert.Equal(51, LocalSaved.Instance.LNG);
             Assert.Equal(0, LocalSaved.Instance.NG);
             Assert.False(LoadNodes().ContainsKey(50));
@@ -438,12 +478,7 @@ namespace Game.Tests
             LoadTown();
             SequenceScene();
             GameObject target = GameObject.Find("UI Root/UIPanel/Story/Target");
-            Guide.InitNG();
-            LoadNodes()[50] = Sequence(50);
-            Gui.ActiveUIPanel = EUiPanel.MainMenu;
-            LocalSaved.Instance.NG = 1;
-
-            Guide.CheckLoadNode(NG.LoadType.PalaceLevel, EBuildingType.Palace, 99);
+            StartSequence(1);
             EngineHost.Frames(60);
             Assert.True(target.activeSelf);
             Assert.NotEqual("Welcome, lord", Guide.ObjStory.transform.Find("Talk").GetComponent<UILabel>().text);
@@ -517,10 +552,7 @@ namespace Game.Tests
             LoadTown();
             UIButton go = SequenceScene();
             foreach (string name in new[] { "HelpPoint", "HelpArrows", "HelpArrowsAttack" }) { Child("UIPanel/Story", name); }
-            Guide.InitNG();
-            LoadNodes()[50] = Sequence(50);
-            Gui.ActiveUIPanel = EUiPanel.MainMenu;
-            Guide.CheckLoadNode(NG.LoadType.PalaceLevel, EBuildingType.Palace, 99);
+            StartSequence(0);
             EngineHost.Frames(20);
             Assert.True(NGController.mIsNGing);
 
@@ -529,7 +561,7 @@ namespace Game.Tests
             EngineHost.Frames(20);
             Assert.False(NGController.mIsNGing);
             Assert.False(Guide.enabled);
-            Assert.False(GameObject.Find("UI Root/UIPanel").transform.Find("Story").gameObject.activeSelf);
+            Assert.False(Guide.ObjStory.activeSelf);
             Assert.NotEqual(40f, Camera.main.orthographicSize);
             Assert.Equal(9, LocalSaved.Instance.LNG);
             Assert.Equal(0, LocalSaved.Instance.NG);

@@ -28,6 +28,15 @@ namespace UnityEngine
             return msNames.Count - 1;
         }
 
+        /// <summary>Names a user layer, as the project's layer settings do.</summary>
+        public static void SetName(int layer, string layerName)
+        {
+            int old = msNames.IndexOf(layerName);
+            if (old >= 8) msNames[old] = "";
+            while (msNames.Count <= layer) msNames.Add("");
+            msNames[layer] = layerName;
+        }
+
         public static string LayerToName(int layer)
         {
             return layer >= 0 && layer < msNames.Count ? msNames[layer] : "";
