@@ -50,13 +50,14 @@ namespace Game.Tests
             ChallengeWorldBoss boss = GameApp.ActivitiesSystem.ChallengeWorldBoss;
 
             BossNotify.request notice = new BossNotify.request();
-            notice.boss = new BossNotify.Boss { boss_end_ts = 120000, declare_end_ts = 1050000, declare_limit_num = 3, declare_cd_time = 600, fight_cd_time = 300 };
+            notice.boss = new BossNotify.Boss { boss_end_ts = 1100000, declare_end_ts = 1050000, declare_limit_num = 3, declare_cd_time = 600, fight_cd_time = 300 };
             notice.user = new BossNotify.BossUser { score = 100, declare_num = 1, status = 0, fight_last_end_ts = 999900 };
             mServer.Push((int)EServerMsgId.SC_BOSS_NOTIFY, notice);
             Assert.True(EngineHost.RunUntil(() => boss.Score == 100, 20000));
             GameApp.GameSystemTime = 1000000;
             // Last fight ended 100 s ago with a 600 s cooldown.
             Assert.Equal(50000, boss.DeclareEndTimeLeft);
+            Assert.Equal(100000, boss.ActivityEndTimeLeft);
             Assert.Equal(500, boss.DeclareCoolEndTimeLeft);
             Assert.Equal(1, boss.DeclareCount);
 
@@ -85,6 +86,312 @@ namespace Game.Tests
             EngineHost.Frames(20);
             Assert.Equal(125, boss.Score);
             Assert.Empty(EngineHost.Exceptions);
+        }
+
+
+
+        [Fact]
+        public void TownLoadQueriesActivitiesAndAppliesTheDailyState()
+        {
+            using var game = new TestGame();
+            game.Server.SetHandler((int)EServerMsgId.LC_LOAD_ACTIVITY, (b, o) => new LoadActivity.response
+            {
+                share = 2, pvp_share = 1, sign_days = 3, sign_today = 0,
+                continue_sign = new stat.ContinueSign { sign_id = 2, get_id = 1, refresh_time = 0, close = 0 },
+            });
+            game.Server.SetHandler((int)ProtoID.CS_QueryBulletin, (b, o) => new QueryBulletin.response
+            {
+                bulletins = new List<stat.Bulletin> { new stat.Bulletin { id = 7, title = "T", content = "C", start_time = 1, end_time = 2000000000, actids = new List<long> { 5 } } },
+            });
+            game.StartToTown();
+            Assert.True(TestGame.Wait(() => GameApp.ActivitiesSystem.ShareMaxCount == 2 && GameApp.ActivitiesSystem.ActivityInfo != null));
+            Assert.Equal(1, GameApp.ActivitiesSystem.SharePVPBattle);
+            Assert.Equal(4, GameApp.SignSystem.ProcessID);
+            Assert.True(GameApp.SignSystem.CanSign);
+            Assert.True(GameApp.SignSystem.CanSign7Day);
+            Assert.Equal(IconState.Geted, GameApp.SignSystem.SignInfoDic[3].State);
+            Assert.Equal(IconState.GetAble, GameApp.SignSystem.SignInfoDic[4].State);
+            ActivityNotice notice = Assert.Single(GameApp.ActivitiesSystem.ActivityInfo.Data);
+            Assert.Equal("T", notice.Title);
+            // The bulletins go before the activity progress query; welfare is asked once.
+            Assert.True(game.Server.Requests.IndexOf((int)ProtoID.CS_QueryBulletin) < game.Server.Requests.IndexOf((int)ECaslteProtoID.PT_CS_TXPROGRESS));
+            Assert.True(TestGame.Wait(() => game.Count((int)GameApp.EGAME_SC_REQ_WARTAG.REQ_GET_PAYMENT_WELFARE_STATE) >= 1));
+            Assert.Empty(EngineHost.Exceptions);
+        }
+
+        [Fact]
+        public void CityBuffChangeIsAppliedAndConfirmedWithItsSession()
+        {
+            using var game = new TestGame();
+            game.StartToTown();
+            game.Server.Push((int)EServerMsgId.SC_CITYFACTOR_CHANGE_NOTIFY, new CityFactorChangeNotify.request
+            {
+                factors = new town.Factors { session = 42, factor = new town.TownFactor { res_addition = 25, time_cost_discount = 3 } },
+            });
+            Assert.True(TestGame.Wait(() => game.Count((int)ECaslteProtoID.PT_SC_CITYFACTOR_CHANGE_CONFIRM) == 1));
+            ActivityBuff buff = GameApp.ActivitiesSystem.ActivityBuff;
+            Assert.Equal(42, buff.mSessionId);
+            Assert.Equal(0.25f, buff.GetBuffValue(EPlayerBuffType.ResourceAddition) - MonthCardManager.Ins.BuildingProduceRateAddition, 3);
+            Assert.Equal(3f, buff.GetBuffValue(EPlayerBuffType.TimeCistDiscount));
+        }
+
+        [Fact]
+        public void ShareRewardsCrystalCountsDownAndIsRefusedWhenSpent()
+        {
+            using var game = new TestGame();
+            Town town = game.StartToTown();
+            EChannelType channel = CommonSettings.ServerType;
+            CommonSettings.ServerType = EChannelType.Android_Google_Kakao + 1000;
+            try
+            {
+                GameApp.ActivitiesSystem.ShareMaxCount = 1;
+                int crystal = town.CrystalNumber;
+                int results = 0;
+                GameApp.ActivitiesSystem.Share((EShareType)2, "", ok => results++);
+                Assert.Equal(crystal + 10, town.CrystalNumber);
+                Assert.Equal(0, GameApp.ActivitiesSystem.ShareMaxCount);
+                Assert.True(TestGame.Wait(() => game.Count((int)ECaslteProtoID.PT_CS_REWARD_SHARE) == 1));
+                // Spent: nothing is paid, sent or called back.
+                GameApp.ActivitiesSystem.Share((EShareType)2, "", ok => results++);
+                EngineHost.Frames(5);
+                Assert.Equal(1, results);
+                Assert.Equal(crystal + 10, town.CrystalNumber);
+                Assert.Equal(1, game.Count((int)ECaslteProtoID.PT_CS_REWARD_SHARE));
+            }
+            finally
+            {
+                CommonSettings.ServerType = channel;
+            }
+        }
+
+
+        [Fact]
+        public void ThirtyDaySignInClaimsTodayOnceAndRefusesASecondClaim()
+        {
+            using var game = new TestGame();
+            game.Server.SetHandler((int)EServerMsgId.LC_LOAD_ACTIVITY, (b, o) => new LoadActivity.response { sign_days = 0, sign_today = 0 });
+            game.StartToTown();
+            Assert.True(TestGame.Wait(() => GameApp.SignSystem.SignInfoDic.Count == SignSystem.SignDays));
+            DailyCheckInController panel = (DailyCheckInController)GameApp.GameGui.GetUI(EUiPanel.DailyCheckIn);
+            // The guide keeps the panel container hidden over the new town: the calendar opens beside it.
+            panel.transform.parent = GameObject.Find("UI Root").transform;
+            // Builds the 30 days and opens the calendar since today is claimable.
+            panel.InitShowRewardInfo();
+            EngineHost.Frames(2);
+            Assert.True(panel.gameObject.activeInHierarchy);
+            Assert.Equal(SignSystem.SignDays, panel.DailyRewardInfoList.Count);
+            panel.ButtonGet.Click();
+            Assert.True(TestGame.Wait(() => game.Count(304) == 1));
+            Assert.Equal(2, GameApp.SignSystem.ProcessID);
+            Assert.Equal(IconState.Geted, GameApp.SignSystem.SignInfoDic[1].State);
+            Assert.Equal(IconState.GetAble, GameApp.SignSystem.SignInfoDic[2].State);
+            Assert.True(GameApp.SignSystem.CountDownTime > 0);
+            // Today is claimed: a second tap is refused.
+            panel.ButtonGet.Click();
+            EngineHost.Frames(5);
+            Assert.Equal(1, game.Count(304));
+            Assert.Equal(2, GameApp.SignSystem.ProcessID);
+            Assert.DoesNotContain(EngineHost.Exceptions, e => e.ToString().Contains("DailyCheckIn"));
+        }
+
+        [Fact]
+        public void DailyQuestsRefreshProgressAndClaimTiers()
+        {
+            using var game = new TestGame();
+            Town town = game.StartToTown();
+            town.Palace.FinishUpgrade();
+            Assert.Equal(3, town.PalaceLevel);
+            game.Server.Push((int)EServerMsgId.SC_DAILY_TASK_NOTIFY, new DailyTaskNotify.request
+            {
+                tid = 9, share = 3,
+                daily_quests = new stat.DailyQuests { refresh_time = 100, quests = new List<long> { 1, 2, 3, 4 }, status = "" },
+                continue_sign = new stat.ContinueSign { sign_id = 0, get_id = 0, refresh_time = GameApp.GameSystemTime },
+            });
+            Assert.True(TestGame.Wait(() => game.Count(309) == 1));
+            DailyQuestSystem quests = GameApp.DailyQuestSystem;
+            Assert.Equal(4, quests.DailyQuestList.Count);
+            Assert.Equal(3, GameApp.ActivitiesSystem.ShareMaxCount);
+            Assert.Equal(EDailyQuestState.UnFinish, quests.Reward_1.State);
+
+            // Progress: a wrong unit counts nothing, the target caps the value.
+            quests.AddPoint(ETaskType.CollectResource, 2, 5000);
+            Assert.Equal(0, quests.DailyQuestList[1].mValue);
+            quests.AddPoint(ETaskType.CollectResource, 1, 5000);
+            Assert.True(quests.DailyQuestList[1].mIsFinish);
+            Assert.Equal(EDailyQuestState.UnFinish, quests.Reward_1.State);
+            quests.AddPoint(ETaskType.UpgradeBuildingTo, 1, 2);
+            Assert.Equal(2, quests.FinishCount);
+            Assert.Equal(EDailyQuestState.UnGet, quests.Reward_1.State);
+            Assert.Equal(EDailyQuestState.UnFinish, quests.Reward_2.State);
+
+            int sent = game.Count(307);
+            quests.GetReward(quests.Reward_1);
+            Assert.Equal(EDailyQuestState.WasGet, quests.Reward_1.State);
+            Assert.True(TestGame.Wait(() => game.Count(307) == sent + 1));
+            Assert.Empty(EngineHost.Exceptions);
+        }
+
+        [Fact]
+        public void MonthCardPurchaseDailyRewardAndExpiry()
+        {
+            using var game = new TestGame();
+            Town town = game.StartToTown();
+            PayTemplate pay = PayTemplate.GetTemplate(3);
+            MonthCardManager.Ins.OnPruchase(pay);
+            MonthCard card = MonthCardManager.Ins.Get(1);
+            Assert.NotNull(card);
+            Assert.True(MonthCardManager.Ins.IsEnableCards());
+            Assert.True(card.left_day >= 29);
+            Assert.Equal(0.1f, MonthCardManager.Ins.BuildingProduceRateAddition, 3);
+
+            int crystal = town.CrystalNumber;
+            card.Receive();
+            Assert.Equal(crystal + 100, town.CrystalNumber);
+            Assert.True(card.is_receive_today);
+            Assert.True(TestGame.Wait(() => game.Count(2100) == 1));
+
+            // Past its expiry the card is dropped with its bonuses.
+            GameApp.GameSystemTime = card.expiry_time + 1;
+            MonthCardManager.Ins.Update();
+            Assert.Null(MonthCardManager.Ins.Get(1));
+            Assert.False(MonthCardManager.Ins.IsEnableCards());
+            Assert.Equal(0f, MonthCardManager.Ins.BuildingProduceRateAddition);
+        }
+
+        [Fact]
+        public void PromotionalPackageActivatesAndItsPurchaseIsSettled()
+        {
+            using var game = new TestGame();
+            game.StartToTown();
+            ActivitiesSystem activities = GameApp.ActivitiesSystem;
+            PayTemplate package = PayTemplate.PackageList["Pay_Package_Worker"];
+            activities.SetGiftPackage("Pay_Package_Worker");
+            Assert.True(activities.mPayPackageActive);
+            Assert.Same(package, activities.mPayPackageTemplate);
+            Assert.True(TestGame.Wait(() => game.Count((int)ECaslteProtoID.PT_CR_REFESH_VP) == 1));
+
+            activities.PurchaseComplete(package);
+            Assert.False(activities.mPayPackageActive);
+            Assert.True(TestGame.Wait(() => game.Count((int)ECaslteProtoID.PT_CR_ADJUSTVP) == 1));
+        }
+
+
+        [Fact]
+        public void CastleIntrudeJimAndHeroTreasureNoticeStartEnemyTownAndStarRewards()
+        {
+            using var game = new TestGame();
+            Town town = game.StartToTown();
+            ActivitiesSystem acts = GameApp.ActivitiesSystem;
+            int end = GameApp.GameSystemTime + 3600;
+            game.Server.Push((int)EServerMsgId.SC_CHALLENGE_NOTIFY, new ChallengeNotify.request { end_time = end, star = 1, level = 1, max_level = 2 });
+            game.Server.Push((int)EServerMsgId.SC_JIM_NOTIFY, new JimNotify.request { end_time = end, star = 0, level = 1, max_level = 1 });
+            game.Server.Push((int)EServerMsgId.SC_HERO_SAM_NOTIFY, new HeroSamNotify.request { end_time = end, star = 0, level = 1, max_level = 1 });
+            Assert.True(TestGame.Wait(() => acts.CastleIntrude.mIsOpen && acts.ChallengeJim.mIsOpen && acts.SamHeroTreasure.IsOpen));
+            Assert.Equal(1, acts.CastleIntrude.mCurrentStar);
+
+            game.Server.SetHandler((int)EServerMsgId.LC_CASTLE_CHALLENGEBACK, (b, o) => new StartChallenge.response
+            {
+                town = game.Server.BuildTown(),
+                gifts = new List<common.GiftReward> { new common.GiftReward { type = 3, amount = 7 } },
+            });
+            game.Server.SetHandler((int)EServerMsgId.JC_STARTJIMBATTLETABLE, (b, o) => new StartJim.response { town = game.Server.BuildTown() });
+            game.Server.SetHandler((int)GameApp.EGAME_SC_REQ_WARTAG.REQ_START_HERO_SAM, (b, o) => new StartHeroSam.response { town = game.Server.BuildTown() });
+            int started = 0;
+            acts.CastleIntrude.Challenge(ok => started++);
+            Assert.True(TestGame.Wait(() => started == 1 && GameApp.GameWorld.mEnemyTown != null));
+            GameApp.GameWorld.mEnemyTown = null;
+            acts.ChallengeJim.Challenge(ok => started++);
+            Assert.True(TestGame.Wait(() => started == 2 && GameApp.GameWorld.mEnemyTown != null));
+            GameApp.GameWorld.mEnemyTown = null;
+            acts.SamHeroTreasure.Challenge(ok => started++);
+            Assert.True(TestGame.Wait(() => started == 3 && GameApp.GameWorld.mEnemyTown != null));
+
+            // End: three stars pay the stars not held yet (and the stones), then the next level.
+            int crystal = town.CrystalNumber;
+            acts.CastleIntrude.SendEndChallenge(3);
+            acts.CastleIntrude.UpdateLevel(3);
+            Assert.Equal(2, acts.CastleIntrude.mCurrentLevel);
+            Assert.Equal(0, acts.CastleIntrude.mCurrentStar);
+            Assert.Equal(crystal + 10 + 7, town.CrystalNumber);
+            // Fewer stars than held pay nothing.
+            acts.CastleIntrude.mCurrentStar = 2;
+            acts.CastleIntrude.UpdateLevel(1);
+            Assert.Equal(0, acts.CastleIntrude.mReward.GetGiftRewards().Count);
+            Assert.Equal(2, acts.CastleIntrude.mCurrentStar);
+
+            // At the last level three stars stay capped.
+            acts.ChallengeJim.SendEndChallenge(3);
+            acts.ChallengeJim.UpdateLevel(3);
+            Assert.Equal(1, acts.ChallengeJim.mCurrentLevel);
+            Assert.Equal(3, acts.ChallengeJim.mCurrentStar);
+            acts.SamHeroTreasure.SendEndHeroSam(2);
+            acts.SamHeroTreasure.UpdateLevel(2);
+            Assert.Equal(2, acts.SamHeroTreasure.CurrentStar);
+            Assert.True(TestGame.Wait(() => game.Count((int)EServerMsgId.LC_CASTLE_CHALLENGERESULT) == 1
+                && game.Count((int)EServerMsgId.JC_ENDJIMBATTLETABLE) == 1 && game.Count((int)GameApp.EGAME_SC_REQ_WARTAG.REQ_END_HERO_SAM) == 1));
+            Assert.Empty(EngineHost.Exceptions);
+        }
+
+
+        [Fact]
+        public void WelfareStateLoadsTheOffersAndIsAskedAgainAfterPayment()
+        {
+            using var game = new TestGame();
+            int code = (int)GameApp.EGAME_SC_REQ_WARTAG.REQ_GET_PAYMENT_WELFARE_STATE;
+            game.Server.SetHandler(code, (b, o) => new GetWelfareState.response
+            {
+                welfare_1_payed = "1", welfare_2_payed = new List<string> { "4" }, welfare_5_refresh_time = 0,
+            });
+            game.StartToTown();
+            WelfareManager welfare = WelfareManager.Ins;
+            Assert.True(TestGame.Wait(() => welfare.load_over && welfare.m_w_1_payed == "1"));
+            Assert.Equal("1", welfare.m_w_1_payed);
+            Assert.Equal(new List<string> { "1", "2" }, welfare.SC_pay_ids);
+            Assert.Equal(new List<string> { "4", "5" }, welfare.JR_pay_ids);
+            Assert.Contains(welfare.mWelfareTemplate_1, welfare.mWelfareEnableList);
+
+            // A paid offer asks for the state again; the reply closes the purchase windows.
+            int asked = game.Count(code);
+            GameApp.GameGui.OpenUI(EUiPanel.GiftPay);
+            welfare.OnPayed();
+            Assert.True(TestGame.Wait(() => game.Count(code) == asked + 1 && !GameApp.GameGui.IsOpenUi(EUiPanel.GiftPay)));
+        }
+
+        [Fact]
+        public void WorldBossStartBuildsTheBossTownAndEndIsReported()
+        {
+            using var game = new TestGame();
+            Town town = game.StartToTown();
+            ChallengeWorldBoss boss = GameApp.ActivitiesSystem.ChallengeWorldBoss;
+            int calls = 0;
+            game.Server.SetHandler((int)EServerMsgId.LC_TOWN_STARTBOSS, (b, o) =>
+            {
+                // The first start is refused.
+                long ok = ++calls == 1 ? 1 : 0;
+                SprotoType.town.Town t = game.Server.BuildTown();
+                t.profile.castle_theme = new SprotoType.town.TownTheme();
+                return new StartBoss.response { ok = ok, town_id = 77, town = t };
+            });
+            int started = 0;
+            int crystal = town.CrystalNumber;
+            // Refused start: no town, no cost, the callback waits.
+            boss.Challenge(s => started++);
+            Assert.True(TestGame.Wait(() => game.Count((int)EServerMsgId.LC_TOWN_STARTBOSS) == 1));
+            EngineHost.Frames(20);
+            Assert.Equal(0, started);
+            Assert.Null(GameApp.GameWorld.mEnemyTown);
+            Assert.Equal(crystal, town.CrystalNumber);
+
+            boss.SendStartBoss();
+            Assert.True(TestGame.Wait(() => started == 1));
+            Assert.NotNull(GameApp.GameWorld.mEnemyTown);
+
+            EndBoss.request sent = null;
+            game.Server.SetHandler((int)EServerMsgId.LC_TOWN_ENDBOSS, (b, o) => { sent = new EndBoss.request(); sent.init(b, o); return null; });
+            boss.SendEndBoss(300);
+            Assert.True(TestGame.Wait(() => sent != null));
+            Assert.Equal(77, sent.town_id);
+            Assert.Equal(300, sent.score);
         }
 
         [Fact]
