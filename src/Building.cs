@@ -49,6 +49,11 @@ public class Building : Facility
         if (next != null && next.Type == mFacilityTemplate.Type)
         {
             mFacilityTemplate = next;
+            // A new palace level may bring the player's level package.
+            if (this is Palace && mTown != null && mTown == GameApp.GameWorld.PlayerTown)
+            {
+                GameApp.ActivitiesSystem.LevelPackage.LevelUp();
+            }
         }
     }
 }

@@ -48,6 +48,18 @@ public class GameWorld : KernelSystem
 
     public void Update(float elapsed)
     {
+        // Upgrades of the player's town finish when the game clock reaches their end.
+        if (mPlayerTown != null && mPlayerTown.mIsInitOver)
+        {
+            foreach (Facility facility in mPlayerTown.Facilities.Values)
+            {
+                Building building = facility as Building;
+                if (building != null && building.BuildingState == EBuildingState.Upgrade && !building.IsUpgradingNow())
+                {
+                    building.FinishUpgrade();
+                }
+            }
+        }
     }
 
     public void Quit()
