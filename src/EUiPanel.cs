@@ -65,6 +65,7 @@ public enum EUiPanel
     SentMail,
     ServersInfo,
     Setting,
+    Shop,
     SkillList,
     Timing,
     UserLevelUP,

@@ -770,16 +770,13 @@ public partial class Town
     }
 
     /// <summary>
-    /// Buys a VIP point product for crystals: the crystals are its points.
+    /// Records a VIP point product bought; its caller spends the product's price in crystals and
+    /// adds its points itself.
     /// </summary>
     public bool VIPBuyPoint(int templateId, int point)
     {
-        if (!ReductResources(ECurrencyType.Crystal, point, "vip_point", templateId))
-        {
-            return false;
-        }
-        AddVipPoint(point);
-        return true;
+        Debug.Log("buy_vip_point " + templateId + " " + point);
+        return point > 0;
     }
 
     public void CreateVIPGameObject()

@@ -1,6 +1,8 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.Purchasing;
 using Xunit;
@@ -9,50 +11,107 @@ namespace Game.Tests
 {
     public class PurchaseTests : IDisposable
     {
-        private readonly string mFolder = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
+        private TestGame mGame;
         private GameServer mServer;
 
         public PurchaseTests()
         {
-            EngineHost.Reset();
-            Directory.CreateDirectory(mFolder);
-            Environment.SetEnvironmentVariable("GAME_PERSISTENT_PATH", mFolder);
             IAPController.TestCloseStore();
         }
 
         public void Dispose()
         {
             IAPController.TestCloseStore();
-            if (mServer != null)
+            GameApp.msLanguage = LanguageType.English;
+            if (mGame != null)
             {
-                mServer.Dispose();
+                mGame.Dispose();
             }
         }
 
-        // Starts the game against the server stand-in and runs it until the town is loaded.
-        private void StartGame()
+        // The player's town loaded through the loading screen, against the server stand-in.
+        private Town StartGame(Action<TestGame> before = null)
         {
-            mServer = new GameServer(0, null, Path.Combine(mFolder, "account.state.json"));
-            mServer.Start();
-            string list = Path.Combine(mFolder, "ServerList.json");
-            File.WriteAllText(list, "{\"servers\":[{\"serverId\":1,\"name\":\"Local\",\"serverIp\":\"127.0.0.1\",\"serverPort\":" + mServer.Port + ",\"status\":3}]}");
-            CommonSettings.ServerListUrl = new Uri(list).AbsoluteUri;
-            CommonSettings.IP = "127.0.0.1";
-            CommonSettings.Port = mServer.Port;
-            GameScene.Load();
-            LoadingController loading = GameScene.UiRoot.transform.Find("Loading").GetComponent<LoadingController>();
-            EngineHost.RunUntil(() => loading.m_button_start.gameObject.activeInHierarchy && GameApp.ResLoader.Progress == 1f, 300);
-            loading.m_button_start.Click();
-            EngineHost.RunUntil(() => loading.m_button_guest.gameObject.activeInHierarchy, 600);
-            loading.m_button_guest.Click();
-            // Connected, data loaded and logged in (the town itself is the login area's part).
-            Assert.True(EngineHost.RunUntil(() => GameApp.ResLoader.Progress == 1f && mServer.Requests.Contains(GameServer.PLATFORM_LOGIN_ID), 3000), string.Join(",", mServer.Requests));
+            mGame = new TestGame();
+            mServer = mGame.Server;
+            if (before != null)
+            {
+                before(mGame);
+            }
+            Town town = mGame.StartToTown();
+            // The "new" badge's label hides its parent widget; the scene's placeholder label sits
+            // right under the menu, so its parent widget is the panel container: give it its badge.
+            MainMenuController menu = Panel<MainMenuController>(EUiPanel.MainMenu);
+            GameObject badge = new GameObject("NewBadge");
+            badge.transform.parent = menu.transform;
+            badge.AddComponent<UISprite>();
+            menu.NewValue.transform.parent = badge.transform;
+            menu.TextureEvent.gameObject.AddComponent<UIButton>();
+            // Parts the panels' prefabs carry beside their fields, which blank placeholders lack.
+            SettingController setting = Panel<SettingController>(EUiPanel.Setting);
+            Part<UIToggle>(setting.replayKitButton);
+            Part<UIToggle>(setting.BattleFxButton);
+            Part<UISprite>(setting.ComfireButton);
+            setting.WindowTwoButton.name = "FlagConfirm"; // not to be taken for the panel of that name
+            InputUserNameController input = Panel<InputUserNameController>(EUiPanel.InputUserName);
+            Part<UISprite>(input.Confirm);
+            GameObject tipsBox = new GameObject("TipsBox");
+            tipsBox.transform.parent = input.transform;
+            input.Tips.transform.parent = tipsBox.transform;
+            Part<UISprite>(Panel<VIPController>(EUiPanel.VIP).VIPIconModel).atlas = GameGui.NGUI;
+            GameApp.GameGui.PanelContainer.SetActive(true);
             EngineHost.Frames(5);
+            NoErrors();
+            return town;
+        }
+
+        private static T Part<T>(Component on) where T : Component
+        {
+            return on.GetComponent<T>() ?? on.gameObject.AddComponent<T>();
+        }
+
+        private static void NoErrors()
+        {
+            Assert.True(EngineHost.Exceptions.Count == 0, string.Join("\n", EngineHost.Exceptions));
+        }
+
+        private static bool Opened(EUiPanel panel)
+        {
+            GuiController ui = GameApp.GameGui.GetUI(panel);
+            return ui != null && ui.gameObject.activeSelf;
+        }
+
+        // The main menu shown over the town (the guide may have hidden it).
+        private static MainMenuController Menu()
+        {
+            GameApp.GameGui.OpenUI(EUiPanel.MainMenu);
+            EngineHost.Frames(2);
+            NoErrors();
+            return Panel<MainMenuController>(EUiPanel.MainMenu);
+        }
+
+        // Windows the game opens but has no controller for yet: a plain panel under UIPanel.
+        private static GuiController Window(EUiPanel panel)
+        {
+            if (GameApp.GameGui.GetUI(panel) != null)
+            {
+                return GameApp.GameGui.GetUI(panel);
+            }
+            GameObject go = new GameObject(panel.ToString());
+            go.transform.parent = GameObject.Find("UI Root").transform.Find("UIPanel");
+            go.SetActive(false);
+            return go.AddComponent<PlainPanel>();
+        }
+
+        private class PlainPanel : GuiController
+        {
+            public override void BeforeShow() { GameApp.GameGui.OpenedUI(gameObject); }
+            public override void BeforeHidden() { GameApp.GameGui.ClosedUI(gameObject); }
         }
 
         private bool Received(int id, int count = 1)
         {
-            return EngineHost.RunUntil(() => mServer.Requests.Count(r => r == id) >= count, 200);
+            return TestGame.Wait(() => mGame.Count(id) >= count);
         }
 
         private static Product StoreProduct(string id)
@@ -86,7 +145,7 @@ namespace Game.Tests
             Assert.False(ThridManager.Ins.HasPurchase);
             Assert.Empty(IAPController.TestConfirmed);
             Assert.True(GameApp.ActivitiesSystem.PayManager.CanFirstPayed("com.game.crystal1"));
-            Assert.Empty(EngineHost.Exceptions);
+            NoErrors();
         }
 
         [Fact]
@@ -97,7 +156,7 @@ namespace Game.Tests
             GameApp.InitPayment();
 
             GameApp.Pay.CreatePayOrder(1);
-            Assert.True(EngineHost.RunUntil(() => IAPController.TestConfirmed.Count == 1, 300));
+            Assert.True(TestGame.Wait(() => IAPController.TestConfirmed.Count == 1));
             EngineHost.Frames(5);
             Assert.Equal(new[] { "com.game.crystal1" }, IAPController.TestConfirmed);
             Assert.False(ThridManager.Ins.HasPurchase);
@@ -111,7 +170,7 @@ namespace Game.Tests
             EngineHost.Frames(10);
             Assert.Single(IAPController.TestConfirmed);
             Assert.Single(mServer.Requests, r => r == settle);
-            Assert.Empty(EngineHost.Exceptions);
+            NoErrors();
         }
 
         [Fact]
@@ -131,6 +190,347 @@ namespace Game.Tests
             Assert.True(Received(GameServer.PAY_PRODUCT_ID));
             EngineHost.Frames(5);
             Assert.Empty(IAPController.TestConfirmed);
+        }
+
+        [Fact]
+        public void PurchaseHistoryOfTheTownCountsAndMarksProductsAsPaid()
+        {
+            StartGame(g => g.Server.SetHandler((int)EServerMsgId.LC_LOAD_TOWN, (d, o) =>
+            {
+                SprotoType.LoadTown.response load = new SprotoType.LoadTown.response();
+                load.town = g.Server.BuildTown();
+                load.town.purchase_payed = new Dictionary<long, SprotoType.town.Item>
+                {
+                    { 2, new SprotoType.town.Item { id = 2, count = 3 } },
+                    { 99, new SprotoType.town.Item { id = 99, count = 1 } },
+                };
+                return load;
+            }));
+            PayManager pay = GameApp.ActivitiesSystem.PayManager;
+            Assert.Equal(3, pay.mPurchasePayed["com.game.crystal2"]);
+            Assert.Single(pay.mPurchasePayed);
+            Assert.False(pay.CanFirstPayed("com.game.crystal2"));
+            Assert.True(pay.CanFirstPayed("com.game.crystal1"));
+        }
+
+        [Fact]
+        public void VipCardsListEveryLevelAndGreyAllButThePlayersLevel()
+        {
+            Town town = StartGame();
+            town.VIPLevel = 2;
+            VIPController vip = Panel<VIPController>(EUiPanel.VIP);
+            GameApp.GameGui.OpenUI(EUiPanel.VIP);
+            EngineHost.Frames(2);
+            NoErrors();
+            Assert.Equal(VIPTemplate.msTemplates.Count, vip.VIPIcons.Count);
+            Assert.Equal("2", vip.LabelVIPLevel.text);
+            Assert.All(vip.VIPIcons, icon => Assert.Equal(icon.Level == 2 ? GameGui.NGUI : GameGui.NGUIGray, icon.GetComponent<UISprite>().atlas));
+            vip.ButtonClose.Click();
+            Assert.False(Opened(EUiPanel.VIP));
+            NoErrors();
+        }
+
+        [Fact]
+        public void VipPointsAreBoughtWithCrystalAndRefusedWhenShort()
+        {
+            Town town = StartGame();
+            GuiController confirm = Window(EUiPanel.WindowUseCrystal);
+            GuiController getCrystal = Window(EUiPanel.WindowGetCrystal);
+            GameApp.GameGui.OpenUI(EUiPanel.VIP);
+            EngineHost.Frames(2);
+            VIPPointAddInfo offer = Panel<VIPController>(EUiPanel.VIP).BuyPointIcons[0];
+            VIPPointProductTemplate product = VIPPointProductTemplate.GetTemplate(offer.TemplateID);
+            Assert.Equal(product.Price.ToString(), offer.PointCost.text);
+
+            town.CrystalNumber = product.Price - 1;
+            offer.SureBuy.Click();
+            Assert.True(getCrystal.gameObject.activeSelf);
+            Assert.False(confirm.gameObject.activeSelf);
+
+            town.CrystalNumber = product.Price * 3;
+            int points = town.VipPointShow;
+            offer.SureBuy.Click();
+            Assert.True(confirm.gameObject.activeSelf);
+            confirm.OnClickYes();
+            Assert.Equal(product.Price * 2, town.CrystalNumber);
+            Assert.Equal(points + product.VIPPoint, town.VipPointShow);
+            NoErrors();
+        }
+
+        [Fact]
+        public void FirstPayCardShowsItsOfferAndBuysIt()
+        {
+            StartGame();
+            FirstPayIcon card = null;
+            EngineHost.LoadScene(() => card = new GameObject("FirstPay").AddComponent<FirstPayIcon>());
+            EngineHost.Frames(1);
+            PayTemplate bought = null;
+            PayTemplate template = PayTemplate.GetTemplate(4);
+            card.Init(template, t => bought = t);
+
+            Assert.Equal(template.pPrice.Length > 0 ? template.pPrice : template.Price, card.label_price.text);
+            Assert.Equal(template.GetItems()[0].mCount.ToString(), card.label_number.text);
+            card.button_buy.Click();
+            Assert.Same(template, bought);
+        }
+
+        [Fact]
+        public void ShopOpensOnTheAskedTabAndSellsGoodsForTheirCost()
+        {
+            Town town = StartGame();
+            ShopController shop = Panel<ShopController>(EUiPanel.Shop);
+            XTable tab = new XTable();
+            tab["ShopType"] = (int)EShopType.Crystal;
+            GameApp.GameGui.OpenUI(EUiPanel.Shop, tab);
+            EngineHost.Frames(2);
+            Assert.True(shop.ToggleCrystal.value);
+            Assert.False(shop.ToggleBlood.value);
+            Assert.Equal(PayTemplate.PayCrystalList.Values.Count(p => p.Disable == 0), shop.ShopCrystal.Icons.Count);
+
+            // A crystal card asks the server for an order.
+            Assert.True(shop.ShopCrystal.Icons[0].GetComponent<UIButton>().Click());
+            Assert.True(Received(GameServer.CREATE_PAY_ORDER_ID));
+
+            GameApp.GameGui.CloseUI(EUiPanel.Shop);
+            tab["ShopType"] = (int)EShopType.Resource;
+            GameApp.GameGui.OpenUI(EUiPanel.Shop, tab);
+            Assert.True(shop.ToggleResource.value);
+            Assert.False(shop.ToggleCrystal.value);
+            Assert.True(shop.ReturnBack());
+            Assert.False(shop.gameObject.activeSelf);
+            NoErrors();
+        }
+
+        [Fact]
+        public void SettingsSaveVolumesPushScreenAndLanguage()
+        {
+            StartGame();
+            SettingController setting = Panel<SettingController>(EUiPanel.Setting);
+            // The language list: one toggle entry a language.
+            UIToggle[] languages = new[] { LanguageType.English, LanguageType.French }.Select(type =>
+            {
+                GameObject entry = new GameObject(type.ToString());
+                entry.transform.parent = setting.ObjLanguageRoot.transform;
+                entry.AddComponent<LanguageChange>().Type = type;
+                return entry.AddComponent<UIToggle>();
+            }).ToArray();
+            GameApp.GameGui.OpenUI(EUiPanel.Setting);
+            EngineHost.Frames(2);
+            NoErrors();
+            Assert.True(languages[0].value);
+            Assert.False(languages[1].value);
+
+            setting.MusicSlider.value = 0.25f;
+            setting.SoundSlider.value = 0.6f;
+            setting.ToggleNotifications.value = false;
+            setting.ToggleBangScreen.value = true;
+            setting.ToggleFullScreen.value = false;
+            languages[1].value = true;
+            Assert.Equal(25, LocalSaved.Instance.MusicVolume);
+            Assert.Equal(60, LocalSaved.Instance.SoundVolume);
+            Assert.Equal(1, LocalSaved.Instance.IsOpenPush);
+            Assert.Equal(1, LocalSaved.Instance.BangScreen);
+            Assert.Equal(1, LocalSaved.Instance.FullScreen);
+            Assert.Equal((int)LanguageType.French, LocalSaved.Instance.Language);
+            Assert.Equal(LanguageType.French, GameApp.msLanguage);
+
+            // Saved to disk: the settings come back when the save is read again.
+            string saved = File.ReadAllText(Directory.GetFiles(mGame.Dir, "*", SearchOption.AllDirectories).First(f => File.ReadAllText(f).Contains("MusicVolume")));
+            Assert.Contains("25", saved);
+            NoErrors();
+        }
+
+        [Fact]
+        public void GiftCodeOfAWrongFormatIsRefusedBeforeSendingAndAValidOneIsSent()
+        {
+            StartGame();
+            GuiController notice = Window(EUiPanel.GuildOneButton);
+            GameApp.GameGui.OpenUI(EUiPanel.Setting);
+            EngineHost.Frames(2);
+            NoErrors();
+            SettingController setting = Panel<SettingController>(EUiPanel.Setting);
+
+            foreach (string code in new[] { "", "abc2345", "abcdefgh2345z", "abcdefgo", "abcd-fgh" })
+            {
+                setting.InputGiftCertificates.value = code;
+                setting.ButtonGiftCertificates.Click();
+                EngineHost.Frames(70);
+                Assert.Equal("GiftCodeRet1", notice.Attribute.String("Key"));
+                notice.Attribute = null;
+            }
+            Assert.Equal(0, mGame.Count(GameServer.CLAIM_CDKEY_ID));
+
+            mServer.AddCdkey("abcd2345");
+            setting.InputGiftCertificates.value = "ABCD2345";
+            setting.ButtonGiftCertificates.Click();
+            Assert.True(TestGame.Wait(() => notice.Attribute != null));
+            Assert.Equal("GiftCodeRet0", notice.Attribute.String("Key"));
+            Assert.Equal(1, mGame.Count(GameServer.CLAIM_CDKEY_ID));
+        }
+
+        [Fact]
+        public void CountryFlagIsChosenOnceAndAccountBindingIsRefused()
+        {
+            StartGame();
+            GuiController notice = Window(EUiPanel.GuildOneButton);
+            GuiController refused = Window(EUiPanel.WindowOneButton);
+            GameApp.GameGui.OpenUI(EUiPanel.Setting);
+            EngineHost.Frames(2);
+            NoErrors();
+            SettingController setting = Panel<SettingController>(EUiPanel.Setting);
+
+            // Signing in to a store account is not available: a notice, nothing bound.
+            setting.ButtonGPGSLogin.Click();
+            Assert.True(refused.gameObject.activeSelf);
+            Assert.Equal(0, LocalSaved.Instance.LoginGP);
+
+            setting.CountryFlagButton.Click();
+            Assert.True(setting.CountryListObj.activeSelf);
+            setting.FlagCountryNumber = 840;
+            setting.ComfireButton.Click();
+            Assert.Equal(840, LocalSaved.Instance.Flag);
+            Assert.True(TestGame.Wait(() => mGame.Count(175) == 1));
+
+            // A second change is refused.
+            setting.CountryFlagButton.Click();
+            Assert.Equal("FlagChangeUI_Failed", notice.Attribute.String("Key"));
+        }
+
+        [Fact]
+        public void RenameChecksTheNameAsItIsTypedAndSendsAValidOne()
+        {
+            StartGame();
+            GameApp.GameGui.OpenUI(EUiPanel.InputUserName);
+            EngineHost.Frames(2);
+            NoErrors();
+            InputUserNameController input = Panel<InputUserNameController>(EUiPanel.InputUserName);
+
+            input.NickName.value = "bad name";
+            Assert.False(input.Confirm.isEnabled);
+            Assert.Equal("Space Key", input.Tips.text);
+            input.NickName.value = new string('a', 21);
+            Assert.True(input.LengthInvalid.activeSelf);
+            Assert.False(input.Confirm.isEnabled);
+            input.NickName.value = "";
+            Assert.False(input.Confirm.isEnabled);
+
+            input.NickName.value = "Knight";
+            Assert.True(input.Confirm.isEnabled);
+            Assert.False(input.LengthInvalid.activeSelf);
+            input.Confirm.Click();
+            Assert.True(TestGame.Wait(() => mServer.TownName == "Knight"));
+        }
+
+        [Fact]
+        public void MainHudShowsTheTownsFiguresAndBadges()
+        {
+            Town town = StartGame();
+            GameApp.MailSystem.mSystemNewMails = 2;
+            GameApp.AchievementSystem.mUnReceivePoint = 0;
+            GameApp.TaskSystem.mFinishPoint = 0;
+            GameApp.DailyQuestSystem.mFinishPoint = 0;
+            MainMenuController menu = Menu();
+
+            Assert.Equal(town.NickName, menu.PlayerName.text);
+            Assert.Equal(town.PlayerLevel.ToString(), menu.Level.text);
+            Assert.Equal(town.CrystalNumber.ToString(), menu.CrystalValue.text);
+            Assert.Equal(town.GoldStockTotal.ToString(), menu.GoldValue.text);
+            Assert.Equal(town.WorkerNumber + "/" + town.WorkerMaxNumber, menu.BuilderValue.text);
+            int mails = 2 + (GameApp.GameWorld.mDaily.mIsGet ? 0 : 1);
+            Assert.True(menu.MailNew.activeSelf);
+            Assert.Equal(mails.ToString(), menu.MailNewPoint.text);
+            Assert.False(menu.AchievementNew.activeSelf);
+
+            GameApp.TaskSystem.mFinishPoint = 3;
+            EngineHost.Frames(1);
+            int points = GameApp.AchievementSystem.mUnReceivePoint + GameApp.TaskSystem.mFinishPoint + GameApp.DailyQuestSystem.mFinishPoint;
+            Assert.True(menu.AchievementNew.activeSelf);
+            Assert.Equal(points.ToString(), menu.AchievementNewPoint.text);
+            NoErrors();
+        }
+
+        [Fact]
+        public void NavigationButtonsOpenTheirPanelsAndTheBackKeyAsksToLeave()
+        {
+            StartGame();
+            GuiController leave = Window(EUiPanel.WindowTwoButton);
+            MainMenuController menu = Menu();
+            Assert.True(menu.ReturnBack());
+            Assert.True(leave.gameObject.activeSelf);
+            Assert.Equal(1, leave.Attribute.Int("Type"));
+            var buttons = new (UIButton, EUiPanel)[]
+            {
+                (menu.ButtonGuild, EUiPanel.Guild), (menu.ButtonBattle, EUiPanel.CurtainMap),
+            };
+            foreach ((UIButton button, EUiPanel panel) in buttons)
+            {
+                Assert.True(button.Click(), panel + " click");
+                Assert.True(Opened(panel), panel.ToString());
+                GameApp.GameGui.CloseUI(panel);
+            }
+
+        }
+
+        [Fact]
+        public void GuildIsRecommendedOnceAfterItsDelayAndAMenuWithoutTheInvitationStillStopsAsking()
+        {
+            StartGame();
+            mServer.SetHandler((int)EServerMsgId.GC_GUILD_RECOMMEND, (d, o) => new SprotoType.GuildSearch.response
+            {
+                guilds = new List<SprotoType.union.GuildInfo> { new SprotoType.union.GuildInfo { guild_id = 7, name = "Wolves" } },
+            });
+            GameApp.CouldRecommendGuild = true;
+            MainMenuController menu = Menu();
+            menu.guildJoinInvitation.gameObject.SetActive(false);
+            menu.CheckGuildRecommend();
+            EngineHost.Frame(29f);
+            Assert.Equal(0, mGame.Count((int)EServerMsgId.GC_GUILD_RECOMMEND));
+            EngineHost.Frame(2f);
+            Assert.True(TestGame.Wait(() => menu.guildJoinInvitation.guildId == 7));
+            Assert.True(menu.guildJoinInvitation.gameObject.activeSelf);
+            Assert.False(GameApp.CouldRecommendGuild);
+
+            // Without the invitation box the reply is still taken and no more are asked for.
+            GameApp.CouldRecommendGuild = true;
+            menu.guildJoinInvitation = null;
+            menu.CheckGuildRecommend();
+            EngineHost.Frame(31f);
+            Assert.True(TestGame.Wait(() => !GameApp.CouldRecommendGuild));
+            NoErrors();
+        }
+
+        [Fact]
+        public void BannerRotatesFromTheNoticeToTheWelfareOfferAndBack()
+        {
+            StartGame();
+            MainMenuController menu = Menu();
+            GameApp.ActivitiesSystem.ActivityInfo = new ActivityInfo();
+            GameApp.ActivitiesSystem.ActivityInfo.Data.Add(new ActivityNotice { Id = 1, CountdownVisible = 1, EndTime = int.MaxValue });
+            WelfareManager.Ins.mWelfareEnableList.Clear();
+            WelfareManager.Ins.mWelfareEnableList.Add(WelfareTemplate.GetTemplate(1));
+
+            // The notice shows its countdown; the first-pay offer (type 1) hides it.
+            List<bool> countdown = new List<bool>();
+            foreach (float dt in new[] { 1f / 30f, 5f, 5f })
+            {
+                EngineHost.Frame(dt);
+                countdown.Add(menu.EventTimeLeft.gameObject.activeSelf);
+            }
+            Assert.Equal(new[] { true, false, true }, countdown);
+            Assert.True(menu.TextureEvent.gameObject.activeSelf);
+            NoErrors();
+        }
+
+        [Fact]
+        public void VipMarksAreHiddenEachUnderItsOwnCheck()
+        {
+            StartGame();
+            MainMenuController menu = Menu();
+            menu.VipLabel.gameObject.SetActive(true);
+            menu.VipIcon.gameObject.SetActive(false);
+            typeof(MainMenuController).GetMethod("SetVipActive", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(menu, new object[] { false });
+            Assert.False(menu.VipLabel.gameObject.activeSelf);
+            Assert.False(menu.VipIcon.gameObject.activeSelf);
         }
     }
 }
