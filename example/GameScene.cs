@@ -63,6 +63,14 @@ public static class GameScene
                     if (component is CurtainController curtain)
                     {
                         curtain.TipsKeys.Add("Curtain_Tips_1");
+                        // The curtain's light fades in and out.
+                        curtain.SpriteLight = Child(panel, "SpriteLight").AddComponent<UISprite>();
+                        curtain.SpriteLight.gameObject.AddComponent<TweenAlpha>();
+                    }
+                    if (component is CurtainMapController map)
+                    {
+                        map.SpriteLight = Child(panel, "SpriteLight").AddComponent<UISprite>();
+                        map.SpriteLight.gameObject.AddComponent<TweenAlpha>();
                     }
                 }
             }

@@ -144,6 +144,7 @@ namespace Game.Tests
             recorder.Record_CreateMonster(0, false, 1, 100, 11, 41, BattleUnitSide.SideA, false, false, 0, 0);
             recorder.Update(0.5f);
             recorder.Record_BuffAdd(true, 1, new List<KeyValuePair<EHeroType, int>> { new KeyValuePair<EHeroType, int>(EHeroType.Duke, 1) });
+            recorder.Record_CreateMonster(0, false, 1, 100, 1011, 42, BattleUnitSide.SideB, false, false, 0, 0);
             recorder.Record('3', Coding.To64Coding(1, 2) + Coding.To64Coding(150, 4) + Coding.To64Coding(250, 4) + "1");
             recorder.Record('5', Coding.To64Coding(40, 2) + Coding.To64Coding(41, 1) + Coding.To64Coding(1));
             recorder.Update(0.5f);
@@ -274,6 +275,116 @@ namespace Game.Tests
             Assert.Empty(far.GetComponents<LifeTimeBuff>());
             Assert.Empty(ally.GetComponents<LifeTimeBuff>());
             Assert.Equal(100f, far.Health);
+        }
+    
+        // The scene's light sprite lacks the fade the curtains play on it (see the report).
+        // Opens a curtain of a type over the game and runs frames until it has closed again.
+        private static void Curtain(ECurtainType type, int backType = 0, int templateId = 0)
+        {
+            XTable table = new XTable();
+            table["BattleType"] = (int)type;
+            table["BackType"] = backType;
+            table["TemplateId"] = templateId;
+            GameObject curtain = GameObject.Find("UI Root/UIPanel").transform.Find("Curtain").gameObject;
+            GameApp.GameGui.OpenUI(EUiPanel.Curtain, table);
+            Assert.True(curtain.activeSelf);
+            Assert.True(EngineHost.RunUntil(() => !curtain.activeSelf, 200, 0.1f), type + " curtain stays closed " + string.Join("\n", EngineHost.Exceptions.Take(1)));
+        }
+
+        [Fact]
+        public void ABattleFromTheTownThroughTheCurtainAndBackHomeAppliesTheSettlement()
+        {
+            using var game = new TestGame();
+            Town town = game.StartToTown();
+            int hearts = town.HeartNumber = 5;
+            Curtain(ECurtainType.BattleNpc, 0, 4);
+            Assert.True(GameApp.BattleSystem.Context.IsStarted);
+            Assert.Equal(hearts - 1, town.HeartNumber);
+            EngineHost.Frames(5, 0.1f);
+            Assert.Null(GameApp.ReplaySystem.mCurrentReplay);
+
+            Curtain(ECurtainType.CombatEndGoHome, 1);
+            Assert.False(GameApp.BattleSystem.Context.IsStarted);
+            Assert.Same(town, GameApp.GameWorld.CurrentTown);
+            Assert.Null(town.BattleSettlement);
+            Assert.NotNull(GameApp.ReplaySystem.mCurrentReplay);
+            Assert.True(GameObject.Find("UI Root/UIPanel/MainMenu").activeSelf);
+            Assert.Empty(EngineHost.Exceptions);
+        }
+
+        private static bool Shown(EUiPanel panel)
+        {
+            return GameObject.Find("UI Root/UIPanel").transform.Find(panel.ToString()).gameObject.activeSelf;
+        }
+
+        private static string ReplayText(Town town)
+        {
+            Recorder recorder = new Recorder();
+            recorder.Start();
+            recorder.Record_EnterBattle(EBattleType.Replay, BattleSystem.TownTable(town));
+            recorder.Update(0.5f);
+            recorder.Record_CreateMonster(0, false, 1, 100, 11, 40, BattleUnitSide.SideB, false, false, 0, 0);
+            return recorder.GetRecord();
+        }
+
+        [Fact]
+        public void ReplayCurtainsPlayAndEndTheReplayAndABrokenOneReturnsHome()
+        {
+            using var game = new TestGame();
+            Town town = game.StartToTown();
+            GameApp.ReplaySystem.mCurrentReplay = new Replay { ReplayInfo = ReplayText(town) };
+
+            Curtain(ECurtainType.Replay);
+            Assert.True(GameApp.BattleSystem.Player.IsRunning);
+            Assert.True(town.IsExpeditions);
+            Curtain(ECurtainType.ReplayEndNow, 1);
+            Assert.False(GameApp.BattleSystem.Player.IsRunning);
+            Assert.Same(town, GameApp.GameWorld.CurrentTown);
+            Assert.True(Shown(EUiPanel.MainMenu));
+
+            GameApp.BattleSystem.EnterBattle(town, town, new BattleSettlement(EBattleType.NpcDefense), null);
+            Curtain(ECurtainType.ReplayNow);
+            Assert.Equal(EBattleType.Replay, GameApp.BattleSystem.Context.Settlement.BattleType);
+            Assert.True(GameApp.BattleSystem.Player.IsRunning);
+            Assert.Same(GameApp.ReplaySystem.mCurrentReplay, GameApp.ReplaySystem.mPlayReplay);
+            Curtain(ECurtainType.ReplayEnd, 1);
+            Assert.False(GameApp.BattleSystem.Player.IsRunning);
+            Assert.Null(town.BattleSettlement);
+
+            GameApp.ReplaySystem.mCurrentReplay = new Replay { ReplayInfo = "broken" };
+            Curtain(ECurtainType.Replay);
+            Assert.False(GameApp.BattleSystem.Player.IsRunning);
+            Assert.True(Shown(EUiPanel.WindowOneButton));
+            Assert.Same(town, GameApp.GameWorld.CurrentTown);
+
+            GameApp.BattleSystem.EnterBattle(town, null, new BattleSettlement(EBattleType.NpcDefense), null);
+            GameApp.GameGui.CloseUI(EUiPanel.MainMenu);
+            Curtain(ECurtainType.CombatGoHome, 1);
+            Assert.True(Shown(EUiPanel.MainMenu));
+            Assert.Same(town, GameApp.GameWorld.CurrentTown);
+            Assert.Empty(EngineHost.Exceptions);
+        }
+
+        [Fact]
+        public void EndingAReplayDuringADomainBattleOpensTheMapCurtain()
+        {
+            using var game = new TestGame();
+            Town town = game.StartToTown();
+            GameObject map = new GameObject("GuildBattleMap");
+            map.SetActive(false);
+            GameApp.GuildSystem.UnionActivityControl.Map = map;
+            GameApp.GuildSystem.UnionActivityControl.CurrentActivityBattleStatus = EDomainBattleState.Combating;
+            GameApp.ReplaySystem.mCurrentReplay = new Replay { ReplayInfo = ReplayText(town) };
+            Curtain(ECurtainType.Replay);
+            GameObject curtainMap = GameObject.Find("UI Root/UIPanel").transform.Find("CurtainMap").gameObject;
+
+            Curtain(ECurtainType.ReplayEnd, 3);
+            Assert.True(curtainMap.activeSelf);
+            Assert.True(EngineHost.RunUntil(() => !curtainMap.activeSelf, 200, 0.1f), "map curtain stays closed");
+            Assert.True(game.Count((int)EServerMsgId.GC_LORDWAR_INFO) > 0);
+            Assert.True(TestGame.Wait(() => map.activeSelf));
+            Assert.False(Shown(EUiPanel.MainMenu));
+            Assert.Empty(EngineHost.Exceptions);
         }
     }
 }
