@@ -29,6 +29,7 @@ public enum EUiPanel
     Curtain,
     CurtainMap,
     DailyCheckIn,
+    DailyCheckIn7,
     Event,
     EventPay,
     FirstPay,

@@ -173,7 +173,7 @@ namespace Game.Tests
             game.StartToTown();
             Assert.True(TestGame.Wait(() => GameApp.SignSystem.SignInfoDic.Count == SignSystem.SignDays));
             DailyCheckInController panel = (DailyCheckInController)GameApp.GameGui.GetUI(EUiPanel.DailyCheckIn);
-            // The guide keeps the panel container hidden over the new town: the calendar opens beside it.
+            // The calendar opens beside the panel container, which the guide may hide over a new town.
             panel.transform.parent = GameObject.Find("UI Root").transform;
             // Builds the 30 days and opens the calendar since today is claimable.
             panel.InitShowRewardInfo();
@@ -369,7 +369,6 @@ namespace Game.Tests
                 // The first start is refused.
                 long ok = ++calls == 1 ? 1 : 0;
                 SprotoType.town.Town t = game.Server.BuildTown();
-                t.profile.castle_theme = new SprotoType.town.TownTheme();
                 return new StartBoss.response { ok = ok, town_id = 77, town = t };
             });
             int started = 0;
@@ -404,6 +403,122 @@ namespace Game.Tests
 
             Assert.Equal(new[] { 107 }, treasure.HeroList);
             Assert.Equal("107,", LocalSaved.Instance.SamHeroMonsters);
+        }
+
+        // A pay sheet row: 46 columns, numbers 0 and texts empty but the ones given.
+        private static string PayRow(int id, int channel, int productType, int lifeTime, int triggerLv)
+        {
+            int[] texts = { 2, 6, 13, 14, 18, 20, 22, 23, 24, 25, 26, 27, 28, 29, 32, 33, 36, 45 };
+            string[] cells = new string[46];
+            for (int i = 0; i < 46; i++) cells[i] = Array.IndexOf(texts, i) >= 0 ? "" : "0";
+            cells[0] = id.ToString(); cells[1] = channel.ToString(); cells[4] = productType.ToString();
+            cells[9] = lifeTime.ToString(); cells[43] = triggerLv.ToString();
+            return string.Join("\t", cells);
+        }
+
+        [Fact]
+        public void LevelPackageLoadsFromTheTownAndComesWithThePalaceLevelUp()
+        {
+            using var game = new TestGame();
+            game.Server.SetHandler((int)EServerMsgId.LC_LOAD_TOWN, (b, o) =>
+            {
+                SprotoType.town.Town t = game.Server.BuildTown();
+                long now = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+                t.personal = new SprotoType.town.Personal { pay_vp_status = 1, pay_vp_level_id = 3, pay_vp_level_start = now, pay_vp_level_end = now + 3600, pay_vp_level_vaild = 1 };
+                return new LoadTown.response { town = t };
+            });
+            Town town = game.StartToTown();
+            LevelPackage package = GameApp.ActivitiesSystem.LevelPackage;
+            Assert.True(package.IsPackageValid);
+            Assert.Equal(3, package.PayTemplate.TemplateID);
+
+            // Level 3 packages: one for another channel (refused), then this channel's.
+            int own = (int)CommonSettings.ServerType;
+            PayTemplate.msInstance.LoadDataSheet("header\r\n" + PayRow(40, own + 1, 5, 600, 3) + "\r\n" + PayRow(41, own, 5, 7200, 3) + "\r\n");
+            town.Palace.StartUpgrade(GameApp.GameSystemTime);
+            Assert.True(TestGame.Wait(() => game.Count((int)EServerMsgId.LC_REFRESH_LEVEL_VP) == 1));
+            Assert.Equal(3, town.PalaceLevel);
+            Assert.Equal(41, package.PayTemplate.TemplateID);
+            Assert.True(package.TimeLeft > 7000);
+        }
+
+        [Fact]
+        public void SevenDaySignInClaimsTheDueDayAndRefusesUntilTheNext()
+        {
+            using var game = new TestGame();
+            Town town = game.StartToTown();
+            GameApp.SignSystem.Reset7DayInfo(new stat.ContinueSign { sign_id = 1, get_id = 1, refresh_time = GameApp.GameSystemTime });
+            Assert.True(GameApp.SignSystem.CanSign7Day);
+            DailyCheckIn7Controller panel = (DailyCheckIn7Controller)GameApp.GameGui.GetUI(EUiPanel.DailyCheckIn7);
+            for (int i = 0; i < SignSystem.Sign7Days; i++) panel.Sign7InfoList.Add(Made<Sign7Info>());
+            // The seventh day's hero is shown by its model, which plays its stand clip.
+            XTable last = (XTable)GameApp.InvokeFunction("GetContinuousSignInReward", new object[] { 7 });
+            GameObject hero = new GameObject("Hero");
+            hero.AddComponent<Animation>();
+            Resources.Provide(GameApp.ItemSystem.GetHeroTemplateId(last.Int("Type"), 1).Model, hero);
+            GameApp.GameGui.OpenUI(EUiPanel.DailyCheckIn7);
+            EngineHost.Frames(2);
+            panel.UpdateShowInfo();
+            Assert.True(panel.gameObject.activeInHierarchy);
+            Sign7Info day = GameApp.SignSystem.SignInfo7DayDic[1];
+            day.ResourceType = (int)ECurrencyType.Crystal;
+            day.NumberOrHeroTID = 50;
+            int before = town.CrystalNumber;
+            panel.ButtonGet.Click();
+            Assert.True(TestGame.Wait(() => game.Count(308) == 1));
+            Assert.Equal(before + 50, town.CrystalNumber);
+            Assert.Equal(2, GameApp.SignSystem.ProcessGetID7Day);
+            Assert.True(GameApp.SignSystem.CountDown7DayTime > 0);
+            Assert.False(panel.ButtonGet.gameObject.activeSelf);
+            Assert.True(day.AlreadyGet.activeSelf);
+            Assert.Empty(EngineHost.Exceptions);
+        }
+
+        [Fact]
+        public void EventWelfareAndGiftIconsShowTheirData()
+        {
+            using var game = new TestGame();
+            game.StartToTown();
+            EventIcon ev = Made<EventIcon>();
+            ev.InitIcon(new ActivityNotice { Title = "Feast", CountdownVisible = 1, StartTime = GameApp.GameSystemTime, EndTime = GameApp.GameSystemTime + 60 });
+            Assert.Equal("Feast", ev.LabelTitle.text);
+            Assert.True(ev.Tips.activeSelf);
+            GameApp.GameSystemTime += 61;
+            EngineHost.Frames(2);
+            Assert.True(ev.mTimeOver);
+            Assert.True(ev.ObjTimeOver.activeSelf);
+
+            List<Item> items = new List<Item> { new Item(1, 300), new Item(2, 30) };
+            WelfareItemIcon offer = Made<WelfareItemIcon>();
+            offer.Init(items, PayTemplate.GetTemplate(1), false, 3);
+            Assert.Equal(PayTemplate.GetTemplate(1).Price, offer.label_price.text);
+            Assert.False(offer.button_buy.gameObject.activeSelf);
+            ClientItemIcon[] shown = offer.icon_model.transform.parent.GetComponentsInChildren<ClientItemIcon>();
+            Assert.Equal(2, shown.Length);
+            Assert.Equal("100X300%", shown[0].LabelTag.text);
+
+            WelfareGiftIcon gift = Made<WelfareGiftIcon>();
+            gift.Init(items, 30, 35);
+            Assert.Equal("35/30", gift.label_score_now.text);
+            Assert.True(gift.obj_done.activeSelf);
+            gift.Init(items.GetRange(0, 1), 30, 10);
+            Assert.False(gift.obj_done.activeSelf);
+            Assert.Single(gift.icon_model.transform.parent.GetComponentsInChildren<ClientItemIcon>());
+        }
+
+        // A panel or icon the scene lays out, made under the panel container with its parts filled in.
+        private static T Made<T>() where T : MonoBehaviour
+        {
+            T made = null;
+            EngineHost.LoadScene(() =>
+            {
+                GameObject obj = new GameObject(typeof(T).Name);
+                obj.transform.parent = GameObject.Find("UI Root/UIPanel").transform;
+                obj.AddComponent<UIButton>();
+                made = obj.AddComponent<T>();
+            });
+            EngineHost.Frames(1);
+            return made;
         }
     }
 }

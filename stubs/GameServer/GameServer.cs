@@ -226,6 +226,7 @@ public class GameServer : IDisposable
             profile.name = mTownName;
             profile.castle_level = mCastleLevel;
             profile.castle_style = mCastleStyle;
+            profile.castle_theme = new town.TownTheme();
             foreach (long[] b in mLayout)
             {
                 town.BuildingProfile bp = new town.BuildingProfile();
