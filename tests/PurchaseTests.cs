@@ -426,6 +426,8 @@ namespace Game.Tests
         {
             Town town = StartGame();
             GameApp.MailSystem.mSystemNewMails = 2;
+            GameApp.MailSystem.mAttackNewMails = 0;
+            GameApp.MailSystem.mDefenseNewMails = 0;
             GameApp.AchievementSystem.mUnReceivePoint = 0;
             GameApp.TaskSystem.mFinishPoint = 0;
             GameApp.DailyQuestSystem.mFinishPoint = 0;
