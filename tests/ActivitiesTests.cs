@@ -386,7 +386,7 @@ namespace Game.Tests
             Assert.NotNull(GameApp.GameWorld.mEnemyTown);
 
             EndBoss.request sent = null;
-            game.Server.SetHandler((int)EServerMsgId.LC_TOWN_ENDBOSS, (b, o) => { sent = new EndBoss.request(); sent.init(b, o); return null; });
+            game.Server.SetHandler((int)EServerMsgId.LC_TOWN_ENDBOSS, (b, o) => { EndBoss.request r = new EndBoss.request(); r.init(b, o); sent = r; return null; });
             boss.SendEndBoss(300);
             Assert.True(TestGame.Wait(() => sent != null));
             Assert.Equal(77, sent.town_id);
