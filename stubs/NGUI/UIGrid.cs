@@ -29,14 +29,7 @@ public class UIGrid : UIWidgetContainer
     /// <summary>The children that take part: active ones unless hideInactive is off, sorted as asked.</summary>
     public List<Transform> GetChildList()
     {
-        List<Transform> list = new List<Transform>();
-        foreach (Transform t in transform)
-            if (!hideInactive || t.gameObject.activeSelf) list.Add(t);
-        if (sorting == Sorting.Alphabetic) list.Sort((a, b) => string.CompareOrdinal(a.name, b.name));
-        else if (sorting == Sorting.Horizontal) list.Sort((a, b) => a.localPosition.x.CompareTo(b.localPosition.x));
-        else if (sorting == Sorting.Vertical) list.Sort((a, b) => b.localPosition.y.CompareTo(a.localPosition.y));
-        else if (sorting == Sorting.Custom && onCustomSort != null) list.Sort(onCustomSort);
-        return list;
+        return ChildList(hideInactive, (int)sorting, onCustomSort);
     }
 
     public Transform GetChild(int index)
