@@ -7,7 +7,7 @@ using UnityEngine;
 /// exists, named as the value), the guide's story, the loading screen, the main camera, and the
 /// GameApp object.
 /// </summary>
-public static class GameScene
+public static partial class GameScene
 {
     public static GameObject UiRoot;
     public static GameObject App;
@@ -98,8 +98,21 @@ public static class GameScene
                 Child(range, ring).SetActive(false);
             }
             Resources.Provide("Effect/Prefabs/Facilityrange", range);
+
+            // The parts of each area's panels, laid out beside this file.
+            LayoutPlayer(panelRoot);
+            LayoutBattle(panelRoot);
+            LayoutTown(panelRoot);
+            LayoutSignIn(panelRoot);
+            LayoutSocial(panelRoot);
         });
     }
+
+    static partial void LayoutPlayer(GameObject panelRoot);
+    static partial void LayoutBattle(GameObject panelRoot);
+    static partial void LayoutTown(GameObject panelRoot);
+    static partial void LayoutSignIn(GameObject panelRoot);
+    static partial void LayoutSocial(GameObject panelRoot);
 
     private static GameObject Child(GameObject parent, string name)
     {

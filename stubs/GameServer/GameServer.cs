@@ -18,7 +18,7 @@ using SprotoType;
 /// code added by AddCdkey, once, else 1) and each other request
 /// that carries a session with an empty reply. Push sends a message to every connected client.
 /// </summary>
-public class GameServer : IDisposable
+public partial class GameServer : IDisposable
 {
     public const int CREATE_ID = 1;
     public const int LOGIN_ID = 2;
@@ -260,8 +260,21 @@ public class GameServer : IDisposable
                     b.GetProperty("y").GetInt64(), b.GetProperty("level").GetInt64(),
                 });
             }
+            // Each area reads its part of the data file and registers its answers.
+            LoadPlayer(root);
+            LoadBattle(root);
+            LoadTown(root);
+            LoadSocial(root);
         }
     }
+
+    partial void LoadPlayer(JsonElement root);
+    partial void LoadBattle(JsonElement root);
+    partial void LoadTown(JsonElement root);
+    partial void LoadSocial(JsonElement root);
+
+    // The answers that the areas register, by request id.
+    private readonly Dictionary<int, Func<byte[], int, SprotoTypeBase>> mAnswers = new Dictionary<int, Func<byte[], int, SprotoTypeBase>>();
 
     private void AcceptLoop()
     {
@@ -468,7 +481,8 @@ public class GameServer : IDisposable
             return claim;
         }
 
-        return null;
+        Func<byte[], int, SprotoTypeBase> answer;
+        return mAnswers.TryGetValue(id, out answer) ? answer(data, offset) : null;
     }
 
     // The developer payload inside a store receipt (Payload.json.developerPayload); null if absent.
