@@ -264,6 +264,7 @@ public partial class GameServer : IDisposable
             LoadPlayer(root);
             LoadBattle(root);
             LoadTown(root);
+            LoadActivities(root);
             LoadSocial(root);
         }
     }
@@ -271,6 +272,7 @@ public partial class GameServer : IDisposable
     partial void LoadPlayer(JsonElement root);
     partial void LoadBattle(JsonElement root);
     partial void LoadTown(JsonElement root);
+    partial void LoadActivities(JsonElement root);
     partial void LoadSocial(JsonElement root);
 
     // The answers that the areas register, by request id.
