@@ -29,6 +29,10 @@ public enum EServerMsgId
     LC_GM_NOTIFY = 1301,
 
     // battle 1400-1499 (this file: 1400-1439)
+    LC_BATTLE_RESULT = 1430,
+    LC_SAVE_REPLAY = 1431,
+    LC_QUERY_REPLAY = 1432,
+    LC_START_PVE = 1433,
 
     // activities 1500-1699 (this file: 1500-1539, 1600-1639)
     JC_STARTJIMBATTLETABLE = 1500,
@@ -70,4 +74,5 @@ public enum EServerMsgId
     LC_ORDER_QUERY = 1902,
     LC_PAY_PRODUCT_NOTIFY = 1903,
     LC_PING = 1904,
+    LC_BUY_VIP_POINT = 1930,
 }

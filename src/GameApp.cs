@@ -117,6 +117,8 @@ public class GameApp : MonoBehaviour
     {
         // The world.
         Client.Register<SprotoType.LoadTown.response>((int)EServerMsgId.LC_LOAD_TOWN, GameWorld.OnSC_LoadTown);
+        Client.Register<SprotoType.TownSearch.response>((int)EServerMsgId.LC_TOWN_SEARCH_ENEMY, GameWorld.OnSC_TownSearch);
+        Client.Register<SprotoType.TownVisit.response>((int)EServerMsgId.LC_TOWN_VISIT, GameWorld.OnSC_TownVisit);
 
         // The user interface.
         Client.RegisterPush<SprotoType.OopsNotify.request>((int)EServerMsgId.LC_OOPS_NOTIFY, GameGui.OnSC_MessageError);
@@ -137,6 +139,9 @@ public class GameApp : MonoBehaviour
         Client.RegisterPush<SprotoType.BanSpeakNofity.request>((int)EServerMsgId.LC_BAN_SPEAK_NOTIFY, ChatSystem.OnBanSpeakNotify);
 
         // Battles and replays.
+        Client.Register<SprotoType.SaveReplay.response>((int)EServerMsgId.LC_SAVE_REPLAY, ReplaySystem.OnSC_SaveReplay);
+        Client.Register<SprotoType.QueryReplay.response>((int)EServerMsgId.LC_QUERY_REPLAY, ReplaySystem.OnSC_QueryReplay);
+        Client.Register<SprotoType.StartPve.response>((int)EServerMsgId.LC_START_PVE, NpcManager.Instance.OnSC_StartPve);
 
         // Activities, daily quests and sign-in.
         Client.Register<SprotoType.QueryBulletin.response>((int)ProtoID.CS_QueryBulletin, ActivitiesSystem.OnSC_InitNotice);
@@ -177,6 +182,7 @@ public class GameApp : MonoBehaviour
         Client.RegisterPush<SprotoType.PayProductNotify.request>((int)EServerMsgId.LC_PAY_PRODUCT_NOTIFY, Pay.OnPayProduct);
         Client.Register<SprotoType.OrderQuery.response>((int)EServerMsgId.LC_ORDER_QUERY, OnSC_OrderQuery);
         Client.Register<SprotoType.ClaimCdkey.response>(326, OnSC_ClaimCdkey);
+        Client.Register<SprotoType.BuyVipPoint.response>((int)EServerMsgId.LC_BUY_VIP_POINT, GameWorld.OnSC_BuyVipPoint);
     }
 
     void Start()

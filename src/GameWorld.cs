@@ -32,12 +32,13 @@ public class GameWorld : KernelSystem
 
     public DailyMedalGift mDaily = new DailyMedalGift();
 
-    // Actions recorded for the behaviour log: the action and its values.
-    public List<KeyValuePair<ERecordAction, int[]>> mRecordActions = new List<KeyValuePair<ERecordAction, int[]>>();
-
     public EBattlePrepareType mBattlePrepareType;
 
     private static int msNetOpId;
+
+    // The callers waiting for the reply to a search and to a visit.
+    private Action<bool> mSearchCallback;
+    private Action mVisitCallback;
 
     private const string EveryDayKey = "EveryDayCallBack";
 
@@ -113,10 +114,19 @@ public class GameWorld : KernelSystem
         Debug.Log("Login " + state + " : " + log);
     }
 
+    /// <summary>
+    /// Sends one action of the player's behaviour log and its values.
+    /// </summary>
     public void AddRecordAction(ERecordAction action, params int[] values)
     {
-        mRecordActions.Add(new KeyValuePair<ERecordAction, int[]>(action, values));
-        Debug.Log("RecordAction " + action + ":" + string.Join(",", values));
+        SprotoType.RecordAction.request request = new SprotoType.RecordAction.request();
+        request.action = (int)action;
+        request.values = new List<long>();
+        foreach (int value in values)
+        {
+            request.values.Add(value);
+        }
+        GameApp.SendToServer(request, (int)EServerMsgId.LC_RECORD_ACTION);
     }
 
     /// <summary>
@@ -208,6 +218,7 @@ public class GameWorld : KernelSystem
     public Town LoadPlayerTown(SprotoType.town.Town townInfo)
     {
         Town town = new Town();
+        town.PlayerId = GameApp.AccountSystem.mAccountId;
         town.LoadTownInfo(townInfo);
         mPlayerTown = town;
         SetCurrentTown(town);
@@ -216,13 +227,24 @@ public class GameWorld : KernelSystem
     }
 
     /// <summary>
-    /// Visiting another town needs a server request this client has no message for; the callback
-    /// runs with mEnemyTown left null, which the callers treat as a failed visit.
+    /// Asks the server for another player's town; the callback runs on the reply, with mEnemyTown
+    /// the visited town, or null when there is none.
     /// </summary>
     public void RequestVisit(int playerId, Action callback)
     {
-        Debug.Log("RequestVisit " + playerId + ": no visit service");
         mEnemyTown = null;
+        mVisitCallback = callback;
+        SprotoType.TownVisit.request request = new SprotoType.TownVisit.request();
+        request.uid = playerId;
+        GameApp.SendToServer(request, (int)EServerMsgId.LC_TOWN_VISIT);
+    }
+
+    public void OnSC_TownVisit(Sproto.SprotoTypeBase msg)
+    {
+        SprotoType.TownVisit.response response = (SprotoType.TownVisit.response)msg;
+        mEnemyTown = response.errcode == 0 ? OtherTown(response.uid, response.town) : null;
+        Action callback = mVisitCallback;
+        mVisitCallback = null;
         if (callback != null)
         {
             callback();
@@ -230,26 +252,73 @@ public class GameWorld : KernelSystem
     }
 
     /// <summary>
-    /// Searching an opponent (any, or the player with this id) needs a server request this client
-    /// has no message for; it fails.
+    /// Searches an opponent (any, or the player with this id) for its search cost in gold; the
+    /// callback runs on the reply, true with the opponent's town in mEnemyTown.
     /// </summary>
     public void SearchEnemy(Action<bool> callback, int playerId = 0)
     {
-        Debug.Log("SearchEnemy: no match service");
+        mSearchCallback = callback;
+        mPlayerTown.ReductResources(ECurrencyType.Gold, FindMachCost(mPlayerTown.PalaceLevel), "search_enemy");
+        SprotoType.TownSearch.request request = new SprotoType.TownSearch.request();
+        request.uid = playerId;
+        request.checksum = mPlayerTown.GenResourceCheckSum();
+        GameApp.SendToServer(request, (int)EServerMsgId.LC_TOWN_SEARCH_ENEMY);
+    }
+
+    public void OnSC_TownSearch(Sproto.SprotoTypeBase msg)
+    {
+        SprotoType.TownSearch.response response = (SprotoType.TownSearch.response)msg;
+        bool found = response.errcode == 0 && response.town != null;
+        if (found)
+        {
+            mEnemyTown = OtherTown(response.uid, response.town);
+        }
+        Action<bool> callback = mSearchCallback;
+        mSearchCallback = null;
         if (callback != null)
         {
-            callback(false);
+            callback(found);
         }
     }
 
     /// <summary>
-    /// Ends the war on this side: the player's army is home.
+    /// The VIP level and points that the server counts after a purchase of VIP points.
+    /// </summary>
+    public void OnSC_BuyVipPoint(Sproto.SprotoTypeBase msg)
+    {
+        SprotoType.BuyVipPoint.response response = (SprotoType.BuyVipPoint.response)msg;
+        if (mPlayerTown != null && response.errcode == 0)
+        {
+            mPlayerTown.VIPLevel = (int)response.vip_level;
+            mPlayerTown.VipPointShow = (int)response.vip_point;
+        }
+    }
+
+    // Another player's town from its message; null for none.
+    private static Town OtherTown(long uid, SprotoType.town.Town townInfo)
+    {
+        if (townInfo == null)
+        {
+            return null;
+        }
+        Town town = new Town();
+        town.PlayerId = (int)uid;
+        town.LoadTownInfo(townInfo);
+        return town;
+    }
+
+    /// <summary>
+    /// Ends the war on this side: the player's army is home, and the server gets the currencies
+    /// the battle left.
     /// </summary>
     public void SendEndWar()
     {
         if (mPlayerTown != null)
         {
             mPlayerTown.IsExpeditions = false;
+            SprotoType.EndWar.request request = new SprotoType.EndWar.request();
+            request.checksum = mPlayerTown.GenResourceCheckSum();
+            GameApp.SendToServer(request, (int)EServerMsgId.LC_TOWN_END_WAR);
         }
     }
 

@@ -36,8 +36,8 @@ public class NpcManager
     }
 
     /// <summary>
-    /// Starts a campaign level: it becomes the current level. The campaign has no server request
-    /// in this client, so the start is only logged.
+    /// Starts a campaign level: it becomes the current level, and the server's reply names the
+    /// reward a won level pays (mReward).
     /// </summary>
     public void SendStartPve(int levelTemplateId, EBattleType battleType)
     {
@@ -46,7 +46,17 @@ public class NpcManager
         {
             mCurrentLevel = level;
         }
-        UnityEngine.Debug.Log("StartPve " + levelTemplateId + " " + battleType);
+        mReward = new NpcReward();
+        SprotoType.StartPve.request request = new SprotoType.StartPve.request();
+        request.level_id = levelTemplateId;
+        request.battle_type = (int)battleType;
+        GameApp.SendToServer(request, (int)EServerMsgId.LC_START_PVE);
+    }
+
+    public void OnSC_StartPve(Sproto.SprotoTypeBase msg)
+    {
+        SprotoType.StartPve.response response = (SprotoType.StartPve.response)msg;
+        mReward = new NpcReward(response.errcode == 0 ? response.gifts : null, false);
     }
 
     public int GetStar(int levelTemplateId)

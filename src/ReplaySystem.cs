@@ -4,7 +4,8 @@ using System.Collections.Generic;
 /// Replays: the replay shown last (mCurrentReplay, set by the settlement of a battle or by a
 /// request) and the one playing (mPlayReplay). Recordings of this session are kept by id, so a
 /// replay asked for again plays without the server; RequestReplay plays a known recording through
-/// the replay curtain.
+/// the replay curtain and asks the server for any other. An ended battle's recording goes to the
+/// server, which names the id it keeps it under.
 /// </summary>
 public class ReplaySystem : KernelSystem
 {
@@ -13,7 +14,7 @@ public class ReplaySystem : KernelSystem
 
     /// <summary>Recordings of this session by id.</summary>
     Dictionary<string, Replay> mReplays = new Dictionary<string, Replay>();
-    /// <summary>Recordings of ended battles not yet sent with their results.</summary>
+    /// <summary>Recordings sent to the server and not yet named by its reply, oldest first.</summary>
     List<Replay> mWaitReplays = new List<Replay>();
     int mNextLocalId = 1;
 
@@ -57,19 +58,41 @@ public class ReplaySystem : KernelSystem
     }
 
     /// <summary>
-    /// Plays the recording with the id through the replay curtain. Returns false when the id is
-    /// unknown here.
+    /// Plays the recording with the id through the replay curtain; one not known here is asked for
+    /// from the server and plays on its reply. Returns false for no id.
     /// </summary>
     public bool RequestReplay(string replayId)
     {
+        if (string.IsNullOrEmpty(replayId))
+        {
+            return false;
+        }
         Replay replay = GetReplay(replayId);
         if (replay == null || string.IsNullOrEmpty(replay.ReplayInfo))
         {
-            UnityEngine.Debug.Log("Replay not found: " + replayId);
-            return false;
+            SprotoType.QueryReplay.request request = new SprotoType.QueryReplay.request();
+            request.replay_id = replayId;
+            GameApp.SendToServer(request, (int)EServerMsgId.LC_QUERY_REPLAY);
+            return true;
         }
         PlayReplay(replay);
         return true;
+    }
+
+    public void OnSC_QueryReplay(Sproto.SprotoTypeBase msg)
+    {
+        SprotoType.QueryReplay.response response = (SprotoType.QueryReplay.response)msg;
+        if (response.errcode != 0 || string.IsNullOrEmpty(response.replay))
+        {
+            UnityEngine.Debug.Log("Replay not found: " + response.replay_id);
+            return;
+        }
+        Replay replay = new Replay();
+        replay.ReplayId = response.replay_id;
+        replay.mBattleType = (EBattleType)response.battle_type;
+        replay.ReplayInfo = response.replay;
+        AddReplay(replay);
+        PlayReplay(replay);
     }
 
     /// <summary>Opens the replay curtain on a recording.</summary>
@@ -83,28 +106,59 @@ public class ReplaySystem : KernelSystem
         GameApp.GameGui.OpenUI(EUiPanel.Curtain, table);
     }
 
-    /// <summary>The ended battle's recording (mCurrentReplay) waits to go with its result.</summary>
+    /// <summary>
+    /// Sends the ended battle's recording (mCurrentReplay) to the server; it waits for the id the
+    /// reply names.
+    /// </summary>
     public void SendWaitReplay()
     {
-        if (mCurrentReplay == null)
+        if (mCurrentReplay == null || mWaitReplays.Contains(mCurrentReplay) || string.IsNullOrEmpty(mCurrentReplay.ReplayInfo))
         {
             return;
         }
         AddReplay(mCurrentReplay);
-        if (!mWaitReplays.Contains(mCurrentReplay))
+        mWaitReplays.Add(mCurrentReplay);
+        SprotoType.SaveReplay.request request = new SprotoType.SaveReplay.request();
+        request.battle_type = (int)mCurrentReplay.mBattleType;
+        request.replay = mCurrentReplay.ReplayInfo;
+        GameApp.SendToServer(request, (int)EServerMsgId.LC_SAVE_REPLAY);
+    }
+
+    /// <summary>The oldest waiting recording is kept under the id the server names.</summary>
+    public void OnSC_SaveReplay(Sproto.SprotoTypeBase msg)
+    {
+        SprotoType.SaveReplay.response response = (SprotoType.SaveReplay.response)msg;
+        if (mWaitReplays.Count == 0)
         {
-            mWaitReplays.Add(mCurrentReplay);
+            return;
+        }
+        Replay replay = mWaitReplays[0];
+        mWaitReplays.RemoveAt(0);
+        if (!string.IsNullOrEmpty(response.replay_id))
+        {
+            mReplays.Remove(replay.ReplayId);
+            replay.ReplayId = response.replay_id;
+            mReplays[replay.ReplayId] = replay;
         }
     }
 
-    /// <summary>The result of a battle went to the server with its recording, which stops waiting.</summary>
+    /// <summary>
+    /// Sends the result of a battle against another player: the opponent, the stars and the medals
+    /// of the player's settlement. The server keeps it with the recording sent last.
+    /// </summary>
     public void SendBattleResult(Replay replay)
     {
-        if (replay == null)
+        Town town = GameApp.GameWorld.PlayerTown;
+        if (replay == null || town == null || town.BattleSettlement == null)
         {
             return;
         }
         AddReplay(replay);
-        mWaitReplays.Remove(replay);
+        SprotoType.BattleResult.request request = new SprotoType.BattleResult.request();
+        request.uid = GameApp.GameWorld.mEnemyTown != null ? GameApp.GameWorld.mEnemyTown.PlayerId : 0;
+        request.battle_type = (int)replay.mBattleType;
+        request.star = town.BattleSettlement.StarGrade;
+        request.medal = town.BattleSettlement.AttackMedal;
+        GameApp.SendToServer(request, (int)EServerMsgId.LC_BATTLE_RESULT);
     }
 }

@@ -12,9 +12,6 @@ public partial class Town
     // A town is at least this many columns wide.
     public const int DefaultColumnsNumber = 8;
 
-    // VIP points buy one VIP level each this many.
-    public const int VipPointsPerLevel = 100;
-
     private Dictionary<int, Facility> mFacilities = new Dictionary<int, Facility>();
     public Room[,] mRooms = new Room[0, 0];
     private int mRowsNumber;
@@ -338,6 +335,14 @@ public partial class Town
         if (townInfo.profile != null)
         {
             NickName = townInfo.profile.name;
+            if (townInfo.profile.HasLevel)
+            {
+                PlayerLevel = (int)townInfo.profile.level;
+            }
+            ExpNumber = (int)townInfo.profile.exp;
+            VIPLevel = (int)townInfo.profile.vip_level;
+            VipPointShow = (int)townInfo.profile.vip_point;
+            FlagChangeTime = (int)townInfo.profile.flag_change_time;
         }
         // The grid: one row per row used, at least DefaultColumnsNumber columns.
         int rows = 0;
@@ -418,10 +423,51 @@ public partial class Town
         }
         CountGoldAndMeatMax();
         CountGoldAndMeatStock();
+        LoadCurrencies(townInfo.checksum);
         InitWorker();
         CountProductHour();
         CountMonsterPopula();
+        CountMaxCapacityPopulation();
         mIsInitOver = true;
+    }
+
+    /// <summary>
+    /// The player's currencies as the server keeps them; gold and meat fill the stores up to
+    /// their capacity.
+    /// </summary>
+    private void LoadCurrencies(common.Checksum checksum)
+    {
+        if (checksum == null)
+        {
+            return;
+        }
+        mCrystalNumber = (int)checksum.crystal;
+        mGoldStockTotal = Math.Min((int)checksum.gold, mGoldMax);
+        AllotGold(mGoldStockTotal);
+        mMeatStockTotal = Math.Min((int)checksum.meat, mMeatMax);
+        AllotMeat(mMeatStockTotal);
+        mBlood1 = (int)checksum.blood1;
+        mBlood2 = (int)checksum.blood2;
+        mBlood3 = (int)checksum.blood3;
+        mBlood4 = (int)checksum.blood4;
+        mSpirit = (int)checksum.spirit;
+        mHeroPiece = (int)checksum.hero_piece;
+        mHeartNumber = (int)checksum.heart;
+        mActivity_Point = (int)checksum.activity_point;
+    }
+
+    /// <summary>
+    /// The troops the town can hold: what each barracks holds (its template's Product, as the
+    /// magic room's points).
+    /// </summary>
+    public void CountMaxCapacityPopulation()
+    {
+        int capacity = 0;
+        foreach (Barracks barracks in Barracks)
+        {
+            capacity += barracks.FacilityTemplate.Product;
+        }
+        MaxCapacityPopulation = capacity;
     }
 
     private void LoadTechs(town.TownProfileExt profileExt)
@@ -602,6 +648,7 @@ public partial class Town
         CountGoldAndMeatMax();
         CountWorker();
         CountProductHour();
+        CountMaxCapacityPopulation();
         return building;
     }
 
@@ -757,7 +804,7 @@ public partial class Town
     }
 
     /// <summary>
-    /// VIP points; every VipPointsPerLevel points is a VIP level.
+    /// VIP points; the VIP level they make is the server's.
     /// </summary>
     public void AddVipPoint(int point)
     {
@@ -766,17 +813,25 @@ public partial class Town
             return;
         }
         VipPointShow += point;
-        VIPLevel = Math.Max(VIPLevel, VipPointShow / VipPointsPerLevel);
     }
 
     /// <summary>
-    /// Records a VIP point product bought; its caller spends the product's price in crystals and
-    /// adds its points itself.
+    /// Tells the server of a VIP point product bought for its price in crystals; its caller spends
+    /// the price and adds the points itself, and the reply brings the server's VIP level.
     /// </summary>
     public bool VIPBuyPoint(int templateId, int point)
     {
-        Debug.Log("buy_vip_point " + templateId + " " + point);
-        return point > 0;
+        VIPPointProductTemplate template = VIPPointProductTemplate.GetTemplate(templateId);
+        if (template == null || point <= 0)
+        {
+            return false;
+        }
+        SprotoType.BuyVipPoint.request request = new SprotoType.BuyVipPoint.request();
+        request.template_id = templateId;
+        request.point = point;
+        request.crystal = template.Price;
+        GameApp.SendToServer(request, (int)EServerMsgId.LC_BUY_VIP_POINT);
+        return true;
     }
 
     public void CreateVIPGameObject()

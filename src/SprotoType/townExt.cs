@@ -955,7 +955,7 @@ public partial class town : Sproto.SprotoTypeBase {
     }
 
     public class Town : Sproto.SprotoTypeBase {
-        private const int max_field_count = 13 ;
+        private const int max_field_count = 14 ;
         private town.TownProfile _profile;
         private Dictionary<long, town.BuildingProfile> _layout;
         private town.LayoutExt _layout_ext;
@@ -968,6 +968,7 @@ public partial class town : Sproto.SprotoTypeBase {
         private town.TrainingProduce _training;
         private Dictionary<long, town.TroopLevel> _troop_levels;
         private Dictionary<long, town.WorkerDorm> _worker_dorms;
+        private common.Checksum _checksum;
         public Town() : base(max_field_count) {}
         public Town(byte[] buffer) : base(max_field_count, buffer) {
             decode();
@@ -1165,6 +1166,22 @@ public partial class town : Sproto.SprotoTypeBase {
             }
         }
 
+        public common.Checksum checksum {
+            get {
+                return _checksum;
+            }
+            set {
+                has_field.set_field(12, true);
+                _checksum = value;
+            }
+        }
+
+        public bool HasChecksum {
+            get {
+                return has_field.has_field(12);
+            }
+        }
+
         static Sproto.SprotoTypeDeserialize.gen_key_func<long, town.BuildingProfile> aggGetBid = v =>v.bid;
 
         static Sproto.SprotoTypeDeserialize.gen_key_func<long, town.MonthCard> aggGetType = v =>v.type;
@@ -1216,6 +1233,9 @@ public partial class town : Sproto.SprotoTypeBase {
                 case 12: {
                         worker_dorms = deserialize.read_map<long,town.WorkerDorm>(Town.aggGetDormBid);
                         break;}
+                case 13: {
+                        checksum = deserialize.read_obj<common.Checksum>();
+                        break;}
                 default: {
                         deserialize.read_unknow_data();
                         break;
@@ -1261,6 +1281,9 @@ public partial class town : Sproto.SprotoTypeBase {
             }
             if (has_field.has_field (11)) {
                 serialize.write_obj<long,town.WorkerDorm>(worker_dorms, 12);
+            }
+            if (has_field.has_field (12)) {
+                serialize.write_obj(checksum, 13);
             }
             return serialize.close();
         }
@@ -1312,6 +1335,9 @@ public partial class town : Sproto.SprotoTypeBase {
                 foreach(KeyValuePair<long,town.WorkerDorm> element in worker_dorms) {
                     ret += element.Key.ToString () + "," + element.Value.ToString () + ";";
                 }
+            }
+            if (has_field.has_field (12)) {
+                ret += "checksum:" + checksum.ToString () + ";";
             }
             ret += "}";
              return ret;
@@ -1637,11 +1663,16 @@ public partial class town : Sproto.SprotoTypeBase {
     }
 
     public class TownProfile : Sproto.SprotoTypeBase {
-        private const int max_field_count = 5 ;
+        private const int max_field_count = 10 ;
         private string _name;
         private long _castle_level;
         private long _castle_style;
         private town.TownTheme _castle_theme;
+        private long _level;
+        private long _exp;
+        private long _vip_level;
+        private long _vip_point;
+        private long _flag_change_time;
         public TownProfile() : base(max_field_count) {}
         public TownProfile(byte[] buffer) : base(max_field_count, buffer) {
             decode();
@@ -1711,6 +1742,86 @@ public partial class town : Sproto.SprotoTypeBase {
             }
         }
 
+        public long level {
+            get {
+                return _level;
+            }
+            set {
+                has_field.set_field(4, true);
+                _level = value;
+            }
+        }
+
+        public bool HasLevel {
+            get {
+                return has_field.has_field(4);
+            }
+        }
+
+        public long exp {
+            get {
+                return _exp;
+            }
+            set {
+                has_field.set_field(5, true);
+                _exp = value;
+            }
+        }
+
+        public bool HasExp {
+            get {
+                return has_field.has_field(5);
+            }
+        }
+
+        public long vip_level {
+            get {
+                return _vip_level;
+            }
+            set {
+                has_field.set_field(6, true);
+                _vip_level = value;
+            }
+        }
+
+        public bool HasVip_level {
+            get {
+                return has_field.has_field(6);
+            }
+        }
+
+        public long vip_point {
+            get {
+                return _vip_point;
+            }
+            set {
+                has_field.set_field(7, true);
+                _vip_point = value;
+            }
+        }
+
+        public bool HasVip_point {
+            get {
+                return has_field.has_field(7);
+            }
+        }
+
+        public long flag_change_time {
+            get {
+                return _flag_change_time;
+            }
+            set {
+                has_field.set_field(8, true);
+                _flag_change_time = value;
+            }
+        }
+
+        public bool HasFlag_change_time {
+            get {
+                return has_field.has_field(8);
+            }
+        }
+
         protected override void decode() {
             int tag = -1;
             while (-1 != (tag = deserialize.read_tag())) {
@@ -1727,6 +1838,21 @@ public partial class town : Sproto.SprotoTypeBase {
                         break;}
                 case 4: {
                         castle_theme = deserialize.read_obj<town.TownTheme>();
+                        break;}
+                case 5: {
+                        level = deserialize.read_integer();
+                        break;}
+                case 6: {
+                        exp = deserialize.read_integer();
+                        break;}
+                case 7: {
+                        vip_level = deserialize.read_integer();
+                        break;}
+                case 8: {
+                        vip_point = deserialize.read_integer();
+                        break;}
+                case 9: {
+                        flag_change_time = deserialize.read_integer();
                         break;}
                 default: {
                         deserialize.read_unknow_data();
@@ -1750,6 +1876,21 @@ public partial class town : Sproto.SprotoTypeBase {
             if (has_field.has_field (3)) {
                 serialize.write_obj(castle_theme, 4);
             }
+            if (has_field.has_field (4)) {
+                serialize.write_integer(level, 5);
+            }
+            if (has_field.has_field (5)) {
+                serialize.write_integer(exp, 6);
+            }
+            if (has_field.has_field (6)) {
+                serialize.write_integer(vip_level, 7);
+            }
+            if (has_field.has_field (7)) {
+                serialize.write_integer(vip_point, 8);
+            }
+            if (has_field.has_field (8)) {
+                serialize.write_integer(flag_change_time, 9);
+            }
             return serialize.close();
         }
 
@@ -1766,6 +1907,21 @@ public partial class town : Sproto.SprotoTypeBase {
             }
             if (has_field.has_field (3)) {
                 ret += "castle_theme:" + castle_theme.ToString () + ";";
+            }
+            if (has_field.has_field (4)) {
+                ret += "level:" + level.ToString () + ";";
+            }
+            if (has_field.has_field (5)) {
+                ret += "exp:" + exp.ToString () + ";";
+            }
+            if (has_field.has_field (6)) {
+                ret += "vip_level:" + vip_level.ToString () + ";";
+            }
+            if (has_field.has_field (7)) {
+                ret += "vip_point:" + vip_point.ToString () + ";";
+            }
+            if (has_field.has_field (8)) {
+                ret += "flag_change_time:" + flag_change_time.ToString () + ";";
             }
             ret += "}";
              return ret;

@@ -239,6 +239,7 @@ public partial class GameServer : IDisposable
         }
         result.profile = profile;
         result.layout = layout;
+        FillPlayer(result);
         return result;
     }
 
@@ -274,6 +275,8 @@ public partial class GameServer : IDisposable
     partial void LoadTown(JsonElement root);
     partial void LoadActivities(JsonElement root);
     partial void LoadSocial(JsonElement root);
+    partial void FillPlayer(town.Town result);
+    partial void Received(int id, byte[] data, int offset);
 
     // The answers that the areas register, by request id.
     private readonly Dictionary<int, Func<byte[], int, SprotoTypeBase>> mAnswers = new Dictionary<int, Func<byte[], int, SprotoTypeBase>>();
@@ -346,6 +349,7 @@ public partial class GameServer : IDisposable
             mRequests.Add(id);
             mHandlers.TryGetValue(id, out custom);
         }
+        Received(id, data, offset);
 
         SprotoTypeBase reply = custom != null ? custom(data, offset) : Answer(id, data, offset);
         if (!header.HasSession)
