@@ -1,0 +1,209 @@
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// The player's own state from the server stand-in, and the requests that carry it: searches,
+    /// visits, battle results and recordings, campaign rewards and VIP points.
+    /// </summary>
+    public class PlayerTests
+    {
+        // The game and the server started again on the same save files.
+        private static GameServer Restart(TestGame game)
+        {
+            GameApp.Client.CloseConnectionWithoutRetry();
+            game.Server.Stop();
+            EngineHost.Reset();
+            GameServer server = new GameServer(0, null, Path.Combine(game.Dir, "server.state.json"));
+            server.Start();
+            File.WriteAllText(Path.Combine(game.Dir, "ServerList.json"), "{\"servers\":[{\"serverId\":1,\"name\":\"Local\",\"serverIp\":\"127.0.0.1\",\"serverPort\":" + server.Port + ",\"status\":3}]}");
+            game.StartToTown();
+            return server;
+        }
+
+        private static T Panel<T>(EUiPanel panel) where T : GuiController
+        {
+            return (T)GameApp.GameGui.GetUI(panel);
+        }
+
+        private static bool Shown(EUiPanel panel)
+        {
+            GuiController ui = GameApp.GameGui.GetUI(panel);
+            return ui != null && ui.gameObject.activeSelf;
+        }
+
+        // Searches from the main menu's search box and waits for the curtain to close again.
+        private static void Search(string playerId)
+        {
+            EngineHost.Frames(2);
+            MainMenuController menu = Panel<MainMenuController>(EUiPanel.MainMenu);
+            GameObject curtain = GameApp.GameGui.GetUI(EUiPanel.Curtain).gameObject;
+            menu.InputSearchTarget.value = playerId;
+            menu.ButtonSearchTarget.Click();
+            Assert.True(curtain.activeSelf);
+            Assert.True(EngineHost.RunUntil(() => !curtain.activeSelf || Shown(EUiPanel.WindowOneButton), 400, 0.05f));
+        }
+
+        private static void Curtain(XTable table)
+        {
+            GameObject curtain = GameApp.GameGui.GetUI(EUiPanel.Curtain).gameObject;
+            GameApp.GameGui.OpenUI(EUiPanel.Curtain, table);
+            Assert.True(EngineHost.RunUntil(() => !curtain.activeSelf, 400, 0.05f));
+        }
+
+        private static XTable Table(ECurtainType type, string key, int value)
+        {
+            XTable table = new XTable();
+            table["BattleType"] = (int)type;
+            table["BackType"] = 1;
+            table[key] = value;
+            return table;
+        }
+
+        [Fact]
+        public void TheTownShowsTheAccountAndTheServersCurrenciesAndASearchChargesOnceAndIsKeptOverARestart()
+        {
+            using var game = new TestGame();
+            Town town = game.StartToTown();
+            Assert.Equal(game.Server.AccountId, town.PlayerId);
+            Assert.Equal(3, town.PlayerLevel);
+            Assert.Equal(120, town.ExpNumber);
+            Assert.Equal(new[] { 500, 1500, 1200, 20, 5 }, new[] { town.CrystalNumber, town.GoldStockTotal, town.MeatStockTotal, town.Blood1, town.HeartNumber });
+            EngineHost.Frames(40, 0.1f);
+            MainMenuController menu = Panel<MainMenuController>(EUiPanel.MainMenu);
+            Assert.Equal("500", menu.CrystalValue.text);
+            Assert.Equal("1500", menu.GoldValue.text);
+            Assert.Equal("0/20", menu.LabelTrainNumber.text);
+
+            Search("0");
+            Assert.True(GameApp.BattleSystem.Context.IsStarted);
+            Assert.Equal("Raider20002", GameApp.GameWorld.mEnemyTown.NickName);
+            Assert.Equal(20002, GameApp.GameWorld.mEnemyTown.PlayerId);
+            Assert.Equal(900, GameApp.GameWorld.mEnemyTown.GoldStockTotal);
+            Assert.Equal(1400, town.GoldStockTotal);
+            Assert.Equal(1400, game.Server.Currency("gold"));
+
+            using GameServer again = Restart(game);
+            town = GameApp.GameWorld.PlayerTown;
+            Assert.Equal(1400, town.GoldStockTotal);
+            Assert.Equal(500, town.CrystalNumber);
+            Assert.Empty(EngineHost.Exceptions);
+        }
+
+        [Fact]
+        public void ASearchThatFindsNoOneRefundsWhatItChargedAndAVisitShowsTheOtherTown()
+        {
+            using var game = new TestGame();
+            Town town = game.StartToTown();
+            Search("404");
+            Assert.True(Shown(EUiPanel.WindowOneButton));
+            Assert.Equal(1400, town.GoldStockTotal);
+            GameApp.GameGui.GetUI(EUiPanel.WindowOneButton).OnClickYes();
+            Assert.True(EngineHost.RunUntil(() => !Shown(EUiPanel.Curtain), 400, 0.05f));
+            Assert.Equal(1500, town.GoldStockTotal);
+            Assert.Same(town, GameApp.GameWorld.CurrentTown);
+
+            Curtain(Table(ECurtainType.Visit, "VisitType", 1));
+            Assert.Same(town, GameApp.GameWorld.CurrentTown);
+            XTable visit = Table(ECurtainType.Visit, "VisitType", (int)EVisitType.CheckFriend);
+            visit["PlayerId"] = 20003;
+            Curtain(visit);
+            Assert.Equal("Neighbour20003", GameApp.GameWorld.CurrentTown.NickName);
+            Assert.Equal(20003, GameApp.GameWorld.CurrentTown.PlayerId);
+            Assert.True(Shown(EUiPanel.Visit));
+            Assert.Empty(EngineHost.Exceptions);
+        }
+
+        [Fact]
+        public void ABattlesResultAndRecordingReachTheServerAndTheReplayIsFetchedAfterARestart()
+        {
+            using var game = new TestGame();
+            Town town = game.StartToTown();
+            Search("20003");
+            Assert.Equal(20003, GameApp.GameWorld.mEnemyTown.PlayerId);
+            EngineHost.Frames(10, 0.1f);
+            Curtain(Table(ECurtainType.CombatEndGoHome, "Type", 0));
+            Assert.True(TestGame.Wait(() => game.Server.Results.Count == 1 && GameApp.ReplaySystem.WaitReplays.Count == 0));
+            Replay replay = GameApp.ReplaySystem.mCurrentReplay;
+            Assert.Equal("10001-1", replay.ReplayId);
+            Assert.Contains("\"uid\":20003", game.Server.Results[0]);
+            Assert.Contains("\"replay_id\":\"10001-1\"", game.Server.Results[0]);
+            Assert.True(TestGame.Wait(() => game.Count((int)EServerMsgId.LC_TOWN_END_WAR) == 1 && game.Count((int)EServerMsgId.LC_RECORD_ACTION) > 0));
+            Assert.False(town.IsExpeditions);
+
+            using GameServer again = Restart(game);
+            Assert.Null(GameApp.ReplaySystem.GetReplay("10001-1"));
+            Assert.True(GameApp.ReplaySystem.RequestReplay("10001-1"));
+            Assert.True(TestGame.Wait(() => GameApp.ReplaySystem.mPlayReplay != null));
+            Assert.Equal(replay.ReplayInfo, GameApp.ReplaySystem.mPlayReplay.ReplayInfo);
+            Assert.Equal(EBattleType.Online, GameApp.ReplaySystem.mPlayReplay.mBattleType);
+            Assert.Equal((int)ECurtainType.Replay, GameApp.GameGui.GetUI(EUiPanel.Curtain).Attribute.Int("BattleType"));
+
+            // A recording the server does not hold plays nothing.
+            GameApp.ReplaySystem.mPlayReplay = null;
+            Assert.True(GameApp.ReplaySystem.RequestReplay("10001-9"));
+            Assert.True(TestGame.Wait(() => again.Requests.Count(r => r == (int)EServerMsgId.LC_QUERY_REPLAY) == 2));
+            EngineHost.Frames(5);
+            Assert.Null(GameApp.ReplaySystem.mPlayReplay);
+        }
+
+        [Fact]
+        public void AWonCampaignLevelPaysTheRewardTheServerNames()
+        {
+            using var game = new TestGame();
+            Town town = game.StartToTown();
+            Curtain(Table(ECurtainType.BattleNpc, "TemplateId", 4));
+            Assert.True(TestGame.Wait(() => town.mNpcManager.mReward.mGold == 300));
+            Curtain(Table(ECurtainType.CombatEndGoHome, "Type", 0));
+            Assert.Equal(1500 + 300, town.GoldStockTotal);
+            Assert.Equal(20 + 5, town.Blood1);
+            Assert.Empty(EngineHost.Exceptions);
+        }
+
+        [Fact]
+        public void BoughtVipPointsReachTheServerWhichNamesTheVipLevel()
+        {
+            using var game = new TestGame();
+            Town town = game.StartToTown();
+            GameApp.GameGui.OpenUI(EUiPanel.VIP);
+            EngineHost.Frames(2);
+            VIPPointAddInfo offer = Panel<VIPController>(EUiPanel.VIP).BuyPointIcons.Single(i => i.TemplateID == 1);
+            offer.SureBuy.Click();
+            GameApp.GameGui.GetUI(EUiPanel.WindowUseCrystal).OnClickYes();
+            Assert.Equal(450, town.CrystalNumber);
+            Assert.True(TestGame.Wait(() => town.VIPLevel == 1));
+            Assert.Equal(100, town.VipPointShow);
+            Assert.Equal(450, game.Server.Currency("crystal"));
+
+            // Points the server has not counted make no level.
+            town.AddVipPoint(500);
+            Assert.Equal(1, town.VIPLevel);
+        }
+
+        [Fact]
+        public void AHeartTheServerRefusesIsUndone()
+        {
+            using var game = new TestGame();
+            Town town = game.StartToTown();
+            int hearts = town.HeartNumber;
+            Friend friend = new Friend { mFBid = "fb-1", mIsSendHeart = true, mIsReceiveHeart = true };
+            GameApp.FriendSystem.AddFriend(friend);
+            GameApp.FriendSystem.GiveHeart("fb-1");
+            GameApp.FriendSystem.GetHeart("fb-1");
+            Assert.True(TestGame.Wait(() => game.Count((int)EServerMsgId.GC_FRIEND_HEART) == 2));
+            EngineHost.Frames(5);
+            Assert.False(friend.mIsSendHeart);
+            Assert.Equal(hearts + 1, town.HeartNumber);
+
+            friend.mIsSendHeart = friend.mIsReceiveHeart = true;
+            GameApp.FriendSystem.GiveHeart("fb-1");
+            GameApp.FriendSystem.GetHeart("fb-1");
+            Assert.True(TestGame.Wait(() => friend.mIsSendHeart && friend.mIsReceiveHeart));
+            Assert.Equal(hearts + 1, town.HeartNumber);
+        }
+    }
+}
