@@ -78,6 +78,14 @@ namespace Game.Tests
             Assert.Equal("500", menu.CrystalValue.text);
             Assert.Equal("1500", menu.GoldValue.text);
             Assert.Equal("0/20", menu.LabelTrainNumber.text);
+            GameApp.GameGui.OpenUI(EUiPanel.Setting);
+            EngineHost.Frames(2);
+            SettingController setting = Panel<SettingController>(EUiPanel.Setting);
+            Assert.Equal("10001", setting.LabelPlayerId.text);
+            setting.CountryFlagButton.Click();
+            setting.FlagCountryNumber = 840;
+            setting.ComfireButton.Click();
+            GameApp.GameGui.CloseUI(EUiPanel.Setting);
 
             Search("0");
             Assert.True(GameApp.BattleSystem.Context.IsStarted);
@@ -91,6 +99,7 @@ namespace Game.Tests
             town = GameApp.GameWorld.PlayerTown;
             Assert.Equal(1400, town.GoldStockTotal);
             Assert.Equal(500, town.CrystalNumber);
+            Assert.NotEqual(0, town.FlagChangeTime);
             Assert.Empty(EngineHost.Exceptions);
         }
 
