@@ -146,7 +146,18 @@ namespace Game.Tests
 
             using GameServer again = Restart(game);
             Assert.Null(GameApp.ReplaySystem.GetReplay("10001-1"));
-            Assert.True(GameApp.ReplaySystem.RequestReplay("10001-1"));
+            // The settings' hidden replay view plays a recording by its id.
+            GameApp.GameGui.OpenUI(EUiPanel.Setting);
+            EngineHost.Frames(2);
+            SettingController setting = Panel<SettingController>(EUiPanel.Setting);
+            for (int i = 0; i < 10; i++)
+            {
+                setting.EnterReplayView.Click();
+            }
+            EngineHost.Frames(2);
+            Assert.True(setting.ReplayView.activeSelf);
+            setting.ReplayId.text = "10001-1";
+            setting.ClickPlay.Click();
             Assert.True(TestGame.Wait(() => GameApp.ReplaySystem.mPlayReplay != null));
             Assert.Equal(replay.ReplayInfo, GameApp.ReplaySystem.mPlayReplay.ReplayInfo);
             Assert.Equal(EBattleType.Online, GameApp.ReplaySystem.mPlayReplay.mBattleType);
