@@ -282,7 +282,8 @@ public class GameWorld : KernelSystem
     }
 
     /// <summary>
-    /// The VIP level and points that the server counts after a purchase of VIP points.
+    /// The VIP level and points that the server counts after a purchase of VIP points; an open VIP
+    /// window shows them.
     /// </summary>
     public void OnSC_BuyVipPoint(Sproto.SprotoTypeBase msg)
     {
@@ -291,6 +292,11 @@ public class GameWorld : KernelSystem
         {
             mPlayerTown.VIPLevel = (int)response.vip_level;
             mPlayerTown.VipPointShow = (int)response.vip_point;
+            VIPController vip = GameApp.GameGui.GetUI(EUiPanel.VIP) as VIPController;
+            if (vip != null && vip.gameObject.activeSelf)
+            {
+                vip.UpdateBuyPointIcon();
+            }
         }
     }
 

@@ -196,6 +196,8 @@ namespace Game.Tests
             GameApp.GameGui.GetUI(EUiPanel.WindowUseCrystal).OnClickYes();
             Assert.Equal(450, town.CrystalNumber);
             Assert.True(TestGame.Wait(() => town.VIPLevel == 1));
+            EngineHost.Frames(2);
+            Assert.Equal("1", Panel<VIPController>(EUiPanel.VIP).LabelVIPLevel.text);
             Assert.Equal(100, town.VipPointShow);
             Assert.Equal(450, game.Server.Currency("crystal"));
 
