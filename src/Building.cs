@@ -49,6 +49,10 @@ public class Building : Facility
         if (next != null && next.Type == mFacilityTemplate.Type)
         {
             mFacilityTemplate = next;
+            if (this is Barracks && mTown != null)
+            {
+                mTown.CountMaxCapacityPopulation();
+            }
             // A new palace level may bring the player's level package.
             if (this is Palace && mTown != null && mTown == GameApp.GameWorld.PlayerTown)
             {
