@@ -14,7 +14,7 @@ public class ReplaySystem : KernelSystem
 
     /// <summary>Recordings of this session by id.</summary>
     Dictionary<string, Replay> mReplays = new Dictionary<string, Replay>();
-    /// <summary>Recordings sent to the server and not yet named by its reply, oldest first.</summary>
+    /// <summary>Recordings sent to the server and not yet named by its reply.</summary>
     List<Replay> mWaitReplays = new List<Replay>();
     int mNextLocalId = 1;
 
@@ -121,25 +121,23 @@ public class ReplaySystem : KernelSystem
         SprotoType.SaveReplay.request request = new SprotoType.SaveReplay.request();
         request.battle_type = (int)mCurrentReplay.mBattleType;
         request.replay = mCurrentReplay.ReplayInfo;
+        request.local_id = mCurrentReplay.ReplayId;
         GameApp.SendToServer(request, (int)EServerMsgId.LC_SAVE_REPLAY);
     }
 
-    /// <summary>The oldest waiting recording is kept under the id the server names.</summary>
+    /// <summary>The waiting recording is kept under the id the server names.</summary>
     public void OnSC_SaveReplay(Sproto.SprotoTypeBase msg)
     {
         SprotoType.SaveReplay.response response = (SprotoType.SaveReplay.response)msg;
-        if (mWaitReplays.Count == 0)
+        Replay replay = mWaitReplays.Find(r => r.ReplayId == response.local_id);
+        if (replay == null || string.IsNullOrEmpty(response.replay_id))
         {
             return;
         }
-        Replay replay = mWaitReplays[0];
-        mWaitReplays.RemoveAt(0);
-        if (!string.IsNullOrEmpty(response.replay_id))
-        {
-            mReplays.Remove(replay.ReplayId);
-            replay.ReplayId = response.replay_id;
-            mReplays[replay.ReplayId] = replay;
-        }
+        mWaitReplays.Remove(replay);
+        mReplays.Remove(replay.ReplayId);
+        replay.ReplayId = response.replay_id;
+        mReplays[replay.ReplayId] = replay;
     }
 
     /// <summary>

@@ -3,7 +3,8 @@ using Sproto;
 namespace SprotoType
 {
 	/// <summary>
-	/// Hands the server the recording of an ended battle; the reply names the id it is kept under.
+	/// Hands the server the recording of an ended battle under the client's own id for it; the reply
+	/// names the id the server keeps it under.
 	/// </summary>
 	public class SaveReplay
 	{
@@ -13,7 +14,7 @@ namespace SprotoType
 
 		public class request : Sproto.SprotoTypeBase
 		{
-			private static int max_field_count  = 2;
+			private static int max_field_count  = 3;
 			public request() : base(max_field_count)
 			{
 
@@ -66,6 +67,27 @@ namespace SprotoType
 				}
 			}
 
+			private string _local_id;
+			public string local_id
+			{
+				get
+				{
+					return this._local_id;
+				}
+				set
+				{
+					base.has_field.set_field(2, true);
+					this._local_id = value;
+				}
+			}
+			public bool HasLocal_id
+			{
+				get
+				{
+					return base.has_field.has_field (2);
+				}
+			}
+
 			protected override void decode()
 			{
 				int tag = -1;
@@ -78,6 +100,9 @@ namespace SprotoType
 						break;
 					case 2: 
 						this.replay = this.deserialize.read_string();
+						break;
+					case 3: 
+						this.local_id = this.deserialize.read_string();
 						break;
 					default:
 						this.deserialize.read_unknow_data();
@@ -98,6 +123,10 @@ namespace SprotoType
 					serialize.write_string (replay, 2);
 				}
 
+				if (base.has_field.has_field (2)) {
+					serialize.write_string (local_id, 3);
+				}
+
 				return this.serialize.close ();
 			}
 
@@ -110,6 +139,9 @@ namespace SprotoType
 				if (base.has_field.has_field (1)) {
 					ss = ss + "replay:" + this.replay.ToString() + ";";;
 				}
+				if (base.has_field.has_field (2)) {
+					ss = ss + "local_id:" + this.local_id.ToString() + ";";;
+				}
 
 				ss = ss + "}";
 
@@ -119,7 +151,7 @@ namespace SprotoType
 
 		public class response : Sproto.SprotoTypeBase
 		{
-			private static int max_field_count  = 1;
+			private static int max_field_count  = 2;
 			public response() : base(max_field_count)
 			{
 
@@ -128,6 +160,27 @@ namespace SprotoType
 			public response(byte[] buffer) : base(max_field_count, buffer)
 			{
 				this.decode ();
+			}
+
+			private string _local_id;
+			public string local_id
+			{
+				get
+				{
+					return this._local_id;
+				}
+				set
+				{
+					base.has_field.set_field(0, true);
+					this._local_id = value;
+				}
+			}
+			public bool HasLocal_id
+			{
+				get
+				{
+					return base.has_field.has_field (0);
+				}
 			}
 
 			private string _replay_id;
@@ -139,7 +192,7 @@ namespace SprotoType
 				}
 				set
 				{
-					base.has_field.set_field(0, true);
+					base.has_field.set_field(1, true);
 					this._replay_id = value;
 				}
 			}
@@ -147,7 +200,7 @@ namespace SprotoType
 			{
 				get
 				{
-					return base.has_field.has_field (0);
+					return base.has_field.has_field (1);
 				}
 			}
 
@@ -159,6 +212,9 @@ namespace SprotoType
 					switch(tag)
 					{
 					case 1: 
+						this.local_id = this.deserialize.read_string();
+						break;
+					case 2: 
 						this.replay_id = this.deserialize.read_string();
 						break;
 					default:
@@ -173,7 +229,11 @@ namespace SprotoType
 				this.serialize.open (stream);
 
 				if (base.has_field.has_field (0)) {
-					serialize.write_string (replay_id, 1);
+					serialize.write_string (local_id, 1);
+				}
+
+				if (base.has_field.has_field (1)) {
+					serialize.write_string (replay_id, 2);
 				}
 
 				return this.serialize.close ();
@@ -183,6 +243,9 @@ namespace SprotoType
 			{
 				string ss = "{";
 				if (base.has_field.has_field (0)) {
+					ss = ss + "local_id:" + this.local_id.ToString() + ";";;
+				}
+				if (base.has_field.has_field (1)) {
 					ss = ss + "replay_id:" + this.replay_id.ToString() + ";";;
 				}
 

@@ -102,6 +102,7 @@ public partial class GameServer
         {
             SaveReplay.request request = Decode<SaveReplay.request>(d, o);
             SaveReplay.response save = new SaveReplay.response();
+            save.local_id = request.HasLocal_id ? request.local_id : string.Empty;
             lock (mLock)
             {
                 int next = (int)mPlayer["next_replay"];
