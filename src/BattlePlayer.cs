@@ -90,7 +90,7 @@ public class BattlePlayer
 
         //校验步骤
         var arrString = battle.Split('*');
-        if (arrString[0].Length.ToString() != arrString[1])
+        if (arrString.Length < 2 || arrString[0].Length.ToString() != arrString[1])
         {
             return false;
         }
@@ -100,9 +100,17 @@ public class BattlePlayer
         battle = string.Empty;
         battle = arrString[0];
 	    // The Base64 text is decoded, LZF-decompressed and read as UTF-8, in that order. Invalid
-	    // Base64 throws instead of returning false.
-	    var result3 = Convert.FromBase64String(battle);
-		var result2 = CLZF2.Decompress(result3);
+	    // Base64 is refused like the other bad texts.
+	    byte[] result2;
+	    try
+	    {
+	        var result3 = Convert.FromBase64String(battle);
+	        result2 = CLZF2.Decompress(result3);
+	    }
+	    catch (FormatException)
+	    {
+	        return false;
+	    }
 		string str = System.Text.Encoding.UTF8.GetString(result2, 0, result2.Length);
 
         //修改不利于传输的字符
@@ -396,8 +404,8 @@ public class BattlePlayer
         XTable Info = XDataExchange.Lua.GetTable(keyframe);
         SCTOWN newTown = Town.GetSCTownByXTable(Info);
         var town = new Town();
-        // Every building created while the town loads is registered under its recorded instance
-        // id, so later keyframes can address it.
+        // Every building created while the town loads is registered under its facility id;
+        // NumberBuildings then registers each under the id its recording addresses it by.
         town.Playback += (instanceId, building) =>
             {
 				var tempBattleUnit = building.GetComponent<BattleUnit>();
@@ -410,6 +418,7 @@ public class BattlePlayer
         // registered.
         town.LoadTownInfo(newTown);
         GameApp.GameWorld.SetCurrentTown(town);
+        GameApp.BattleSystem.NumberBuildings(town);
         GameApp.BattleSystem.Context.DestoryPercent = 0;
         // The building weights are queried before AliveWightNum is copied from AllWightNum, so the
         // alive total starts equal to the full total.

@@ -18,6 +18,8 @@ public class BattleSystem : KernelSystem
     BattleAssist mAssist = new BattleAssist();
     List<GameObject> mAttackObjects = new List<GameObject>();
     int mNextInstanceId = 1;
+    /// <summary>The monsters deployed from each entry of the attacker's army.</summary>
+    Dictionary<CombatUnit, List<Monster>> mDeployed = new Dictionary<CombatUnit, List<Monster>>();
     float mBattleTime = 0f;
     bool mIsLiveBattle = false;
     bool mIsConfirmed = true;
@@ -124,8 +126,9 @@ public class BattleSystem : KernelSystem
 
     /// <summary>
     /// Starts a live battle of attacker against defender with the attacker's settlement: the
-    /// defender's town becomes current, its buildings become units, and the battle is recorded
-    /// from its first frame.
+    /// defender's town becomes current (the attacker's leaves the field), its buildings become
+    /// whole units numbered 1, 2, … in facility id order as its replay numbers them, and the
+    /// battle is recorded from its first frame.
     /// </summary>
     public void EnterBattle(Town attacker, Town defender, BattleSettlement settlement, LevelTemplate level)
     {
@@ -136,6 +139,7 @@ public class BattleSystem : KernelSystem
         mContext.Level = level;
         mContext.CurrentStage = new BattleStage(mContext);
         mNextInstanceId = 1;
+        mDeployed.Clear();
         mBattleTime = 0f;
         mIsConfirmed = false;
         HeroDeathAttackA = false;
@@ -153,10 +157,7 @@ public class BattleSystem : KernelSystem
         mRecorder.Record_EnterBattle(settlement != null ? settlement.BattleType : EBattleType.None, TownTable(defender));
         if (defender != null)
         {
-            foreach (Facility facility in defender.Facilities.Values)
-            {
-                RegisterBuilding(facility);
-            }
+            NumberBuildings(defender);
         }
         QueryAllBuildingWight();
         mContext.AliveWightNum = mContext.AllWightNum;
@@ -166,17 +167,27 @@ public class BattleSystem : KernelSystem
         mIsLiveBattle = true;
     }
 
-    /// <summary>Makes a facility's object a building unit of the defending side.</summary>
-    void RegisterBuilding(Facility facility)
+    /// <summary>
+    /// Makes the facilities of the defender's town whole building units of the defending side,
+    /// numbered 1, 2, … in facility id order, so that live battles and their replays address
+    /// them alike with ids that fit a recording.
+    /// </summary>
+    public void NumberBuildings(Town town)
     {
-        GameObject go = facility.GameObject;
-        if (go == null)
+        List<int> ids = new List<int>(town.Facilities.Keys);
+        ids.Sort();
+        for (int i = 0; i < ids.Count; i++)
         {
-            return;
+            GameObject go = town.Facilities[ids[i]].GameObject;
+            if (go == null)
+            {
+                continue;
+            }
+            BattleUnit unit = BattleUnit.AttachToFacility(town.Facilities[ids[i]], go);
+            unit.InstanceId = i + 1;
+            mPlayer.InsertActor(unit.InstanceId, unit);
+            mNextInstanceId = Mathf.Max(mNextInstanceId, unit.InstanceId + 1);
         }
-        BattleUnit unit = BattleUnit.AttachToFacility(facility, go);
-        mPlayer.InsertActor(unit.InstanceId, unit);
-        mNextInstanceId = Mathf.Max(mNextInstanceId, unit.InstanceId + 1);
     }
 
     /// <summary>A town in the Lua-table form Town.GetSCTownByXTable reads: Name and the Layout list.</summary>
@@ -207,18 +218,99 @@ public class BattleSystem : KernelSystem
         return table;
     }
 
-    /// <summary>Adds up the weight (one per building unit) of the defender's buildings.</summary>
+    /// <summary>
+    /// Adds up the weight (one per building) of the living buildings of the town on the field,
+    /// the defender's; the palace stands while one of them is a palace.
+    /// </summary>
     public void QueryAllBuildingWight()
     {
         int all = 0;
-        foreach (BattleUnit unit in AllUnits())
+        Town town = GameApp.GameWorld.CurrentTown;
+        if (town != null)
         {
-            if (unit.Type == BattleUnitType.Building && unit.Side != BattleUnitSide.SideB)
+            foreach (Facility facility in town.Facilities.Values)
             {
-                all++;
+                AttackTarget target = facility.GameObject != null ? facility.GameObject.GetComponent<AttackTarget>() : null;
+                if (target != null && target.Health > 0f)
+                {
+                    all++;
+                    if (facility.FacilityTemplate.BuildType == EBuildingType.Palace)
+                    {
+                        mContext.IsEnemyPalaceDestroyed = false;
+                    }
+                }
             }
         }
         mContext.AllWightNum = all;
+    }
+
+    /// <summary>Stars of the destruction so far: half the town, the palace, the whole town.</summary>
+    public int StarGrade
+    {
+        get
+        {
+            int stars = 0;
+            if (mContext.DestoryPercent >= 50f)
+            {
+                stars++;
+            }
+            if (mContext.IsEnemyPalaceDestroyed)
+            {
+                stars++;
+            }
+            if (mContext.DestoryPercent >= 100f)
+            {
+                stars++;
+            }
+            return stars;
+        }
+    }
+
+    /// <summary>How many of an army entry are still to deploy.</summary>
+    public int LeftToDeploy(CombatUnit army)
+    {
+        List<Monster> sent;
+        return army.Count - (mDeployed.TryGetValue(army, out sent) ? sent.Count : 0);
+    }
+
+    /// <summary>The monster deployed from a hero's army entry, or null.</summary>
+    public Monster DeployedHero(CombatUnit army)
+    {
+        List<Monster> sent;
+        return mDeployed.TryGetValue(army, out sent) && sent.Count > 0 ? sent[0] : null;
+    }
+
+    /// <summary>
+    /// Deploys one of an army entry of the attacker on the field at a position (the field starts
+    /// at 0,0): a troop or a hero with its health left, recorded where it stands.
+    /// </summary>
+    public Monster Deploy(CombatUnit army, Vector3 position)
+    {
+        if (!mIsLiveBattle || army.MonsterTemplate == null || LeftToDeploy(army) <= 0)
+        {
+            return null;
+        }
+        bool isHero = army.CombatUnitType == ECombatUnitType.Hero;
+        Monster monster = Monster.Create(army.MonsterTemplate.TemplateID, BattleUnitSide.SideB, CommonSettings.MonsterPosz++, 0, 0, 0, 0,
+            mContext.Level, false, false, false, true, NGController.mIsNGing);
+        monster.transform.position = new Vector3(Mathf.Max(0f, position.x), Mathf.Max(0f, position.y), 0f);
+        mRecorder.Record_StopMove(monster.BattleUnitComp, monster.transform.position);
+        if (isHero && army.HeroHealthPoint < 1f)
+        {
+            AttackTarget target = monster.GetComponent<AttackTarget>();
+            target.Health = Mathf.Max(1f, target.HealthMax * army.HeroHealthPoint);
+            mRecorder.Record_ObjHealth(target, (int)target.Health);
+        }
+        if (!mDeployed.ContainsKey(army))
+        {
+            mDeployed[army] = new List<Monster>();
+        }
+        mDeployed[army].Add(monster);
+        if (isHero)
+        {
+            NGController.mIsSendHero = true;
+        }
+        return monster;
     }
 
     /// <summary>A building fell: the alive weight and the destroy percent follow; the palace ends the defence.</summary>
@@ -258,25 +350,38 @@ public class BattleSystem : KernelSystem
             }
             monster.MovementAgentComp.StopMove();
         }
+        // The army's losses: the dead of each entry, and what health its heroes have left.
+        foreach (KeyValuePair<CombatUnit, List<Monster>> sent in mDeployed)
+        {
+            sent.Key.DeathCount = 0;
+            foreach (Monster monster in sent.Value)
+            {
+                AttackTarget target = monster.GetComponent<AttackTarget>();
+                if (target.IsDead)
+                {
+                    sent.Key.DeathCount++;
+                }
+                if (sent.Key.CombatUnitType == ECombatUnitType.Hero)
+                {
+                    sent.Key.HeroHealthPoint = target.Health / target.HealthMax;
+                }
+            }
+        }
         BattleSettlement settlement = mContext.Settlement;
         if (settlement != null)
         {
-            int stars = 0;
-            if (mContext.DestoryPercent >= 50f)
-            {
-                stars++;
-            }
-            if (mContext.IsEnemyPalaceDestroyed)
-            {
-                stars++;
-            }
-            if (mContext.DestoryPercent >= 100f)
-            {
-                stars++;
-            }
-            settlement.StarGrade = stars;
+            settlement.StarGrade = StarGrade;
             settlement.BattleCompleteness = mContext.DestoryPercent / 100f;
             settlement.IsQuit = mContext.VoluntarilyQuit;
+            // The loot: the share of the defender's stores that the destruction reached.
+            Town enemy = mContext.EnemyTown;
+            if (enemy != null && enemy != mContext.MyTown)
+            {
+                settlement.AcquireGold = (int)(enemy.GoldStockTotal * settlement.BattleCompleteness);
+                settlement.AcquireMeat = (int)(enemy.MeatStockTotal * settlement.BattleCompleteness);
+                settlement.AttackMedal = (int)(enemy.Medal * settlement.BattleCompleteness);
+                settlement.AttackBlood1 = (int)(enemy.Blood1 * settlement.BattleCompleteness);
+            }
             settlement.LoadReplay().ReplayInfo = mRecorder.GetRecord();
         }
         GameApp.NormalSpeed();
@@ -333,6 +438,7 @@ public class BattleSystem : KernelSystem
         if (!isPlayback && mIsLiveBattle)
         {
             mRecorder.Record_CreateMagic(template.TemplateID, position, side);
+            NGController.mIsSendMagic = true;
         }
         return magic;
     }
@@ -436,7 +542,8 @@ public class BattleSystem : KernelSystem
 
     /// <summary>
     /// The hero with the instance id casts its skill: its kind is added on first use with its
-    /// Template, the energy is spent and the cast recorded in live battles.
+    /// Template; in a live battle only a living hero with full energy casts, and the energy is
+    /// spent and the cast recorded. A replay casts as recorded.
     /// </summary>
     public HeroAttack CreatHeroSkill(EHeroType heroType, int instanceId)
     {
@@ -446,6 +553,13 @@ public class BattleSystem : KernelSystem
         {
             return null;
         }
+        AttackTarget target = hero.GetComponent<AttackTarget>();
+        bool isReplay = mContext.Settlement == null || mContext.Settlement.BattleType == EBattleType.Replay;
+        if (!isReplay && (target.Energy < 1f || target.IsDead))
+        {
+            return null;
+        }
+        target.SetHeroEnergy(0f);
         HeroAttack skill = (HeroAttack)hero.GetComponent(kind);
         if (skill == null)
         {
@@ -455,12 +569,6 @@ public class BattleSystem : KernelSystem
         {
             skill.Template = HeroSkillTemplate(heroType);
         }
-        AttackTarget target = hero.GetComponent<AttackTarget>();
-        if (target != null)
-        {
-            target.SetHeroEnergy(0f);
-        }
-        bool isReplay = mContext.Settlement == null || mContext.Settlement.BattleType == EBattleType.Replay;
         if (!isReplay && mIsLiveBattle)
         {
             mRecorder.Record_HeroSkill(heroType, instanceId);

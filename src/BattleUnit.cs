@@ -10,8 +10,15 @@ public class BattleUnit : MonoBehaviour
     public BattleUnitSide Side = BattleUnitSide.None;
     public int InstanceId;
     /// <summary>Row and column of the room the unit stands in.</summary>
-    public int PosR;
-    public int PosC;
+    public int PosR
+    {
+        get { return Mathf.FloorToInt(transform.position.y / GridManager.Height); }
+    }
+
+    public int PosC
+    {
+        get { return Mathf.FloorToInt(transform.position.x / GridManager.Width); }
+    }
     /// <summary>The facility a building unit belongs to; null for monsters.</summary>
     public Facility HostFacility;
 
@@ -46,8 +53,8 @@ public class BattleUnit : MonoBehaviour
     }
 
     /// <summary>
-    /// Makes a facility's object a building unit of the defending side, addressed by the
-    /// facility's id (the id a recording gives its buildings).
+    /// Makes a facility's object a building unit of the defending side with the health of its
+    /// data; a battle numbers its buildings (see BattleSystem.EnterBattle and Town.LoadTownInfo).
     /// </summary>
     public static BattleUnit AttachToFacility(Facility facility, GameObject go)
     {
@@ -59,11 +66,13 @@ public class BattleUnit : MonoBehaviour
         unit.Type = BattleUnitType.Building;
         unit.Side = BattleUnitSide.SideA;
         unit.HostFacility = facility;
-        unit.InstanceId = facility.FacilityId;
-        if (go.GetComponent<AttackTarget>() == null)
+        AttackTarget target = go.GetComponent<AttackTarget>();
+        if (target == null)
         {
-            go.AddComponent<AttackTarget>();
+            target = go.AddComponent<AttackTarget>();
         }
+        target.HealthMax = facility.FacilityTemplate.Health;
+        target.Health = target.HealthMax;
         // Defences get the AI of their kind, attacking with their template's attack.
         if (facility.FacilityTemplate.AttackID != 0 && go.GetComponent<AIAgent>() == null)
         {
@@ -82,6 +91,7 @@ public class BattleUnit : MonoBehaviour
             }
             ai.AttackTemplateId = facility.FacilityTemplate.AttackID;
             ai.AttackRange = facility.FacilityTemplate.Range > 0f ? facility.FacilityTemplate.Range : ai.AttackRange;
+            go.AddComponent<AttackCaster>().PhysicalDamage = facility.FacilityTemplate.Damage;
         }
         return unit;
     }

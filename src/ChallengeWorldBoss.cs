@@ -336,10 +336,15 @@ public class ChallengeWorldBoss
             return;
         }
 
-        // ok == 1 means the start failed. The callback stays set and no cost is taken.
+        // ok == 1 means the start failed: the waiting curtain hears of it and no cost is taken.
         if (param.ok == 1)
         {
             Debug.LogError("cant start boss");
+            if (null != mAction)
+            {
+                mAction(false);
+                mAction = null;
+            }
             return;
         }
 

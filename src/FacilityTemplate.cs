@@ -5,7 +5,8 @@ using System.Collections.Generic;
 /// One level of one facility, keyed by TemplateID. Type is the building type, which is also
 /// the low byte of a building id (bid % 256): Palace 1, mines 2 and 3, meat storage 4, gold
 /// storage 5, worker hut 6, staircase 121. Names[0] is the plain name and Names[1] the
-/// localization key. PalaceLevel is the palace level this level needs.
+/// localization key. PalaceLevel is the palace level this level needs. In battle a building has
+/// Health, and a defence deals Damage a hit.
 /// </summary>
 public class FacilityTemplate : IConfigTemplate
 {
@@ -28,10 +29,12 @@ public class FacilityTemplate : IConfigTemplate
 	private float mRange;
 	private float mCloseRange;
 	private int mAttackID;
+	private float mHealth;
+	private float mDamage;
 	private FacilityTemplate()
 	{
 	}
-	private FacilityTemplate(int TemplateID, string Name1, string Name2, string Face, int Type, int Level, int Case, int PalaceLevel, int Tile, bool _PlacementCeiling, bool _PlacementWall, bool _PlacementFloor, bool _CanBeSeen, int CapacityGold, int CapacityMeat, int ProductType, int Product, float Range, float CloseRange, int AttackID){
+	private FacilityTemplate(int TemplateID, string Name1, string Name2, string Face, int Type, int Level, int Case, int PalaceLevel, int Tile, bool _PlacementCeiling, bool _PlacementWall, bool _PlacementFloor, bool _CanBeSeen, int CapacityGold, int CapacityMeat, int ProductType, int Product, float Range, float CloseRange, int AttackID, float Health, float Damage){
 		mTemplateID=TemplateID;
 		mName.Add(Name1);
 		mName.Add(Name2);
@@ -52,6 +55,8 @@ public class FacilityTemplate : IConfigTemplate
 		mRange=Range;
 		mCloseRange=CloseRange;
 		mAttackID=AttackID;
+		mHealth=Health;
+		mDamage=Damage;
 	}
 	public int TemplateID{
 		get{
@@ -148,6 +153,16 @@ public class FacilityTemplate : IConfigTemplate
 			return mAttackID;
 		}
 	}
+	public float Health{
+		get{
+			return mHealth;
+		}
+	}
+	public float Damage{
+		get{
+			return mDamage;
+		}
+	}
 	public static FacilityTemplate GetTemplate(int TemplateID){
 		FacilityTemplate ret = null;
 		msTemplates.TryGetValue(TemplateID, out ret);
@@ -181,7 +196,9 @@ public class FacilityTemplate : IConfigTemplate
 			float Range=IConfigTemplate.ToFloat(row[17]);
 			float CloseRange=IConfigTemplate.ToFloat(row[18]);
 			int AttackID=int.Parse(row[19]);
-			FacilityTemplate newTemlate = new FacilityTemplate(TemplateID, Name1, Name2, Face, Type, Level, Case, PalaceLevel, Tile, _PlacementCeiling, _PlacementWall, _PlacementFloor, _CanBeSeen, CapacityGold, CapacityMeat, ProductType, Product, Range, CloseRange, AttackID);
+			float Health=IConfigTemplate.ToFloat(row[20]);
+			float Damage=IConfigTemplate.ToFloat(row[21]);
+			FacilityTemplate newTemlate = new FacilityTemplate(TemplateID, Name1, Name2, Face, Type, Level, Case, PalaceLevel, Tile, _PlacementCeiling, _PlacementWall, _PlacementFloor, _CanBeSeen, CapacityGold, CapacityMeat, ProductType, Product, Range, CloseRange, AttackID, Health, Damage);
 			// Add throws if two rows share a TemplateID.
 			msTemplates.Add(TemplateID, newTemlate);
 			// Levels of one building type; Add throws if two rows share a Type and Level.

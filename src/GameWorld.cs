@@ -92,10 +92,29 @@ public class GameWorld : KernelSystem
     }
 
     /// <summary>
-    /// Puts a town on screen; isVisiting marks another player's town being visited.
+    /// Puts a town on screen; isVisiting marks another player's town being visited. The town it
+    /// replaces leaves the field: the player's own is hidden, another (an enemy or replay town)
+    /// is removed; coming home also removes what the battle left on the field.
     /// </summary>
     public void SetCurrentTown(Town town, bool isVisiting = false)
     {
+        if (mCurrentTown != town && mCurrentTown != null && mCurrentTown.mTownObject != null)
+        {
+            mCurrentTown.mTownObject.SetActive(false);
+            if (mCurrentTown != mPlayerTown)
+            {
+                UnityEngine.Object.Destroy(mCurrentTown.mTownObject);
+            }
+        }
+        if (town != null && town.mTownObject != null)
+        {
+            town.mTownObject.SetActive(true);
+        }
+        if (town != null && town == mPlayerTown && mCurrentTown != town)
+        {
+            Monster.DestroyAll();
+            GameApp.BattleSystem.ClearAttackObjects();
+        }
         mCurrentTown = town;
         mIsVisitingTown = isVisiting && town != mPlayerTown;
     }

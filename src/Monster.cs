@@ -65,17 +65,33 @@ public class Monster : MonoBehaviour
             GameApp.BattleSystem.InsertUnit(unit);
         }
 
+        // Health, damage, attack, reach, pace and favourite target come from the monster's data.
         AttackTarget target = go.AddComponent<AttackTarget>();
-        int level = template != null ? Mathf.Max(1, template.Level) : 1;
-        target.HealthMax = (template != null && template.IsItHero ? 1000f : 100f) * level;
-        target.Health = target.HealthMax;
-        target.PhysicalDefense = template != null ? template.PhysicalDefense : 0;
-
         AttackCaster caster = go.AddComponent<AttackCaster>();
-        caster.PhysicalDamage = (template != null && template.IsItHero ? 50f : 10f) * level;
-
-        go.AddComponent<MovementAgent>();
+        MovementAgent movement = go.AddComponent<MovementAgent>();
         MovableAttackerAI ai = go.AddComponent<MovableAttackerAI>();
+        if (template != null)
+        {
+            target.HealthMax = template.Health;
+            target.Health = target.HealthMax;
+            target.PhysicalDefense = template.PhysicalDefense;
+            caster.PhysicalDamage = template.Damage;
+            movement.Speed = template.Speed;
+            ai.AttackTemplateId = template.AttackID;
+            ai.AttackRange = template.Range;
+            if (template.AttackFavor != 0)
+            {
+                ai.AttackFavor = new AttackFavorItem();
+                ai.AttackFavor.Type = BattleUnitType.Building;
+                ai.AttackFavor.SpeciesId = template.AttackFavor;
+            }
+            if (template.IsItHero)
+            {
+                // A hero enters with its skill charged and can be shielded.
+                target.SetHeroEnergy(1f);
+                go.AddComponent<ShieldBuff>();
+            }
+        }
         // Recorded units are driven by the recording, not by their AI.
         ai.enabled = !isPlayback;
         if (techEffects)
@@ -85,6 +101,11 @@ public class Monster : MonoBehaviour
         else
         {
             go.AddComponent<TechModelBuffShow>().enabled = false;
+        }
+        if (!isPlayback && GameApp.BattleSystem.IsLiveBattle)
+        {
+            GameApp.BattleSystem.Recorder.Record_CreateMonster(levelTemplate != null ? levelTemplate.TemplateID : 0, false, star, 100,
+                templateId, unit.InstanceId, side, techEffects, false, heroExp, posZ);
         }
         go.transform.position = new Vector3(0f, 0f, -posZ / 100f);
         msInstances.Add(monster);

@@ -4,7 +4,9 @@ using System.Collections.Generic;
 /// <summary>
 /// One level of one monster or hero, keyed by TemplateID. Type is the monster type: below
 /// 101 an EMonsterType, from 101 up an EHeroType (heroes). ExtendID names the
-/// MonsterExtendTemplate row with the shared name and face; Model is the prefab path.
+/// MonsterExtendTemplate row with the shared name and face; Model is the prefab path. In battle
+/// it has Health, Damage a hit, the attack AttackID within Range, walks Speed units a second and
+/// goes for buildings of the type AttackFavor first (0: the nearest building).
 /// </summary>
 public class MonsterTemplate : IConfigTemplate
 {
@@ -14,16 +16,28 @@ public class MonsterTemplate : IConfigTemplate
 	private int mExtendID;
 	private string mModel;
 	private int mPhysicalDefense;
+	private float mHealth;
+	private float mDamage;
+	private int mAttackID;
+	private float mRange;
+	private float mSpeed;
+	private int mAttackFavor;
 	private MonsterTemplate()
 	{
 	}
-	private MonsterTemplate(int TemplateID, int Type, int Level, int ExtendID, string Model, int PhysicalDefense){
+	private MonsterTemplate(int TemplateID, int Type, int Level, int ExtendID, string Model, int PhysicalDefense, float Health, float Damage, int AttackID, float Range, float Speed, int AttackFavor){
 		mTemplateID=TemplateID;
 		mType=Type;
 		mLevel=Level;
 		mExtendID=ExtendID;
 		mModel=Model;
 		mPhysicalDefense=PhysicalDefense;
+		mHealth=Health;
+		mDamage=Damage;
+		mAttackID=AttackID;
+		mRange=Range;
+		mSpeed=Speed;
+		mAttackFavor=AttackFavor;
 	}
 	public int TemplateID{
 		get{
@@ -55,6 +69,36 @@ public class MonsterTemplate : IConfigTemplate
 			return mPhysicalDefense;
 		}
 	}
+	public float Health{
+		get{
+			return mHealth;
+		}
+	}
+	public float Damage{
+		get{
+			return mDamage;
+		}
+	}
+	public int AttackID{
+		get{
+			return mAttackID;
+		}
+	}
+	public float Range{
+		get{
+			return mRange;
+		}
+	}
+	public float Speed{
+		get{
+			return mSpeed;
+		}
+	}
+	public int AttackFavor{
+		get{
+			return mAttackFavor;
+		}
+	}
 	public static MonsterTemplate GetTemplate(int TemplateID){
 		MonsterTemplate ret = null;
 		msTemplates.TryGetValue(TemplateID, out ret);
@@ -73,7 +117,13 @@ public class MonsterTemplate : IConfigTemplate
 			int ExtendID=int.Parse(row[3]);
 			string Model=row[4];
 			int PhysicalDefense=int.Parse(row[5]);
-			MonsterTemplate newTemlate = new MonsterTemplate(TemplateID, Type, Level, ExtendID, Model, PhysicalDefense);
+			float Health=IConfigTemplate.ToFloat(row[6]);
+			float Damage=IConfigTemplate.ToFloat(row[7]);
+			int AttackID=int.Parse(row[8]);
+			float Range=IConfigTemplate.ToFloat(row[9]);
+			float Speed=IConfigTemplate.ToFloat(row[10]);
+			int AttackFavor=int.Parse(row[11]);
+			MonsterTemplate newTemlate = new MonsterTemplate(TemplateID, Type, Level, ExtendID, Model, PhysicalDefense, Health, Damage, AttackID, Range, Speed, AttackFavor);
 			// Add throws if two rows share a TemplateID.
 			msTemplates.Add(TemplateID, newTemlate);
 			if(newTemlate.IsItHero)

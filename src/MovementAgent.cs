@@ -9,8 +9,8 @@ public class MovementAgent : MonoBehaviour
 {
     public float Speed = 10f;
     /// <summary>Width and height of one room on the battle field.</summary>
-    public static float RoomWidth = 20f;
-    public static float RoomHeight = 20f;
+    public static float RoomWidth = GridManager.Width;
+    public static float RoomHeight = GridManager.Height;
 
     bool mIsMoving = false;
     Vector3 mDestination;

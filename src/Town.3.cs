@@ -731,13 +731,45 @@ public partial class Town
     }
 
     /// <summary>
-    /// Makes the town a new army for a battle of the type, and the settlement it will end with.
+    /// Makes the town a new army for a battle of the type (unless one waits, made before or left
+    /// by a battle that settles none), and the settlement it will end with.
     /// </summary>
     public BattleSettlement StartForBattle(EBattleType battleType)
     {
+        if (mExpeditionsArmy.Count == 0)
+        {
+            BuildArmy();
+        }
         BattleSettlement = new BattleSettlement(battleType);
         BattleSettlement.MagicPoints = PointNumber;
         return BattleSettlement;
+    }
+
+    /// <summary>
+    /// The army: each kind of the town's troops (at its first level) with its count, then each
+    /// hero it owns that has health left, with that health.
+    /// </summary>
+    private void BuildArmy()
+    {
+        foreach (KeyValuePair<EMonsterType, int> troop in mMonsters)
+        {
+            foreach (MonsterTemplate template in MonsterTemplate.msTemplates.Values)
+            {
+                if (troop.Value > 0 && !template.IsItHero && template.MonsterType == troop.Key && template.Level == 1)
+                {
+                    mExpeditionsArmy.Add(new CombatUnit(ECombatUnitType.Monster, template, troop.Value));
+                }
+            }
+        }
+        foreach (Hero hero in mHeroes.Values)
+        {
+            if (hero.mIsOwned && hero.mHpLife > 0f)
+            {
+                CombatUnit unit = new CombatUnit(ECombatUnitType.Hero, hero.mMonsterTemplate, 1);
+                unit.HeroHealthPoint = hero.mHpLife;
+                mExpeditionsArmy.Add(unit);
+            }
+        }
     }
 
     /// <summary>

@@ -372,16 +372,18 @@ namespace Game.Tests
                 return new StartBoss.response { ok = ok, town_id = 77, town = t };
             });
             int started = 0;
+            int refused = 0;
             int crystal = town.CrystalNumber;
-            // Refused start: no town, no cost, the callback waits.
-            boss.Challenge(s => started++);
+            // Refused start: no town, no cost, the callback hears of it.
+            boss.Challenge(s => { if (s) started++; else refused++; });
             Assert.True(TestGame.Wait(() => game.Count((int)EServerMsgId.LC_TOWN_STARTBOSS) == 1));
             EngineHost.Frames(20);
             Assert.Equal(0, started);
+            Assert.Equal(1, refused);
             Assert.Null(GameApp.GameWorld.mEnemyTown);
             Assert.Equal(crystal, town.CrystalNumber);
 
-            boss.SendStartBoss();
+            boss.Challenge(s => started++);
             Assert.True(TestGame.Wait(() => started == 1));
             Assert.NotNull(GameApp.GameWorld.mEnemyTown);
 

@@ -93,25 +93,17 @@ namespace Game.Tests
         {
             Town town = LogIn();
             BattlePlayer player = GameApp.BattleSystem.Player;
-            AttackTarget hero = Unit(1, BattleUnitSide.SideA);
-            ShieldBuff shield = hero.gameObject.AddComponent<ShieldBuff>();
-            shield.EffectShield = new GameObject("Shield");
-            shield.EffectShield.AddComponent<Animation>();
-            shield.EffectShield.SetActive(false);
-            shield.EffectShieldAppear = new GameObject("Appear");
-            shield.EffectShieldDisAppear = new GameObject("Disappear");
-            player.InsertActor(1, hero.GetComponent<BattleUnit>());
             Recorder recorder = new Recorder();
             recorder.Start();
             recorder.Record_EnterBattle(EBattleType.Replay, BattleSystem.TownTable(town));
+            recorder.Record_CreateMonster(0, false, 1, 100, 1011, 40, BattleUnitSide.SideB, false, false, 0, 0);
             recorder.Update(0.5f);
-            recorder.Record_ShowHideShield(hero, true);
+            recorder.Record('n', Coding.To64Coding(40, 2) + "1");
 
             Assert.True(player.Begin(recorder.GetRecord()));
-            player.InsertActor(1, hero.GetComponent<BattleUnit>());
             player.Update(1f);
 
-            Assert.True(shield.EffectShield.activeSelf);
+            Assert.True(player.SelectActor<ShieldBuff>(40).EffectShield.activeSelf);
         }
 
         // Starts a live battle of the player's town, with no defending buildings.
@@ -205,8 +197,7 @@ namespace Game.Tests
             Monster lava = Spawn(1081, BattleUnitSide.SideA, 0f);
             Monster near = Spawn(11, BattleUnitSide.SideB, 2f);
             Monster shaman = Spawn(11, BattleUnitSide.SideB, 3f);
-            shaman.Template = (MonsterTemplate)Activator.CreateInstance(typeof(MonsterTemplate), System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance,
-                null, new object[] { 41, (int)EMonsterType.Shaman, 1, 4, "Monster/Shaman", 1 }, null);
+            shaman.Template = MonsterTemplate.GetTemplate(41);
             Monster far = Spawn(11, BattleUnitSide.SideB, 40f);
             Monster ally = Spawn(11, BattleUnitSide.SideA, 1f);
             AttackTarget hero = lava.GetComponent<AttackTarget>();
@@ -235,6 +226,9 @@ namespace Game.Tests
             LiveBattle();
             UnityEngine.Random.InitState(3);
             Monster hero = Spawn(heroTemplate, BattleUnitSide.SideA, 0f);
+            // The skill turns the hero's AI back on; standing with no reach it leaves the hits to the missiles.
+            hero.GetComponent<AIAgent>().AttackRange = 0f;
+            hero.GetComponent<MovementAgent>().Speed = 0f;
             AttackTarget near = Spawn(11, BattleUnitSide.SideB, 0.5f).GetComponent<AttackTarget>();
             AttackTarget far = Spawn(11, BattleUnitSide.SideB, 7.9f).GetComponent<AttackTarget>();
             near.HealthMax = near.Health = far.HealthMax = far.Health = 10000f;
@@ -249,6 +243,8 @@ namespace Game.Tests
             Assert.Equal((10000f - near.Health) * farHits, (10000f - far.Health) * nearHits, 2);
             Assert.Empty((List<BattleUnit>)skill.targets);
 
+            Assert.Null(GameApp.BattleSystem.CreatHeroSkill(heroType, hero.BattleUnitComp.InstanceId));
+            Assert.True(EngineHost.RunUntil(() => hero.GetComponent<AttackTarget>().Energy >= 1f, 1000, 0.02f));
             GameApp.BattleSystem.CreatHeroSkill(heroType, hero.BattleUnitComp.InstanceId);
             Assert.True(EngineHost.RunUntil(() => ((List<BattleUnit>)skill.targets).Count > 0, 200, 0.02f));
             GameApp.BattleSystem.Context.VoluntarilyQuit = true;
