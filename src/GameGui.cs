@@ -1449,6 +1449,12 @@ public class GameGui : KernelSystem
                 ChoisedFacility.SaveLocation(ChoisedLocation);
             }
         }
+        // A tap on the field of a live attack goes to the battle panel, which sends troops there.
+        if (inOnlickTime && !GameApp.GameWorld.IsPlayersTown && GameApp.BattleSystem.IsLiveBattle && IsOpenUi(EUiPanel.Combat))
+        {
+            Vector3 field = Camera.main.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y, -Camera.main.transform.localPosition.z));
+            ((CombatController)GetUI(EUiPanel.Combat)).OnTapField(field);
+        }
         if (inOnlickTime && GameApp.GameWorld.IsPlayersTown && GameApp.BattleSystem.CurrentStage != null)
         {
             //战斗部署

@@ -239,8 +239,11 @@ public partial class GameServer : IDisposable
         }
         result.profile = profile;
         result.layout = layout;
+        AddBattleTown(result);
         return result;
     }
+
+    partial void AddBattleTown(town.Town result);
 
     private void LoadData(string file)
     {

@@ -1,0 +1,46 @@
+using UnityEngine;
+
+/// <summary>
+/// The battle panel's parts: the home button, the defender's name, time and destruction, the
+/// icon table the guide finds by path, and the icons it is filled with.
+/// </summary>
+public static partial class GameScene
+{
+    static partial void LayoutBattle(GameObject panelRoot)
+    {
+        GameObject panel = panelRoot.transform.Find("Combat").gameObject;
+        CombatController combat = panel.GetComponent<CombatController>();
+        combat.ButtonGoHome = Child(Child(panel, "TopRight"), "ButtonGoHome").AddComponent<UIButton>();
+        GameObject table = Child(Child(Child(panel, "TopLeft"), "Level"), "Table");
+        Child(table, "FlagIcon").AddComponent<UISprite>();
+        GameObject info = Child(table, "PlayerInfo");
+        Child(info, "GuildName").AddComponent<UILabel>();
+        combat.LabelEnemyName = Child(info, "Name").AddComponent<UILabel>();
+        GameObject top = Child(panel, "Top");
+        combat.LabelTime = Child(top, "Time").AddComponent<UILabel>();
+        combat.LabelPercent = Child(top, "Percent").AddComponent<UILabel>();
+        GameObject bottomRight = Child(panel, "BottomRight");
+        combat.SoldierTable = Child(Child(bottomRight, "Soldier"), "01Table").AddComponent<UITable>();
+        Child(bottomRight, "ButtoCombatPlus").AddComponent<UIButton>();
+
+        GameObject prefabs = Child(panel, "Prefabs");
+        prefabs.SetActive(false);
+        combat.ButtonIcon = CombatIcon(prefabs, "ButtonIcon");
+        combat.ButtonHeroIcon = CombatIcon(prefabs, "ButtonHeroIcon");
+        GameObject skill = Child(combat.ButtonHeroIcon, "SkillProgressBar");
+        skill.AddComponent<UISlider>();
+        skill.AddComponent<BoxCollider>();
+        combat.ButtonMagicIcon = CombatIcon(prefabs, "ButtonMagicIcon");
+    }
+
+    // An army icon: a button with its face and the count left.
+    private static GameObject CombatIcon(GameObject parent, string name)
+    {
+        GameObject icon = Child(parent, name);
+        icon.AddComponent<BoxCollider>();
+        icon.AddComponent<UIButton>();
+        Child(icon, "Icon").AddComponent<UISprite>();
+        Child(icon, "Count").AddComponent<UILabel>();
+        return icon;
+    }
+}

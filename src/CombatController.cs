@@ -1,0 +1,169 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+/// <summary>
+/// The battle panel opened when a battle starts: the defender's name, the time left and the
+/// destruction, one icon per troop kind of the attacker's army with how many are left to send
+/// (named "&lt;monster type&gt;ButtonIcon(Clone)"), one per hero ("&lt;hero type&gt;ButtonHeroIcon(Clone)",
+/// with its skill bar) and one per magic ("&lt;template&gt;ButtonMagicIcon(Clone)") while magic points
+/// are left. A tap on an icon chooses it; a tap on the field moves the birth position there and
+/// sends one of the chosen kind (or casts the chosen magic) there. A tap on a sent hero's icon
+/// casts its skill. The home button leaves the battle, settling it, through the curtain.
+/// </summary>
+public class CombatController : GuiController
+{
+    public UIButton ButtonGoHome;
+    public UILabel LabelEnemyName;
+    public UILabel LabelTime;
+    public UILabel LabelPercent;
+    public UITable SoldierTable;
+    /// <summary>The icons the table is filled with: troops, heroes (with a SkillProgressBar) and magic.</summary>
+    public GameObject ButtonIcon;
+    public GameObject ButtonHeroIcon;
+    public GameObject ButtonMagicIcon;
+
+    Dictionary<GameObject, CombatUnit> mArmyIcons = new Dictionary<GameObject, CombatUnit>();
+    Dictionary<GameObject, MagicTemplate> mMagicIcons = new Dictionary<GameObject, MagicTemplate>();
+    GameObject mChosen;
+
+    void Awake()
+    {
+        ButtonGoHome.onClick.Add(new EventDelegate(OnClickGoHome));
+    }
+
+    public override void BeforeShow()
+    {
+        GameApp.GameGui.OpenedUI(gameObject);
+        foreach (Transform icon in SoldierTable.GetChildList())
+        {
+            Destroy(icon.gameObject);
+        }
+        mArmyIcons.Clear();
+        mMagicIcons.Clear();
+        mChosen = null;
+        Town enemy = GameApp.BattleSystem.Context.EnemyTown;
+        LabelEnemyName.text = enemy != null ? enemy.NickName : string.Empty;
+        Town town = GameApp.BattleSystem.Context.MyTown;
+        if (town != null)
+        {
+            foreach (CombatUnit army in town.ExpeditionsArmy)
+            {
+                if (army.CombatUnitType == ECombatUnitType.Monster)
+                {
+                    mArmyIcons[AddIcon(ButtonIcon, (int)army.MonsterTemplate.MonsterType, army.MonsterTemplate.ExtendTemplate)] = army;
+                }
+                else if (army.CombatUnitType == ECombatUnitType.Hero)
+                {
+                    mArmyIcons[AddIcon(ButtonHeroIcon, (int)army.MonsterTemplate.HeroType, army.MonsterTemplate.ExtendTemplate)] = army;
+                }
+            }
+        }
+        BattleSettlement settlement = GameApp.BattleSystem.Context.Settlement;
+        if (settlement != null && settlement.MagicPoints > 0)
+        {
+            foreach (MagicTemplate magic in MagicTemplate.msTemplates.Values)
+            {
+                if (magic.Level == 1)
+                {
+                    GameObject icon = AddIcon(ButtonMagicIcon, magic.TemplateID, null);
+                    icon.transform.Find("Icon").GetComponent<UISprite>().spriteName = magic.Face;
+                    mMagicIcons[icon] = magic;
+                }
+            }
+        }
+        SoldierTable.Reposition();
+    }
+
+    public override void BeforeHidden()
+    {
+        GameApp.GameGui.ClosedUI(gameObject);
+    }
+
+    GameObject AddIcon(GameObject prefab, int id, MonsterExtendTemplate extend)
+    {
+        GameObject icon = NGUITools.AddChild(SoldierTable.gameObject, prefab);
+        icon.name = id + prefab.name + "(Clone)";
+        icon.SetActive(true);
+        if (extend != null)
+        {
+            icon.transform.Find("Icon").GetComponent<UISprite>().spriteName = extend.Face;
+        }
+        icon.GetComponent<UIButton>().onClick.Add(new EventDelegate(() => OnClickIcon(icon)));
+        return icon;
+    }
+
+    public override void PresentData(float elapsed)
+    {
+        BattleSystem battle = GameApp.BattleSystem;
+        LabelTime.text = GameWorld.GetTimeString((int)Mathf.Max(0f, BattleSystem.BattleTimeLimit - battle.BattleTime));
+        LabelPercent.text = (int)battle.Context.DestoryPercent + "%";
+        foreach (KeyValuePair<GameObject, CombatUnit> icon in mArmyIcons)
+        {
+            icon.Key.transform.Find("Count").GetComponent<UILabel>().text = "x" + battle.LeftToDeploy(icon.Value);
+            Monster hero = icon.Value.CombatUnitType == ECombatUnitType.Hero ? battle.DeployedHero(icon.Value) : null;
+            if (hero != null)
+            {
+                icon.Key.transform.Find("SkillProgressBar").GetComponent<UISlider>().value = hero.GetComponent<AttackTarget>().Energy;
+            }
+        }
+        BattleSettlement settlement = battle.Context.Settlement;
+        foreach (GameObject icon in mMagicIcons.Keys)
+        {
+            icon.transform.Find("Count").GetComponent<UILabel>().text = "x" + (settlement != null ? settlement.MagicPoints : 0);
+        }
+    }
+
+    /// <summary>Chooses the kind to send; a sent hero's icon casts its skill instead.</summary>
+    void OnClickIcon(GameObject icon)
+    {
+        CombatUnit army;
+        if (mArmyIcons.TryGetValue(icon, out army) && army.CombatUnitType == ECombatUnitType.Hero)
+        {
+            Monster hero = GameApp.BattleSystem.DeployedHero(army);
+            if (hero != null)
+            {
+                GameApp.BattleSystem.CreatHeroSkill(army.MonsterTemplate.HeroType, hero.BattleUnitComp.InstanceId);
+                return;
+            }
+        }
+        mChosen = icon;
+    }
+
+    /// <summary>A tap on the field at a world position: the birth position moves there and the chosen kind is sent.</summary>
+    public void OnTapField(Vector3 position)
+    {
+        if (mChosen == null || !GameApp.BattleSystem.IsLiveBattle)
+        {
+            return;
+        }
+        NGController.mIsChangeBornPosition = true;
+        CombatUnit army;
+        MagicTemplate magic;
+        if (mArmyIcons.TryGetValue(mChosen, out army))
+        {
+            GameApp.BattleSystem.Deploy(army, position);
+        }
+        else if (mMagicIcons.TryGetValue(mChosen, out magic) && GameApp.BattleSystem.Context.Settlement.MagicPoints > 0)
+        {
+            GameApp.BattleSystem.Context.Settlement.MagicPoints--;
+            GameApp.BattleSystem.CreatMagic(position, magic, (int)BattleUnitSide.SideB, false);
+        }
+        PresentData(0f);
+    }
+
+    /// <summary>Leaves the battle: it ends as left and is settled on the way home.</summary>
+    void OnClickGoHome()
+    {
+        if (GameApp.BattleSystem.IsLiveBattle)
+        {
+            GameApp.BattleSystem.Context.VoluntarilyQuit = true;
+            GameApp.BattleSystem.EndBattle();
+        }
+        EBattleType type = GameApp.BattleSystem.Context.Settlement != null ? GameApp.BattleSystem.Context.Settlement.BattleType : EBattleType.None;
+        XTable table = new XTable();
+        table["BattleType"] = (int)ECurtainType.CombatEndGoHome;
+        table["BackType"] = type == EBattleType.NpcAttack || type == EBattleType.NpcDefense ? 2 : 1;
+        GameApp.GameGui.CloseUI(EUiPanel.Combat);
+        GameApp.GameGui.OpenUI(EUiPanel.Curtain, table);
+    }
+}

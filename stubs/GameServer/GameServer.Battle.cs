@@ -1,0 +1,40 @@
+// Stand-in for the game server's battle part: the troops of the player's town, from the "battle" key of town.json, sent with the town.
+using System.Collections.Generic;
+using System.Text.Json;
+using SprotoType;
+
+public partial class GameServer
+{
+    private readonly List<long[]> mTroops = new List<long[]>();
+
+    partial void LoadBattle(JsonElement root)
+    {
+        JsonElement battle;
+        if (!root.TryGetProperty("battle", out battle))
+        {
+            return;
+        }
+        foreach (JsonElement troop in battle.GetProperty("troops").EnumerateArray())
+        {
+            mTroops.Add(new long[] { troop.GetProperty("type").GetInt64(), troop.GetProperty("count").GetInt64() });
+        }
+    }
+
+    // The town's trained troops, as the town load carries them.
+    partial void AddBattleTown(town.Town result)
+    {
+        lock (mLock)
+        {
+            if (mTroops.Count == 0)
+            {
+                return;
+            }
+            result.training = new town.TrainingProduce();
+            result.training.troops = new List<common.Troop>();
+            foreach (long[] troop in mTroops)
+            {
+                result.training.troops.Add(new common.Troop { troop_type = troop[0], count = troop[1] });
+            }
+        }
+    }
+}

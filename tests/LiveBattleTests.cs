@@ -1,0 +1,121 @@
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class LiveBattleTests
+    {
+        private const string Table = "UI Root/UIPanel/Combat/BottomRight/Soldier/01Table/";
+
+        private static GameObject Panel(string name)
+        {
+            return GameObject.Find("UI Root/UIPanel").transform.Find(name).gameObject;
+        }
+
+        // Runs frames until the curtain that is up has closed again.
+        private static void CurtainPasses()
+        {
+            GameObject curtain = Panel("Curtain");
+            Assert.True(curtain.activeSelf);
+            Assert.True(EngineHost.RunUntil(() => !curtain.activeSelf, 300, 0.1f), string.Join("\n", EngineHost.Exceptions.Take(1)));
+        }
+
+        private static void Curtain(ECurtainType type, int backType)
+        {
+            XTable table = new XTable();
+            table["BattleType"] = (int)type;
+            table["BackType"] = backType;
+            GameApp.GameGui.OpenUI(EUiPanel.Curtain, table);
+            CurtainPasses();
+        }
+
+        // A player's tap on the battle field at a world position.
+        private static void TapField(Vector3 world)
+        {
+            Vector3 at = Camera.main.WorldToScreenPoint(world);
+            Input.SetMouse(at, 0, true);
+            Input.SetMouseButton(0, true);
+            EngineHost.Frame(0.02f);
+            Input.SetMouseButton(0, false);
+            Input.SetMouse(at, 0, false);
+            EngineHost.Frame(0.02f);
+        }
+
+        // Building unit ids of the town on the field, with whether each stands.
+        private static Dictionary<int, bool> Standing()
+        {
+            return GameApp.GameWorld.CurrentTown.Facilities.Values.ToDictionary(
+                f => f.GameObject.GetComponent<BattleUnit>().InstanceId, f => f.GameObject.GetComponent<AttackTarget>().Health > 0f);
+        }
+
+        private static bool Razed()
+        {
+            return !GameApp.BattleSystem.IsLiveBattle;
+        }
+
+        [Fact]
+        public void TestBattleDeploysByTapsRazesTheCopySettlesLeavesNothingAndReplaysTheSame()
+        {
+            using var game = new TestGame();
+            Town town = game.StartToTown();
+            Assert.Equal(8, town.Monsters[EMonsterType.Goblin]);
+            GameObject home = town.mTownObject;
+
+            EngineHost.Frames(2);
+            // The test battle's curtain loads at once and opens on the battle.
+            Panel("MainMenu").GetComponent<MainMenuController>().ButtonTest.Click();
+            EngineHost.Frame(0.1f);
+            Town enemy = GameApp.GameWorld.CurrentTown;
+            Assert.NotSame(town, enemy);
+            Assert.False(home.activeInHierarchy);
+            Assert.True(Panel("Combat").activeSelf);
+            Assert.Equal(9, GameApp.BattleSystem.Context.AllWightNum);
+            Assert.Equal(Enumerable.Range(1, 9), Standing().Keys.OrderBy(i => i));
+
+            GameObject goblins = GameObject.Find(Table + "1ButtonIcon(Clone)");
+            Assert.Equal("x8", goblins.transform.Find("Count").GetComponent<UILabel>().text);
+            Assert.NotNull(GameObject.Find(Table + "2ButtonIcon(Clone)"));
+            goblins.GetComponent<UIButton>().Click();
+            for (int i = 0; i < 4; i++)
+            {
+                TapField(new Vector3(150f + i * 10f, 150f, 0f));
+            }
+            Assert.Equal(4, Monster.Instances.Count);
+            Assert.Equal("x4", goblins.transform.Find("Count").GetComponent<UILabel>().text);
+            Assert.True(NGController.mIsChangeBornPosition);
+            Vector3 born = Monster.Instances[0].transform.position;
+
+            Assert.True(EngineHost.RunUntil(() => Monster.Instances[0].transform.position != born, 50, 0.1f));
+            Assert.True(EngineHost.RunUntil(Razed, 2000, 0.1f), string.Join("\n", EngineHost.Exceptions.Take(1)));
+            BattleSettlement settlement = GameApp.BattleSystem.Context.Settlement;
+            Assert.Equal(3, settlement.StarGrade);
+            Assert.Equal(1f, settlement.BattleCompleteness);
+            Assert.All(Standing().Values, Assert.False);
+            Assert.All(home.GetComponentsInChildren<AttackTarget>(true), t => Assert.Equal(t.HealthMax, t.Health));
+
+            Panel("Combat").GetComponent<CombatController>().ButtonGoHome.Click();
+            CurtainPasses();
+            EngineHost.Frame(0.1f);
+            Assert.Same(town, GameApp.GameWorld.CurrentTown);
+            Assert.True(home.activeInHierarchy);
+            Assert.True(enemy.mTownObject == null);
+            Assert.Empty(Monster.Instances);
+            Assert.All(BattleUnit.Instances, u => Assert.True(u.transform.IsChildOf(home.transform)));
+            string replay = GameApp.ReplaySystem.mCurrentReplay.ReplayInfo;
+            Assert.Same(settlement.LoadReplay(), GameApp.ReplaySystem.mCurrentReplay);
+
+            Curtain(ECurtainType.Replay, 0);
+            Assert.True(EngineHost.RunUntil(() => !GameApp.BattleSystem.Player.IsRunning, 3000, 0.1f), string.Join("\n", EngineHost.Exceptions.Take(1)));
+            Assert.Equal(4, Monster.Instances.Count);
+            Assert.All(Standing().Values, Assert.False);
+            Assert.Equal(3, GameApp.BattleSystem.StarGrade);
+            Curtain(ECurtainType.ReplayEnd, 1);
+            EngineHost.Frame(0.1f);
+            Assert.Empty(Monster.Instances);
+            Assert.Same(town, GameApp.GameWorld.CurrentTown);
+            Assert.Empty(EngineHost.Exceptions);
+        }
+    }
+}
