@@ -240,8 +240,11 @@ public partial class GameServer : IDisposable
         result.profile = profile;
         result.layout = layout;
         FillPlayer(result);
+        AddBattleTown(result);
         return result;
     }
+
+    partial void AddBattleTown(town.Town result);
 
     private void LoadData(string file)
     {
