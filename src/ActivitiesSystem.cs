@@ -1037,6 +1037,9 @@ public class ActivityBuff
             Debug.Log("开启活动主题:" + mThemeType);
         if (mIsDropActivityPoint)
             Debug.Log("是否开启掉落红包:" + mIsDropActivityPoint);
+        // The town's production follows the resource addition.
+        if (GameApp.GameWorld != null && GameApp.GameWorld.PlayerTown != null)
+            GameApp.GameWorld.PlayerTown.CountProductHour();
     }
 
 

@@ -32,16 +32,18 @@ public class Building : Facility
     /// <summary>
     /// Starts an upgrade that ends at endTime.
     /// </summary>
-    public void StartUpgrade(int endTime)
+    public virtual void StartUpgrade(int endTime)
     {
         mBuildingState = EBuildingState.Upgrade;
         mUpgradeEndTime = endTime;
     }
 
     /// <summary>
-    /// Ends the upgrade: the building takes the next level's template when there is one.
+    /// Ends the upgrade: the building takes the next level's template when there is one, its hut
+    /// is free again and the town counts its workers, caps and production anew; the upgrade goes
+    /// to the player's tasks.
     /// </summary>
-    public void FinishUpgrade()
+    public virtual void FinishUpgrade()
     {
         mBuildingState = EBuildingState.Normal;
         mUpgradeEndTime = 0;
@@ -53,6 +55,15 @@ public class Building : Facility
             if (this is Palace && mTown != null && mTown == GameApp.GameWorld.PlayerTown)
             {
                 GameApp.ActivitiesSystem.LevelPackage.LevelUp();
+            }
+        }
+        if (mTown != null)
+        {
+            mTown.OnUpgradeFinished(this);
+            if (mTown == GameApp.GameWorld.PlayerTown)
+            {
+                GameApp.TaskSystem.AddPoint(ETaskType.UpgradeBuildingTo, mFacilityTemplate.Type, mFacilityTemplate.Level);
+                GameApp.TaskSystem.AddPoint(ETaskType.UpgradeBuildingCount, mFacilityTemplate.Type, 1);
             }
         }
     }

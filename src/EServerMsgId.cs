@@ -23,6 +23,9 @@ public enum EServerMsgId
     LC_TOWN_SEARCH_ENEMY = 1203,
     LC_TOWN_END_WAR = 1204,
     LC_RECORD_ACTION = 1205,
+    LC_TOWN_BUILD = 1230,
+    LC_TOWN_UPGRADE = 1231,
+    LC_TOWN_COLLECT = 1232,
 
     // ui 1300-1399 (this file: 1300-1339)
     LC_OOPS_NOTIFY = 1300,

@@ -117,6 +117,7 @@ public class GameApp : MonoBehaviour
     {
         // The world.
         Client.Register<SprotoType.LoadTown.response>((int)EServerMsgId.LC_LOAD_TOWN, GameWorld.OnSC_LoadTown);
+        Client.Register<SprotoType.UpgradeBuilding.response>((int)EServerMsgId.LC_TOWN_UPGRADE, GameWorld.OnSC_UpgradeBuilding);
 
         // The user interface.
         Client.RegisterPush<SprotoType.OopsNotify.request>((int)EServerMsgId.LC_OOPS_NOTIFY, GameGui.OnSC_MessageError);
@@ -192,6 +193,13 @@ public class GameApp : MonoBehaviour
         foreach (KernelSystem system in mSystems)
         {
             system.Update(Time.deltaTime);
+        }
+        // Month cards run out on the game clock; production follows their bonus.
+        float produceAddition = MonthCardManager.Ins.BuildingProduceRateAddition;
+        MonthCardManager.Ins.Update();
+        if (produceAddition != MonthCardManager.Ins.BuildingProduceRateAddition && GameWorld.PlayerTown != null)
+        {
+            GameWorld.PlayerTown.CountProductHour();
         }
 
         Client.Update(Time.deltaTime);

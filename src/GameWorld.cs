@@ -198,8 +198,21 @@ public class GameWorld : KernelSystem
         LoadPlayerTown(response.town);
         GameApp.LoadActivities(response.town);
         GameApp.InitPayment(response.town);
-        // The town comes on screen under its main menu.
+        // The town comes on screen under its main menu, with the panels over its buildings.
         GameApp.GameGui.OpenUI(EUiPanel.MainMenu);
+        GameApp.GameGui.OpenDynamicPanel();
+    }
+
+    /// <summary>
+    /// The server's answer to an upgrade of a building of the player's town.
+    /// </summary>
+    public void OnSC_UpgradeBuilding(Sproto.SprotoTypeBase msg)
+    {
+        SprotoType.UpgradeBuilding.response response = (SprotoType.UpgradeBuilding.response)msg;
+        if (mPlayerTown != null)
+        {
+            mPlayerTown.OnUpgradeStarted((int)response.bid, response.code == 0, (int)response.timestamp);
+        }
     }
 
     /// <summary>

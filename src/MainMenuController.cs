@@ -187,7 +187,7 @@ public class MainMenuController : GuiController
         ButtonShop.onClick.Add(new EventDelegate(OnclickShop));
         ButtonShield.onClick.Add(new EventDelegate(OnclickShield));
         ButtonNpcTools.onClick.Add(new EventDelegate(OnClickNpc));
-        ButtonBuild.onClick.Add(new EventDelegate(OnClickBuilder));
+        ButtonBuild.onClick.Add(new EventDelegate(OnclickBuild));
         ButtonRank.onClick.Add(new EventDelegate(OnClickRank));
         ButtonMail.onClick.Add(new EventDelegate(OnClickSystemMail));
         ButtonBattle.onClick.Add(new EventDelegate(OnClickBattle));
@@ -926,6 +926,14 @@ public class MainMenuController : GuiController
     private void OnClickSystemMail()
     {
         GameApp.GameGui.OpenUI(EUiPanel.SentMail);
+    }
+
+    // The build window opens on the buildings, or on the tab the guide points at.
+    private void OnclickBuild()
+    {
+        XTable tableParam = new XTable();
+        tableParam["BuildType"] = NGController.mIsNGing ? (int)GameApp.msInstance.GetNGController().mBuildType : (int)EBuildType.Building;
+        GameApp.GameGui.OpenUI(EUiPanel.Build, tableParam);
     }
 
     private void OnClickBuilder()

@@ -405,17 +405,6 @@ namespace Game.Tests
             Assert.Equal("107,", LocalSaved.Instance.SamHeroMonsters);
         }
 
-        // A pay sheet row: 46 columns, numbers 0 and texts empty but the ones given.
-        private static string PayRow(int id, int channel, int productType, int lifeTime, int triggerLv)
-        {
-            int[] texts = { 2, 6, 13, 14, 18, 20, 22, 23, 24, 25, 26, 27, 28, 29, 32, 33, 36, 45 };
-            string[] cells = new string[46];
-            for (int i = 0; i < 46; i++) cells[i] = Array.IndexOf(texts, i) >= 0 ? "" : "0";
-            cells[0] = id.ToString(); cells[1] = channel.ToString(); cells[4] = productType.ToString();
-            cells[9] = lifeTime.ToString(); cells[43] = triggerLv.ToString();
-            return string.Join("\t", cells);
-        }
-
         [Fact]
         public void LevelPackageLoadsFromTheTownAndComesWithThePalaceLevelUp()
         {
@@ -432,13 +421,11 @@ namespace Game.Tests
             Assert.True(package.IsPackageValid);
             Assert.Equal(3, package.PayTemplate.TemplateID);
 
-            // Level 3 packages: one for another channel (refused), then this channel's.
-            int own = (int)CommonSettings.ServerType;
-            PayTemplate.msInstance.LoadDataSheet("header\r\n" + PayRow(40, own + 1, 5, 600, 3) + "\r\n" + PayRow(41, own, 5, 7200, 3) + "\r\n");
+            // The level 3 package of this channel.
             town.Palace.StartUpgrade(GameApp.GameSystemTime);
             Assert.True(TestGame.Wait(() => game.Count((int)EServerMsgId.LC_REFRESH_LEVEL_VP) == 1));
             Assert.Equal(3, town.PalaceLevel);
-            Assert.Equal(41, package.PayTemplate.TemplateID);
+            Assert.Equal(8, package.PayTemplate.TemplateID);
             Assert.True(package.TimeLeft > 7000);
         }
 

@@ -338,8 +338,6 @@ namespace Game.Tests
         public void TappedAttackBuildingShowsItsRangeWhichFollowsItAndGoesWithTheChoice()
         {
             Town town = LoadTown();
-            string sheet = File.ReadAllText(Path.Combine(EngineHost.ResourcesPath, "GameConfig/FacilityTemplate.datasheet"));
-            FacilityTemplate.msInstance.LoadDataSheet(sheet.TrimEnd() + "\n2201\tCannon\tBuilding_Cannon\tCannon\t22\t1\t1\t1\t1\tfalse\tfalse\ttrue\ttrue\t0\t0\t0\t0\t20\t5\t2");
             Facility cannon = HitBox(town.AddBuilding(FacilityTemplate.GetTemplate(2201)));
             Tap(ScreenOf(cannon));
             Transform range = GameObject.Find("Facilityrange").transform, outer = range.Find("Facilityrange2"), inner = range.Find("Facilityrange3");

@@ -213,7 +213,7 @@ namespace Game.Tests
         public void WorkerHutsFollowTheirBuildingAndUpgradingMinesStopProducing()
         {
             town.Town msg = TownMessage();
-            msg.worker_dorms = new Dictionary<long, town.WorkerDorm> { { 262, new town.WorkerDorm { bid = 262, working_bid = 258, timestamp = 999999999 } } };
+            msg.worker_dorms = new Dictionary<long, town.WorkerDorm> { { 262, new town.WorkerDorm { bid = 262, working_bid = 258, timestamp = 1999999999 } } };
             Town town = StartWithTown(msg);
 
             Assert.Equal(0, town.WorkerNumber);
@@ -377,8 +377,6 @@ namespace Game.Tests
         public void HeroThroneShowsItsFieldedHeroAndEveryHero()
         {
             StartWithTown(TownMessage());
-            string sheet = File.ReadAllText(Path.Combine(EngineHost.ResourcesPath, "GameConfig", "FacilityTemplate.datasheet"));
-            FacilityTemplate.msInstance.LoadDataSheet(sheet.TrimEnd() + "\r\n1001\tHeroThrone\tBuilding_HeroThrone\tHeroThrone\t10\t1\t1\t1\t1\tfalse\tfalse\ttrue\ttrue\t0\t0\t0\t0\t0\t0\t0\r\n");
             Town town = GameApp.GameWorld.LoadPlayerTown(TownMessage(B(266, 1, 5, 1)));
             HeroThrone throne = Assert.IsType<HeroThrone>(town.GetFacilityByID(266));
             throne.mStationHero = town.AddHero(MonsterTemplate.GetTemplate(1011));

@@ -223,6 +223,8 @@ public partial class GameServer : IDisposable
         Dictionary<long, town.BuildingProfile> layout = new Dictionary<long, town.BuildingProfile>();
         lock (mLock)
         {
+            FinishUpgrades();
+            result.worker_dorms = WorkerDorms();
             profile.name = mTownName;
             profile.castle_level = mCastleLevel;
             profile.castle_style = mCastleStyle;

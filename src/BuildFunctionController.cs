@@ -1,0 +1,48 @@
+/// <summary>
+/// The menu of the chosen building: its name and level, and its upgrade, which takes a free
+/// worker hut and is refused at the palace's level cap.
+/// </summary>
+public class BuildFunctionController : GuiController
+{
+    public UILabel LabelName;
+    public UILabel LabelLevel;
+    public UIButton ButtonUpgrade;
+
+    private void Start()
+    {
+        ButtonUpgrade.onClick.Add(new EventDelegate(OnClickUpgrade));
+    }
+
+    public override void BeforeShow()
+    {
+        GameApp.GameGui.OpenedUI(gameObject);
+        Facility facility = GameApp.GameGui.ChoisedFacility;
+        if (facility != null)
+        {
+            LabelName.text = Localization.Get(facility.FacilityTemplate.Names[1]);
+            LabelLevel.text = facility.FacilityTemplate.Level.ToString();
+            ButtonUpgrade.gameObject.SetActive(facility is Building && facility.mTown == GameApp.GameWorld.PlayerTown);
+        }
+    }
+
+    public override void BeforeHidden()
+    {
+        GameApp.GameGui.ClosedUI(gameObject);
+    }
+
+    private void OnClickUpgrade()
+    {
+        Building building = GameApp.GameGui.ChoisedFacility as Building;
+        if (building == null)
+        {
+            return;
+        }
+        Town.EBuildRefusal refusal = GameApp.GameWorld.PlayerTown.UpgradeBuilding(building);
+        if (refusal != Town.EBuildRefusal.None)
+        {
+            BuildOKorNoController.Refuse(refusal);
+            return;
+        }
+        GameApp.GameGui.OnSaveFacilityNewLocation();
+    }
+}
