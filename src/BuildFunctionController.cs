@@ -8,14 +8,11 @@ public class BuildFunctionController : GuiController
     public UILabel LabelLevel;
     public UIButton ButtonUpgrade;
 
-    private void Start()
-    {
-        ButtonUpgrade.onClick.Add(new EventDelegate(OnClickUpgrade));
-    }
-
     public override void BeforeShow()
     {
         GameApp.GameGui.OpenedUI(gameObject);
+        ButtonUpgrade.onClick.Clear();
+        ButtonUpgrade.onClick.Add(new EventDelegate(OnClickUpgrade));
         Facility facility = GameApp.GameGui.ChoisedFacility;
         if (facility != null)
         {

@@ -7,15 +7,13 @@ public class BuildOKorNoController : GuiController
     public UIButton ButtonOK;
     public UIButton ButtonNo;
 
-    private void Start()
-    {
-        ButtonOK.onClick.Add(new EventDelegate(OnClickOK));
-        ButtonNo.onClick.Add(new EventDelegate(OnClickNo));
-    }
-
     public override void BeforeShow()
     {
         GameApp.GameGui.OpenedUI(gameObject);
+        ButtonOK.onClick.Clear();
+        ButtonOK.onClick.Add(new EventDelegate(OnClickOK));
+        ButtonNo.onClick.Clear();
+        ButtonNo.onClick.Add(new EventDelegate(OnClickNo));
     }
 
     public override void BeforeHidden()

@@ -1,0 +1,232 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// Building in the loaded town as a player does it: the build window, placing with OK or No,
+    /// upgrading a tapped building with a worker hut, collecting the mines, and the data the town's
+    /// buildings and the guide's first battle need.
+    /// </summary>
+    public class BuildTests
+    {
+        private static GameGui Gui { get { return GameApp.GameGui; } }
+
+        private static void Drag(Vector3 from, Vector3 to)
+        {
+            Input.SetMouse(from, 0, true);
+            Input.SetMouseButton(0, true);
+            EngineHost.Frame();
+            Input.SetMouse(to);
+            EngineHost.Frame();
+            Input.SetMouseButton(0, false);
+            Input.SetMouse(to, 0, false);
+            EngineHost.Frame();
+        }
+
+        private static void Tap(Facility f)
+        {
+            Vector3 at = Camera.main.WorldToScreenPoint(new Vector3(f.LocationColumns * GridManager.Width + 1f, f.LocationRows * GridManager.Height + 1f, 0f));
+            Drag(at, at);
+        }
+
+        private static T Panel<T>(EUiPanel panel) where T : GuiController
+        {
+            return (T)Gui.GetUI(panel);
+        }
+
+        private static Mine GoldMine(Town town)
+        {
+            return town.Mines.First(m => m.FacilityTemplate.ProductCurrencyType == ECurrencyType.Gold);
+        }
+
+        // The message window that tells why something is refused.
+        private static string Refusal()
+        {
+            WindowOneButtonController window = Panel<WindowOneButtonController>(EUiPanel.WindowOneButton);
+            string text = window.IsOpen ? window.Attribute.String("Msg") : null;
+            window.Close();
+            return text;
+        }
+
+        [Fact]
+        public void BuildButtonListsBuildingsOKPlacesOneWithAHutAndNoDropsAnother()
+        {
+            using var game = new TestGame();
+            Town town = game.StartToTown();
+            EngineHost.Frames(2);
+            int count = town.Facilities.Count;
+            MainMenuController menu = Panel<MainMenuController>(EUiPanel.MainMenu);
+
+            menu.ButtonBuild.Click();
+            EngineHost.Frame();
+            BuildController build = Panel<BuildController>(EUiPanel.Build);
+            Assert.True(build.IsOpen);
+            Assert.Equal(EBuildType.Building, build.BuildType);
+            Transform grid = build.Grids[(int)EBuildType.Building - 1].transform;
+            // Palace 2 allows the mines, stores, huts and barracks; the palace itself is not built.
+            Assert.Equal(new[] { "002", "003", "004", "005", "006", "007" }, Enumerable.Range(0, grid.childCount).Select(i => grid.GetChild(i).name).ToArray());
+            Assert.Equal("GoldMine", grid.Find("002/Item/SpriteFace").GetComponent<UISprite>().spriteName);
+
+            // The defences tab lists the cannon; choosing it starts placing it with its range.
+            build.Toggles[(int)EBuildType.Defense - 1].value = true;
+            Transform defences = build.Grids[(int)EBuildType.Defense - 1].transform;
+            defences.Find("010/Item").GetComponent<UIButton>().Click();
+            Assert.False(build.IsOpen);
+            Assert.True(Gui.IsBuild);
+            Facility cannon = Gui.ChoisedFacility;
+            Assert.Equal(EBuildingType.Cannon, cannon.FacilityTemplate.BuildType);
+            Assert.True(Panel<BuildOKorNoController>(EUiPanel.BuildOKorNo).IsOpen);
+            Assert.True(GameObject.Find("Facilityrange").transform.Find("Facilityrange2").gameObject.activeSelf);
+
+            Panel<BuildOKorNoController>(EUiPanel.BuildOKorNo).ButtonOK.Click();
+            Assert.False(Gui.IsBuild);
+            Assert.False(Panel<BuildOKorNoController>(EUiPanel.BuildOKorNo).IsOpen);
+            Assert.Same(cannon, town.GetFacilityByID(cannon.FacilityId));
+            Assert.Equal(count + 1, town.Facilities.Count);
+            Assert.Same(cannon, town.GetFacilityByGameObject(cannon.GameObject));
+            Assert.True(TestGame.Wait(() => game.Server.BuildTown().layout.ContainsKey(cannon.FacilityId)));
+            SprotoType.town.BuildingProfile kept = game.Server.BuildTown().layout[cannon.FacilityId];
+            Assert.Equal(new long[] { cannon.LocationRows, cannon.LocationColumns, 1 }, new[] { kept.x, kept.y, kept.level });
+
+            // Another one, dropped with No.
+            menu.ButtonBuild.Click();
+            grid.Find("006/Item").GetComponent<UIButton>().Click();
+            GameObject dropped = Gui.ChoisedFacility.GameObject;
+            Panel<BuildOKorNoController>(EUiPanel.BuildOKorNo).ButtonNo.Click();
+            EngineHost.Frame();
+            Assert.False(Gui.IsBuild);
+            Assert.Null(town.mVirtualFacility);
+            Assert.True(dropped == null);
+            Assert.Equal(count + 1, town.Facilities.Count);
+            Assert.Equal(2, town.WorkerMaxNumber);
+            Assert.Empty(EngineHost.Exceptions);
+        }
+
+        [Fact]
+        public void PlacingNeedsAFreeWorkerHut()
+        {
+            using var game = new TestGame();
+            Town town = game.StartToTown();
+            EngineHost.Frames(2);
+            foreach (WorkerHut hut in town.WorkerHuts)
+            {
+                hut.BuildingId = town.Palace.FacilityId;
+            }
+            int count = town.Facilities.Count;
+            Panel<MainMenuController>(EUiPanel.MainMenu).ButtonBuild.Click();
+            Panel<BuildController>(EUiPanel.Build).Grids[(int)EBuildType.Building - 1].transform.Find("002/Item").GetComponent<UIButton>().Click();
+            Panel<BuildOKorNoController>(EUiPanel.BuildOKorNo).ButtonOK.Click();
+            Assert.Equal("Build_Refusal_NoFreeWorker", Refusal());
+            Assert.True(Gui.IsBuild);
+            Assert.Equal(count, town.Facilities.Count);
+            Assert.Empty(EngineHost.Exceptions);
+        }
+
+        [Fact]
+        public void TappedMineUpgradesWithAHutOnTheGameClockAndThenCountsAnew()
+        {
+            using var game = new TestGame();
+            Town town = game.StartToTown();
+            EngineHost.Frames(2);
+            Mine mine = GoldMine(town);
+            Assert.Equal(200, town.ProductGoldHour);
+            Assert.Equal(2, town.WorkerNumber);
+
+            Tap(mine);
+            BuildFunctionController function = Panel<BuildFunctionController>(EUiPanel.BuildFunction);
+            Assert.True(function.IsOpen);
+            Assert.Equal("1", function.LabelLevel.text);
+            function.ButtonUpgrade.Click();
+            Assert.False(function.IsOpen);
+            Assert.True(TestGame.Wait(() => mine.BuildingState == EBuildingState.Upgrade));
+            Assert.Equal(1, town.WorkerNumber);
+            Assert.Equal(0, town.ProductGoldHour);
+            Assert.Single(game.Server.BuildTown().worker_dorms.Values, d => d.working_bid == mine.FacilityId);
+
+            // A second building upgrades with the other hut; a third finds none free.
+            Tap(town.Barracks[0]);
+            function.ButtonUpgrade.Click();
+            Assert.Equal(0, town.WorkerNumber);
+            Tap(town.Palace);
+            function.ButtonUpgrade.Click();
+            Assert.Equal("Build_Refusal_NoFreeWorker", Refusal());
+
+            EngineHost.Frames(2, 700f);
+            Assert.Equal(EBuildingState.Normal, mine.BuildingState);
+            Assert.Equal(2, mine.FacilityTemplate.Level);
+            Assert.Equal(1000, mine.Capacity);
+            Assert.Equal(400, town.ProductGoldHour);
+            Assert.Equal(2, town.WorkerNumber);
+            Assert.Equal(1, GameApp.TaskSystem.GetPoint(ETaskType.UpgradeBuildingCount, (int)EBuildingType.GoldMine));
+
+            // Level 3 needs a palace of level 3.
+            Tap(mine);
+            function.ButtonUpgrade.Click();
+            Assert.Equal("Build_Refusal_PalaceLevel", Refusal());
+            Assert.Equal(EBuildingState.Normal, mine.BuildingState);
+            Assert.Empty(EngineHost.Exceptions);
+        }
+
+        [Fact]
+        public void MineOutputBuildsUpOnTheGameClockAndIsCollectedIntoTheStores()
+        {
+            using var game = new TestGame();
+            Town town = game.StartToTown();
+            EngineHost.Frames(2);
+            Mine mine = GoldMine(town);
+            CollectController collect = Panel<CollectController>(EUiPanel.Collect);
+            Assert.True(collect.IsOpen);
+            int gold = town.GoldStockTotal;
+
+            EngineHost.Frames(2, 3600f);
+            GameObject item = collect.transform.Find("Collect_" + mine.FacilityId).gameObject;
+            Assert.True(item.activeSelf);
+            Assert.Equal("400", item.transform.Find("LabelValue").GetComponent<UILabel>().text);
+            item.GetComponent<UIButton>().Click();
+            Assert.Equal(gold + 400, town.GoldStockTotal);
+            Assert.False(item.activeSelf);
+            Assert.Equal(0, mine.GetProduct());
+            Assert.True(TestGame.Wait(() => game.Count((int)EServerMsgId.LC_TOWN_COLLECT) == 1));
+
+            // A mine holds no more than its capacity.
+            EngineHost.Frames(4, 3600f);
+            Assert.Equal(mine.Capacity, mine.GetProduct());
+            Assert.Empty(EngineHost.Exceptions);
+        }
+
+        [Fact]
+        public void CityBuffsChangeTheTownsProduction()
+        {
+            using var game = new TestGame();
+            Town town = game.StartToTown();
+            EngineHost.Frames(2);
+            Assert.Equal(200, town.ProductGoldHour);
+            SprotoType.town.Factors factors = new SprotoType.town.Factors { session = 1, factor = new SprotoType.town.TownFactor { res_addition = 35 } };
+            game.Server.Push((int)EServerMsgId.SC_CITYFACTOR_CHANGE_NOTIFY, new SprotoType.CityFactorChangeNotify.request { factors = factors });
+            Assert.True(TestGame.Wait(() => town.ProductGoldHour == 270));
+            Assert.Equal(270, town.ProductMeatHour);
+        }
+
+        [Fact]
+        public void TheGuidesFirstBattleOpensOnItsTown()
+        {
+            using var game = new TestGame();
+            game.StartToTown();
+            EngineHost.Frames(2);
+            // The guide's first battle step opens the curtain so.
+            XTable param = new XTable();
+            param["BattleType"] = 9;
+            param["BattleId"] = 1;
+            param["AutoSender"] = "1,5,1.5,1.2;21,3,7.5,1.2;61,1,0,1";
+            Gui.OpenUI(EUiPanel.Curtain, param);
+            Assert.True(EngineHost.RunUntil(() => GameApp.BattleSystem.Context != null && GameApp.BattleSystem.Context.IsStarted, 200, 0.1f), string.Join("\n", EngineHost.Exceptions.Take(1)));
+            Town defense = GameApp.BattleSystem.Context.EnemyTown;
+            Assert.Equal(1, defense.PalaceLevel);
+            Assert.Equal(6, defense.Facilities.Count);
+            Assert.Contains(defense.Facilities.Values, f => f.FacilityTemplate.Range > 0 && f.FacilityTemplate.AttackTemplate != null);
+            Assert.Empty(EngineHost.Exceptions);
+        }
+    }
+}
