@@ -188,18 +188,24 @@ public class GameApp : MonoBehaviour
         }
     }
 
+    // The month cards' production bonus the town was last counted with.
+    private float mProduceAddition;
+
     void Update()
     {
         foreach (KernelSystem system in mSystems)
         {
             system.Update(Time.deltaTime);
         }
-        // Month cards run out on the game clock; production follows their bonus.
-        float produceAddition = MonthCardManager.Ins.BuildingProduceRateAddition;
-        MonthCardManager.Ins.Update();
-        if (produceAddition != MonthCardManager.Ins.BuildingProduceRateAddition && GameWorld.PlayerTown != null)
+        // The player's month cards run out on the game clock; production follows their bonus.
+        if (GameWorld.PlayerTown != null)
         {
-            GameWorld.PlayerTown.CountProductHour();
+            MonthCardManager.Ins.Update();
+            if (mProduceAddition != MonthCardManager.Ins.BuildingProduceRateAddition)
+            {
+                mProduceAddition = MonthCardManager.Ins.BuildingProduceRateAddition;
+                GameWorld.PlayerTown.CountProductHour();
+            }
         }
 
         Client.Update(Time.deltaTime);

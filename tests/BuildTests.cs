@@ -197,16 +197,29 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void CityBuffsChangeTheTownsProduction()
+        public void MonthCardsAndCityBuffsChangeTheTownsProduction()
         {
             using var game = new TestGame();
+            game.Server.SetHandler((int)EServerMsgId.LC_LOAD_TOWN, (b, o) =>
+            {
+                SprotoType.town.Town t = game.Server.BuildTown();
+                t.month_cards = new System.Collections.Generic.Dictionary<long, SprotoType.town.MonthCard> { { 1, new SprotoType.town.MonthCard { type = 1, expiry_time = GameApp.GameSystemTime + 3600, reward_time = GameApp.GameSystemTime } } };
+                return new SprotoType.LoadTown.response { town = t };
+            });
             Town town = game.StartToTown();
             EngineHost.Frames(2);
+            Assert.Equal(220, town.ProductGoldHour);
+
+            // The card runs out on the game clock, and its bonus with it.
+            EngineHost.Frames(2, 3600f);
+            Assert.False(MonthCardManager.Ins.IsEnableCards());
             Assert.Equal(200, town.ProductGoldHour);
+
             SprotoType.town.Factors factors = new SprotoType.town.Factors { session = 1, factor = new SprotoType.town.TownFactor { res_addition = 35 } };
             game.Server.Push((int)EServerMsgId.SC_CITYFACTOR_CHANGE_NOTIFY, new SprotoType.CityFactorChangeNotify.request { factors = factors });
             Assert.True(TestGame.Wait(() => town.ProductGoldHour == 270));
             Assert.Equal(270, town.ProductMeatHour);
+            Assert.Empty(EngineHost.Exceptions);
         }
 
         [Fact]
@@ -227,6 +240,20 @@ namespace Game.Tests
             Assert.Equal(6, defense.Facilities.Count);
             Assert.Contains(defense.Facilities.Values, f => f.FacilityTemplate.Range > 0 && f.FacilityTemplate.AttackTemplate != null);
             Assert.Empty(EngineHost.Exceptions);
+        }
+
+        [Fact]
+        public void WorldBossTownKeepsEveryBuildingAtALevelItsDataHolds()
+        {
+            using var game = new TestGame();
+            Town town = game.StartToTown();
+            game.Server.SetHandler((int)EServerMsgId.LC_TOWN_STARTBOSS, (b, o) => new SprotoType.StartBoss.response { ok = 0, town_id = 1, town = game.Server.BuildTown() });
+            GameApp.ActivitiesSystem.ChallengeWorldBoss.SendStartBoss();
+            Assert.True(TestGame.Wait(() => GameApp.GameWorld.mEnemyTown != null));
+            Town boss = GameApp.GameWorld.mEnemyTown;
+            Assert.Equal(town.WorkerMaxNumber, boss.WorkerHuts.Count);
+            Assert.Equal(town.Facilities.Values.Count(f => f.FacilityTemplate.FacilityCase == EFacilityCase.Stair) + 2, boss.Facilities.Values.Count(f => f.FacilityTemplate.FacilityCase == EFacilityCase.Stair));
+            Assert.Equal(2, boss.Mines[0].FacilityTemplate.Level);
         }
     }
 }
