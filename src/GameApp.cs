@@ -119,6 +119,7 @@ public class GameApp : MonoBehaviour
         Client.Register<SprotoType.LoadTown.response>((int)EServerMsgId.LC_LOAD_TOWN, GameWorld.OnSC_LoadTown);
         Client.Register<SprotoType.TownSearch.response>((int)EServerMsgId.LC_TOWN_SEARCH_ENEMY, GameWorld.OnSC_TownSearch);
         Client.Register<SprotoType.TownVisit.response>((int)EServerMsgId.LC_TOWN_VISIT, GameWorld.OnSC_TownVisit);
+        Client.Register<SprotoType.UpgradeBuilding.response>((int)EServerMsgId.LC_TOWN_UPGRADE, GameWorld.OnSC_UpgradeBuilding);
 
         // The user interface.
         Client.RegisterPush<SprotoType.OopsNotify.request>((int)EServerMsgId.LC_OOPS_NOTIFY, GameGui.OnSC_MessageError);
@@ -193,11 +194,24 @@ public class GameApp : MonoBehaviour
         }
     }
 
+    // The month cards' production bonus the town was last counted with.
+    private float mProduceAddition;
+
     void Update()
     {
         foreach (KernelSystem system in mSystems)
         {
             system.Update(Time.deltaTime);
+        }
+        // The player's month cards run out on the game clock; production follows their bonus.
+        if (GameWorld.PlayerTown != null)
+        {
+            MonthCardManager.Ins.Update();
+            if (mProduceAddition != MonthCardManager.Ins.BuildingProduceRateAddition)
+            {
+                mProduceAddition = MonthCardManager.Ins.BuildingProduceRateAddition;
+                GameWorld.PlayerTown.CountProductHour();
+            }
         }
 
         Client.Update(Time.deltaTime);
