@@ -45,7 +45,7 @@ public class DailyCheckIn7Controller : GuiController
 
     public override bool ReturnBack()
     {
-        GameApp.GameGui.CloseUI(EUiPanel.DailyCheckIn);
+        GameApp.GameGui.CloseUI(EUiPanel.DailyCheckIn7);
         return true;
     }
 

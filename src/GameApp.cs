@@ -181,6 +181,7 @@ public class GameApp : MonoBehaviour
 
     void Start()
     {
+        LoadLanguage();
         foreach (KernelSystem system in mSystems)
         {
             system.Init();
@@ -780,21 +781,39 @@ public class GameApp : MonoBehaviour
     }
 
     /// <summary>
-    /// Music volume from a 0-1 slider; LocalSaved keeps it as 0-100.
+    /// Music volume from a 0-1 slider; LocalSaved keeps it as 0-100 with the settings of every
+    /// server. The music playing follows it.
     /// </summary>
     public static void SetMusicVolume(float volume)
     {
         LocalSaved.Instance.MusicVolume = Mathf.RoundToInt(Mathf.Clamp01(volume) * 100f);
-        LocalSaved.Instance.SavedFile();
+        LocalSaved.Instance.SaveServerList();
+        msInstance.MusicSource.volume = LocalSaved.Instance.MusicVolume / 100f;
     }
 
     /// <summary>
-    /// Sound-effect volume from a 0-1 slider; LocalSaved keeps it as 0-100.
+    /// Sound-effect volume from a 0-1 slider; LocalSaved keeps it as 0-100 with the settings of
+    /// every server.
     /// </summary>
     public static void SetSoundVolume(float volume)
     {
         LocalSaved.Instance.SoundVolume = Mathf.RoundToInt(Mathf.Clamp01(volume) * 100f);
-        LocalSaved.Instance.SavedFile();
+        LocalSaved.Instance.SaveServerList();
+    }
+
+    /// <summary>
+    /// The game's language: the saved one, or the device's while the saved choice is Auto. The
+    /// texts follow it when the localization data holds that language.
+    /// </summary>
+    public static void LoadLanguage()
+    {
+        XTable settings = LocalSaved.Instance.LoadServerList();
+        LanguageType saved = settings != null && settings.Contains("Language") ? (LanguageType)settings.Int("Language") : LanguageType.Auto;
+        msLanguage = saved == LanguageType.Auto ? LanguageManager.GetDefaultLanguage() : saved;
+        if (Array.IndexOf(Localization.knownLanguages, msLanguage.ToString()) >= 0)
+        {
+            Localization.language = msLanguage.ToString();
+        }
     }
 
     /// <summary>

@@ -26,7 +26,7 @@ public class LanguageChange : MonoBehaviour
         }
         GameApp.msLanguage = Type;
         LocalSaved.Instance.Language = (int)Type;
-        LocalSaved.Instance.SavedFile();
+        LocalSaved.Instance.SaveServerList();
         if (System.Array.IndexOf(Localization.knownLanguages, Type.ToString()) >= 0)
         {
             Localization.language = Type.ToString();

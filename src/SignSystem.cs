@@ -98,6 +98,13 @@ public class SignSystem : KernelSystem
             CountDownTime = -1;
             CanSign = true;
         }
+
+        // The calendar is built from the new state; it opens itself when a claim is due.
+        DailyCheckInController calendar = GameApp.GameGui.GetUI(EUiPanel.DailyCheckIn) as DailyCheckInController;
+        if (calendar != null)
+        {
+            calendar.InitShowRewardInfo();
+        }
     }
 
     /// <summary>
@@ -174,6 +181,15 @@ public class SignSystem : KernelSystem
         {
             CountDownTime = -1;
             CanSign = true;
+        }
+
+        // A day to claim opens the 7-day panel, once the palace shows it.
+        DailyCheckIn7Controller panel = GameApp.GameGui.GetUI(EUiPanel.DailyCheckIn7) as DailyCheckIn7Controller;
+        if (CanSign7Day && panel != null
+            && GameApp.GameWorld.PlayerTown.PalaceLevel >= GameApp.GameWorld.GetViewStartPalaceLevel(EIconShowState.Sign7Day))
+        {
+            panel.UpdateShowInfo();
+            GameApp.GameGui.OpenUI(EUiPanel.DailyCheckIn7);
         }
     }
 }

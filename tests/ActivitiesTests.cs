@@ -175,8 +175,7 @@ namespace Game.Tests
             DailyCheckInController panel = (DailyCheckInController)GameApp.GameGui.GetUI(EUiPanel.DailyCheckIn);
             // The calendar opens beside the panel container, which the guide may hide over a new town.
             panel.transform.parent = GameObject.Find("UI Root").transform;
-            // Builds the 30 days and opens the calendar since today is claimable.
-            panel.InitShowRewardInfo();
+            // The sign state built the 30 days and opened the calendar, since today is claimable.
             EngineHost.Frames(2);
             Assert.True(panel.gameObject.activeInHierarchy);
             Assert.Equal(SignSystem.SignDays, panel.DailyRewardInfoList.Count);
@@ -456,9 +455,8 @@ namespace Game.Tests
             GameObject hero = new GameObject("Hero");
             hero.AddComponent<Animation>();
             Resources.Provide(GameApp.ItemSystem.GetHeroTemplateId(last.Int("Type"), 1).Model, hero);
-            GameApp.GameGui.OpenUI(EUiPanel.DailyCheckIn7);
+            // The state's arrival opened the panel with its days filled in.
             EngineHost.Frames(2);
-            panel.UpdateShowInfo();
             Assert.True(panel.gameObject.activeInHierarchy);
             Sign7Info day = GameApp.SignSystem.SignInfo7DayDic[1];
             day.ResourceType = (int)ECurrencyType.Crystal;

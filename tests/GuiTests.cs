@@ -526,6 +526,8 @@ namespace Game.Tests
         public void PalaceRulesHideTheirInterfaceAndGiveItBackOnTheNextLevel()
         {
             LoadTown();
+            // The chat bar shows with the main menu.
+            GameApp.GameGui.OpenUI(EUiPanel.Chat);
             GameObject guild = Nested("UIPanel/Chat/Anchor/Background/Bar");
             GameObject crystal = Nested("UIPanel/PveMenu/Multiplayer");
             GameApp.GameWorld.PlayerTown.GuildId = 3;
