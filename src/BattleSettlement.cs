@@ -104,6 +104,7 @@ public class BattleSettlement
         log["Blood1"] = AttackBlood1;
         log["ActivityPoint"] = AttackActivityPoint;
         msWarLogs.Add(log);
+        AddMailLog(EMailType.Attack, GameApp.GameWorld.mEnemyTown);
     }
 
     public void SaveNpcAttackWarLog(NpcManager npcManager)
@@ -121,6 +122,33 @@ public class BattleSettlement
         log["Quit"] = IsQuit;
         log["Defenders"] = defenseArmy != null ? defenseArmy.Count : 0;
         msWarLogs.Add(log);
+        AddMailLog(EMailType.Defense, null);
+    }
+
+    // The battle's log goes to the mail box with its recording: stars, part destroyed, medals won
+    // and the enemy town's player.
+    private void AddMailLog(EMailType type, Town enemy)
+    {
+        MailLog mail = new MailLog();
+        foreach (int id in GameApp.MailSystem.mMailLogs.Keys)
+        {
+            mail.Id = Mathf.Max(mail.Id, id);
+        }
+        mail.Id++;
+        mail.Type = type;
+        mail.Result = StarGrade > 0 ? 1 : 0;
+        mail.BattleTime = GameApp.GameSystemTime;
+        mail.Star = StarGrade;
+        mail.DestroyPartion = (int)(BattleCompleteness * 100f);
+        mail.AwardMedal = AttackMedal;
+        mail.ReplayId = mReplay != null ? mReplay.ReplayId ?? string.Empty : string.Empty;
+        if (enemy != null)
+        {
+            mail.EnemyId = enemy.PlayerId;
+            mail.EnemyLevel = enemy.PlayerLevel;
+            mail.EnemyName = enemy.NickName;
+        }
+        GameApp.MailSystem.AddMailLog(mail);
     }
 
     public void SaveCastleIntrudeWarLog()

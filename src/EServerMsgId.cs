@@ -63,6 +63,7 @@ public enum EServerMsgId
     GC_LORDWAR_NOTIFY = 1711,
     GC_GUILD_CHALLENGE_END = 1712,
     GC_FRIEND_HEART = 1713,
+    GC_RANK_LIST = 1714,
 
     // pay 1900-1999 (this file: 1900-1939)
     LC_CREATE_PAY_ORDER = 1900,

@@ -3,7 +3,10 @@ using UnityEngine;
 
 /// <summary>
 /// The formation panel: while it is open the town is in edit mode, and buildings taken off the
-/// grid wait in its stock until they are placed again.
+/// grid wait in its stock until they are placed again. It lists the formations (a tap chooses
+/// one) and the stock's buildings by kind (a tap places one); its buttons save the town's layout
+/// as the chosen formation, use the chosen formation, and copy it onto another (the next tap).
+/// Closing it returns to the main menu.
 /// </summary>
 public class FormationController : GuiController
 {
@@ -13,8 +16,23 @@ public class FormationController : GuiController
         Edit,
     }
 
+    public UITable TableFormation;
+    public FormationIcon FormationIconModel;
+    public UITable TableBuilding;
+    public FormationBuildingIcon BuildingIconModel;
+    public UIButton ButtonSave;
+    public UIButton ButtonUse;
+    public UIButton ButtonCopy;
+    public UIButton ButtonClose;
+
+    private const int FormationCount = 3;
+
     private EFormationState mState = EFormationState.Normal;
     private readonly List<Facility> mStock = new List<Facility>();
+    private readonly List<FormationIcon> mFormationIcons = new List<FormationIcon>();
+    private readonly List<FormationBuildingIcon> mBuildingIcons = new List<FormationBuildingIcon>();
+    private int mChooseId;
+    private bool mIsCopying;
 
     public EFormationState State
     {
@@ -30,10 +48,37 @@ public class FormationController : GuiController
         get { return mStock; }
     }
 
+    public List<FormationIcon> FormationIcons
+    {
+        get { return mFormationIcons; }
+    }
+
+    public List<FormationBuildingIcon> BuildingIcons
+    {
+        get { return mBuildingIcons; }
+    }
+
+    public int ChooseId
+    {
+        get { return mChooseId; }
+    }
+
+    void Start()
+    {
+        ButtonSave.onClick.Add(new EventDelegate(OnclickSave));
+        ButtonUse.onClick.Add(new EventDelegate(OnclickUse));
+        ButtonCopy.onClick.Add(new EventDelegate(OnclickCopy));
+        ButtonClose.onClick.Add(new EventDelegate(OnclickClose));
+    }
+
     public override void BeforeShow()
     {
         mState = EFormationState.Edit;
         GameApp.GameGui.OpenedUI(gameObject);
+        mChooseId = GameApp.FormationSystem.CurrentUseID;
+        mIsCopying = false;
+        InitFormations();
+        InitBuildings();
     }
 
     public override void BeforeHidden()
@@ -41,6 +86,12 @@ public class FormationController : GuiController
         mState = EFormationState.Normal;
         mStock.Clear();
         GameApp.GameGui.ClosedUI(gameObject);
+    }
+
+    public override bool ReturnBack()
+    {
+        OnclickClose();
+        return true;
     }
 
     /// <summary>
@@ -51,6 +102,123 @@ public class FormationController : GuiController
         if (facility != null && !mStock.Contains(facility))
         {
             mStock.Add(facility);
+            InitBuildings();
         }
+    }
+
+    void InitFormations()
+    {
+        GameGui.ClearChildren(mFormationIcons);
+        FormationIconModel.gameObject.SetActive(false);
+        for (int id = 0; id < FormationCount; id++)
+        {
+            FormationIcon icon = GameGui.CloneChildren(FormationIconModel);
+            icon.InitFormation(id);
+            icon.Choose.SetActive(id == mChooseId);
+            UIEventListener.Get(icon.gameObject).onClick = OnclickFormation;
+            mFormationIcons.Add(icon);
+        }
+        TableFormation.Reposition();
+    }
+
+    // The stock's buildings, one icon for each kind and level, with how many wait.
+    void InitBuildings()
+    {
+        GameGui.ClearChildren(mBuildingIcons);
+        BuildingIconModel.gameObject.SetActive(false);
+        foreach (BuildingClass buildingClass in GameApp.FormationSystem.BuildingClassList)
+        {
+            List<Facility> waiting = mStock.FindAll(f => buildingClass.bids.Contains(f.FacilityId));
+            if (waiting.Count == 0)
+            {
+                continue;
+            }
+            FormationBuildingIcon icon = GameGui.CloneChildren(BuildingIconModel);
+            icon.Init(buildingClass);
+            icon.SetCount(waiting.Count);
+            UIEventListener.Get(icon.ButtonBuilding.gameObject).onClick = delegate
+            {
+                Place(waiting[0]);
+            };
+            mBuildingIcons.Add(icon);
+        }
+        TableBuilding.Reposition();
+    }
+
+    // A building of the stock goes back under the finger to be placed on the grid.
+    void Place(Facility facility)
+    {
+        mStock.Remove(facility);
+        facility.GameObject.SetActive(true);
+        GameApp.GameGui.PlaceFormation(facility);
+        InitBuildings();
+    }
+
+    void OnclickFormation(GameObject go)
+    {
+        FormationIcon icon = go.GetComponent<FormationIcon>();
+        if (!GameApp.FormationSystem.IsUnlocked(icon.FormationId))
+        {
+            return;
+        }
+        if (mIsCopying)
+        {
+            mIsCopying = false;
+            if (icon.FormationId != mChooseId)
+            {
+                GameApp.FormationSystem.CopyFormation(mChooseId, icon.FormationId);
+            }
+            InitFormations();
+            return;
+        }
+        mChooseId = icon.FormationId;
+        InitFormations();
+    }
+
+    // The town's buildings where they stand now become the chosen formation.
+    void OnclickSave()
+    {
+        List<BuildingProfile> profiles = new List<BuildingProfile>();
+        foreach (Facility facility in GameApp.GameWorld.PlayerTown.Facilities.Values)
+        {
+            if (mStock.Contains(facility) || facility.IsInClearedLocation())
+            {
+                continue;
+            }
+            BuildingProfile profile = new BuildingProfile();
+            profile.bid = facility.FacilityId;
+            profile.x = facility.LocationRows;
+            profile.y = facility.LocationColumns;
+            profile.level = facility.FacilityTemplate.Level;
+            profiles.Add(profile);
+        }
+        GameApp.FormationSystem.Save(mChooseId, profiles);
+        InitFormations();
+    }
+
+    void OnclickUse()
+    {
+        if (GameApp.FormationSystem.UseFormationState(mChooseId) == FormationUseState.Uncomplete)
+        {
+            return;
+        }
+        GameApp.FormationSystem.Use(mChooseId);
+        InitFormations();
+    }
+
+    // The next tap on another unlocked formation copies the chosen one onto it.
+    void OnclickCopy()
+    {
+        mIsCopying = true;
+        foreach (FormationIcon icon in mFormationIcons)
+        {
+            icon.RefreshCopy(mChooseId);
+        }
+    }
+
+    void OnclickClose()
+    {
+        GameApp.GameGui.CloseUI(EUiPanel.Formation);
+        GameApp.GameGui.OpenUI(EUiPanel.MainMenu);
     }
 }

@@ -171,6 +171,7 @@ public class GameApp : MonoBehaviour
         Client.Register<SprotoType.GuildChallengeEnd.response>((int)EServerMsgId.GC_GUILD_CHALLENGE_END, GuildSystem.OnSC_GuildChallengeEnd);
         Client.RegisterPush<SprotoType.LordWarNotify.request>((int)EServerMsgId.GC_LORDWAR_NOTIFY, GuildSystem.OnSC_LordWarNotify);
         Client.Register<SprotoType.FriendHeart.response>((int)EServerMsgId.GC_FRIEND_HEART, FriendSystem.OnSC_FriendHeart);
+        Client.Register<SprotoType.RankList.response>((int)EServerMsgId.GC_RANK_LIST, GuildSystem.OnSC_RankList);
 
         // Purchases, settings and the main menu.
         Client.Register<SprotoType.CreatePayOrder.response>((int)EServerMsgId.LC_CREATE_PAY_ORDER, Pay.OnCreatePayOrder);

@@ -209,6 +209,7 @@ public class GameWorld : KernelSystem
     {
         Town town = new Town();
         town.LoadTownInfo(townInfo);
+        town.PlayerId = GameApp.AccountSystem.mAccountId;
         mPlayerTown = town;
         SetCurrentTown(town);
         GameApp.FormationSystem.Init(town, townInfo);

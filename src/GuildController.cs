@@ -18,7 +18,9 @@ public class GuildController : GuiController
         GuildMainPanel.gameObject.SetActive(GameApp.GuildSystem.MyGuild != null);
         if (GameApp.GuildSystem.MyGuild != null)
         {
-            GuildMainPanel.UpdateApplyNews();
+            // The page shows what it has and again when the guild's current state arrives.
+            GuildMainPanel.UpdateInfo();
+            GameApp.GuildSystem.ReloadMyGuild(GuildMainPanel.UpdateInfo);
         }
         else
         {

@@ -135,12 +135,25 @@ public class GuildSystem : KernelSystem
     public void OnSC_LordWarSearch(Sproto.SprotoTypeBase body) { Reply((int)EServerMsgId.GC_LORDWAR_SEARCH, body); }
     public void OnSC_LordWarResult(Sproto.SprotoTypeBase body) { Reply((int)EServerMsgId.GC_LORDWAR_RESULT, body); }
     public void OnSC_GuildChallengeEnd(Sproto.SprotoTypeBase body) { Reply((int)EServerMsgId.GC_GUILD_CHALLENGE_END, body); }
+    public void OnSC_RankList(Sproto.SprotoTypeBase body) { Reply((int)EServerMsgId.GC_RANK_LIST, body); }
 
     #endregion
 
     #region The player's guild
 
-    void LoadMyGuild(int guildId)
+    /// <summary>
+    /// Asks the server for the player's guild again (members and join requests); the callback
+    /// runs once it is in.
+    /// </summary>
+    public void ReloadMyGuild(Action callback)
+    {
+        if (MyGuild != null && !mIsLoadingGuild)
+        {
+            LoadMyGuild(MyGuild.GuildBase.GuildId, callback);
+        }
+    }
+
+    void LoadMyGuild(int guildId, Action callback = null)
     {
         mIsLoadingGuild = true;
         SprotoType.GuildLoad.request request = new SprotoType.GuildLoad.request();
@@ -160,6 +173,10 @@ public class GuildSystem : KernelSystem
                 info.guild_id = guildId;
             }
             SetMyGuild(info, response.members, response.applies);
+            if (callback != null)
+            {
+                callback();
+            }
         });
     }
 
@@ -521,11 +538,26 @@ public class GuildSystem : KernelSystem
     #endregion
 
     /// <summary>
-    /// Shows a short tip by its localization key.
+    /// Asks for a ranking (1 players, 2 guilds); the callback gets the reply, or null.
+    /// </summary>
+    public void QueryRank(int type, Action<SprotoType.RankList.response> callback)
+    {
+        SprotoType.RankList.request request = new SprotoType.RankList.request();
+        request.type = type;
+        Request(request, (int)EServerMsgId.GC_RANK_LIST, delegate(Sproto.SprotoTypeBase body)
+        {
+            callback(body as SprotoType.RankList.response);
+        });
+    }
+
+    /// <summary>
+    /// Shows a message window with the localized text of key.
     /// </summary>
     public void Tips(string key)
     {
         LastTips = key;
-        Debug.Log("[Guild] " + Localization.Get(key));
+        XTable param = new XTable();
+        param["Msg"] = key;
+        GameApp.GameGui.OpenUI(EUiPanel.WindowOneButton, param);
     }
 }

@@ -925,7 +925,7 @@ public class MainMenuController : GuiController
 
     private void OnClickSystemMail()
     {
-        GameApp.GameGui.OpenUI(EUiPanel.SentMail);
+        GameApp.GameGui.OpenUI(EUiPanel.Mail);
     }
 
     private void OnClickBuilder()
@@ -1098,6 +1098,7 @@ public class MainMenuController : GuiController
     {
         GameApp.GameGui.CloseUI(EUiPanel.MainMenu);
         GameApp.GameGui.CloseUI(EUiPanel.Chat);
+        GameApp.GameGui.OpenUI(EUiPanel.Formation);
     }
     private void OnclickGPGSSignIn()
     {

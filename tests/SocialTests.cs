@@ -1,0 +1,195 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// Guilds, rankings, mail, formations and the NPC tools, driven from the main menu over the
+    /// loaded town against the server stand-in's guilds.
+    /// </summary>
+    public class SocialTests : IDisposable
+    {
+        private readonly TestGame mGame = new TestGame();
+        private readonly MainMenuController mMenu;
+
+        public SocialTests()
+        {
+            mGame.StartToTown();
+            GameApp.GameGui.OpenUI(EUiPanel.MainMenu);
+            EngineHost.Frame();
+            mMenu = (MainMenuController)GameApp.GameGui.GetUI(EUiPanel.MainMenu);
+        }
+
+        public void Dispose()
+        {
+            mGame.Dispose();
+        }
+
+        private static T Panel<T>(EUiPanel panel) where T : GuiController
+        {
+            return (T)GameApp.GameGui.GetUI(panel);
+        }
+
+        private static GuildSearchIcon[] Guilds(GuildSearchInfo search)
+        {
+            return search.GetComponentsInChildren<GuildSearchIcon>().Where(r => r.gameObject.activeSelf && r != search.GuildSearchIconModel && r != search.GuildRecommendIconModel).ToArray();
+        }
+
+        // The guild button shows the stand-in's guilds; joining one without a king makes the player
+        // its leader.
+        private Guild JoinAsLeader()
+        {
+            mMenu.ButtonGuild.Click();
+            GuildSearchInfo search = Panel<GuildController>(EUiPanel.Guild).GuildSearchPanel;
+            Assert.True(TestGame.Wait(() => Guilds(search).Length == 3));
+            GuildSearchIcon oaks = Guilds(search).Single(r => r.LabelGuildName.text == "Oak Riders");
+            EngineHost.Frame();
+            oaks.ButtonJoin.Click();
+            Assert.True(TestGame.Wait(() => GameApp.GuildSystem.MyGuild != null));
+            GameApp.GameGui.CloseUI(EUiPanel.Guild);
+            return GameApp.GuildSystem.MyGuild;
+        }
+
+        [Fact]
+        public void ALeaderSeesTheJoinRequestsAcceptsOneRefusesOneAndOpensTheMembers()
+        {
+            Guild guild = JoinAsLeader();
+            Assert.Equal("Oak Riders", guild.GuildBase.Name);
+            Assert.Equal(301, GameApp.GameWorld.PlayerTown.GuildId);
+            Assert.Equal(EGuildPostionType.King, guild.MyMemberInfo.PositionType);
+
+            mMenu.ButtonGuild.Click();
+            GuildMainInfo main = Panel<GuildController>(EUiPanel.Guild).GuildMainPanel;
+            Assert.True(TestGame.Wait(() => main.ApplyIcons.Count == 2));
+            Assert.Equal(new[] { "Ann", "Bob" }, main.ApplyIcons.Select(i => i.LabelName.text));
+            Assert.Equal("2", main.LabelNews.text);
+            EngineHost.Frame();
+            main.ApplyIcons[0].ButtonPass.Click();
+            Assert.True(TestGame.Wait(() => GameApp.GuildSystem.MyGuild.Members.ContainsKey(9101)));
+            main.ApplyIcons[1].ButtonNo.Click();
+            Assert.True(TestGame.Wait(() => mGame.Count((int)EServerMsgId.GC_GUILD_APPLY_HANDLE) == 2));
+
+            // Opened again, the page shows what the server now holds: no requests, Ann a member.
+            GameApp.GameGui.CloseUI(EUiPanel.Guild);
+            int loads = mGame.Count((int)EServerMsgId.GC_GUILD_LOAD);
+            mMenu.ButtonGuild.Click();
+            Assert.True(TestGame.Wait(() => mGame.Count((int)EServerMsgId.GC_GUILD_LOAD) > loads));
+            EngineHost.Frames(5);
+            Assert.Empty(main.ApplyIcons);
+            Assert.False(main.ObjNews.activeSelf);
+            Assert.Equal(new[] { 9101, GameApp.GameWorld.PlayerTown.PlayerId }.OrderBy(i => i), GameApp.GuildSystem.MyGuild.Members.Keys.OrderBy(i => i));
+
+            main.ButtonMembers.Click();
+            Assert.True(GameApp.GameGui.IsOpenUi(EUiPanel.GuildMembers));
+            Assert.Contains("Ann", Panel<GuildMembersController>(EUiPanel.GuildMembers).Icons.Select(i => i.LabelName.text));
+        }
+
+        [Fact]
+        public void AGuildTheServerRefusesOrThePlayerCannotJoinShowsItsMessage()
+        {
+            mMenu.ButtonGuild.Click();
+            GuildSearchInfo search = Panel<GuildController>(EUiPanel.Guild).GuildSearchPanel;
+            Assert.True(TestGame.Wait(() => Guilds(search).Length == 3));
+            EngineHost.Frame();
+            Guilds(search).Single(r => r.LabelGuildName.text == "Iron Pines").ButtonJoin.Click();
+
+            Assert.True(GameApp.GameGui.IsOpenUi(EUiPanel.WindowOneButton) || Panel<WindowOneButtonController>(EUiPanel.WindowOneButton).IsOpen);
+            Assert.Equal(Localization.Get("条件不符"), Panel<WindowOneButtonController>(EUiPanel.WindowOneButton).Text);
+            Assert.DoesNotContain((int)EServerMsgId.GC_GUILD_JOIN, mGame.Server.Requests);
+        }
+
+        [Fact]
+        public void TheRankPanelShowsThePlayersAndTheGuildsAsTheServerRanksThem()
+        {
+            mMenu.ButtonRank.Click();
+            RankController rank = Panel<RankController>(EUiPanel.Rank);
+            Assert.True(TestGame.Wait(() => rank.Rows.Count == 4));
+            RankTop100Kid[] players = rank.Rows.Cast<RankTop100Kid>().ToArray();
+            Assert.Equal(new[] { "Hal", "Ivy", "Jon", GameApp.GameWorld.PlayerTown.NickName }, players.Select(r => r.Name.text));
+            Assert.Equal(new[] { "1", "2", "3", "4" }, players.Select(r => r.Rank.text));
+            Assert.Equal("1800", players[0].Medal.text);
+            Assert.False(players[3].ButtonVisit.gameObject.activeSelf);
+
+            rank.ButtonGuilds.Click();
+            Assert.True(TestGame.Wait(() => rank.Rows.Count == 3 && rank.Rows[0] is RankGuildKidInfo));
+            RankGuildKidInfo[] guilds = rank.Rows.Cast<RankGuildKidInfo>().ToArray();
+            Assert.Equal(new[] { "Iron Pines", "Elm Guard", "Oak Riders" }, guilds.Select(r => r.LabelName.text));
+            Assert.Equal(new[] { "2700", "2/30" }, new[] { guilds[0].LabelMedalTotal.text, guilds[0].LabelMembers.text });
+
+            // A guild row visits the guild's members.
+            EngineHost.Frame();
+            guilds[1].ButtonVisit.Click();
+            Assert.True(TestGame.Wait(() => GameApp.GameGui.IsOpenUi(EUiPanel.GuildMembers)));
+            Assert.Equal("Jon", Panel<GuildMembersController>(EUiPanel.GuildMembers).Icons.Single().LabelName.text);
+        }
+
+        [Fact]
+        public void ABattlesLogShowsInTheMailBoxAndItsReplayPlays()
+        {
+            // A defence level fought from the campaign, and back home.
+            XTable battle = new XTable();
+            battle["BattleType"] = (int)ECurtainType.BattleNpc;
+            battle["TemplateId"] = 4;
+            GameObject curtain = GameApp.GameGui.GetUI(EUiPanel.Curtain).gameObject;
+            GameApp.GameGui.OpenUI(EUiPanel.Curtain, battle);
+            Assert.True(EngineHost.RunUntil(() => !curtain.activeSelf, 200, 0.1f));
+            EngineHost.Frames(5, 0.1f);
+            XTable home = new XTable();
+            home["BattleType"] = (int)ECurtainType.CombatEndGoHome;
+            home["BackType"] = 1;
+            GameApp.GameGui.OpenUI(EUiPanel.Curtain, home);
+            Assert.True(EngineHost.RunUntil(() => !curtain.activeSelf, 200, 0.1f));
+            Assert.Equal(1, GameApp.MailSystem.mDefenseNewMails);
+
+            mMenu.ButtonMail.Click();
+            MailController mail = Panel<MailController>(EUiPanel.Mail);
+            Assert.True(mail.IsOpen);
+            FriendWarLog row = mail.Rows.Single();
+            Assert.True(row.DefenseVictory.activeSelf || row.DefenseLost.activeSelf);
+            Assert.False(mail.NoMail.activeSelf);
+            Assert.Equal(0, GameApp.MailSystem.mDefenseNewMails);
+
+            UIEventListener.Get(row.ButtonReplay.gameObject).onClick(row.ButtonReplay.gameObject);
+            Assert.Same(GameApp.ReplaySystem.mCurrentReplay, GameApp.ReplaySystem.mPlayReplay);
+            Assert.Equal((int)ECurtainType.Replay, GameApp.GameGui.GetUI(EUiPanel.Curtain).Attribute.Int("BattleType"));
+            Assert.True(EngineHost.RunUntil(() => !curtain.activeSelf, 200, 0.1f));
+            Assert.False(mail.IsOpen);
+            Assert.Empty(EngineHost.Exceptions);
+        }
+
+        [Fact]
+        public void TheFormationButtonOpensTheFormationsUsesOneAndReturnsToTheMenu()
+        {
+            mMenu.ButtonFormation.Click();
+            FormationController formation = Panel<FormationController>(EUiPanel.Formation);
+            Assert.True(formation.IsOpen);
+            Assert.False(mMenu.IsOpen);
+            Assert.Equal(3, formation.FormationIcons.Count);
+            Assert.True(formation.FormationIcons[0].ObjUsed.activeSelf);
+
+            // The stand-in town is no complete formation (a staircase on each row), so saving the
+            // formation in use keeps it here only; using it tells the server.
+            EngineHost.Frame();
+            formation.ButtonSave.Click();
+            formation.ButtonUse.Click();
+            Assert.True(TestGame.Wait(() => mGame.Server.Requests.Contains(703)));
+            Assert.DoesNotContain(701, mGame.Server.Requests);
+
+            formation.ButtonClose.Click();
+            Assert.False(formation.IsOpen);
+            Assert.True(mMenu.IsOpen);
+        }
+
+        [Fact]
+        public void TheNpcToolPanelListsTheTownsTroopsAndAnEmptySlot()
+        {
+            mMenu.ButtonNpcTools.Click();
+            NpcToolController tools = Panel<NpcToolController>(EUiPanel.NpcTool);
+            Assert.True(tools.IsOpen);
+            Assert.Equal(GameApp.GameWorld.PlayerTown.Monsters.Count + 1, tools.Icons.Count);
+            Assert.True(tools.Icons.Last().mIsTemporary);
+        }
+    }
+}
