@@ -925,7 +925,7 @@ public class MainMenuController : GuiController
 
     private void OnClickSystemMail()
     {
-        GameApp.GameGui.OpenUI(EUiPanel.SentMail);
+        GameApp.GameGui.OpenUI(EUiPanel.Mail);
     }
 
     // The build window opens on the buildings, or on the tab the guide points at.
@@ -1106,6 +1106,7 @@ public class MainMenuController : GuiController
     {
         GameApp.GameGui.CloseUI(EUiPanel.MainMenu);
         GameApp.GameGui.CloseUI(EUiPanel.Chat);
+        GameApp.GameGui.OpenUI(EUiPanel.Formation);
     }
     private void OnclickGPGSSignIn()
     {
