@@ -3,22 +3,25 @@ using UnityEngine;
 
 /// <summary>
 /// The ranking panel, opened with the ranking to show in its "Type" attribute: 1 the players by
-/// medals and 2 the guilds by medal total, both as the server ranks them, 3 the player's friends
-/// by medals. Its buttons switch between them.
+/// medals, 2 the guilds by medal total and 4 the players by world boss score, as the server ranks
+/// them, 3 the player's friends by medals. Its buttons switch between them.
 /// </summary>
 public class RankController : GuiController
 {
     public const int PLAYERS = 1;
     public const int GUILDS = 2;
     public const int FRIENDS = 3;
+    public const int BOSS = 4;
 
     public UITable TableRank;
     public RankTop100Kid PlayerModel;
     public RankGuildKidInfo GuildModel;
     public RankFriendKidInfo FriendModel;
+    public RankBossPlayerKidInfo BossModel;
     public UIButton ButtonPlayers;
     public UIButton ButtonGuilds;
     public UIButton ButtonFriends;
+    public UIButton ButtonBoss;
 
     int mType;
     List<MonoBehaviour> mRows = new List<MonoBehaviour>();
@@ -38,6 +41,7 @@ public class RankController : GuiController
         ButtonPlayers.onClick.Add(new EventDelegate(() => Show(PLAYERS)));
         ButtonGuilds.onClick.Add(new EventDelegate(() => Show(GUILDS)));
         ButtonFriends.onClick.Add(new EventDelegate(() => Show(FRIENDS)));
+        ButtonBoss.onClick.Add(new EventDelegate(() => Show(BOSS)));
     }
 
     public override void BeforeShow()
@@ -82,6 +86,10 @@ public class RankController : GuiController
             {
                 ShowGuilds(response.guilds ?? new List<SprotoType.union.GuildInfo>());
             }
+            else if (type == BOSS)
+            {
+                ShowBoss(response.players ?? new List<SprotoType.union.MemberInfo>());
+            }
             else
             {
                 ShowPlayers(response.players ?? new List<SprotoType.union.MemberInfo>());
@@ -96,6 +104,7 @@ public class RankController : GuiController
         PlayerModel.gameObject.SetActive(false);
         GuildModel.gameObject.SetActive(false);
         FriendModel.gameObject.SetActive(false);
+        BossModel.gameObject.SetActive(false);
     }
 
     void ShowPlayers(List<SprotoType.union.MemberInfo> players)
@@ -111,6 +120,23 @@ public class RankController : GuiController
             kid.mCountryFlag = (int)players[i].country;
             RankTop100Kid row = GameGui.CloneChildren(PlayerModel);
             row.InitKid(kid);
+            mRows.Add(row);
+        }
+    }
+
+    void ShowBoss(List<SprotoType.union.MemberInfo> players)
+    {
+        for (int i = 0; i < players.Count; i++)
+        {
+            RankBossPlayerKid kid = new RankBossPlayerKid();
+            kid.Rank = i + 1;
+            kid.PlayerID = (int)players[i].uid;
+            kid.PlayerName = players[i].name ?? string.Empty;
+            kid.Level = (int)players[i].level;
+            kid.Flag = (int)players[i].country;
+            kid.Scores = (int)players[i].boss_score;
+            RankBossPlayerKidInfo row = GameGui.CloneChildren(BossModel);
+            row.InitInfo(kid);
             mRows.Add(row);
         }
     }

@@ -68,32 +68,6 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void JoinRequestAcceptedBecomesMemberAndRejectedOneLeavesTheList()
-        {
-            Guild guild = LoadMyGuild(new List<union.MemberInfo> { Member(Me.PlayerId, "me", 100, EGuildPostionType.King) },
-                new List<union.ApplyInfo> { new union.ApplyInfo { uid = 501, name = "Ann", level = 7, medal = 300 }, new union.ApplyInfo { uid = 502, name = "Bob" } });
-            Assert.Same(guild.Members[Me.PlayerId], guild.MyMemberInfo);
-            Assert.True(GameApp.GuildSystem.mIsNeedTips);
-
-            GuildApplyIcon ann = Row<GuildApplyIcon>();
-            ann.InitIcon(guild.Applies[0]);
-            Assert.Equal("Ann", ann.LabelName.text);
-            ann.ButtonPass.Click();
-            Assert.False(ann.gameObject.activeSelf);
-            Assert.True(TestGame.Wait(() => guild.Members.ContainsKey(501)));
-            Assert.Equal(300, guild.Members[501].Medal);
-
-            GuildApplyIcon bob = Row<GuildApplyIcon>();
-            bob.InitIcon(guild.Applies[0]);
-            bob.ButtonNo.Click();
-            Assert.True(Sent((int)EServerMsgId.GC_GUILD_APPLY_HANDLE));
-            EngineHost.Frames(5);
-            Assert.False(guild.Members.ContainsKey(502));
-            Assert.Empty(guild.Applies);
-            Assert.False(GameApp.GuildSystem.mIsNeedTips);
-        }
-
-        [Fact]
         public void AcceptRefusedByTheServerAddsNoMember()
         {
             Guild guild = LoadMyGuild(new List<union.MemberInfo> { Member(Me.PlayerId, "me", 100, EGuildPostionType.King) },
@@ -195,15 +169,21 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void BattleResultRowShowsOneKillIconPerKill()
+        public void BattleResultRowsOnTheGuildPageShowOneKillIconPerKill()
         {
-            GuildBattleInfoBody row = Row<GuildBattleInfoBody>();
-            row.InitInfo(new EachPlayInfo { PlayerName = "Eve", Position = (int)EGuildPostionType.Sentry, Score = 120, KillKingNum = 1, KillSentryNum = 2 });
-            EngineHost.Frame();
+            LoadMyGuild(new List<union.MemberInfo> { Member(Me.PlayerId, "me", 100, EGuildPostionType.King) });
+            mServer.Push((int)EServerMsgId.GC_LORDWAR_NOTIFY, new LordWarNotify.request { state = 2, battle_id = 9, rank = 1, guilds = new List<union.WarGuild> { War(77, 0) },
+                players = new List<union.WarPlayer> { new union.WarPlayer { uid = 5, name = "Eve", position = (int)EGuildPostionType.Sentry, score = 120, kill_king = 1, kill_sentry = 2 } } });
+            Assert.True(TestGame.Wait(() => GameApp.GuildSystem.GuildActivityInfo.PlayerInfos.Count == 1));
 
+            ((MainMenuController)GameApp.GameGui.GetUI(EUiPanel.MainMenu)).ButtonGuild.Click();
+            GuildMainInfo main = ((GuildController)GameApp.GameGui.GetUI(EUiPanel.Guild)).GuildMainPanel;
+            EngineHost.Frame();
+            GuildBattleInfoBody row = main.BattleBodies.Single();
             Assert.Equal("Eve", row.LabelPlayerName.text);
             Assert.Equal("120", row.LabelScore.text);
             Assert.EndsWith("9879", row.name);
+            Assert.Equal("770", main.GetComponentsInChildren<GuildBattleInfoHead>().Single(h => h.gameObject.activeSelf).LabelScore.text);
             UISprite[] kills = row.SpriteKillIconModel.transform.parent.GetComponentsInChildren<UISprite>().Where(s => s.gameObject.activeSelf && s != row.CountryFlag && s != row.SpriteKillIconModel).ToArray();
             Assert.Equal(new[] { GuildPositionTemplate.GetTemplate(1).Icon, GuildPositionTemplate.GetTemplate(4).Icon, GuildPositionTemplate.GetTemplate(4).Icon }, kills.Select(s => s.spriteName));
         }
@@ -298,22 +278,28 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void FriendWarLogRowGetsItsFaceAndSharesOnce()
+        public void ABattleLogRowInTheMailBoxSharesOnceAndOnlyFromAGuild()
         {
-            GameApp.MailSystem.AddMailLog(new MailLog { Id = 5, Type = EMailType.Defense, Result = 0, BattleTime = GameApp.GameSystemTime - 60, Revenge = 1, Star = 2, EnemyName = "Gus", FrdID = "fb-1", AwardMedal = -8, ReplayId = "r1" });
-
-            KakaoFriendController panel = OpenFriends();
-            FriendWarLog row = panel.GetComponentsInChildren<FriendWarLog>().Single(r => r.gameObject.activeSelf);
-            Assert.Equal("Gus", row.Name.text);
-            Assert.Equal("-8", row.Medal.text);
-            Assert.True(row.DefenseLost.activeSelf);
-            Assert.True(row.ButtonRevenge.gameObject.activeSelf);
-            Assert.Equal(new[] { true, true, false }, row.Star.Select(s => s.activeSelf));
-
-            Texture2D other = new Texture2D(1, 1), face = new Texture2D(1, 1);
-            GlobalEvent.DispatchIconDownloaded(other, "fb-9");
-            GlobalEvent.DispatchIconDownloaded(face, "fb-1");
-            Assert.Same(face, row.Face.mainTexture);
+            // A defence level fought from the campaign, and back home: its log is in the mail box.
+            List<int> before = GameApp.MailSystem.mMailLogs.Keys.ToList();
+            GameObject curtain = GameApp.GameGui.GetUI(EUiPanel.Curtain).gameObject;
+            XTable battle = new XTable();
+            battle["BattleType"] = (int)ECurtainType.BattleNpc;
+            battle["TemplateId"] = 4;
+            GameApp.GameGui.OpenUI(EUiPanel.Curtain, battle);
+            Assert.True(EngineHost.RunUntil(() => !curtain.activeSelf, 200, 0.1f));
+            XTable home = new XTable();
+            home["BattleType"] = (int)ECurtainType.CombatEndGoHome;
+            home["BackType"] = 1;
+            GameApp.GameGui.OpenUI(EUiPanel.Curtain, home);
+            Assert.True(EngineHost.RunUntil(() => !curtain.activeSelf, 200, 0.1f));
+            ShowMenu();
+            ((MainMenuController)GameApp.GameGui.GetUI(EUiPanel.MainMenu)).ButtonMail.Click();
+            FriendWarLog row = ((MailController)GameApp.GameGui.GetUI(EUiPanel.Mail)).Rows[0];
+            MailLog mail = GameApp.MailSystem.mMailLogs.Values.Single(m => !before.Contains(m.Id));
+            Assert.Equal(new[] { true, true, true }.Take(mail.Star).Concat(new[] { false, false, false }.Skip(mail.Star)), row.Star.Select(s => s.activeSelf));
+            Assert.Equal(mail.DestroyPartion + "%", row.Progress.text);
+            Assert.False(row.AttackVictory.activeSelf || row.AttackLost.activeSelf);
 
             UIEventListener.Get(row.ButtonShare.gameObject).onClick(row.ButtonShare.gameObject);
             Assert.Equal("ShareReplayFailed", GameApp.GuildSystem.LastTips);
@@ -322,13 +308,7 @@ namespace Game.Tests
             Assert.True(Sent(530));
             Assert.False(row.ButtonShare.gameObject.activeSelf);
             GameApp.MailSystem.InitMail();
-            Assert.Equal(0, GameApp.MailSystem.mMailLogs[5].Share);
-
-            Replay replay = new Replay { ReplayId = "r1", mKeyframes = "k" };
-            GameApp.ReplaySystem.AddReplay(replay);
-            UIEventListener.Get(row.ButtonReplay.gameObject).onClick(row.ButtonReplay.gameObject);
-            Assert.Same(replay, GameApp.ReplaySystem.mPlayReplay);
-            Assert.Equal((int)ECurtainType.Replay, GameApp.GameGui.GetUI(EUiPanel.Curtain).Attribute.Int("BattleType"));
+            Assert.Equal(0, GameApp.MailSystem.mMailLogs[mail.Id].Share);
         }
 
         // The player a visit opened the curtain for.
@@ -340,31 +320,67 @@ namespace Game.Tests
             return curtain.Attribute.Int(key);
         }
 
+        // The rank panel from the main menu, once the ranking shown has its rows.
+        private static RankController OpenRank(int count)
+        {
+            ((MainMenuController)GameApp.GameGui.GetUI(EUiPanel.MainMenu)).ButtonRank.Click();
+            RankController rank = (RankController)GameApp.GameGui.GetUI(EUiPanel.Rank);
+            Assert.True(TestGame.Wait(() => rank.Rows.Count == count));
+            EngineHost.Frame();
+            return rank;
+        }
+
+        // The visit's curtain plays out (the stand-in shows no town) and the menu is back.
+        private static void VisitEnds()
+        {
+            GameObject curtain = GameApp.GameGui.GetUI(EUiPanel.Curtain).gameObject;
+            Assert.True(EngineHost.RunUntil(() => !curtain.activeSelf, 200, 0.1f));
+            ShowMenu();
+        }
+
         [Fact]
         public void RankingRowsShowTheirRankAndAGuildRowVisitsTheGuild()
         {
+            // The player second and Jon 150th by medals; Kim 7th by world boss score.
+            List<union.MemberInfo> players = Enumerable.Range(0, 150).Select(i => Member(900 + i, "p" + i, 0, EGuildPostionType.Commoner)).ToList();
+            players[1] = Member(Me.PlayerId, Me.NickName, 0, EGuildPostionType.Commoner);
+            players[149] = Member(811, "Jon", 0, EGuildPostionType.Commoner);
+            List<union.MemberInfo> boss = Enumerable.Range(0, 7).Select(i => Member(812 - 6 + i, i == 6 ? "Kim" : "b" + i, 0, EGuildPostionType.Commoner)).ToList();
+            mServer.SetHandler((int)EServerMsgId.GC_RANK_LIST, (b, o) =>
+            {
+                RankList.request request = new RankList.request();
+                request.init(b, o);
+                return request.type == 2 ? new RankList.response { guilds = new List<union.GuildInfo> { Info(93, "Yews", 0) } } : new RankList.response { players = request.type == 4 ? boss : players };
+            });
             mServer.SetHandler((int)EServerMsgId.GC_GUILD_MEMBERS, (b, o) => new GuildMembers.response { guild = Info(93, "Yews", 0), members = new List<union.MemberInfo> { Member(931, "Ivy", 10, EGuildPostionType.King) } });
-            RankTop100Kid top = Row<RankTop100Kid>();
-            top.InitKid(new RankKid { mRank = 150, mName = "Jon", mPlayerId = 811, mRegionName = "east" });
+
+            RankController rank = OpenRank(150);
+            RankTop100Kid mine = (RankTop100Kid)rank.Rows[1];
+            Assert.False(mine.ButtonVisit.gameObject.activeSelf);
+            Assert.Equal("Rank2", mine.SpriteHonerIcon.spriteName);
+            RankTop100Kid top = (RankTop100Kid)rank.Rows[149];
             Assert.Equal("100+", top.Rank.text);
             top.ButtonVisit.Click();
             Assert.Equal(811, Visited("PlayerId"));
             Assert.Equal((int)EVisitType.CheckOther, Visited("VisitType"));
+            VisitEnds();
 
-            RankTop100Kid mine = Row<RankTop100Kid>();
-            mine.InitKid(new RankKid { mRank = 2, mName = Me.NickName });
-            Assert.False(mine.ButtonVisit.gameObject.activeSelf);
-            Assert.Equal("Rank2", mine.SpriteHonerIcon.spriteName);
-
-            RankBossPlayerKidInfo boss = Row<RankBossPlayerKidInfo>();
-            boss.InitInfo(new RankBossPlayerKid { Rank = 7, PlayerName = "Kim", PlayerID = 812 });
-            Assert.True(boss.LabelRank.gameObject.activeSelf);
-            boss.ButtonVisit.Click();
+            // A visit that shows no town leaves the panel open.
+            Assert.True(rank.IsOpen);
+            rank.ButtonBoss.Click();
+            Assert.True(TestGame.Wait(() => rank.Rows.Count == 7));
+            EngineHost.Frame();
+            RankBossPlayerKidInfo kim = (RankBossPlayerKidInfo)rank.Rows[6];
+            Assert.True(kim.LabelRank.gameObject.activeSelf);
+            Assert.Equal("Kim", kim.LabelName.text);
+            kim.ButtonVisit.Click();
             Assert.Equal(812, Visited("PlayerId"));
+            VisitEnds();
 
-            RankGuildKidInfo guild = Row<RankGuildKidInfo>();
-            guild.InitInfo(new RankGuildKid { mRank = 1, mGuildId = 93, mGuildName = "Yews", mBanner = new[] { 1, 2, 3, 3 } });
-            guild.ButtonVisit.Click();
+            rank.ButtonGuilds.Click();
+            Assert.True(TestGame.Wait(() => rank.Rows.Count == 1));
+            EngineHost.Frame();
+            ((RankGuildKidInfo)rank.Rows[0]).ButtonVisit.Click();
             Assert.True(TestGame.Wait(() => GameApp.GameGui.IsOpenUi(EUiPanel.GuildMembers)));
             GuildMembersController members = (GuildMembersController)GameApp.GameGui.GetUI(EUiPanel.GuildMembers);
             Assert.Equal("Ivy", members.Icons.Single().LabelName.text);

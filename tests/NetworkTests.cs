@@ -98,16 +98,16 @@ namespace Game.Tests
         [Fact]
         public void LegacyLoginSavesTheAccountAndLoadsTheTownWithNoFinishCallback()
         {
+            // The device login's reply names the account: the game saves it and logs in with it.
             mServer.SetAccount("tok");
-            XFile.CreatePersisitentFile(CommonSettings.AccountFile, "{AccountId = 10001, CheckString = \"tok\"}");
+            mServer.SetHandler((int)EServerMsgId.LC_DEVICE_LOGIN, (data, offset) => new DeviceLogin.response { code = 0, uid = 10001, token = "tok" });
             Connect();
-            GameApp.AccountSystem.LoadLocalAccountInfo();
             StringWriter log = new StringWriter();
             TextWriter stdout = Console.Out;
             Console.SetOut(log);
             try
             {
-                GameApp.AccountSystem.LoginAccount();
+                GameApp.SendToServer(new DeviceLogin.request(), (int)EServerMsgId.LC_DEVICE_LOGIN);
                 Assert.True(Wait(() => GameApp.GameWorld.mLoadingState == ELodingState.Finished));
             }
             finally
@@ -125,19 +125,31 @@ namespace Game.Tests
         {
             StartToTown();
 
-            GameApp.AccountSystem.ChangeName("Ann");
+            Rename("Ann");
             Assert.True(Wait(() => GameApp.AccountSystem.ChangeNameNum == 1));
             Assert.Equal("Ann", GameApp.GameWorld.PlayerTown.NickName);
             Assert.Equal("Ann", mServer.TownName);
 
             GameApp.GameWorld.PlayerTown.CrystalNumber = 99;
-            GameApp.AccountSystem.ChangeName("Bob");
+            Rename("Bob");
             GameApp.ChatSystem.SendWorldChat("after");
             Assert.True(Wait(() => Count(530) == 1));
             Assert.Equal(1, Count(GameServer.SET_TOWN_NAME_ID));
             Assert.Equal("Ann", GameApp.GameWorld.PlayerTown.NickName);
             Assert.Equal(99, GameApp.GameWorld.PlayerTown.CrystalNumber);
             Assert.Equal(1, GameApp.AccountSystem.ChangeNameNum);
+        }
+
+        // The settings' rename button opens the name window; its confirm button renames.
+        private static void Rename(string name)
+        {
+            GameApp.GameGui.OpenUI(EUiPanel.Setting);
+            EngineHost.Frame();
+            ((SettingController)GameApp.GameGui.GetUI(EUiPanel.Setting)).ButtonRename.Click();
+            InputUserNameController input = (InputUserNameController)GameApp.GameGui.GetUI(EUiPanel.InputUserName);
+            EngineHost.Frame();
+            input.NickName.value = name;
+            input.Confirm.Click();
         }
 
         [Fact]
@@ -183,21 +195,25 @@ namespace Game.Tests
         [Fact]
         public void AccountLockStopsTheLoginAndDeactivateClearsTheSaveOnlyWhenAccepted()
         {
-            mServer.SetAccount("tok");
-            mServer.SetHandler(GameServer.LOGIN_ID, (data, offset) =>
+            // The saved account's automatic login at the next start is locked.
+            StartToTown();
+            mServer.SetHandler(GameServer.PLATFORM_LOGIN_ID, (data, offset) =>
             {
                 mServer.Push((int)EServerMsgId.LC_ACCOUNT_LOCK, new AccountLock.request());
-                return new Login.response { errcode = 0 };
+                return new PlatformLogin.response { errcode = 0 };
             });
-            XFile.CreatePersisitentFile(CommonSettings.AccountFile, "{AccountId = 10001, CheckString = \"tok\"}");
-            Connect();
-            GameApp.AccountSystem.LoadLocalAccountInfo();
-            GameApp.AccountSystem.LoginAccount();
-            Assert.True(Wait(() => !GameApp.AccountSystem.mIsStartLinsenlogin));
+            int loads = Count((int)EServerMsgId.LC_LOAD_TOWN);
+            int logins = Count(GameServer.PLATFORM_LOGIN_ID);
+            EngineHost.Reset();
+            GameScene.Load();
+            LoadingController loading = GameObject.Find("UI Root/Loading").GetComponent<LoadingController>();
+            Assert.True(Wait(() => loading.m_obj_server.activeSelf));
+            loading.m_button_start.Click();
+            Assert.True(Wait(() => Count(GameServer.PLATFORM_LOGIN_ID) > logins && !GameApp.AccountSystem.mIsStartLinsenlogin));
             GameApp.ChatSystem.SendWorldChat("after");
             Assert.True(Wait(() => Count(530) == 1));
             Assert.NotEqual(ELodingState.Finished, GameApp.GameWorld.mLoadingState);
-            Assert.Equal(0, Count((int)EServerMsgId.LC_LOAD_TOWN));
+            Assert.Equal(loads, Count((int)EServerMsgId.LC_LOAD_TOWN));
 
             long result = 1;
             mServer.SetHandler((int)EServerMsgId.LC_DEACTIVATE, (data, offset) => new Deactivate.response { result = result });

@@ -65,11 +65,14 @@ namespace Game.Tests
             Assert.True(TestGame.Wait(() => main.ApplyIcons.Count == 2));
             Assert.Equal(new[] { "Ann", "Bob" }, main.ApplyIcons.Select(i => i.LabelName.text));
             Assert.Equal("2", main.LabelNews.text);
+            Assert.True(GameApp.GuildSystem.mIsNeedTips);
             EngineHost.Frame();
             main.ApplyIcons[0].ButtonPass.Click();
             Assert.True(TestGame.Wait(() => GameApp.GuildSystem.MyGuild.Members.ContainsKey(9101)));
+            Assert.Equal(300, GameApp.GuildSystem.MyGuild.Members[9101].Medal);
             main.ApplyIcons[1].ButtonNo.Click();
             Assert.True(TestGame.Wait(() => mGame.Count((int)EServerMsgId.GC_GUILD_APPLY_HANDLE) == 2));
+            Assert.False(GameApp.GuildSystem.mIsNeedTips);
 
             // Opened again, the page shows what the server now holds: no requests, Ann a member.
             GameApp.GameGui.CloseUI(EUiPanel.Guild);
@@ -129,6 +132,7 @@ namespace Game.Tests
         public void ABattlesLogShowsInTheMailBoxAndItsReplayPlays()
         {
             // A defence level fought from the campaign, and back home.
+            int defences = GameApp.MailSystem.mDefenseNewMails;
             XTable battle = new XTable();
             battle["BattleType"] = (int)ECurtainType.BattleNpc;
             battle["TemplateId"] = 4;
@@ -141,12 +145,13 @@ namespace Game.Tests
             home["BackType"] = 1;
             GameApp.GameGui.OpenUI(EUiPanel.Curtain, home);
             Assert.True(EngineHost.RunUntil(() => !curtain.activeSelf, 200, 0.1f));
-            Assert.Equal(1, GameApp.MailSystem.mDefenseNewMails);
+            Assert.Equal(defences + 1, GameApp.MailSystem.mDefenseNewMails);
 
             mMenu.ButtonMail.Click();
             MailController mail = Panel<MailController>(EUiPanel.Mail);
             Assert.True(mail.IsOpen);
-            FriendWarLog row = mail.Rows.Single();
+            Assert.Equal(GameApp.MailSystem.mMailLogs.Count, mail.Rows.Count);
+            FriendWarLog row = mail.Rows[0];
             Assert.True(row.DefenseVictory.activeSelf || row.DefenseLost.activeSelf);
             Assert.False(mail.NoMail.activeSelf);
             Assert.Equal(0, GameApp.MailSystem.mDefenseNewMails);

@@ -4,7 +4,8 @@ using Sproto;
 namespace SprotoType
 {
 	/// <summary>
-	/// A ranking by its type (1 players by medals, 2 guilds by medal total): the rows in rank order.
+	/// A ranking by its type (1 players by medals, 2 guilds by medal total, 4 players by world boss
+	/// score): the rows in rank order.
 	/// </summary>
 	public class RankList
 	{

@@ -8,7 +8,7 @@ using SprotoType;
 /// <summary>
 /// Guild recommend and search (by name), visit (members), join (the first member of a guild
 /// without a king leads it), the player's guild with its join requests, accepting or refusing a
-/// request, positions, and the player and guild rankings by medals.
+/// request, positions, and the rankings: players by medals or by world boss score, guilds by medals.
 /// </summary>
 public partial class GameServer
 {
@@ -61,6 +61,7 @@ public partial class GameServer
                     level = m.GetProperty("level").GetInt64(),
                     medal = m.GetProperty("medal").GetInt64(),
                     position = m.GetProperty("position").GetInt64(),
+                    boss_score = m.TryGetProperty("boss_score", out JsonElement boss) ? boss.GetInt64() : 0,
                     country = g.GetProperty("country").GetInt64(),
                 });
             }
@@ -192,7 +193,8 @@ public partial class GameServer
                 }
                 List<union.MemberInfo> players = mGuilds.SelectMany(g => g.Members).Where(m => m.uid != mUid).ToList();
                 players.Add(new union.MemberInfo { uid = mUid, name = mTownName, level = 1 });
-                return new RankList.response { players = players.OrderByDescending(m => m.medal).ToList() };
+                // Type 4 ranks by world boss score, the others by medals.
+                return new RankList.response { players = players.OrderByDescending(m => request.type == 4 ? m.boss_score : m.medal).ToList() };
             }
         };
     }
