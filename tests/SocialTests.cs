@@ -196,5 +196,29 @@ namespace Game.Tests
             Assert.Equal(GameApp.GameWorld.PlayerTown.Monsters.Count + 1, tools.Icons.Count);
             Assert.True(tools.Icons.Last().mIsTemporary);
         }
+
+        [Fact]
+        public void TheResearchPanelShowsATroopsTechsWithTheOneInUseChosen()
+        {
+            // The laboratory's tap opens the research panel.
+            GameApp.GameGui.OpenUI(EUiPanel.Research);
+            ResearchController research = Panel<ResearchController>(EUiPanel.Research);
+            Assert.Equal(new[] { "MonsterIconModel(Clone)Goblin", "MonsterIconModel(Clone)Ghost" }, research.MonsterIcons.Select(i => i.name));
+            UIEventListener.Get(research.MonsterIcons[0].gameObject).onClick(research.MonsterIcons[0].gameObject);
+            Assert.False(research.Window1.activeSelf);
+
+            WeaponController weapon = research.Window2;
+            Assert.Equal(new[] { 1, 2 }, weapon.Icons.Select(i => i.mTechType));
+            Assert.Equal(new[] { true, false }, weapon.Icons.Select(i => i.ObjChosed.activeSelf));
+            Assert.False(weapon.Icons[0].LabelLevel.gameObject.activeSelf);
+
+            // The fire tech is not researched: it cannot be chosen.
+            UIEventListener.Get(weapon.Icons[1].gameObject).onClick(weapon.Icons[1].gameObject);
+            EngineHost.Frame();
+            weapon.ButtonUse.Click();
+            Assert.Equal(new[] { true, false }, weapon.Icons.Select(i => i.ObjChosed.activeSelf));
+            Assert.Equal("Tech_Goblin_Fire_Info", weapon.LocalizeTechInfo.key);
+            Assert.Empty(EngineHost.Exceptions);
+        }
     }
 }
