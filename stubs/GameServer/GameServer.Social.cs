@@ -129,6 +129,11 @@ public partial class GameServer
             lock (mLock)
             {
                 SocialGuild guild = GuildOf(request.guild_id);
+                // The town message names no guild: a client that forgot its guild joins it again.
+                if (guild != null && mGuildId == guild.Info.guild_id)
+                {
+                    return new GuildJoin.response { errcode = 0, guild = InfoOf(guild), members = guild.Members };
+                }
                 if (guild == null || mGuildId != 0 || guild.Members.Count >= guild.Info.member_max || guild.Info.invite_type == (int)EGuildInviteType.Close)
                 {
                     return new GuildJoin.response { errcode = 1 };
