@@ -77,10 +77,14 @@ public class GuildMainInfo : MonoBehaviour
             GuildBattleInfoHead head = GameGui.CloneChildren(BattleHeadModel);
             int[] banner = battleGuild.GuildBase.BannerArr;
             head.LabelName.text = battleGuild.GuildBase.Name;
-            head.SpriteFlagBG.spriteName = GuildBannerTemplate.GetTemplate(banner[0]).Img;
-            head.SpriteFlagBG.color = ColorTemplate.GetTemplate(banner[1]).Color;
-            head.SpriteFlagIcon.spriteName = GuildBannerTemplate.GetTemplate(banner[2]).Img;
-            head.SpriteFlagIcon.color = ColorTemplate.GetTemplate(banner[3]).Color;
+            // A guild the battle names without a banner keeps the blank flag.
+            if (banner[0] != 0)
+            {
+                head.SpriteFlagBG.spriteName = GuildBannerTemplate.GetTemplate(banner[0]).Img;
+                head.SpriteFlagBG.color = ColorTemplate.GetTemplate(banner[1]).Color;
+                head.SpriteFlagIcon.spriteName = GuildBannerTemplate.GetTemplate(banner[2]).Img;
+                head.SpriteFlagIcon.color = ColorTemplate.GetTemplate(banner[3]).Color;
+            }
             head.LabelScore.text = info.UnionInfo[battleGuild.GuildBase.GuildId].ToString();
             head.CountryFlag.spriteName = GameApp.GetCountryName(battleGuild.GuildBase.CountryFlag);
             mBattleHeads.Add(head);

@@ -538,7 +538,8 @@ public class GuildSystem : KernelSystem
     #endregion
 
     /// <summary>
-    /// Asks for a ranking (1 players, 2 guilds); the callback gets the reply, or null.
+    /// Asks for a ranking (1 players, 2 guilds, 4 world boss scores); the callback gets the reply,
+    /// or null.
     /// </summary>
     public void QueryRank(int type, Action<SprotoType.RankList.response> callback)
     {
