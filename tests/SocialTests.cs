@@ -90,7 +90,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void AGuildTheServerRefusesOrThePlayerCannotJoinShowsItsMessage()
+        public void JoiningAGuildThatAsksMoreMedalsShowsTheRefusalInTheMessageWindow()
         {
             mMenu.ButtonGuild.Click();
             GuildSearchInfo search = Panel<GuildController>(EUiPanel.Guild).GuildSearchPanel;
@@ -98,7 +98,7 @@ namespace Game.Tests
             EngineHost.Frame();
             Guilds(search).Single(r => r.LabelGuildName.text == "Iron Pines").ButtonJoin.Click();
 
-            Assert.True(GameApp.GameGui.IsOpenUi(EUiPanel.WindowOneButton) || Panel<WindowOneButtonController>(EUiPanel.WindowOneButton).IsOpen);
+            Assert.True(Panel<WindowOneButtonController>(EUiPanel.WindowOneButton).IsOpen);
             Assert.Equal(Localization.Get("条件不符"), Panel<WindowOneButtonController>(EUiPanel.WindowOneButton).Text);
             Assert.DoesNotContain((int)EServerMsgId.GC_GUILD_JOIN, mGame.Server.Requests);
         }
