@@ -65,11 +65,14 @@ namespace Game.Tests
             Assert.True(TestGame.Wait(() => main.ApplyIcons.Count == 2));
             Assert.Equal(new[] { "Ann", "Bob" }, main.ApplyIcons.Select(i => i.LabelName.text));
             Assert.Equal("2", main.LabelNews.text);
+            Assert.True(GameApp.GuildSystem.mIsNeedTips);
             EngineHost.Frame();
             main.ApplyIcons[0].ButtonPass.Click();
             Assert.True(TestGame.Wait(() => GameApp.GuildSystem.MyGuild.Members.ContainsKey(9101)));
+            Assert.Equal(300, GameApp.GuildSystem.MyGuild.Members[9101].Medal);
             main.ApplyIcons[1].ButtonNo.Click();
             Assert.True(TestGame.Wait(() => mGame.Count((int)EServerMsgId.GC_GUILD_APPLY_HANDLE) == 2));
+            Assert.False(GameApp.GuildSystem.mIsNeedTips);
 
             // Opened again, the page shows what the server now holds: no requests, Ann a member.
             GameApp.GameGui.CloseUI(EUiPanel.Guild);
@@ -87,7 +90,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void AGuildTheServerRefusesOrThePlayerCannotJoinShowsItsMessage()
+        public void JoiningAGuildThatAsksMoreMedalsShowsTheRefusalInTheMessageWindow()
         {
             mMenu.ButtonGuild.Click();
             GuildSearchInfo search = Panel<GuildController>(EUiPanel.Guild).GuildSearchPanel;
@@ -95,7 +98,7 @@ namespace Game.Tests
             EngineHost.Frame();
             Guilds(search).Single(r => r.LabelGuildName.text == "Iron Pines").ButtonJoin.Click();
 
-            Assert.True(GameApp.GameGui.IsOpenUi(EUiPanel.WindowOneButton) || Panel<WindowOneButtonController>(EUiPanel.WindowOneButton).IsOpen);
+            Assert.True(Panel<WindowOneButtonController>(EUiPanel.WindowOneButton).IsOpen);
             Assert.Equal(Localization.Get("条件不符"), Panel<WindowOneButtonController>(EUiPanel.WindowOneButton).Text);
             Assert.DoesNotContain((int)EServerMsgId.GC_GUILD_JOIN, mGame.Server.Requests);
         }
@@ -129,6 +132,7 @@ namespace Game.Tests
         public void ABattlesLogShowsInTheMailBoxAndItsReplayPlays()
         {
             // A defence level fought from the campaign, and back home.
+            int defences = GameApp.MailSystem.mDefenseNewMails;
             XTable battle = new XTable();
             battle["BattleType"] = (int)ECurtainType.BattleNpc;
             battle["TemplateId"] = 4;
@@ -141,12 +145,13 @@ namespace Game.Tests
             home["BackType"] = 1;
             GameApp.GameGui.OpenUI(EUiPanel.Curtain, home);
             Assert.True(EngineHost.RunUntil(() => !curtain.activeSelf, 200, 0.1f));
-            Assert.Equal(1, GameApp.MailSystem.mDefenseNewMails);
+            Assert.Equal(defences + 1, GameApp.MailSystem.mDefenseNewMails);
 
             mMenu.ButtonMail.Click();
             MailController mail = Panel<MailController>(EUiPanel.Mail);
             Assert.True(mail.IsOpen);
-            FriendWarLog row = mail.Rows.Single();
+            Assert.Equal(GameApp.MailSystem.mMailLogs.Count, mail.Rows.Count);
+            FriendWarLog row = mail.Rows[0];
             Assert.True(row.DefenseVictory.activeSelf || row.DefenseLost.activeSelf);
             Assert.False(mail.NoMail.activeSelf);
             Assert.Equal(0, GameApp.MailSystem.mDefenseNewMails);
@@ -190,6 +195,30 @@ namespace Game.Tests
             Assert.True(tools.IsOpen);
             Assert.Equal(GameApp.GameWorld.PlayerTown.Monsters.Count + 1, tools.Icons.Count);
             Assert.True(tools.Icons.Last().mIsTemporary);
+        }
+
+        [Fact]
+        public void TheResearchPanelShowsATroopsTechsWithTheOneInUseChosen()
+        {
+            // The laboratory's tap opens the research panel.
+            GameApp.GameGui.OpenUI(EUiPanel.Research);
+            ResearchController research = Panel<ResearchController>(EUiPanel.Research);
+            Assert.Equal(new[] { "MonsterIconModel(Clone)Goblin", "MonsterIconModel(Clone)Ghost" }, research.MonsterIcons.Select(i => i.name));
+            UIEventListener.Get(research.MonsterIcons[0].gameObject).onClick(research.MonsterIcons[0].gameObject);
+            Assert.False(research.Window1.activeSelf);
+
+            WeaponController weapon = research.Window2;
+            Assert.Equal(new[] { 1, 2 }, weapon.Icons.Select(i => i.mTechType));
+            Assert.Equal(new[] { true, false }, weapon.Icons.Select(i => i.ObjChosed.activeSelf));
+            Assert.False(weapon.Icons[0].LabelLevel.gameObject.activeSelf);
+
+            // The fire tech is not researched: it cannot be chosen.
+            UIEventListener.Get(weapon.Icons[1].gameObject).onClick(weapon.Icons[1].gameObject);
+            EngineHost.Frame();
+            weapon.ButtonUse.Click();
+            Assert.Equal(new[] { true, false }, weapon.Icons.Select(i => i.ObjChosed.activeSelf));
+            Assert.Equal("Tech_Goblin_Fire_Info", weapon.LocalizeTechInfo.key);
+            Assert.Empty(EngineHost.Exceptions);
         }
     }
 }

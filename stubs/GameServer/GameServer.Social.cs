@@ -8,7 +8,7 @@ using SprotoType;
 /// <summary>
 /// Guild recommend and search (by name), visit (members), join (the first member of a guild
 /// without a king leads it), the player's guild with its join requests, accepting or refusing a
-/// request, positions, and the player and guild rankings by medals.
+/// request, positions, and the rankings: players by medals or by world boss score, guilds by medals.
 /// </summary>
 public partial class GameServer
 {
@@ -61,6 +61,7 @@ public partial class GameServer
                     level = m.GetProperty("level").GetInt64(),
                     medal = m.GetProperty("medal").GetInt64(),
                     position = m.GetProperty("position").GetInt64(),
+                    boss_score = m.TryGetProperty("boss_score", out JsonElement boss) ? boss.GetInt64() : 0,
                     country = g.GetProperty("country").GetInt64(),
                 });
             }
@@ -128,6 +129,11 @@ public partial class GameServer
             lock (mLock)
             {
                 SocialGuild guild = GuildOf(request.guild_id);
+                // The town message names no guild: a client that forgot its guild joins it again.
+                if (guild != null && mGuildId == guild.Info.guild_id)
+                {
+                    return new GuildJoin.response { errcode = 0, guild = InfoOf(guild), members = guild.Members };
+                }
                 if (guild == null || mGuildId != 0 || guild.Members.Count >= guild.Info.member_max || guild.Info.invite_type == (int)EGuildInviteType.Close)
                 {
                     return new GuildJoin.response { errcode = 1 };
@@ -192,7 +198,8 @@ public partial class GameServer
                 }
                 List<union.MemberInfo> players = mGuilds.SelectMany(g => g.Members).Where(m => m.uid != mUid).ToList();
                 players.Add(new union.MemberInfo { uid = mUid, name = mTownName, level = 1 });
-                return new RankList.response { players = players.OrderByDescending(m => m.medal).ToList() };
+                // Type 4 ranks by world boss score, the others by medals.
+                return new RankList.response { players = players.OrderByDescending(m => request.type == 4 ? m.boss_score : m.medal).ToList() };
             }
         };
     }
