@@ -245,6 +245,15 @@ public class GameGui : KernelSystem
         PollTouch();
         InputCheck();
         CheckGuideTriggers();
+        // The back key goes to the active panel, which handles it in ReturnBack when it has a way back.
+        if (Input.GetKeyDown(KeyCode.Escape))
+        {
+            GuiController active = GetUI(ActiveUIPanel);
+            if (active != null && active.IsOpen)
+            {
+                active.ReturnBack();
+            }
+        }
     }
 
     #region Guide triggers

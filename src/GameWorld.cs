@@ -196,6 +196,8 @@ public class GameWorld : KernelSystem
             return;
         }
         LoadPlayerTown(response.town);
+        // The town camera starts at the view of the palace's level.
+        GameGui.SetDefaultCameraPosition(mPlayerTown.PalaceLevel);
         GameApp.LoadActivities(response.town);
         GameApp.InitPayment(response.town);
         // The town comes on screen under its main menu.

@@ -19,7 +19,13 @@ public class GuildBattleBeginController : GuiController
 
     public override void BeforeShow()
     {
+        GameApp.GameGui.OpenedUI(gameObject);
         ShowGuildInfo();
+    }
+
+    public override void BeforeHidden()
+    {
+        GameApp.GameGui.ClosedUI(gameObject);
     }
 
     public override bool ReturnBack()

@@ -15,6 +15,7 @@ public class GuildController : GuiController
 
     public override void BeforeShow()
     {
+        GameApp.GameGui.OpenedUI(gameObject);
         GuildMainPanel.gameObject.SetActive(GameApp.GuildSystem.MyGuild != null);
         if (GameApp.GuildSystem.MyGuild != null)
         {
@@ -24,6 +25,11 @@ public class GuildController : GuiController
         {
             GuildSearchPanel.OpenGuildSearch(false);
         }
+    }
+
+    public override void BeforeHidden()
+    {
+        GameApp.GameGui.ClosedUI(gameObject);
     }
 
     public override bool ReturnBack()

@@ -155,10 +155,6 @@ namespace Game.Tests
             recorder.Update(0.5f);
             recorder.Record('8', Coding.To64Coding(40, 2) + Coding.To64Coding(0, 1) + Coding.To64Coding(5));
 
-            GameObject dizzy = new GameObject("Dizzy");
-            dizzy.AddComponent<Animation>();
-            dizzy.SetActive(false);
-            Resources.Provide("Effect/Prefabs/Tech/Dizzy", dizzy);
             Assert.True(player.Begin(recorder.GetRecord()));
             EngineHost.Frames(8, 0.1f);
             Monster attacker = player.SelectActor<Monster>(40);

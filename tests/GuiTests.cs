@@ -25,8 +25,6 @@ namespace Game.Tests
         {
             GameScene.Load();
             EngineHost.Frames(2);
-            PlainPanels("Arrows", "BuildFunction", "BuildOKorNo");
-            ProvideArt();
             GameApp.msInstance.InitTemplateConfig();
             using (GameServer server = new GameServer(0))
             {
@@ -46,22 +44,6 @@ namespace Game.Tests
         // The game takes layer 8 as the Facility layer; the stand-in numbers layers as first asked.
         private static readonly int FacilityLayer;
         static GuiTests() { FacilityLayer = LayerMask.NameToLayer("Facility"); }
-
-        // Art the engine stand-in lacks, given as the scene layout gives it (and a building's hit box).
-        private static void ProvideArt()
-        {
-            GameObject hint = new GameObject("Latticegow2");
-            hint.AddComponent<Animator>();
-            Resources.Provide("Effect/Prefabs/Latticegow2", hint);
-            GameObject range = new GameObject("Facilityrange");
-            foreach (string ring in new[] { "Facilityrange2", "Facilityrange3" })
-            {
-                GameObject child = new GameObject(ring);
-                child.transform.parent = range.transform;
-                child.SetActive(false);
-            }
-            Resources.Provide("Effect/Prefabs/Facilityrange", range);
-        }
 
         private static Facility HitBox(Facility f)
         {
@@ -92,23 +74,6 @@ namespace Game.Tests
                 parent = next;
             }
             return parent.gameObject;
-        }
-
-        // Panels that GameGui opens but whose controller class the game does not have yet.
-        private static void PlainPanels(params string[] names)
-        {
-            foreach (string name in names)
-            {
-                GameObject panel = Child("UIPanel", name);
-                panel.SetActive(false);
-                panel.AddComponent<PlainPanel>();
-            }
-        }
-
-        private class PlainPanel : GuiController
-        {
-            public override void BeforeShow() { GameApp.GameGui.OpenedUI(gameObject); }
-            public override void BeforeHidden() { GameApp.GameGui.ClosedUI(gameObject); }
         }
 
         private static void Drag(Vector3 from, Vector3 to)
@@ -159,7 +124,6 @@ namespace Game.Tests
             GameScene.Load();
             EngineHost.Frames(2);
 
-            PlainPanels("ServersInfo", "NetIsNotGood");
             Gui.OnSC_MessageError(new OopsNotify.request { otype = 1001 });
             Assert.True(Gui.IsOpenUi(EUiPanel.WindowOneButton));
             Assert.Equal((int)WindowOneButtonController.Type.ChangeOccupation, Gui.GetUI(EUiPanel.WindowOneButton).Attribute.Int("Type"));
@@ -527,7 +491,10 @@ namespace Game.Tests
         {
             LoadTown();
             GameObject guild = Nested("UIPanel/Chat/Anchor/Background/Bar");
-            GameObject crystal = Nested("UIPanel/PveMenu/Multiplayer");
+            GameObject crystal = GameObject.Find("UI Root/UIPanel").transform.Find("PveMenu/Multiplayer").gameObject;
+            // The rules hide what they find on screen: the chat and the dungeon menu are open.
+            Gui.OpenUI(EUiPanel.Chat);
+            Gui.OpenUI(EUiPanel.PveMenu);
             GameApp.GameWorld.PlayerTown.GuildId = 3;
             Guide.StartNG();
 
@@ -551,7 +518,6 @@ namespace Game.Tests
         {
             LoadTown();
             UIButton go = SequenceScene();
-            foreach (string name in new[] { "HelpPoint", "HelpArrows", "HelpArrowsAttack" }) { Child("UIPanel/Story", name); }
             StartSequence(0);
             EngineHost.Frames(20);
             Assert.True(NGController.mIsNGing);

@@ -119,7 +119,6 @@ namespace Game.Tests
             mServer.SetHandler((int)EServerMsgId.GC_GUILD_FIRE, (b, o) => new GuildFire.response());
             GameApp.GameGui.OpenUI(EUiPanel.GuildMembers);
             GuildMembersController panel = (GuildMembersController)GameApp.GameGui.GetUI(EUiPanel.GuildMembers);
-            panel.AppointedInfo.gameObject.AddComponent<Animation>();
             EngineHost.Frame();
             Assert.Equal(new[] { "me", "new", "late" }, panel.Icons.Take(3).Select(i => i.LabelName.text));
             Assert.False(panel.Icons[0].ButtonFunction.gameObject.activeSelf);
@@ -217,7 +216,6 @@ namespace Game.Tests
             mServer.SetHandler((int)EServerMsgId.GC_GUILD_MEMBERS, (b, o) => new GuildMembers.response { guild = Info(90, "Pines", 50), members = new List<union.MemberInfo> { Member(901, "Hal", 400, EGuildPostionType.King) } });
             mServer.SetHandler((int)EServerMsgId.GC_GUILD_JOIN, (b, o) => new GuildJoin.response { guild = Info(90, "Pines", 50), members = new List<union.MemberInfo> { Member(901, "Hal", 400, EGuildPostionType.King) } });
             GuildSearchInfo search = ((GuildController)GameApp.GameGui.GetUI(EUiPanel.Guild)).GuildSearchPanel;
-            search.ButtonSearch.gameObject.AddComponent<BoxCollider>();
             GameApp.GameGui.OpenUI(EUiPanel.Guild);
             Func<GuildSearchIcon[]> rows = () => search.GetComponentsInChildren<GuildSearchIcon>().Where(r => r.gameObject.activeSelf && r != search.GuildSearchIconModel && r != search.GuildRecommendIconModel).ToArray();
             Assert.True(TestGame.Wait(() => rows().Length == 2));
@@ -235,9 +233,17 @@ namespace Game.Tests
             search.LabelSearchValue.value = "Fi";
             search.ButtonSearch.Click();
             search.ButtonSearch.Click();
-            Assert.True(TestGame.Wait(() => rows().Length == 3));
-            Assert.Equal("Firs", rows()[2].LabelGuildName.text);
+            // The search shows its own list in place of the recommended one.
+            Assert.True(TestGame.Wait(() => rows().Length == 1));
+            Assert.Equal("Firs", rows()[0].LabelGuildName.text);
             Assert.Single(mServer.Requests, (int)EServerMsgId.GC_GUILD_SEARCH);
+
+            GameApp.GameGui.CloseUI(EUiPanel.Guild);
+            GameApp.GameGui.OpenUI(EUiPanel.Guild);
+            GuildSearchIcon before = pines;
+            Assert.True(TestGame.Wait(() => rows().Length == 2 && rows()[0] != before));
+            pines = rows()[0];
+            EngineHost.Frame();
 
             pines.ButtonVisit.Click();
             Assert.True(TestGame.Wait(() => GameApp.GameGui.IsOpenUi(EUiPanel.GuildMembers)));
@@ -256,17 +262,9 @@ namespace Game.Tests
 
         private KakaoFriendController OpenFriends()
         {
-            KakaoFriendController panel = null;
-            EngineHost.LoadScene(() =>
-            {
-                GameObject go = new GameObject("KakaoFriend");
-                go.SetActive(false);
-                panel = go.AddComponent<KakaoFriendController>();
-            });
-            panel.FriendWarLogTemplate.Star = new[] { new GameObject("s1"), new GameObject("s2"), new GameObject("s3") };
-            panel.Open();
+            GameApp.GameGui.OpenUI(EUiPanel.KakaoTalk);
             EngineHost.Frame();
-            return panel;
+            return (KakaoFriendController)GameApp.GameGui.GetUI(EUiPanel.KakaoTalk);
         }
 
         [Fact]

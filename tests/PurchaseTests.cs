@@ -39,35 +39,10 @@ namespace Game.Tests
                 before(mGame);
             }
             Town town = mGame.StartToTown();
-            // The "new" badge's label hides its parent widget; the scene's placeholder label sits
-            // right under the menu, so its parent widget is the panel container: give it its badge.
-            MainMenuController menu = Panel<MainMenuController>(EUiPanel.MainMenu);
-            GameObject badge = new GameObject("NewBadge");
-            badge.transform.parent = menu.transform;
-            badge.AddComponent<UISprite>();
-            menu.NewValue.transform.parent = badge.transform;
-            menu.TextureEvent.gameObject.AddComponent<UIButton>();
-            // Parts the panels' prefabs carry beside their fields, which blank placeholders lack.
-            SettingController setting = Panel<SettingController>(EUiPanel.Setting);
-            Part<UIToggle>(setting.replayKitButton);
-            Part<UIToggle>(setting.BattleFxButton);
-            Part<UISprite>(setting.ComfireButton);
-            setting.WindowTwoButton.name = "FlagConfirm"; // not to be taken for the panel of that name
-            InputUserNameController input = Panel<InputUserNameController>(EUiPanel.InputUserName);
-            Part<UISprite>(input.Confirm);
-            GameObject tipsBox = new GameObject("TipsBox");
-            tipsBox.transform.parent = input.transform;
-            input.Tips.transform.parent = tipsBox.transform;
-            Part<UISprite>(Panel<VIPController>(EUiPanel.VIP).VIPIconModel).atlas = GameGui.NGUI;
             GameApp.GameGui.PanelContainer.SetActive(true);
             EngineHost.Frames(5);
             NoErrors();
             return town;
-        }
-
-        private static T Part<T>(Component on) where T : Component
-        {
-            return on.GetComponent<T>() ?? on.gameObject.AddComponent<T>();
         }
 
         private static void NoErrors()
@@ -90,23 +65,9 @@ namespace Game.Tests
             return Panel<MainMenuController>(EUiPanel.MainMenu);
         }
 
-        // Windows the game opens but has no controller for yet: a plain panel under UIPanel.
         private static GuiController Window(EUiPanel panel)
         {
-            if (GameApp.GameGui.GetUI(panel) != null)
-            {
-                return GameApp.GameGui.GetUI(panel);
-            }
-            GameObject go = new GameObject(panel.ToString());
-            go.transform.parent = GameObject.Find("UI Root").transform.Find("UIPanel");
-            go.SetActive(false);
-            return go.AddComponent<PlainPanel>();
-        }
-
-        private class PlainPanel : GuiController
-        {
-            public override void BeforeShow() { GameApp.GameGui.OpenedUI(gameObject); }
-            public override void BeforeHidden() { GameApp.GameGui.ClosedUI(gameObject); }
+            return GameApp.GameGui.GetUI(panel);
         }
 
         private bool Received(int id, int count = 1)
@@ -386,7 +347,9 @@ namespace Game.Tests
 
             setting.CountryFlagButton.Click();
             Assert.True(setting.CountryListObj.activeSelf);
-            setting.FlagCountryNumber = 840;
+            EngineHost.Frame();
+            setting.TableContryList.transform.Find("US").GetComponent<UIToggle>().value = true;
+            Assert.True(setting.WindowTwoButton.activeSelf);
             setting.ComfireButton.Click();
             Assert.Equal(840, LocalSaved.Instance.Flag);
             Assert.True(TestGame.Wait(() => mGame.Count(175) == 1));
