@@ -268,6 +268,9 @@ public static partial class GameScene
             friends.FriendWarLogTemplate.Star[i] = Child(friends.FriendWarLogTemplate.gameObject, "Star" + (i + 1));
         }
 
+        // The chat bar the palace rules hide until the player has a guild.
+        Nested(Panel<GuiController>(panelRoot, EUiPanel.Chat).gameObject, "Anchor/Background/Bar");
+
         // The first-dungeon menu's multiplayer corner, which the palace rules hide and show.
         GameObject pve = panelRoot.transform.Find(EUiPanel.PveMenu.ToString()).gameObject;
         foreach (string path in new[] { "Multiplayer/CastleIntrude/CastleRush", "Multiplayer/Friend", "Multiplayer/Find", "Multiplayer/BG/Ear", "TopLeft" })
@@ -382,7 +385,7 @@ public static partial class GameScene
     // The class that serves a panel: a few serve it under another name (the harvest tips, the
     // friends' talk, the windows that ask yes or no); most are named after it (the guild info
     // panel's class is spelled GuildInfoConroller); a panel the game only opens and closes is a
-    // plain panel.
+    // plain panel (the chat bar, shown under the menu, leaves the active panel alone).
     private static Type ControllerOf(EUiPanel value)
     {
         switch (value)
@@ -403,6 +406,11 @@ public static partial class GameScene
                 return typeof(MessageWindowController);
         }
         Type type = typeof(GameApp).Assembly.GetType(value + "Controller") ?? typeof(GameApp).Assembly.GetType(value + "Conroller");
-        return type != null && typeof(GuiController).IsAssignableFrom(type) ? type : typeof(PlainPanelController);
+        if (type != null && typeof(GuiController).IsAssignableFrom(type))
+        {
+            return type;
+        }
+        // The chat bar rides on the main menu, which opens it after taking the active place.
+        return value == EUiPanel.Chat ? typeof(GuiController) : typeof(PlainPanelController);
     }
 }

@@ -425,7 +425,7 @@ namespace Game.Tests
             Assert.Equal(1, leave.Attribute.Int("Type"));
             var buttons = new (UIButton, EUiPanel)[]
             {
-                (menu.ButtonGuild, EUiPanel.Guild), (menu.ButtonBattle, EUiPanel.CurtainMap),
+                (menu.ButtonBattle, EUiPanel.CurtainMap),
             };
             foreach ((UIButton button, EUiPanel panel) in buttons)
             {

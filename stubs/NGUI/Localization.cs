@@ -1,4 +1,5 @@
-// Stand-in for NGUI's Localization: key-to-text tables per language fed by the game; a missing key reads as itself.
+// Stand-in for NGUI's Localization: key-to-text tables per language fed by the game or, as NGUI does, read from the
+// "Localization" text in the game's Resources on first use; a missing key reads as itself.
 using System.Collections.Generic;
 using System.Text;
 using UnityEngine;
@@ -16,6 +17,7 @@ public static class Localization
     static readonly Dictionary<string, string> msReplacement = new Dictionary<string, string>();
     static readonly List<string> msOrder = new List<string>();
     static string msLanguage;
+    static bool msLoaded;
 
     internal static void Reset()
     {
@@ -23,18 +25,29 @@ public static class Localization
         msReplacement.Clear();
         msOrder.Clear();
         msLanguage = null;
+        msLoaded = false;
         localizationHasBeenSet = false;
         loadFunction = null;
         onLocalize = null;
     }
 
-    public static string[] knownLanguages { get { return msOrder.ToArray(); } }
+    public static string[] knownLanguages { get { Load(); return msOrder.ToArray(); } }
+
+    // The game's own table, read once: its header names the languages.
+    static void Load()
+    {
+        if (msLoaded) return;
+        msLoaded = true;
+        TextAsset asset = Resources.Load<TextAsset>("Localization");
+        if (asset != null) LoadCSV(asset.text);
+    }
 
     /// <summary>The language in use: the one last chosen, else the first one loaded, else "English".</summary>
     public static string language
     {
         get
         {
+            Load();
             if (!string.IsNullOrEmpty(msLanguage)) return msLanguage;
             return msOrder.Count > 0 ? msOrder[0] : "English";
         }
