@@ -268,13 +268,7 @@ namespace Game.Tests
             StartGame();
             SettingController setting = Panel<SettingController>(EUiPanel.Setting);
             // The language list: one toggle entry a language.
-            UIToggle[] languages = new[] { LanguageType.English, LanguageType.French }.Select(type =>
-            {
-                GameObject entry = new GameObject(type.ToString());
-                entry.transform.parent = setting.ObjLanguageRoot.transform;
-                entry.AddComponent<LanguageChange>().Type = type;
-                return entry.AddComponent<UIToggle>();
-            }).ToArray();
+            UIToggle[] languages = new[] { LanguageType.English, LanguageType.French }.Select(type => setting.ObjLanguageRoot.transform.Find(type.ToString()).GetComponent<UIToggle>()).ToArray();
             GameApp.GameGui.OpenUI(EUiPanel.Setting);
             EngineHost.Frames(2);
             NoErrors();
@@ -294,6 +288,7 @@ namespace Game.Tests
             Assert.Equal(1, LocalSaved.Instance.FullScreen);
             Assert.Equal((int)LanguageType.French, LocalSaved.Instance.Language);
             Assert.Equal(LanguageType.French, GameApp.msLanguage);
+            Assert.Equal("French", Localization.language);
 
             // Saved to disk: the settings come back when the save is read again.
             string saved = File.ReadAllText(Directory.GetFiles(mGame.Dir, "*", SearchOption.AllDirectories).First(f => File.ReadAllText(f).Contains("MusicVolume")));
