@@ -63,19 +63,6 @@ namespace Game.Tests
             return go;
         }
 
-        // The objects along a path under UI Root, made where missing.
-        private static GameObject Nested(string path)
-        {
-            Transform parent = GameObject.Find("UI Root").transform;
-            foreach (string name in path.Split('/'))
-            {
-                Transform next = parent.Find(name) ?? new GameObject(name).transform;
-                next.parent = parent;
-                parent = next;
-            }
-            return parent.gameObject;
-        }
-
         private static void Drag(Vector3 from, Vector3 to)
         {
             Input.SetMouse(from, 0, true);
@@ -374,19 +361,20 @@ namespace Game.Tests
         }
 
         // Starts, from the saved step as a palace upgrade would, a sequence of the guide's own steps:
-        // Save, hide (one path not in the scene), say, click, move the camera; then a node that shows again.
+        // Save, hide (one path not in the scene), show the talk box, say, click, move the camera; then a node that shows again.
         private static void StartSequence(int savedStep)
         {
             NG.LoadNode load = new NG.LoadNode { LoadId = 50, LoadType = NG.LoadType.PalaceLevel, BuildingType = EBuildingType.Palace, BuldingLevel = 99 };
             NG.Node first = new NG.Node();
             first.Add(NG.NodeChild.Save());
-            first.Add(NG.NodeChild.Hidden(new[] { "UI Root/UIPanel/Story/Target", "UI Root/UIPanel/Nowhere/Ghost" }));
-            first.Add(NG.NodeChild.Say("UI Root/UIPanel/Story/Talk", "NG_Hello"));
-            first.Add(NG.NodeChild.Click("UI Root/UIPanel/Story/Go"));
+            first.Add(NG.NodeChild.Hidden(new[] { "UI Root/UIPanel/Story/Label", "UI Root/UIPanel/Nowhere/Ghost" }));
+            first.Add(NG.NodeChild.Show(new[] { "UI Root/UIPanel/Story/NPCtalk" }));
+            first.Add(NG.NodeChild.Say("UI Root/UIPanel/Story/NPCtalk/Sprite/Label", "NG_Hello"));
+            first.Add(NG.NodeChild.Click("UI Root/UIPanel/Story/NPCtalk/Black"));
             first.Add(NG.NodeChild.MoveMainCamera(new Vector3(10f, 20f, -700f), 40));
             NG.Node second = new NG.Node();
             second.Add(NG.NodeChild.Save());
-            second.Add(NG.NodeChild.Show(new[] { "UI Root/UIPanel/Story/Target" }));
+            second.Add(NG.NodeChild.Show(new[] { "UI Root/UIPanel/Story/Label" }));
             load.Nodes.Add(first);
             load.Nodes.Add(second);
             Guide.InitNG();
@@ -396,14 +384,11 @@ namespace Game.Tests
             Guide.CheckLoadNode(NG.LoadType.PalaceLevel, EBuildingType.Palace, 99);
         }
 
+        // The story's first talk box: its line and the tap that goes on.
         private static UIButton SequenceScene()
         {
-            Child("UIPanel/Story", "Target");
-            GameObject talk = Child("UIPanel/Story", "Talk");
-            talk.AddComponent<UILabel>();
-            talk.AddComponent<UILocalize>();
             Localization.Set("NG_Hello", "Welcome, lord");
-            return Child("UIPanel/Story", "Go").AddComponent<UIButton>();
+            return GameObject.Find("UI Root").transform.Find("UIPanel/Story/NPCtalk/Black").GetComponent<UIButton>();
         }
 
         [Fact]
@@ -411,13 +396,13 @@ namespace Game.Tests
         {
             LoadTown();
             UIButton go = SequenceScene();
-            GameObject target = GameObject.Find("UI Root/UIPanel/Story/Target");
+            GameObject target = GameObject.Find("UI Root/UIPanel/Story/Label");
             StartSequence(0);
             EngineHost.Frames(20);
             Assert.True(NGController.mIsNGing);
             Assert.True(Guide.ObjStory.activeSelf);
             Assert.False(target.activeSelf);
-            Assert.Equal("Welcome, lord", Guide.ObjStory.transform.Find("Talk").GetComponent<UILabel>().text);
+            Assert.Equal("Welcome, lord", Guide.ObjStory.transform.Find("NPCtalk/Sprite/Label").GetComponent<UILabel>().text);
             Assert.Equal(50, LocalSaved.Instance.LNG);
             Assert.Equal(1, LocalSaved.Instance.NG);
             Assert.NotEqual(40f, Camera.main.orthographicSize);
@@ -441,11 +426,11 @@ namespace Game.Tests
         {
             LoadTown();
             SequenceScene();
-            GameObject target = GameObject.Find("UI Root/UIPanel/Story/Target");
+            GameObject target = GameObject.Find("UI Root/UIPanel/Story/Label");
             StartSequence(1);
             EngineHost.Frames(60);
             Assert.True(target.activeSelf);
-            Assert.NotEqual("Welcome, lord", Guide.ObjStory.transform.Find("Talk").GetComponent<UILabel>().text);
+            Assert.NotEqual("Welcome, lord", Guide.ObjStory.transform.Find("NPCtalk/Sprite/Label").GetComponent<UILabel>().text);
             Assert.False(NGController.mIsNGing);
             Assert.Equal(51, LocalSaved.Instance.LNG);
         }
@@ -490,7 +475,7 @@ namespace Game.Tests
         public void PalaceRulesHideTheirInterfaceAndGiveItBackOnTheNextLevel()
         {
             LoadTown();
-            GameObject guild = Nested("UIPanel/Chat/Anchor/Background/Bar");
+            GameObject guild = GameObject.Find("UI Root/UIPanel").transform.Find("Chat/Anchor/Background/Bar").gameObject;
             GameObject crystal = GameObject.Find("UI Root/UIPanel").transform.Find("PveMenu/Multiplayer").gameObject;
             // The rules hide what they find on screen: the chat and the dungeon menu are open.
             Gui.OpenUI(EUiPanel.Chat);
