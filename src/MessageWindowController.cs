@@ -1,4 +1,4 @@
-using UnityEngine;
+using System.Collections.Generic;
 
 /// <summary>
 /// A window that asks the player to confirm. The message is the localization key in "Msg", "Key" or
@@ -52,7 +52,7 @@ public class MessageWindowController : GuiController
             key += "_Result_" + attr.Int("Result");
         }
 
-        System.Collections.Generic.List<object> amounts = new System.Collections.Generic.List<object>();
+        List<object> amounts = new List<object>();
         foreach (string name in msAmounts)
         {
             if (attr.Contains(name))
@@ -60,14 +60,7 @@ public class MessageWindowController : GuiController
                 amounts.Add(attr[name]);
             }
         }
-        mText = Localization.Get(key);
-        try
-        {
-            mText = string.Format(mText, amounts.ToArray());
-        }
-        catch (System.FormatException)
-        {
-        }
+        mText = Localization.Get(key, amounts.ToArray());
         SetUILabelContent(LabelContent, mText);
         GameApp.GameGui.OpenedUI(gameObject);
     }

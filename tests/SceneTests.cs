@@ -80,6 +80,7 @@ namespace Game.Tests
             input.Confirm.Click();
             MessageWindowController window = (MessageWindowController)Gui.GetUI(EUiPanel.WindowUseResources);
             Assert.True(window.IsOpen);
+            Assert.Equal("DragonUI_Rename_UseCrystal", window.Text);
             Assert.Equal(EUiPanel.WindowUseResources, Gui.ActiveUIPanel);
             window.ButtonNo.Click();
             Assert.False(window.IsOpen);
