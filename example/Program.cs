@@ -11,7 +11,8 @@ public static class Program
 {
     public static int Main(string[] args)
     {
-        using (GameServer server = new GameServer(0))
+        // The server keeps its accounts beside the game's save, so a saved account logs in again on the next run.
+        using (GameServer server = new GameServer(0, null, Path.Combine(Application.persistentDataPath, "server.state.json")))
         {
             server.Start();
             PointSettingsAt(server.Port);

@@ -98,9 +98,13 @@ namespace Game.Tests
         [Fact]
         public void BackKeyGoesBackFromTheActivePanel()
         {
-            mGame.StartToTown();
+            Town town = mGame.StartToTown();
             Gui.OpenUI(EUiPanel.Setting);
             EngineHost.Frames(2);
+            SettingController setting = (SettingController)Gui.GetUI(EUiPanel.Setting);
+            Assert.Equal(town.NickName, setting.LabelPlayerName.text);
+            Assert.Equal(town.PlayerId.ToString(), setting.LabelPlayerId.text);
+            Assert.True(setting.BattleFxButton.GetComponent<UIToggle>().value);
             Assert.Equal(EUiPanel.Setting, Gui.ActiveUIPanel);
 
             Input.SetKeyDown(KeyCode.Escape);
