@@ -4,9 +4,9 @@ using UnityEngine;
 
 /// <summary>
 /// The objects the game finds by name, laid out as the engine's scene would hold them: `UI Root`
-/// with its camera, the panel root (one inactive child per EUiPanel value whose controller class
-/// exists, named as the value), the guide's story, the loading screen, the main camera, and the
-/// GameApp object.
+/// with its camera, the panel root (one inactive child per EUiPanel value, named as the value, with
+/// the class that serves it, and the parts its code reads), the guide's story, the loading screen,
+/// the main camera, the GameApp object, and the art whose parts the code reads.
 /// </summary>
 public static partial class GameScene
 {
