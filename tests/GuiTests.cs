@@ -25,8 +25,6 @@ namespace Game.Tests
         {
             GameScene.Load();
             EngineHost.Frames(2);
-            PlainPanels("Arrows", "BuildFunction", "BuildOKorNo");
-            ProvideArt();
             GameApp.msInstance.InitTemplateConfig();
             using (GameServer server = new GameServer(0))
             {
@@ -47,22 +45,6 @@ namespace Game.Tests
         private static readonly int FacilityLayer;
         static GuiTests() { FacilityLayer = LayerMask.NameToLayer("Facility"); }
 
-        // Art the engine stand-in lacks, given as the scene layout gives it (and a building's hit box).
-        private static void ProvideArt()
-        {
-            GameObject hint = new GameObject("Latticegow2");
-            hint.AddComponent<Animator>();
-            Resources.Provide("Effect/Prefabs/Latticegow2", hint);
-            GameObject range = new GameObject("Facilityrange");
-            foreach (string ring in new[] { "Facilityrange2", "Facilityrange3" })
-            {
-                GameObject child = new GameObject(ring);
-                child.transform.parent = range.transform;
-                child.SetActive(false);
-            }
-            Resources.Provide("Effect/Prefabs/Facilityrange", range);
-        }
-
         private static Facility HitBox(Facility f)
         {
             BoxCollider box = f.GameObject.AddComponent<BoxCollider>();
@@ -79,36 +61,6 @@ namespace Game.Tests
             GameObject go = new GameObject(name);
             go.transform.parent = GameObject.Find("UI Root").transform.Find(parentPath);
             return go;
-        }
-
-        // The objects along a path under UI Root, made where missing.
-        private static GameObject Nested(string path)
-        {
-            Transform parent = GameObject.Find("UI Root").transform;
-            foreach (string name in path.Split('/'))
-            {
-                Transform next = parent.Find(name) ?? new GameObject(name).transform;
-                next.parent = parent;
-                parent = next;
-            }
-            return parent.gameObject;
-        }
-
-        // Panels that GameGui opens but whose controller class the game does not have yet.
-        private static void PlainPanels(params string[] names)
-        {
-            foreach (string name in names)
-            {
-                GameObject panel = Child("UIPanel", name);
-                panel.SetActive(false);
-                panel.AddComponent<PlainPanel>();
-            }
-        }
-
-        private class PlainPanel : GuiController
-        {
-            public override void BeforeShow() { GameApp.GameGui.OpenedUI(gameObject); }
-            public override void BeforeHidden() { GameApp.GameGui.ClosedUI(gameObject); }
         }
 
         private static void Drag(Vector3 from, Vector3 to)
@@ -159,7 +111,6 @@ namespace Game.Tests
             GameScene.Load();
             EngineHost.Frames(2);
 
-            PlainPanels("ServersInfo", "NetIsNotGood");
             Gui.OnSC_MessageError(new OopsNotify.request { otype = 1001 });
             Assert.True(Gui.IsOpenUi(EUiPanel.WindowOneButton));
             Assert.Equal((int)WindowOneButtonController.Type.ChangeOccupation, Gui.GetUI(EUiPanel.WindowOneButton).Attribute.Int("Type"));
@@ -408,19 +359,20 @@ namespace Game.Tests
         }
 
         // Starts, from the saved step as a palace upgrade would, a sequence of the guide's own steps:
-        // Save, hide (one path not in the scene), say, click, move the camera; then a node that shows again.
+        // Save, hide (one path not in the scene), show the talk box, say, click, move the camera; then a node that shows again.
         private static void StartSequence(int savedStep)
         {
             NG.LoadNode load = new NG.LoadNode { LoadId = 50, LoadType = NG.LoadType.PalaceLevel, BuildingType = EBuildingType.Palace, BuldingLevel = 99 };
             NG.Node first = new NG.Node();
             first.Add(NG.NodeChild.Save());
-            first.Add(NG.NodeChild.Hidden(new[] { "UI Root/UIPanel/Story/Target", "UI Root/UIPanel/Nowhere/Ghost" }));
-            first.Add(NG.NodeChild.Say("UI Root/UIPanel/Story/Talk", "NG_Hello"));
-            first.Add(NG.NodeChild.Click("UI Root/UIPanel/Story/Go"));
+            first.Add(NG.NodeChild.Hidden(new[] { "UI Root/UIPanel/Story/Label", "UI Root/UIPanel/Nowhere/Ghost" }));
+            first.Add(NG.NodeChild.Show(new[] { "UI Root/UIPanel/Story/NPCtalk" }));
+            first.Add(NG.NodeChild.Say("UI Root/UIPanel/Story/NPCtalk/Sprite/Label", "NG_Hello"));
+            first.Add(NG.NodeChild.Click("UI Root/UIPanel/Story/NPCtalk/Black"));
             first.Add(NG.NodeChild.MoveMainCamera(new Vector3(10f, 20f, -700f), 40));
             NG.Node second = new NG.Node();
             second.Add(NG.NodeChild.Save());
-            second.Add(NG.NodeChild.Show(new[] { "UI Root/UIPanel/Story/Target" }));
+            second.Add(NG.NodeChild.Show(new[] { "UI Root/UIPanel/Story/Label" }));
             load.Nodes.Add(first);
             load.Nodes.Add(second);
             Guide.InitNG();
@@ -430,14 +382,11 @@ namespace Game.Tests
             Guide.CheckLoadNode(NG.LoadType.PalaceLevel, EBuildingType.Palace, 99);
         }
 
+        // The story's first talk box: its line and the tap that goes on.
         private static UIButton SequenceScene()
         {
-            Child("UIPanel/Story", "Target");
-            GameObject talk = Child("UIPanel/Story", "Talk");
-            talk.AddComponent<UILabel>();
-            talk.AddComponent<UILocalize>();
             Localization.Set("NG_Hello", "Welcome, lord");
-            return Child("UIPanel/Story", "Go").AddComponent<UIButton>();
+            return GameObject.Find("UI Root").transform.Find("UIPanel/Story/NPCtalk/Black").GetComponent<UIButton>();
         }
 
         [Fact]
@@ -445,13 +394,13 @@ namespace Game.Tests
         {
             LoadTown();
             UIButton go = SequenceScene();
-            GameObject target = GameObject.Find("UI Root/UIPanel/Story/Target");
+            GameObject target = GameObject.Find("UI Root/UIPanel/Story/Label");
             StartSequence(0);
             EngineHost.Frames(20);
             Assert.True(NGController.mIsNGing);
             Assert.True(Guide.ObjStory.activeSelf);
             Assert.False(target.activeSelf);
-            Assert.Equal("Welcome, lord", Guide.ObjStory.transform.Find("Talk").GetComponent<UILabel>().text);
+            Assert.Equal("Welcome, lord", Guide.ObjStory.transform.Find("NPCtalk/Sprite/Label").GetComponent<UILabel>().text);
             Assert.Equal(50, LocalSaved.Instance.LNG);
             Assert.Equal(1, LocalSaved.Instance.NG);
             Assert.NotEqual(40f, Camera.main.orthographicSize);
@@ -475,11 +424,11 @@ namespace Game.Tests
         {
             LoadTown();
             SequenceScene();
-            GameObject target = GameObject.Find("UI Root/UIPanel/Story/Target");
+            GameObject target = GameObject.Find("UI Root/UIPanel/Story/Label");
             StartSequence(1);
             EngineHost.Frames(60);
             Assert.True(target.activeSelf);
-            Assert.NotEqual("Welcome, lord", Guide.ObjStory.transform.Find("Talk").GetComponent<UILabel>().text);
+            Assert.NotEqual("Welcome, lord", Guide.ObjStory.transform.Find("NPCtalk/Sprite/Label").GetComponent<UILabel>().text);
             Assert.False(NGController.mIsNGing);
             Assert.Equal(51, LocalSaved.Instance.LNG);
         }
@@ -524,10 +473,11 @@ namespace Game.Tests
         public void PalaceRulesHideTheirInterfaceAndGiveItBackOnTheNextLevel()
         {
             LoadTown();
-            // The chat bar shows with the main menu.
-            GameApp.GameGui.OpenUI(EUiPanel.Chat);
-            GameObject guild = Nested("UIPanel/Chat/Anchor/Background/Bar");
-            GameObject crystal = Nested("UIPanel/PveMenu/Multiplayer");
+            GameObject guild = GameObject.Find("UI Root/UIPanel").transform.Find("Chat/Anchor/Background/Bar").gameObject;
+            GameObject crystal = GameObject.Find("UI Root/UIPanel").transform.Find("PveMenu/Multiplayer").gameObject;
+            // The rules hide what they find on screen: the chat and the dungeon menu are open.
+            Gui.OpenUI(EUiPanel.Chat);
+            Gui.OpenUI(EUiPanel.PveMenu);
             GameApp.GameWorld.PlayerTown.GuildId = 3;
             Guide.StartNG();
 
@@ -551,7 +501,6 @@ namespace Game.Tests
         {
             LoadTown();
             UIButton go = SequenceScene();
-            foreach (string name in new[] { "HelpPoint", "HelpArrows", "HelpArrowsAttack" }) { Child("UIPanel/Story", name); }
             StartSequence(0);
             EngineHost.Frames(20);
             Assert.True(NGController.mIsNGing);
