@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using SprotoType;
 using UnityEngine;
 using Xunit;
 
@@ -114,6 +115,53 @@ namespace Game.Tests
             Curtain(ECurtainType.ReplayEnd, 1);
             EngineHost.Frame(0.1f);
             Assert.Empty(Monster.Instances);
+            Assert.Same(town, GameApp.GameWorld.CurrentTown);
+            Assert.Empty(EngineHost.Exceptions);
+        }
+
+        // Chooses an army icon and taps the field n times, a step apart from a point.
+        private static void Send(string icon, int n, Vector3 at)
+        {
+            GameObject.Find(Table + icon).GetComponent<UIButton>().Click();
+            for (int i = 0; i < n; i++)
+            {
+                TapField(at + new Vector3(i * 5f, 0f, 0f));
+            }
+        }
+
+        [Fact]
+        public void CastleIntrudeRazedByTheWholeArmyGivesThreeStarsTheStoresAndTheNextLevel()
+        {
+            using var game = new TestGame();
+            Town town = game.StartToTown();
+            ActivitiesSystem acts = GameApp.ActivitiesSystem;
+            game.Server.Push((int)EServerMsgId.SC_CHALLENGE_NOTIFY, new ChallengeNotify.request { end_time = GameApp.GameSystemTime + 3600, star = 0, level = 1, max_level = 2 });
+            Assert.True(TestGame.Wait(() => acts.CastleIntrude.mIsOpen));
+            game.Server.SetHandler((int)EServerMsgId.LC_CASTLE_CHALLENGEBACK, (b, o) => new StartChallenge.response { town = game.Server.BuildTown() });
+
+            XTable table = new XTable();
+            table["BattleType"] = (int)ECurtainType.CastleIntrude;
+            GameApp.GameGui.OpenUI(EUiPanel.Curtain, table);
+            GameObject curtain = Panel("Curtain");
+            Assert.True(TestGame.Wait(() => !curtain.activeSelf));
+            Town enemy = GameApp.GameWorld.mEnemyTown;
+            Assert.Same(enemy, GameApp.GameWorld.CurrentTown);
+            Assert.Equal(EBattleType.CastleIntrude, GameApp.BattleSystem.Context.Settlement.BattleType);
+            enemy.AddResources(ECurrencyType.Gold, 1000, false);
+
+            Send("1ButtonIcon(Clone)", 8, new Vector3(100f, 200f, 0f));
+            Send("2ButtonIcon(Clone)", 4, new Vector3(250f, 200f, 0f));
+            Assert.Equal(12, Monster.Instances.Count);
+            Assert.True(EngineHost.RunUntil(Razed, 2000, 0.1f), string.Join("\n", EngineHost.Exceptions.Take(1)));
+            BattleSettlement settlement = GameApp.BattleSystem.Context.Settlement;
+            Assert.Equal(3, settlement.StarGrade);
+            Assert.Equal(1000, settlement.AcquireGold);
+            Assert.True(GameApp.BattleSystem.Context.IsEnemyPalaceDestroyed);
+
+            Panel("Combat").GetComponent<CombatController>().ButtonGoHome.Click();
+            Assert.True(TestGame.Wait(() => game.Count((int)EServerMsgId.LC_CASTLE_CHALLENGERESULT) == 1));
+            Assert.Equal(2, acts.CastleIntrude.mCurrentLevel);
+            Assert.Equal(8, town.Monsters[EMonsterType.Goblin]);
             Assert.Same(town, GameApp.GameWorld.CurrentTown);
             Assert.Empty(EngineHost.Exceptions);
         }
