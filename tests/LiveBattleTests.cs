@@ -165,5 +165,83 @@ namespace Game.Tests
             Assert.Same(town, GameApp.GameWorld.CurrentTown);
             Assert.Empty(EngineHost.Exceptions);
         }
+
+        // The game at the main menu's test battle, its curtain passed.
+        private static Town TestBattle(TestGame game)
+        {
+            Town town = game.StartToTown();
+            EngineHost.Frames(2);
+            Panel("MainMenu").GetComponent<MainMenuController>().ButtonTest.Click();
+            EngineHost.Frame(0.1f);
+            Assert.True(GameApp.BattleSystem.IsLiveBattle);
+            return town;
+        }
+
+        [Fact]
+        public void UnitsGoForTheirFavouredBuildingThenTheNearestAndEveryBattleWeighsOnlyTheDefendersLivingBuildings()
+        {
+            using var game = new TestGame();
+            Town town = TestBattle(game);
+            Facility storage = GameApp.GameWorld.CurrentTown.Facilities.Values.First(f => f.FacilityTemplate.BuildType == EBuildingType.GoldStorage);
+            Send("2ButtonIcon(Clone)", 1, GameApp.GameWorld.CurrentTown.Palace.GameObject.transform.position);
+            Monster ghost = Monster.Instances[0];
+            EngineHost.Frame(0.1f);
+            Assert.Same(storage.GameObject, ghost.GetComponent<AIAgent>().CurrentTarget.gameObject);
+            Assert.True(ghost.MovementAgentComp.IsMoving);
+            Assert.True(EngineHost.RunUntil(() => storage.GameObject.GetComponent<AttackTarget>().IsDead, 1000, 0.1f));
+            EngineHost.Frame(0.1f);
+            AttackTarget next = ghost.GetComponent<AIAgent>().CurrentTarget;
+            Assert.NotNull(next);
+            Assert.NotSame(storage.GameObject, next.gameObject);
+            Assert.Equal(8, GameApp.BattleSystem.Context.AliveWightNum);
+
+            Panel("Combat").GetComponent<CombatController>().ButtonGoHome.Click();
+            Assert.True(TestGame.Wait(() => !Panel("Curtain").activeSelf && GameApp.GameWorld.CurrentTown == town));
+            Panel("MainMenu").GetComponent<MainMenuController>().ButtonTest.Click();
+            EngineHost.Frame(0.1f);
+            Assert.Equal(9, GameApp.BattleSystem.Context.AllWightNum);
+            Assert.Equal(9, GameApp.BattleSystem.Context.AliveWightNum);
+            Assert.Equal(0, GameApp.BattleSystem.StarGrade);
+        }
+
+        [Fact]
+        public void AHeroIsSentByATapAndCastsOnlyWhenCharged()
+        {
+            using var game = new TestGame();
+            Town town = game.StartToTown();
+            town.AddHero(MonsterTemplate.GetTemplate(1081));
+            NGController.mIsSendHero = false;
+            EngineHost.Frames(2);
+            Panel("MainMenu").GetComponent<MainMenuController>().ButtonTest.Click();
+            EngineHost.Frame(0.1f);
+            GameObject icon = GameObject.Find(Table + "108ButtonHeroIcon(Clone)");
+
+            Send("108ButtonHeroIcon(Clone)", 1, new Vector3(150f, 150f, 0f));
+            Monster lava = Monster.Instances.Single();
+            Assert.True(lava.Template.IsItHero);
+            Assert.True(NGController.mIsSendHero);
+            Assert.Equal("x0", icon.transform.Find("Count").GetComponent<UILabel>().text);
+            Assert.NotNull(lava.GetComponent<ShieldBuff>());
+
+            icon.GetComponent<UIButton>().Click();
+            Assert.NotNull(lava.GetComponent<HeroAttackLava>());
+            Assert.Equal(0f, lava.GetComponent<AttackTarget>().Energy);
+            icon.GetComponent<UIButton>().Click();
+            Assert.Single(GameApp.BattleSystem.Recorder.GetFrames(), f => f[0] == 'c');
+        }
+
+        [Fact]
+        public void RecordingsWithoutALengthOrWithBrokenTextAreRefused()
+        {
+            using var game = new TestGame();
+            game.StartToTown();
+            BattlePlayer player = GameApp.BattleSystem.Player;
+            string tag = GameApp.BattleSystem.Recorder.RecordVersion;
+
+            Assert.False(player.Begin(tag + "AAAA"));
+            Assert.False(player.Begin(tag + "!!!!*4"));
+            Assert.False(player.Begin(tag + "/w==*4"));
+            Assert.False(player.IsRunning);
+        }
     }
 }
