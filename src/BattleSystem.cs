@@ -159,12 +159,44 @@ public class BattleSystem : KernelSystem
         {
             NumberBuildings(defender);
         }
+        // The techs in use on each side, recorded for the replay.
+        BufferManager buffers = BufferManager.GetInstance();
+        AddMonsterTechs(attacker, buffers.AttackMonsterTechDic);
+        AddMonsterTechs(defender, buffers.DefenseMonsterTechDic);
+        if (defender != null)
+        {
+            foreach (Tech tech in defender.mBuildingTechs.Values)
+            {
+                if (tech.GetTechTemplateUse() != null && defender.Facilities.ContainsKey(tech.mOwnerId))
+                {
+                    buffers.DefenseBuildingTechDic[tech.mOwnerId] = tech.GetTechTemplateUse();
+                }
+            }
+        }
+        mRecorder.Record_MonsterTech(true, buffers.AttackMonsterTechDic);
+        mRecorder.Record_MonsterTech(false, buffers.DefenseMonsterTechDic);
+        mRecorder.Record_BuildingTech(buffers.DefenseBuildingTechDic);
         QueryAllBuildingWight();
         mContext.AliveWightNum = mContext.AllWightNum;
         EffectControl.Instance.PreCreatBigEffect();
         mContext.VoluntarilyQuit = false;
         mContext.IsStarted = true;
         mIsLiveBattle = true;
+    }
+
+    static void AddMonsterTechs(Town town, Dictionary<EMonsterType, TechTemplate> techs)
+    {
+        if (town == null)
+        {
+            return;
+        }
+        foreach (Tech tech in town.mMonsterTechs.Values)
+        {
+            if (tech.GetTechTemplateUse() != null)
+            {
+                techs[(EMonsterType)tech.mOwnerId] = tech.GetTechTemplateUse();
+            }
+        }
     }
 
     /// <summary>
