@@ -8,7 +8,8 @@ using System.Collections.Generic;
 /// with its skill bar) and one per magic ("&lt;template&gt;ButtonMagicIcon(Clone)") while magic points
 /// are left. A tap on an icon chooses it; a tap on the field moves the birth position there and
 /// sends one of the chosen kind (or casts the chosen magic) there. A tap on a sent hero's icon
-/// casts its skill. The home button leaves the battle, settling it, through the curtain.
+/// casts its skill. The home button leaves the battle, settling it, through the curtain; the
+/// panel closes once the player is home.
 /// </summary>
 public class CombatController : GuiController
 {
@@ -95,6 +96,12 @@ public class CombatController : GuiController
     public override void PresentData(float elapsed)
     {
         BattleSystem battle = GameApp.BattleSystem;
+        // Back home after the battle, the panel goes with it.
+        if (!battle.IsLiveBattle && GameApp.GameWorld.IsPlayersTown)
+        {
+            GameApp.GameGui.CloseUI(EUiPanel.Combat);
+            return;
+        }
         LabelTime.text = GameWorld.GetTimeString((int)Mathf.Max(0f, BattleSystem.BattleTimeLimit - battle.BattleTime));
         LabelPercent.text = (int)battle.Context.DestoryPercent + "%";
         foreach (KeyValuePair<GameObject, CombatUnit> icon in mArmyIcons)
