@@ -383,19 +383,27 @@ public class BattleSystem : KernelSystem
             monster.MovementAgentComp.StopMove();
         }
         // The army's losses: the dead of each entry, and what health its heroes have left.
-        foreach (KeyValuePair<CombatUnit, List<Monster>> sent in mDeployed)
+        if (mContext.MyTown != null)
         {
-            sent.Key.DeathCount = 0;
-            foreach (Monster monster in sent.Value)
+            foreach (CombatUnit army in mContext.MyTown.ExpeditionsArmy)
             {
-                AttackTarget target = monster.GetComponent<AttackTarget>();
-                if (target.IsDead)
+                army.DeathCount = 0;
+                List<Monster> sent;
+                if (!mDeployed.TryGetValue(army, out sent))
                 {
-                    sent.Key.DeathCount++;
+                    continue;
                 }
-                if (sent.Key.CombatUnitType == ECombatUnitType.Hero)
+                foreach (Monster monster in sent)
                 {
-                    sent.Key.HeroHealthPoint = target.Health / target.HealthMax;
+                    AttackTarget target = monster.GetComponent<AttackTarget>();
+                    if (target.IsDead)
+                    {
+                        army.DeathCount++;
+                    }
+                    if (army.CombatUnitType == ECombatUnitType.Hero)
+                    {
+                        army.HeroHealthPoint = target.Health / target.HealthMax;
+                    }
                 }
             }
         }

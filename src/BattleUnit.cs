@@ -54,7 +54,7 @@ public class BattleUnit : MonoBehaviour
 
     /// <summary>
     /// Makes a facility's object a building unit of the defending side with the health of its
-    /// data; a battle numbers its buildings (see BattleSystem.EnterBattle and Town.LoadTownInfo).
+    /// data; a battle numbers its buildings (BattleSystem.NumberBuildings).
     /// </summary>
     public static BattleUnit AttachToFacility(Facility facility, GameObject go)
     {
