@@ -4,8 +4,9 @@ using System.Collections.Generic;
 /// <summary>
 /// Runs battles: EnterBattle sets up a live battle on the defender's town and records it; the
 /// BattlePlayer plays recordings. Update ticks the player with the scaled frame time and the live
-/// battle's clock; a live battle ends when it is left, when the defender's town is destroyed or
-/// when its time is up, and ConfirmBattleResult then settles it on the attacker's town.
+/// battle's clock; a live battle ends when it is left, when the defender's town is destroyed,
+/// when the attacker's whole army has fallen or when its time is up, and ConfirmBattleResult
+/// then settles it on the attacker's town.
 /// </summary>
 public class BattleSystem : KernelSystem
 {
@@ -93,7 +94,7 @@ public class BattleSystem : KernelSystem
         }
         mBattleTime += elapsed;
         mRecorder.Update(elapsed);
-        if (mContext.VoluntarilyQuit || mContext.IsEnemyPalaceDestroyed && mContext.AliveWightNum <= 0 || mBattleTime >= BattleTimeLimit)
+        if (mContext.VoluntarilyQuit || mContext.IsEnemyPalaceDestroyed && mContext.AliveWightNum <= 0 || mBattleTime >= BattleTimeLimit || IsArmySpent())
         {
             EndBattle();
         }
@@ -296,6 +297,30 @@ public class BattleSystem : KernelSystem
             }
             return stars;
         }
+    }
+
+    /// <summary>The attacker has sent its whole army and all of it has fallen.</summary>
+    bool IsArmySpent()
+    {
+        if (mContext.MyTown == null || mDeployed.Count == 0)
+        {
+            return false;
+        }
+        foreach (CombatUnit army in mContext.MyTown.ExpeditionsArmy)
+        {
+            if (LeftToDeploy(army) > 0)
+            {
+                return false;
+            }
+        }
+        foreach (List<Monster> sent in mDeployed.Values)
+        {
+            if (sent.Exists(m => !m.GetComponent<AttackTarget>().IsDead))
+            {
+                return false;
+            }
+        }
+        return true;
     }
 
     /// <summary>How many of an army entry are still to deploy.</summary>

@@ -377,7 +377,7 @@ namespace Game.Tests
             Curtain(ECurtainType.ReplayEnd, 3);
             Assert.True(curtainMap.activeSelf);
             Assert.True(EngineHost.RunUntil(() => !curtainMap.activeSelf, 200, 0.1f), "map curtain stays closed");
-            Assert.True(game.Count((int)EServerMsgId.GC_LORDWAR_INFO) > 0);
+            Assert.True(TestGame.Wait(() => game.Count((int)EServerMsgId.GC_LORDWAR_INFO) > 0));
             Assert.True(TestGame.Wait(() => map.activeSelf));
             Assert.False(Shown(EUiPanel.MainMenu));
             Assert.Empty(EngineHost.Exceptions);
