@@ -35,8 +35,11 @@ public class CombatController : GuiController
     public override void BeforeShow()
     {
         GameApp.GameGui.OpenedUI(gameObject);
-        foreach (Transform icon in SoldierTable.GetChildList())
+        // The last battle's icons leave the table at once, so their names find the new ones.
+        for (int i = SoldierTable.transform.childCount - 1; i >= 0; i--)
         {
+            Transform icon = SoldierTable.transform.GetChild(i);
+            icon.parent = null;
             Destroy(icon.gameObject);
         }
         mArmyIcons.Clear();

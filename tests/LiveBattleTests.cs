@@ -202,6 +202,7 @@ namespace Game.Tests
             Assert.Equal(9, GameApp.BattleSystem.Context.AllWightNum);
             Assert.Equal(9, GameApp.BattleSystem.Context.AliveWightNum);
             Assert.Equal(0, GameApp.BattleSystem.StarGrade);
+            Assert.Equal("x4", GameObject.Find(Table + "2ButtonIcon(Clone)").transform.Find("Count").GetComponent<UILabel>().text);
         }
 
         [Fact]
