@@ -4,8 +4,9 @@ using System.Collections.Generic;
 /// <summary>
 /// Runs battles: EnterBattle sets up a live battle on the defender's town and records it; the
 /// BattlePlayer plays recordings. Update ticks the player with the scaled frame time and the live
-/// battle's clock; a live battle ends when it is left, when the defender's town is destroyed or
-/// when its time is up, and ConfirmBattleResult then settles it on the attacker's town.
+/// battle's clock; a live battle ends when it is left, when the defender's town is destroyed,
+/// when the attacker's whole army has fallen or when its time is up, and ConfirmBattleResult
+/// then settles it on the attacker's town.
 /// </summary>
 public class BattleSystem : KernelSystem
 {
@@ -93,7 +94,7 @@ public class BattleSystem : KernelSystem
         }
         mBattleTime += elapsed;
         mRecorder.Update(elapsed);
-        if (mContext.VoluntarilyQuit || mContext.IsEnemyPalaceDestroyed && mContext.AliveWightNum <= 0 || mBattleTime >= BattleTimeLimit)
+        if (mContext.VoluntarilyQuit || mContext.IsEnemyPalaceDestroyed && mContext.AliveWightNum <= 0 || mBattleTime >= BattleTimeLimit || IsArmySpent())
         {
             EndBattle();
         }
@@ -159,12 +160,44 @@ public class BattleSystem : KernelSystem
         {
             NumberBuildings(defender);
         }
+        // The techs in use on each side, recorded for the replay.
+        BufferManager buffers = BufferManager.GetInstance();
+        AddMonsterTechs(attacker, buffers.AttackMonsterTechDic);
+        AddMonsterTechs(defender, buffers.DefenseMonsterTechDic);
+        if (defender != null)
+        {
+            foreach (Tech tech in defender.mBuildingTechs.Values)
+            {
+                if (tech.GetTechTemplateUse() != null && defender.Facilities.ContainsKey(tech.mOwnerId))
+                {
+                    buffers.DefenseBuildingTechDic[tech.mOwnerId] = tech.GetTechTemplateUse();
+                }
+            }
+        }
+        mRecorder.Record_MonsterTech(true, buffers.AttackMonsterTechDic);
+        mRecorder.Record_MonsterTech(false, buffers.DefenseMonsterTechDic);
+        mRecorder.Record_BuildingTech(buffers.DefenseBuildingTechDic);
         QueryAllBuildingWight();
         mContext.AliveWightNum = mContext.AllWightNum;
         EffectControl.Instance.PreCreatBigEffect();
         mContext.VoluntarilyQuit = false;
         mContext.IsStarted = true;
         mIsLiveBattle = true;
+    }
+
+    static void AddMonsterTechs(Town town, Dictionary<EMonsterType, TechTemplate> techs)
+    {
+        if (town == null)
+        {
+            return;
+        }
+        foreach (Tech tech in town.mMonsterTechs.Values)
+        {
+            if (tech.GetTechTemplateUse() != null)
+            {
+                techs[(EMonsterType)tech.mOwnerId] = tech.GetTechTemplateUse();
+            }
+        }
     }
 
     /// <summary>
@@ -266,6 +299,30 @@ public class BattleSystem : KernelSystem
         }
     }
 
+    /// <summary>The attacker has sent its whole army and all of it has fallen.</summary>
+    bool IsArmySpent()
+    {
+        if (mContext.MyTown == null || mDeployed.Count == 0)
+        {
+            return false;
+        }
+        foreach (CombatUnit army in mContext.MyTown.ExpeditionsArmy)
+        {
+            if (LeftToDeploy(army) > 0)
+            {
+                return false;
+            }
+        }
+        foreach (List<Monster> sent in mDeployed.Values)
+        {
+            if (sent.Exists(m => !m.GetComponent<AttackTarget>().IsDead))
+            {
+                return false;
+            }
+        }
+        return true;
+    }
+
     /// <summary>How many of an army entry are still to deploy.</summary>
     public int LeftToDeploy(CombatUnit army)
     {
@@ -351,19 +408,27 @@ public class BattleSystem : KernelSystem
             monster.MovementAgentComp.StopMove();
         }
         // The army's losses: the dead of each entry, and what health its heroes have left.
-        foreach (KeyValuePair<CombatUnit, List<Monster>> sent in mDeployed)
+        if (mContext.MyTown != null)
         {
-            sent.Key.DeathCount = 0;
-            foreach (Monster monster in sent.Value)
+            foreach (CombatUnit army in mContext.MyTown.ExpeditionsArmy)
             {
-                AttackTarget target = monster.GetComponent<AttackTarget>();
-                if (target.IsDead)
+                army.DeathCount = 0;
+                List<Monster> sent;
+                if (!mDeployed.TryGetValue(army, out sent))
                 {
-                    sent.Key.DeathCount++;
+                    continue;
                 }
-                if (sent.Key.CombatUnitType == ECombatUnitType.Hero)
+                foreach (Monster monster in sent)
                 {
-                    sent.Key.HeroHealthPoint = target.Health / target.HealthMax;
+                    AttackTarget target = monster.GetComponent<AttackTarget>();
+                    if (target.IsDead)
+                    {
+                        army.DeathCount++;
+                    }
+                    if (army.CombatUnitType == ECombatUnitType.Hero)
+                    {
+                        army.HeroHealthPoint = target.Health / target.HealthMax;
+                    }
                 }
             }
         }

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using SprotoType;
 using UnityEngine;
 using Xunit;
 
@@ -116,6 +117,132 @@ namespace Game.Tests
             Assert.Empty(Monster.Instances);
             Assert.Same(town, GameApp.GameWorld.CurrentTown);
             Assert.Empty(EngineHost.Exceptions);
+        }
+
+        // Chooses an army icon and taps the field n times, a step apart from a point.
+        private static void Send(string icon, int n, Vector3 at)
+        {
+            GameObject.Find(Table + icon).GetComponent<UIButton>().Click();
+            for (int i = 0; i < n; i++)
+            {
+                TapField(at + new Vector3(i * 5f, 0f, 0f));
+            }
+        }
+
+        [Fact]
+        public void CastleIntrudeRazedByTheWholeArmyGivesThreeStarsTheStoresAndTheNextLevel()
+        {
+            using var game = new TestGame();
+            Town town = game.StartToTown();
+            ActivitiesSystem acts = GameApp.ActivitiesSystem;
+            game.Server.Push((int)EServerMsgId.SC_CHALLENGE_NOTIFY, new ChallengeNotify.request { end_time = GameApp.GameSystemTime + 3600, star = 0, level = 1, max_level = 2 });
+            Assert.True(TestGame.Wait(() => acts.CastleIntrude.mIsOpen));
+            game.Server.SetHandler((int)EServerMsgId.LC_CASTLE_CHALLENGEBACK, (b, o) => new StartChallenge.response { town = game.Server.BuildTown() });
+
+            XTable table = new XTable();
+            table["BattleType"] = (int)ECurtainType.CastleIntrude;
+            GameApp.GameGui.OpenUI(EUiPanel.Curtain, table);
+            GameObject curtain = Panel("Curtain");
+            Assert.True(TestGame.Wait(() => !curtain.activeSelf));
+            Town enemy = GameApp.GameWorld.mEnemyTown;
+            Assert.Same(enemy, GameApp.GameWorld.CurrentTown);
+            Assert.Equal(EBattleType.CastleIntrude, GameApp.BattleSystem.Context.Settlement.BattleType);
+            enemy.AddResources(ECurrencyType.Gold, 1000, false);
+
+            Send("1ButtonIcon(Clone)", 8, new Vector3(100f, 200f, 0f));
+            Send("2ButtonIcon(Clone)", 4, new Vector3(250f, 200f, 0f));
+            Assert.Equal(12, Monster.Instances.Count);
+            Assert.True(EngineHost.RunUntil(Razed, 2000, 0.1f), string.Join("\n", EngineHost.Exceptions.Take(1)));
+            BattleSettlement settlement = GameApp.BattleSystem.Context.Settlement;
+            Assert.Equal(3, settlement.StarGrade);
+            Assert.Equal(1000, settlement.AcquireGold);
+            Assert.True(GameApp.BattleSystem.Context.IsEnemyPalaceDestroyed);
+
+            Panel("Combat").GetComponent<CombatController>().ButtonGoHome.Click();
+            Assert.True(TestGame.Wait(() => game.Count((int)EServerMsgId.LC_CASTLE_CHALLENGERESULT) == 1));
+            Assert.Equal(2, acts.CastleIntrude.mCurrentLevel);
+            Assert.Equal(8, town.Monsters[EMonsterType.Goblin]);
+            Assert.Same(town, GameApp.GameWorld.CurrentTown);
+            Assert.Empty(EngineHost.Exceptions);
+        }
+
+        // The game at the main menu's test battle, its curtain passed.
+        private static Town TestBattle(TestGame game)
+        {
+            Town town = game.StartToTown();
+            EngineHost.Frames(2);
+            Panel("MainMenu").GetComponent<MainMenuController>().ButtonTest.Click();
+            EngineHost.Frame(0.1f);
+            Assert.True(GameApp.BattleSystem.IsLiveBattle);
+            return town;
+        }
+
+        [Fact]
+        public void UnitsGoForTheirFavouredBuildingThenTheNearestAndEveryBattleWeighsOnlyTheDefendersLivingBuildings()
+        {
+            using var game = new TestGame();
+            Town town = TestBattle(game);
+            Facility storage = GameApp.GameWorld.CurrentTown.Facilities.Values.First(f => f.FacilityTemplate.BuildType == EBuildingType.GoldStorage);
+            Send("2ButtonIcon(Clone)", 1, GameApp.GameWorld.CurrentTown.Palace.GameObject.transform.position);
+            Monster ghost = Monster.Instances[0];
+            EngineHost.Frame(0.1f);
+            Assert.Same(storage.GameObject, ghost.GetComponent<AIAgent>().CurrentTarget.gameObject);
+            Assert.True(ghost.MovementAgentComp.IsMoving);
+            Assert.True(EngineHost.RunUntil(() => storage.GameObject.GetComponent<AttackTarget>().IsDead, 1000, 0.1f));
+            EngineHost.Frame(0.1f);
+            AttackTarget next = ghost.GetComponent<AIAgent>().CurrentTarget;
+            Assert.NotNull(next);
+            Assert.NotSame(storage.GameObject, next.gameObject);
+            Assert.Equal(8, GameApp.BattleSystem.Context.AliveWightNum);
+
+            Panel("Combat").GetComponent<CombatController>().ButtonGoHome.Click();
+            Assert.True(TestGame.Wait(() => !Panel("Curtain").activeSelf && GameApp.GameWorld.CurrentTown == town));
+            Panel("MainMenu").GetComponent<MainMenuController>().ButtonTest.Click();
+            EngineHost.Frame(0.1f);
+            Assert.Equal(9, GameApp.BattleSystem.Context.AllWightNum);
+            Assert.Equal(9, GameApp.BattleSystem.Context.AliveWightNum);
+            Assert.Equal(0, GameApp.BattleSystem.StarGrade);
+            Assert.Equal("x4", GameObject.Find(Table + "2ButtonIcon(Clone)").transform.Find("Count").GetComponent<UILabel>().text);
+        }
+
+        [Fact]
+        public void AHeroIsSentByATapAndCastsOnlyWhenCharged()
+        {
+            using var game = new TestGame();
+            Town town = game.StartToTown();
+            town.AddHero(MonsterTemplate.GetTemplate(1081));
+            NGController.mIsSendHero = false;
+            EngineHost.Frames(2);
+            Panel("MainMenu").GetComponent<MainMenuController>().ButtonTest.Click();
+            EngineHost.Frame(0.1f);
+            GameObject icon = GameObject.Find(Table + "108ButtonHeroIcon(Clone)");
+
+            Send("108ButtonHeroIcon(Clone)", 1, new Vector3(150f, 150f, 0f));
+            Monster lava = Monster.Instances.Single();
+            Assert.True(lava.Template.IsItHero);
+            Assert.True(NGController.mIsSendHero);
+            Assert.Equal("x0", icon.transform.Find("Count").GetComponent<UILabel>().text);
+            Assert.NotNull(lava.GetComponent<ShieldBuff>());
+
+            icon.GetComponent<UIButton>().Click();
+            Assert.NotNull(lava.GetComponent<HeroAttackLava>());
+            Assert.Equal(0f, lava.GetComponent<AttackTarget>().Energy);
+            icon.GetComponent<UIButton>().Click();
+            Assert.Single(GameApp.BattleSystem.Recorder.GetFrames(), f => f[0] == 'c');
+        }
+
+        [Fact]
+        public void RecordingsWithoutALengthOrWithBrokenTextAreRefused()
+        {
+            using var game = new TestGame();
+            game.StartToTown();
+            BattlePlayer player = GameApp.BattleSystem.Player;
+            string tag = GameApp.BattleSystem.Recorder.RecordVersion;
+
+            Assert.False(player.Begin(tag + "AAAA"));
+            Assert.False(player.Begin(tag + "!!!!*4"));
+            Assert.False(player.Begin(tag + "/w==*4"));
+            Assert.False(player.IsRunning);
         }
     }
 }
