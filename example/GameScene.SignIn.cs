@@ -42,6 +42,14 @@ public static partial class GameScene
             cards.LabelNextTime.Add(Child(row, "LabelNextTime").AddComponent<UILabel>());
         }
 
+        // The loading screen's logo is a sprite, named after the saved language.
+        LoadingController loading = panelRoot.transform.parent.Find("Loading").GetComponent<LoadingController>();
+        if (loading.ObjLogoChina == null)
+        {
+            loading.ObjLogoChina = Child(loading.gameObject, "LogoChina");
+            loading.ObjLogoChina.AddComponent<UISprite>();
+        }
+
         // Chat: the bar the guide shows from palace 2 holds the list, the input and its buttons.
         ChatController chat = panelRoot.transform.Find("Chat").GetComponent<ChatController>();
         GameObject bar = ChildAt(chat.gameObject, "Anchor/Background/Bar");

@@ -63,6 +63,8 @@ public class GameApp : MonoBehaviour
     void Awake()
     {
         msInstance = this;
+        // The settings of every server (volumes, language) come first: the loading music plays at once.
+        LoadLanguage();
         mResLoader = gameObject.GetComponent<ResLoader>();
         if (mResLoader == null)
         {
@@ -181,7 +183,6 @@ public class GameApp : MonoBehaviour
 
     void Start()
     {
-        LoadLanguage();
         foreach (KernelSystem system in mSystems)
         {
             system.Init();
@@ -802,8 +803,9 @@ public class GameApp : MonoBehaviour
     }
 
     /// <summary>
-    /// The game's language: the saved one, or the device's while the saved choice is Auto. The
-    /// texts follow it when the localization data holds that language.
+    /// Reads the settings kept for every server. The game's language is the saved one, or the
+    /// device's while the saved choice is Auto; the texts follow it when the localization data
+    /// holds that language.
     /// </summary>
     public static void LoadLanguage()
     {

@@ -1,0 +1,173 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using SprotoType;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class SignInChatTests : IDisposable
+    {
+        private readonly TestGame mGame = new TestGame();
+
+        public SignInChatTests()
+        {
+            // A new player's save: no chat seen yet.
+            LocalSaved.Instance.LastReceiveTime = 0;
+        }
+
+        public void Dispose()
+        {
+            mGame.Dispose();
+            GameApp.msLanguage = LanguageType.English;
+            LocalSaved.Instance.Language = 0;
+        }
+
+        private static T Panel<T>(EUiPanel panel) where T : GuiController
+        {
+            return (T)GameApp.GameGui.GetUI(panel);
+        }
+
+        // The game started again in the same place: the statics of the process start over as a new
+        // process's would.
+        private void Restart(Action beforeStart = null)
+        {
+            EngineHost.Reset();
+            if (beforeStart != null)
+            {
+                beforeStart();
+            }
+            GameApp.msLanguage = LanguageType.English;
+            LocalSaved.Instance.Language = 0;
+            LocalSaved.Instance.MusicVolume = 60;
+            LocalSaved.Instance.SoundVolume = 100;
+            mGame.Start();
+            Assert.True(TestGame.Wait(() => GameApp.GameWorld.PlayerTown != null && GameApp.GameWorld.PlayerTown.mIsInitOver));
+        }
+
+        [Fact]
+        public void SignInPanelsOpenFromTheServersStateAndEachDayIsClaimedOnce()
+        {
+            Town town = mGame.StartToTown();
+            DailyCheckIn7Controller seven = Panel<DailyCheckIn7Controller>(EUiPanel.DailyCheckIn7);
+            DailyCheckInController calendar = Panel<DailyCheckInController>(EUiPanel.DailyCheckIn);
+            // A new player: day 1 of both is due, so both open as the state arrives (the guide
+            // over a new town may hide them later).
+            Assert.True(TestGame.Wait(() => seven.gameObject.activeInHierarchy && calendar.gameObject.activeInHierarchy));
+            Assert.Equal(SignSystem.SignDays, calendar.DailyRewardInfoList.Count);
+            Assert.Equal("Crystal", seven.Sign7InfoList[0].ResourcePic.spriteName);
+            int crystal = town.CrystalNumber, gold = town.GoldStockTotal;
+            EngineHost.Frame();
+            Assert.True(seven.ButtonGet.Click());
+            Assert.True(calendar.ButtonGet.Click());
+            Assert.True(TestGame.Wait(() => mGame.Server.SignDays == 1 && mGame.Server.Sign7Days == 1));
+            Assert.Equal(crystal + 10, town.CrystalNumber);
+            Assert.Equal(gold + GameApp.SignSystem.SignInfoDic[1].NumberOrHeroTID, town.GoldStockTotal);
+            Assert.Equal(IconState.Geted, GameApp.SignSystem.SignInfoDic[1].State);
+            Assert.True(seven.Sign7InfoList[0].AlreadyGet.activeSelf);
+
+            // The 7-day panel's back closes itself, not the calendar.
+            Assert.True(seven.ReturnBack());
+            Assert.False(seven.gameObject.activeSelf);
+            Assert.True(calendar.gameObject.activeSelf);
+
+            // Claimed today: after a restart neither opens nor can be claimed.
+            Restart();
+            Assert.True(TestGame.Wait(() => GameApp.SignSystem.SignInfoDic.Count == SignSystem.SignDays));
+            EngineHost.Frames(5);
+            Assert.False(GameApp.SignSystem.CanSign);
+            Assert.False(GameApp.SignSystem.CanSign7Day);
+            Assert.False(Panel<DailyCheckInController>(EUiPanel.DailyCheckIn).gameObject.activeSelf);
+            Assert.False(Panel<DailyCheckIn7Controller>(EUiPanel.DailyCheckIn7).gameObject.activeSelf);
+            Assert.Equal(IconState.GetAble, GameApp.SignSystem.SignInfoDic[2].State);
+            Assert.Equal(1, mGame.Server.SignDays);
+        }
+
+        [Fact]
+        public void VolumesAndLanguageComeBackAfterARestartAndTheMusicFollowsTheSlider()
+        {
+            mGame.StartToTown();
+            SettingController setting = Panel<SettingController>(EUiPanel.Setting);
+            GameApp.GameGui.OpenUI(EUiPanel.Setting);
+            EngineHost.Frames(2);
+            AudioSource music = GameApp.msInstance.GetComponents<AudioSource>().Single(s => s.isPlaying && s.loop);
+            setting.MusicSlider.value = 0.25f;
+            setting.SoundSlider.value = 0.5f;
+            Assert.Equal(0.25f, music.volume, 3);
+            // The language chosen in an earlier session, saved with the settings of every server.
+            LocalSaved.Instance.Language = (int)LanguageType.French;
+            LocalSaved.Instance.SaveServerList();
+
+            // The localization data holds French.
+            Restart(() => Localization.Set("French", new Dictionary<string, string> { { "Setting", "Réglages" } }));
+            Assert.Equal(25, LocalSaved.Instance.MusicVolume);
+            Assert.Equal(50, LocalSaved.Instance.SoundVolume);
+            Assert.Equal(LanguageType.French, GameApp.msLanguage);
+            Assert.Equal("Réglages", Localization.Get("Setting"));
+            Assert.Equal(0.25f, GameApp.msInstance.GetComponents<AudioSource>().Single(s => s.isPlaying && s.loop).volume, 3);
+        }
+
+        // A town at palace 4, where the guide shows the chat bar.
+        private Town StartToTownAtPalace4()
+        {
+            mGame.Server.SetHandler((int)EServerMsgId.LC_LOAD_TOWN, (b, o) =>
+            {
+                town.Town t = mGame.Server.BuildTown();
+                t.profile.castle_level = 4;
+                t.layout[257].level = 4;
+                return new LoadTown.response { town = t };
+            });
+            return mGame.StartToTown();
+        }
+
+        [Fact]
+        public void ChatBarShowsTheChannelSendsTypedTextAndHidesAMutedSender()
+        {
+            StartToTownAtPalace4();
+            ChatController chat = Panel<ChatController>(EUiPanel.Chat);
+            // Opened with the main menu, it caught up with what was said before.
+            Assert.True(TestGame.Wait(() => chat.Icons.Count == 2));
+            Assert.Equal(new[] { "Mira", "Spammer" }, chat.Icons.Select(i => i.LabelName.text));
+            Assert.Equal("Anyone up for a raid?", chat.Icons[0].LabelText.text);
+            Assert.True(TestGame.Wait(() => chat.ButtonSend.gameObject.activeInHierarchy));
+
+            chat.InputMessage.value = "  Hello all ";
+            chat.ButtonSend.Click();
+            chat.ToggleGuild.value = true;
+            chat.InputMessage.value = "For the guild";
+            chat.ButtonSend.Click();
+            Assert.True(TestGame.Wait(() => chat.Icons.Count == 4));
+            Assert.Equal(new long[] { 1, 2 }, mGame.Server.Chat.Skip(2).Select(m => m.type));
+            Assert.Equal("Hello all", chat.Icons[2].LabelText.text);
+            Assert.Equal("Guest10001", chat.Icons[3].LabelName.text);
+            Assert.False(chat.Icons[3].ButtonMute.gameObject.activeSelf);
+            Assert.Equal(string.Empty, chat.InputMessage.value);
+
+            // Nothing typed, or too long a text, is not sent.
+            chat.ButtonSend.Click();
+            chat.InputMessage.value = new string('x', ChatSystem.MAX_INPUT_COUNT + 1);
+            chat.ButtonSend.Click();
+            EngineHost.Frames(5);
+            Assert.Equal(2, mGame.Count(GameServer.SPEAK_ID));
+
+            // Muting a sender takes their rows out and keeps their next messages out.
+            chat.Icons[1].ButtonMute.Click();
+            Assert.Equal(new[] { "Mira", "Guest10001", "Guest10001" }, chat.Icons.Select(i => i.LabelName.text));
+            mGame.Server.Push((int)EServerMsgId.LC_CHAT_MESSAGE, new MsgNotify.request
+            {
+                msgs = new List<guild.MsgData>
+                {
+                    new guild.MsgData { type = 1, uid = 10003, name = "Spammer", msg = "More crystals", timestamp = DateTimeOffset.UtcNow.ToUnixTimeSeconds() },
+                    new guild.MsgData { type = 2, uid = 10002, name = "Mira", op = 1, op_data = "r7", timestamp = DateTimeOffset.UtcNow.ToUnixTimeSeconds() },
+                },
+            });
+            Assert.True(TestGame.Wait(() => chat.Icons.Count == 4));
+            Assert.Equal("Mira", chat.Icons[3].LabelName.text);
+            // A shared battle offers its replay.
+            Assert.True(chat.Icons[3].ButtonReplay.gameObject.activeSelf);
+            Assert.False(chat.Icons[0].ButtonReplay.gameObject.activeSelf);
+            Assert.Empty(EngineHost.Exceptions);
+        }
+    }
+}
