@@ -67,6 +67,13 @@ namespace Game.Tests
             Assert.Equal(IconState.Geted, GameApp.SignSystem.SignInfoDic[1].State);
             Assert.True(seven.Sign7InfoList[0].AlreadyGet.activeSelf);
 
+            // The calendar's subscriber button shows the month cards, each on sale.
+            Assert.True(calendar.ActivityVipButton.Click());
+            MonthCardsController cards = Panel<MonthCardsController>(EUiPanel.MonthCards);
+            Assert.True(cards.gameObject.activeInHierarchy);
+            Assert.Equal(new[] { true, true }, cards.ButtonBuy.Select(b => b.gameObject.activeSelf));
+            Assert.Equal(new[] { false, false }, cards.ButtonReceive.Select(b => b.gameObject.activeSelf));
+
             // The 7-day panel's back closes itself, not the calendar.
             Assert.True(seven.ReturnBack());
             Assert.False(seven.gameObject.activeSelf);

@@ -180,7 +180,7 @@ public partial class GameServer
             }
             return null;
         };
-        mAnswers[SPEAK_ID] = Speak;
+        mAnswers[SPEAK_ID] = Say;
         mAnswers[LOAD_DELAYED_MSG_ID] = (body, offset) =>
         {
             LoadDelayedMsg.request request = new LoadDelayedMsg.request();
@@ -211,7 +211,7 @@ public partial class GameServer
     }
 
     // A message said by the player, kept and pushed to every client on its channel.
-    private SprotoTypeBase Speak(byte[] body, int offset)
+    private SprotoTypeBase Say(byte[] body, int offset)
     {
         Speak.request request = new Speak.request();
         request.init(body, offset);
