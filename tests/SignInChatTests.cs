@@ -47,48 +47,53 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void SignInPanelsOpenFromTheServersStateAndEachDayIsClaimedOnce()
+        public void SignInPanelsOpenAsTheServersDayTurnsAndEachDayIsClaimedOnce()
         {
             Town town = mGame.StartToTown();
             DailyCheckIn7Controller seven = Panel<DailyCheckIn7Controller>(EUiPanel.DailyCheckIn7);
-            DailyCheckInController calendar = Panel<DailyCheckInController>(EUiPanel.DailyCheckIn);
-            // A new player: day 1 of both is due, so both open as the state arrives (the guide
-            // over a new town may hide them later).
-            Assert.True(TestGame.Wait(() => seven.gameObject.activeInHierarchy && calendar.gameObject.activeInHierarchy));
-            Assert.Equal(SignSystem.SignDays, calendar.DailyRewardInfoList.Count);
-            Assert.Equal("Crystal", seven.Sign7InfoList[0].ResourcePic.spriteName);
-            int crystal = town.CrystalNumber, gold = town.GoldStockTotal;
-            EngineHost.Frame();
-            Assert.True(seven.ButtonGet.Click());
-            Assert.True(calendar.ButtonGet.Click());
-            Assert.True(TestGame.Wait(() => mGame.Server.SignDays == 1 && mGame.Server.Sign7Days == 1));
-            Assert.Equal(crystal + 10, town.CrystalNumber);
-            Assert.Equal(gold + GameApp.SignSystem.SignInfoDic[1].NumberOrHeroTID, town.GoldStockTotal);
-            Assert.Equal(IconState.Geted, GameApp.SignSystem.SignInfoDic[1].State);
-            Assert.True(seven.Sign7InfoList[0].AlreadyGet.activeSelf);
+            // Day 1 of both was claimed today: nothing opens.
+            Assert.True(TestGame.Wait(() => GameApp.SignSystem.SignInfoDic.Count == SignSystem.SignDays));
+            Assert.False(GameApp.SignSystem.CanSign);
+            Assert.False(GameApp.SignSystem.CanSign7Day);
+            Assert.Equal(IconState.GetAble, GameApp.SignSystem.SignInfoDic[2].State);
 
+            // The next day's reset opens the 7-day panel on day 2 (the guide over a new town may
+            // hide it later).
+            mGame.Server.NewDay();
+            Assert.True(TestGame.Wait(() => seven.gameObject.activeInHierarchy));
+            EngineHost.Frame();
+            Assert.Equal("Crystal", seven.Sign7InfoList[1].ResourcePic.spriteName);
+            int crystal = town.CrystalNumber;
+            Assert.True(seven.ButtonGet.Click());
+            Assert.True(TestGame.Wait(() => mGame.Server.Sign7Days == 2));
+            Assert.Equal(crystal + 20, town.CrystalNumber);
+            Assert.True(seven.Sign7InfoList[1].AlreadyGet.activeSelf);
+            Assert.False(seven.ButtonGet.gameObject.activeSelf);
+            // Its back closes it.
+            Assert.True(seven.ReturnBack());
+            Assert.False(seven.gameObject.activeSelf);
+
+            // On the next start the calendar opens on its due day 2, which pays once.
+            Restart();
+            DailyCheckInController calendar = Panel<DailyCheckInController>(EUiPanel.DailyCheckIn);
+            Assert.True(TestGame.Wait(() => calendar.gameObject.activeInHierarchy));
+            EngineHost.Frame();
+            town = GameApp.GameWorld.PlayerTown;
+            Assert.Equal(SignSystem.SignDays, calendar.DailyRewardInfoList.Count);
+            Assert.False(Panel<DailyCheckIn7Controller>(EUiPanel.DailyCheckIn7).gameObject.activeSelf);
+            // Day 2 pays meat.
+            int meat = town.MeatStockTotal;
+            Assert.True(calendar.ButtonGet.Click());
+            Assert.False(calendar.ButtonGet.Click());
             // The calendar's subscriber button shows the month cards, each on sale.
             Assert.True(calendar.ActivityVipButton.Click());
             MonthCardsController cards = Panel<MonthCardsController>(EUiPanel.MonthCards);
             Assert.True(cards.gameObject.activeInHierarchy);
             Assert.Equal(new[] { true, true }, cards.ButtonBuy.Select(b => b.gameObject.activeSelf));
             Assert.Equal(new[] { false, false }, cards.ButtonReceive.Select(b => b.gameObject.activeSelf));
-
-            // The 7-day panel's back closes itself, not the calendar.
-            Assert.True(seven.ReturnBack());
-            Assert.False(seven.gameObject.activeSelf);
-            Assert.True(calendar.gameObject.activeSelf);
-
-            // Claimed today: after a restart neither opens nor can be claimed.
-            Restart();
-            Assert.True(TestGame.Wait(() => GameApp.SignSystem.SignInfoDic.Count == SignSystem.SignDays));
-            EngineHost.Frames(5);
-            Assert.False(GameApp.SignSystem.CanSign);
-            Assert.False(GameApp.SignSystem.CanSign7Day);
-            Assert.False(Panel<DailyCheckInController>(EUiPanel.DailyCheckIn).gameObject.activeSelf);
-            Assert.False(Panel<DailyCheckIn7Controller>(EUiPanel.DailyCheckIn7).gameObject.activeSelf);
-            Assert.Equal(IconState.GetAble, GameApp.SignSystem.SignInfoDic[2].State);
-            Assert.Equal(1, mGame.Server.SignDays);
+            Assert.True(TestGame.Wait(() => mGame.Server.SignDays == 2));
+            Assert.Equal(meat + GameApp.SignSystem.SignInfoDic[2].NumberOrHeroTID, town.MeatStockTotal);
+            Assert.Equal(IconState.Geted, GameApp.SignSystem.SignInfoDic[2].State);
         }
 
         [Fact]

@@ -11,6 +11,7 @@ using SprotoType;
 /// day can still be claimed. A 30-day claim (304) and a 7-day claim (308) count once a day. The
 /// bulletins, activity progress and welfare come from the data file. A chat message (530) is
 /// kept and pushed to every client; the catch-up (531) answers the kept messages after its time.
+/// NewDay starts the next day and pushes the daily reset.
 /// </summary>
 public partial class GameServer
 {
@@ -37,9 +38,30 @@ public partial class GameServer
         get { return DateTimeOffset.UtcNow.ToUnixTimeSeconds(); }
     }
 
-    private static long Today
+    // Days the stand-in's calendar runs ahead of the clock (see NewDay).
+    private long mDayOffset;
+
+    private long Today
     {
-        get { return Now / DaySeconds; }
+        get { return Now / DaySeconds + mDayOffset; }
+    }
+
+    /// <summary>
+    /// A new day starts on the server: the daily reset goes to every client, with the 7-day state
+    /// when a day can be claimed.
+    /// </summary>
+    public void NewDay()
+    {
+        DailyTaskNotify.request reset = new DailyTaskNotify.request();
+        lock (mLock)
+        {
+            mDayOffset++;
+            reset.tid = Today;
+            reset.share = mShare;
+            reset.pvp_share = mPvpShare;
+            reset.continue_sign = ContinueSign();
+        }
+        Push((int)EServerMsgId.SC_DAILY_TASK_NOTIFY, reset);
     }
 
     /// <summary>
@@ -201,13 +223,19 @@ public partial class GameServer
             load.pvp_share = mPvpShare;
             load.sign_days = mSignDays;
             load.sign_today = mSignedDay == Today ? 1 : 0;
-            // The 7-day state goes out while today's day is still to claim.
-            if (mSign7Day != Today && mSign7Got < 7 && mSign7Close == 0)
-            {
-                load.continue_sign = new stat.ContinueSign { sign_id = mSign7Got, get_id = mSign7Got, refresh_time = Today * DaySeconds, close = 0 };
-            }
+            load.continue_sign = ContinueSign();
         }
         return load;
+    }
+
+    // The 7-day state goes out while today's day is still to claim, else none.
+    private stat.ContinueSign ContinueSign()
+    {
+        if (mSign7Day == Today || mSign7Got >= 7 || mSign7Close != 0)
+        {
+            return null;
+        }
+        return new stat.ContinueSign { sign_id = mSign7Got, get_id = mSign7Got, refresh_time = Today * DaySeconds, close = 0 };
     }
 
     // A message said by the player, kept and pushed to every client on its channel.
