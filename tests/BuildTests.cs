@@ -105,26 +105,6 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void PlacingNeedsAFreeWorkerHut()
-        {
-            using var game = new TestGame();
-            Town town = game.StartToTown();
-            EngineHost.Frames(2);
-            foreach (WorkerHut hut in town.WorkerHuts)
-            {
-                hut.BuildingId = town.Palace.FacilityId;
-            }
-            int count = town.Facilities.Count;
-            Panel<MainMenuController>(EUiPanel.MainMenu).ButtonBuild.Click();
-            Panel<BuildController>(EUiPanel.Build).Grids[(int)EBuildType.Building - 1].transform.Find("002/Item").GetComponent<UIButton>().Click();
-            Panel<BuildOKorNoController>(EUiPanel.BuildOKorNo).ButtonOK.Click();
-            Assert.Equal("Build_Refusal_NoFreeWorker", Refusal());
-            Assert.True(Gui.IsBuild);
-            Assert.Equal(count, town.Facilities.Count);
-            Assert.Empty(EngineHost.Exceptions);
-        }
-
-        [Fact]
         public void TappedMineUpgradesWithAHutOnTheGameClockAndThenCountsAnew()
         {
             using var game = new TestGame();
@@ -152,6 +132,14 @@ namespace Game.Tests
             Tap(town.Palace);
             function.ButtonUpgrade.Click();
             Assert.Equal("Build_Refusal_NoFreeWorker", Refusal());
+            // Nor is anything built without a free hut.
+            int count = town.Facilities.Count;
+            Panel<MainMenuController>(EUiPanel.MainMenu).ButtonBuild.Click();
+            Panel<BuildController>(EUiPanel.Build).Grids[(int)EBuildType.Building - 1].transform.Find("002/Item").GetComponent<UIButton>().Click();
+            Panel<BuildOKorNoController>(EUiPanel.BuildOKorNo).ButtonOK.Click();
+            Assert.Equal("Build_Refusal_NoFreeWorker", Refusal());
+            Assert.Equal(count, town.Facilities.Count);
+            Panel<BuildOKorNoController>(EUiPanel.BuildOKorNo).ButtonNo.Click();
 
             EngineHost.Frames(2, 700f);
             Assert.Equal(EBuildingState.Normal, mine.BuildingState);
