@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// The parts of the town's panels: the build window with its tabs and grids, the placement's OK
-/// and No, the chosen building's menu, and the collect button over the mines.
+/// and No, the chosen building's menu, the collect button over the mines, and the bean's harvest.
 /// </summary>
 public static partial class GameScene
 {
@@ -44,5 +44,30 @@ public static partial class GameScene
         collect.Item.AddComponent<FollowTarget>();
         Child(collect.Item, "LabelValue").AddComponent<UILabel>();
         collect.Item.SetActive(false);
+
+        // The magic bean's harvest, where the scene does not hold it yet: three reward slots, each a
+        // hero, an item, its quality, face and count.
+        if (panelRoot.transform.Find(EUiPanel.MagicBeansHavestTips.ToString()) == null)
+        {
+            GameObject tips = Child(panelRoot, EUiPanel.MagicBeansHavestTips.ToString());
+            tips.SetActive(false);
+            MagicBeanHarvestController bean = tips.AddComponent<MagicBeanHarvestController>();
+            bean.Rewards = new Transform[3];
+            bean.RewardHeros = new UISprite[3];
+            bean.RewardItems = new UISprite[3];
+            bean.RewardPlusQuality = new UISprite[3];
+            bean.RewardPlusFace = new UISprite[3];
+            bean.RewardValue = new UILabel[3];
+            for (int i = 0; i < 3; i++)
+            {
+                GameObject slot = Child(tips, "Reward" + i);
+                bean.Rewards[i] = slot.transform;
+                bean.RewardHeros[i] = Child(slot, "Hero").AddComponent<UISprite>();
+                bean.RewardItems[i] = Child(slot, "Item").AddComponent<UISprite>();
+                bean.RewardPlusQuality[i] = Child(slot, "Quality").AddComponent<UISprite>();
+                bean.RewardPlusFace[i] = Child(slot, "Face").AddComponent<UISprite>();
+                bean.RewardValue[i] = Child(slot, "Value").AddComponent<UILabel>();
+            }
+        }
     }
 }

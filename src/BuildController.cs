@@ -89,7 +89,8 @@ public class BuildController : GuiController
             {
                 continue;
             }
-            GameObject entry = new GameObject(build.TemplateID.ToString("D3"));
+            // An entry the player can build is named with a leading asterisk, as the guide finds it.
+            GameObject entry = new GameObject("*" + build.TemplateID.ToString("D3"));
             entry.transform.parent = grid.transform;
             GameObject item = (GameObject)Object.Instantiate(Item);
             item.name = "Item";

@@ -1,6 +1,6 @@
 /// <summary>
 /// The menu of the chosen building: its name and level, and its upgrade, which takes a free
-/// worker hut and is refused at the palace's level cap.
+/// worker hut and is refused at the palace's level cap; for the magic bean, its harvest.
 /// </summary>
 public class BuildFunctionController : GuiController
 {
@@ -19,6 +19,11 @@ public class BuildFunctionController : GuiController
             LabelName.text = Localization.Get(facility.FacilityTemplate.Names[1]);
             LabelLevel.text = facility.FacilityTemplate.Level.ToString();
             ButtonUpgrade.gameObject.SetActive(facility is Building && facility.mTown == GameApp.GameWorld.PlayerTown);
+            // The bean's function is its harvest, once its hunt is done.
+            if (facility == GameApp.MagicBeanSystem.MagicBeanBuilding && GameApp.MagicBeanSystem.GetState() == MagicBeanSystem.BeanState.Hunted)
+            {
+                GameApp.GameGui.OpenUI(EUiPanel.MagicBeansHavestTips);
+            }
         }
     }
 

@@ -17,6 +17,7 @@ public enum EBuildingType
     DragonLair = 11,
     SentryRoom = 12,
     HeroHotel = 13,
+    MagicBean = 14,
     Autoballista = 21,
     Cannon = 22,
     MagicStand = 23,

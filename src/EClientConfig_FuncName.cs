@@ -18,4 +18,5 @@ public enum EClientConfig_FuncName
     PVPGetActivityPoint,
     ChangeNameCosts,
     GetContinuousSignInReward,
+    GetMagicBeanTask,
 }

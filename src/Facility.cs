@@ -143,10 +143,15 @@ public class Facility
 
     /// <summary>
     /// Moves the facility to the location and records it as saved; in the player's own town the
-    /// move is sent to the server.
+    /// move is sent to the server. With no location chosen (the magic bean, chosen by its own tap
+    /// and never dragged) it stays where it is.
     /// </summary>
     public void SaveLocation(FacilityLocation location)
     {
+        if (location == null)
+        {
+            return;
+        }
         bool moved = location.Rows != mSavedRows || location.Columns != mSavedColumns;
         MoveTo(location);
         if (moved && mTown != null && GameApp.GameWorld != null && mTown == GameApp.GameWorld.PlayerTown && GameApp.Client != null)

@@ -223,6 +223,7 @@ public class GameWorld : KernelSystem
         Town town = new Town();
         town.LoadTownInfo(townInfo);
         mPlayerTown = town;
+        GameApp.MagicBeanSystem.SetBuilding(town.MagicBeanBuilding);
         SetCurrentTown(town);
         GameApp.FormationSystem.Init(town, townInfo);
         return town;

@@ -2,7 +2,10 @@ using System.Collections.Generic;
 
 /// <summary>
 /// The magic bean: a plant in the player's town that hunts for rewards. It is Idle with no hunt,
-/// Hunting while a hunt runs and Hunted once the hunt's time is up, until it is collected.
+/// Hunting while a hunt runs and Hunted once the hunt's time is up, until it is collected. While
+/// the town has a bean, an idle bean starts the hunt that its config function (GetMagicBeanTask:
+/// Time in seconds, Rewards as "item,count;item,count") names for its level; a finished hunt not
+/// yet collected counts among the player's finished tasks.
 /// </summary>
 public class MagicBeanSystem : KernelSystem
 {
@@ -16,6 +19,8 @@ public class MagicBeanSystem : KernelSystem
     private MagicBeanBuilding mMagicBeanBuilding;
     private FacilityTemplate mTemplate;
     private MagicBeanTask mDoingTask;
+    // Whether the finished hunt is counted in TaskSystem.mFinishPoint.
+    private bool mIsFinishCounted;
 
     public bool Init()
     {
@@ -24,6 +29,34 @@ public class MagicBeanSystem : KernelSystem
 
     public void Update(float elapsed)
     {
+        if (mMagicBeanBuilding == null)
+        {
+            return;
+        }
+        if (mDoingTask == null)
+        {
+            StartTask(CreateTask());
+        }
+        else if (mDoingTask.IsDone && !mIsFinishCounted)
+        {
+            mIsFinishCounted = true;
+            GameApp.TaskSystem.mFinishPoint++;
+        }
+    }
+
+    /// <summary>
+    /// A new hunt of the bean's level, from now on the game clock.
+    /// </summary>
+    private MagicBeanTask CreateTask()
+    {
+        XTable hunt = (XTable)GameApp.InvokeFunction(EClientConfig_FuncName.GetMagicBeanTask.ToString(), mTemplate.Level);
+        MagicBeanTask task = new MagicBeanTask(mTemplate.TemplateID, GameApp.GameSystemTime + hunt.Int("Time"));
+        foreach (string reward in hunt.String("Rewards").Split(';'))
+        {
+            string[] parts = reward.Split(',');
+            task.listReward.Add(new MagicBeanGiftReward(int.Parse(parts[0]), int.Parse(parts[1])));
+        }
+        return task;
     }
 
     public void Quit()
@@ -66,8 +99,16 @@ public class MagicBeanSystem : KernelSystem
         return mDoingTask;
     }
 
+    /// <summary>
+    /// Starts the hunt (null leaves the bean idle); a finished hunt it replaces no longer counts.
+    /// </summary>
     public void StartTask(MagicBeanTask task)
     {
+        if (mIsFinishCounted)
+        {
+            mIsFinishCounted = false;
+            GameApp.TaskSystem.mFinishPoint--;
+        }
         mDoingTask = task;
     }
 
@@ -86,7 +127,7 @@ public class MagicBeanSystem : KernelSystem
             town.AddNpcResource(mDoingTask.ConvertToNpcReward(), "magic_bean");
         }
         GameApp.TaskSystem.AddPoint(ETaskType.WaterMagicBean, 0, 1);
-        mDoingTask = null;
+        StartTask(null);
         GameApp.GameGui.CloseUI(EUiPanel.MagicBeansHavestTips);
         return true;
     }

@@ -491,6 +491,8 @@ public partial class Town
                 return new HeroThrone(this, bid, template, rows, columns);
             case EBuildingType.DragonLair:
                 return new DragonLair(this, bid, template, rows, columns);
+            case EBuildingType.MagicBean:
+                return new MagicBeanBuilding(this, bid, template, rows, columns);
         }
         return new Building(this, bid, template, rows, columns);
     }

@@ -190,4 +190,12 @@ public partial class Town
     {
         get { return GetAll<Mine>(); }
     }
+
+    /// <summary>
+    /// The magic bean plant of the town, if its layout holds one.
+    /// </summary>
+    public MagicBeanBuilding MagicBeanBuilding
+    {
+        get { return GetFirst<MagicBeanBuilding>(); }
+    }
 }

@@ -66,13 +66,13 @@ namespace Game.Tests
             Assert.Equal(EBuildType.Building, build.BuildType);
             Transform grid = build.Grids[(int)EBuildType.Building - 1].transform;
             // Palace 2 allows the mines, stores, huts and barracks; the palace itself is not built.
-            Assert.Equal(new[] { "002", "003", "004", "005", "006", "007" }, Enumerable.Range(0, grid.childCount).Select(i => grid.GetChild(i).name).ToArray());
-            Assert.Equal("GoldMine", grid.Find("002/Item/SpriteFace").GetComponent<UISprite>().spriteName);
+            Assert.Equal(new[] { "*002", "*003", "*004", "*005", "*006", "*007" }, Enumerable.Range(0, grid.childCount).Select(i => grid.GetChild(i).name).ToArray());
+            Assert.Equal("GoldMine", grid.Find("*002/Item/SpriteFace").GetComponent<UISprite>().spriteName);
 
             // The defences tab lists the cannon; choosing it starts placing it with its range.
             build.Toggles[(int)EBuildType.Defense - 1].value = true;
             Transform defences = build.Grids[(int)EBuildType.Defense - 1].transform;
-            defences.Find("010/Item").GetComponent<UIButton>().Click();
+            defences.Find("*010/Item").GetComponent<UIButton>().Click();
             Assert.False(build.IsOpen);
             Assert.True(Gui.IsBuild);
             Facility cannon = Gui.ChoisedFacility;
@@ -92,7 +92,7 @@ namespace Game.Tests
 
             // Another one, dropped with No.
             menu.ButtonBuild.Click();
-            grid.Find("006/Item").GetComponent<UIButton>().Click();
+            grid.Find("*006/Item").GetComponent<UIButton>().Click();
             GameObject dropped = Gui.ChoisedFacility.GameObject;
             Panel<BuildOKorNoController>(EUiPanel.BuildOKorNo).ButtonNo.Click();
             EngineHost.Frame();
@@ -101,6 +101,81 @@ namespace Game.Tests
             Assert.True(dropped == null);
             Assert.Equal(count + 1, town.Facilities.Count);
             Assert.Equal(2, town.WorkerMaxNumber);
+            Assert.Empty(EngineHost.Exceptions);
+        }
+
+        [Fact]
+        public void TheGuidesBuildLessonsFindTheirEntriesInTheBuildWindow()
+        {
+            using var game = new TestGame();
+            game.StartToTown();
+            EngineHost.Frames(2);
+            Panel<MainMenuController>(EUiPanel.MainMenu).ButtonBuild.Click();
+            // The worker hut of the palace-2 lesson, then the cannon of the defence lesson.
+            Assert.NotNull(GameObject.Find("UI Root/UIPanel/Build/3_Building/ScrollView/Anchor/Grid/*006/Item"));
+            Panel<BuildController>(EUiPanel.Build).Toggles[(int)EBuildType.Defense - 1].value = true;
+            GameObject.Find("UI Root/UIPanel/Build/4_Defenses/ScrollView/Anchor/Grid/*010/Item").GetComponent<UIButton>().Click();
+            Assert.Equal(EBuildingType.Cannon, Gui.ChoisedFacility.FacilityTemplate.BuildType);
+            Assert.True(Panel<BuildOKorNoController>(EUiPanel.BuildOKorNo).IsOpen);
+        }
+
+        [Fact]
+        public void TheTownsMagicBeanHuntsAndATapAfterTheHuntReachesItsHarvest()
+        {
+            using var game = new TestGame();
+            Town town = game.StartToTown();
+            EngineHost.Frames(2);
+            MagicBeanBuilding bean = town.MagicBeanBuilding;
+            Assert.Same(bean, GameApp.MagicBeanSystem.MagicBeanBuilding);
+            Assert.Equal(MagicBeanSystem.BeanState.Hunting, GameApp.MagicBeanSystem.GetState());
+            MagicBeanHarvestController harvest = Panel<MagicBeanHarvestController>(EUiPanel.MagicBeansHavestTips);
+
+            // While it hunts, a tap shows the bean's menu and no harvest.
+            Tap(bean);
+            Assert.Same(bean, Gui.ChoisedFacility);
+            Assert.True(Panel<BuildFunctionController>(EUiPanel.BuildFunction).IsOpen);
+            Assert.False(harvest.IsOpen);
+
+            EngineHost.Frames(2, 3600f);
+            Assert.Equal(MagicBeanSystem.BeanState.Hunted, GameApp.MagicBeanSystem.GetState());
+            Tap(bean);
+            Assert.True(harvest.IsOpen);
+            EngineHost.Frame();
+            Assert.Equal(new[] { "Consumable_1", "Consumable_2" }, new[] { harvest.RewardPlusFace[0].spriteName, harvest.RewardPlusFace[1].spriteName });
+            Assert.Equal("2", harvest.RewardValue[0].text);
+
+            int bombs = GameApp.ItemSystem.GetItemCount(20001);
+            harvest.HarvestButton.Click();
+            Assert.False(harvest.IsOpen);
+            Assert.Equal(bombs + 2, GameApp.ItemSystem.GetItemCount(20001));
+            Assert.Equal(1, GameApp.TaskSystem.GetPoint(ETaskType.WaterMagicBean, 0));
+            // Nothing more to collect: the next hunt begins.
+            Assert.False(GameApp.MagicBeanSystem.CollectMagicBeanTask());
+            EngineHost.Frame();
+            Assert.Equal(MagicBeanSystem.BeanState.Hunting, GameApp.MagicBeanSystem.GetState());
+            Assert.Empty(EngineHost.Exceptions);
+        }
+
+        [Fact]
+        public void AFinishedHuntShowsOnTheMainMenusBadgeUntilItIsCollected()
+        {
+            using var game = new TestGame();
+            Town town = game.StartToTown();
+            EngineHost.Frames(2);
+            MainMenuController menu = Panel<MainMenuController>(EUiPanel.MainMenu);
+            Assert.False(menu.AchievementNew.activeSelf);
+
+            EngineHost.Frames(2, 3600f);
+            Assert.Equal(1, GameApp.TaskSystem.mFinishPoint);
+            Assert.True(menu.AchievementNew.activeSelf);
+            Assert.Equal("1", menu.AchievementNewPoint.text);
+
+            Tap(town.MagicBeanBuilding);
+            EngineHost.Frame();
+            Panel<MagicBeanHarvestController>(EUiPanel.MagicBeansHavestTips).HarvestButton.Click();
+            EngineHost.Frames(2);
+            Assert.Equal(0, GameApp.TaskSystem.mFinishPoint);
+            Assert.False(menu.AchievementNew.activeSelf);
             Assert.Empty(EngineHost.Exceptions);
         }
 
@@ -135,7 +210,7 @@ namespace Game.Tests
             // Nor is anything built without a free hut.
             int count = town.Facilities.Count;
             Panel<MainMenuController>(EUiPanel.MainMenu).ButtonBuild.Click();
-            Panel<BuildController>(EUiPanel.Build).Grids[(int)EBuildType.Building - 1].transform.Find("002/Item").GetComponent<UIButton>().Click();
+            Panel<BuildController>(EUiPanel.Build).Grids[(int)EBuildType.Building - 1].transform.Find("*002/Item").GetComponent<UIButton>().Click();
             Panel<BuildOKorNoController>(EUiPanel.BuildOKorNo).ButtonOK.Click();
             Assert.Equal("Build_Refusal_NoFreeWorker", Refusal());
             Assert.Equal(count, town.Facilities.Count);

@@ -415,31 +415,7 @@ namespace Game.Tests
         public void MagicBeanHarvestShowsTheRewardsOfTheTask()
         {
             StartWithTown(TownMessage());
-            MagicBeanHarvestController panel = null;
-            EngineHost.LoadScene(() =>
-            {
-                GameObject go = new GameObject(EUiPanel.MagicBeansHavestTips.ToString());
-                go.transform.parent = GameScene.UiRoot.transform.Find("UIPanel");
-                go.SetActive(false);
-                panel = go.AddComponent<MagicBeanHarvestController>();
-                panel.Rewards = new Transform[3];
-                panel.RewardHeros = new UISprite[3];
-                panel.RewardItems = new UISprite[3];
-                panel.RewardPlusQuality = new UISprite[3];
-                panel.RewardPlusFace = new UISprite[3];
-                panel.RewardValue = new UILabel[3];
-                for (int i = 0; i < 3; i++)
-                {
-                    Transform slot = new GameObject("Reward" + i).transform;
-                    slot.parent = go.transform;
-                    panel.Rewards[i] = slot;
-                    panel.RewardHeros[i] = Slot<UISprite>(slot, "Hero");
-                    panel.RewardItems[i] = Slot<UISprite>(slot, "Item");
-                    panel.RewardPlusQuality[i] = Slot<UISprite>(slot, "Quality");
-                    panel.RewardPlusFace[i] = Slot<UISprite>(slot, "Face");
-                    panel.RewardValue[i] = Slot<UILabel>(slot, "Value");
-                }
-            });
+            MagicBeanHarvestController panel = (MagicBeanHarvestController)GameApp.GameGui.GetUI(EUiPanel.MagicBeansHavestTips);
             MagicBeanTask task = new MagicBeanTask(1, 0);
             task.listReward.Add(new MagicBeanGiftReward(20001, 5));
             task.listReward.Add(new MagicBeanGiftReward(30102, 1));
@@ -457,13 +433,6 @@ namespace Game.Tests
             Assert.Equal("Captain", panel.RewardHeros[1].spriteName);
             Assert.False(panel.RewardPlusFace[1].gameObject.activeSelf);
             Assert.Empty(EngineHost.Exceptions);
-        }
-
-        private static T Slot<T>(Transform parent, string name) where T : Component
-        {
-            GameObject go = new GameObject(name);
-            go.transform.parent = parent;
-            return go.AddComponent<T>();
         }
     }
 }
