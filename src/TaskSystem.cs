@@ -6,7 +6,8 @@ using System.Collections.Generic;
 /// </summary>
 public class TaskSystem : KernelSystem
 {
-    // Tasks finished and not yet collected, shown on the main menu.
+    // Tasks finished and not yet collected, shown on the main menu: a magic bean hunt counts from
+    // the end of its time until it is collected (MagicBeanSystem).
     public int mFinishPoint;
 
     private Dictionary<ETaskType, Dictionary<int, int>> mPoints = new Dictionary<ETaskType, Dictionary<int, int>>();
