@@ -256,6 +256,7 @@ public class GameWorld : KernelSystem
         town.LoadTownInfo(townInfo);
         town.PlayerId = GameApp.AccountSystem.mAccountId;
         mPlayerTown = town;
+        GameApp.MagicBeanSystem.SetBuilding(town.MagicBeanBuilding);
         SetCurrentTown(town);
         GameApp.FormationSystem.Init(town, townInfo);
         return town;
