@@ -83,8 +83,9 @@ namespace Game.Tests
             SettingController setting = Panel<SettingController>(EUiPanel.Setting);
             Assert.Equal("10001", setting.LabelPlayerId.text);
             setting.CountryFlagButton.Click();
-            setting.FlagCountryNumber = 840;
+            setting.FlagCountryNumber = 826;
             setting.ComfireButton.Click();
+            Assert.True(TestGame.Wait(() => game.Count(GameServer.UPDATE_COUNTRY_ID) == 1));
             GameApp.GameGui.CloseUI(EUiPanel.Setting);
 
             Search("0");
