@@ -19,6 +19,7 @@ public partial class GameServer
     // The player's state as saved: level, exp, vip_level, vip_point, flag_change_time,
     // currencies, replays (id to battle type and text), results and next_replay.
     private JsonObject mPlayer;
+    private string mPlayerData;
     private readonly List<JsonElement> mOtherTowns = new List<JsonElement>();
     private readonly Dictionary<long, List<long[]>> mPveRewards = new Dictionary<long, List<long[]>>();
     private readonly List<long> mVipLevels = new List<long>();
@@ -34,16 +35,8 @@ public partial class GameServer
     partial void LoadPlayer(JsonElement root)
     {
         JsonElement data = root.GetProperty("player");
-        mPlayer = JsonNode.Parse(File.Exists(PlayerFile) ? File.ReadAllText(PlayerFile) : data.GetRawText()).AsObject();
-        mPlayer.Remove("towns");
-        mPlayer.Remove("pve_rewards");
-        mPlayer.Remove("vip_levels");
-        if (mPlayer["replays"] == null)
-        {
-            mPlayer["replays"] = new JsonObject();
-            mPlayer["results"] = new JsonArray();
-            mPlayer["next_replay"] = 1;
-        }
+        mPlayerData = data.GetRawText();
+        NewPlayer(File.Exists(PlayerFile) ? File.ReadAllText(PlayerFile) : mPlayerData);
         foreach (JsonElement town in data.GetProperty("towns").EnumerateArray())
         {
             mOtherTowns.Add(town.Clone());
@@ -212,6 +205,21 @@ public partial class GameServer
         };
     }
 
+    // The player's state from its saved text, or from the data file's for a new player.
+    private void NewPlayer(string text)
+    {
+        mPlayer = JsonNode.Parse(text).AsObject();
+        mPlayer.Remove("towns");
+        mPlayer.Remove("pve_rewards");
+        mPlayer.Remove("vip_levels");
+        if (mPlayer["replays"] == null)
+        {
+            mPlayer["replays"] = new JsonObject();
+            mPlayer["results"] = new JsonArray();
+            mPlayer["next_replay"] = 1;
+        }
+    }
+
     private static T Decode<T>(byte[] data, int offset) where T : SprotoTypeBase, new()
     {
         T request = new T();
@@ -219,9 +227,12 @@ public partial class GameServer
         return request;
     }
 
+    // Written whole and then moved in place, so a reader never sees half of it.
     private void SavePlayer()
     {
-        File.WriteAllText(PlayerFile, mPlayer.ToJsonString());
+        string temp = PlayerFile + "." + Guid.NewGuid().ToString("N");
+        File.WriteAllText(temp, mPlayer.ToJsonString());
+        File.Move(temp, PlayerFile, true);
     }
 
     /// <summary>
@@ -255,9 +266,19 @@ public partial class GameServer
         }
     }
 
-    // Keeps the currencies that a request reports with its checksum.
+    // A created account starts as the data file's player; the other requests keep the currencies
+    // that they report with their checksum.
     partial void Received(int id, byte[] data, int offset)
     {
+        if (id == CREATE_ID)
+        {
+            lock (mLock)
+            {
+                NewPlayer(mPlayerData);
+                SavePlayer();
+            }
+            return;
+        }
         Func<byte[], int, common.Checksum> read;
         if (!mChecksums.TryGetValue(id, out read))
         {
