@@ -1,8 +1,9 @@
 using UnityEngine;
 
 /// <summary>
-/// The magic bean plant: a building of the town's layout that answers taps on the Bean layer. In
-/// the player's town MagicBeanSystem holds it and runs its hunts.
+/// The magic bean plant: it comes with the town's layout and stands in the town, answering taps on
+/// the Bean layer, but it is none of the town's facilities (it takes no room and no part in
+/// battles). In the player's town MagicBeanSystem holds it and runs its hunts.
 /// </summary>
 public class MagicBeanBuilding : Building
 {

@@ -16,6 +16,8 @@ public partial class Town
     public const int VipPointsPerLevel = 100;
 
     private Dictionary<int, Facility> mFacilities = new Dictionary<int, Facility>();
+    // The magic bean plant of the layout: it stands in the town but is none of its facilities.
+    private MagicBeanBuilding mMagicBeanBuilding;
     public Room[,] mRooms = new Room[0, 0];
     private int mRowsNumber;
     private int mColumnsNumber;
@@ -335,6 +337,7 @@ public partial class Town
     {
         mIsInitOver = false;
         mFacilities.Clear();
+        mMagicBeanBuilding = null;
         if (townInfo.profile != null)
         {
             NickName = townInfo.profile.name;
@@ -357,6 +360,11 @@ public partial class Town
                     continue;
                 }
                 Facility facility = CreateFacility(bid, template, (int)profile.x, (int)profile.y);
+                if (facility is MagicBeanBuilding)
+                {
+                    mMagicBeanBuilding = (MagicBeanBuilding)facility;
+                    continue;
+                }
                 loaded.Add(facility);
                 rows = Math.Max(rows, facility.LocationRows + 1);
                 columns = Math.Max(columns, facility.LocationColumns + template.Tile);
@@ -415,6 +423,10 @@ public partial class Town
             {
                 Playback(facility.FacilityId, go);
             }
+        }
+        if (mMagicBeanBuilding != null)
+        {
+            mMagicBeanBuilding.CreateGameObject(mTownObject.transform);
         }
         CountGoldAndMeatMax();
         CountGoldAndMeatStock();

@@ -196,6 +196,6 @@ public partial class Town
     /// </summary>
     public MagicBeanBuilding MagicBeanBuilding
     {
-        get { return GetFirst<MagicBeanBuilding>(); }
+        get { return mMagicBeanBuilding; }
     }
 }
