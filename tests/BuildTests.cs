@@ -6,8 +6,8 @@ namespace Game.Tests
 {
     /// <summary>
     /// Building in the loaded town as a player does it: the build window, placing with OK or No,
-    /// upgrading a tapped building with a worker hut, collecting the mines, and the data the town's
-    /// buildings and the guide's first battle need.
+    /// upgrading a tapped building with a worker hut, collecting the mines, the magic bean's hunt and
+    /// harvest, and the data the town's buildings and the guide's first battle need.
     /// </summary>
     public class BuildTests
     {
