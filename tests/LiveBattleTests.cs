@@ -72,8 +72,8 @@ namespace Game.Tests
             Assert.NotSame(town, enemy);
             Assert.False(home.activeInHierarchy);
             Assert.True(Panel("Combat").activeSelf);
-            Assert.Equal(9, GameApp.BattleSystem.Context.AllWightNum);
-            Assert.Equal(Enumerable.Range(1, 9), Standing().Keys.OrderBy(i => i));
+            Assert.Equal(10, GameApp.BattleSystem.Context.AllWightNum);
+            Assert.Equal(Enumerable.Range(1, 10), Standing().Keys.OrderBy(i => i));
 
             GameObject goblins = GameObject.Find(Table + "1ButtonIcon(Clone)");
             Assert.Equal("x8", goblins.transform.Find("Count").GetComponent<UILabel>().text);
@@ -147,6 +147,8 @@ namespace Game.Tests
             Town enemy = GameApp.GameWorld.mEnemyTown;
             Assert.Same(enemy, GameApp.GameWorld.CurrentTown);
             Assert.Equal(EBattleType.CastleIntrude, GameApp.BattleSystem.Context.Settlement.BattleType);
+            // The castle's town comes with the stores of the stand-in's town message; 1000 more are added.
+            Assert.Equal(1500, enemy.GoldStockTotal);
             enemy.AddResources(ECurrencyType.Gold, 1000, false);
 
             Send("1ButtonIcon(Clone)", 8, new Vector3(100f, 200f, 0f));
@@ -155,7 +157,7 @@ namespace Game.Tests
             Assert.True(EngineHost.RunUntil(Razed, 2000, 0.1f), string.Join("\n", EngineHost.Exceptions.Take(1)));
             BattleSettlement settlement = GameApp.BattleSystem.Context.Settlement;
             Assert.Equal(3, settlement.StarGrade);
-            Assert.Equal(1000, settlement.AcquireGold);
+            Assert.Equal(2500, settlement.AcquireGold);
             Assert.True(GameApp.BattleSystem.Context.IsEnemyPalaceDestroyed);
 
             Panel("Combat").GetComponent<CombatController>().ButtonGoHome.Click();
@@ -193,14 +195,14 @@ namespace Game.Tests
             AttackTarget next = ghost.GetComponent<AIAgent>().CurrentTarget;
             Assert.NotNull(next);
             Assert.NotSame(storage.GameObject, next.gameObject);
-            Assert.Equal(8, GameApp.BattleSystem.Context.AliveWightNum);
+            Assert.Equal(9, GameApp.BattleSystem.Context.AliveWightNum);
 
             Panel("Combat").GetComponent<CombatController>().ButtonGoHome.Click();
             Assert.True(TestGame.Wait(() => !Panel("Curtain").activeSelf && GameApp.GameWorld.CurrentTown == town));
             Panel("MainMenu").GetComponent<MainMenuController>().ButtonTest.Click();
             EngineHost.Frame(0.1f);
-            Assert.Equal(9, GameApp.BattleSystem.Context.AllWightNum);
-            Assert.Equal(9, GameApp.BattleSystem.Context.AliveWightNum);
+            Assert.Equal(10, GameApp.BattleSystem.Context.AllWightNum);
+            Assert.Equal(10, GameApp.BattleSystem.Context.AliveWightNum);
             Assert.Equal(0, GameApp.BattleSystem.StarGrade);
             Assert.Equal("x4", GameObject.Find(Table + "2ButtonIcon(Clone)").transform.Find("Count").GetComponent<UILabel>().text);
         }
