@@ -257,6 +257,12 @@ public class GameWorld : KernelSystem
         town.PlayerId = GameApp.AccountSystem.mAccountId;
         mPlayerTown = town;
         GameApp.MagicBeanSystem.SetBuilding(town.MagicBeanBuilding);
+        // The bean stands only in the player's own town: no other town (a battle's, a visit's)
+        // shows it, so it is nobody's target and takes no tap meant for the field.
+        if (town.MagicBeanBuilding != null)
+        {
+            town.MagicBeanBuilding.CreateGameObject(town.mTownObject.transform);
+        }
         SetCurrentTown(town);
         GameApp.FormationSystem.Init(town, townInfo);
         return town;

@@ -1,9 +1,9 @@
 using UnityEngine;
 
 /// <summary>
-/// The magic bean plant: it comes with the town's layout and stands in the town, answering taps on
-/// the Bean layer, but it is none of the town's facilities (it takes no room and no part in
-/// battles). In the player's town MagicBeanSystem holds it and runs its hunts.
+/// The magic bean plant: it comes with the town's layout but is none of the town's facilities (it
+/// takes no room and no part in battles). Only the player's own town puts it up, answering taps on
+/// the Bean layer; there MagicBeanSystem holds it and runs its hunts.
 /// </summary>
 public class MagicBeanBuilding : Building
 {

@@ -13,7 +13,7 @@ public partial class Town
     public const int DefaultColumnsNumber = 8;
 
     private Dictionary<int, Facility> mFacilities = new Dictionary<int, Facility>();
-    // The magic bean plant of the layout: it stands in the town but is none of its facilities.
+    // The magic bean plant of the layout: none of its facilities; the player's town puts it up.
     private MagicBeanBuilding mMagicBeanBuilding;
     public Room[,] mRooms = new Room[0, 0];
     private int mRowsNumber;
@@ -428,10 +428,6 @@ public partial class Town
             {
                 Playback(facility.FacilityId, go);
             }
-        }
-        if (mMagicBeanBuilding != null)
-        {
-            mMagicBeanBuilding.CreateGameObject(mTownObject.transform);
         }
         CountGoldAndMeatMax();
         CountGoldAndMeatStock();

@@ -152,7 +152,9 @@ namespace Game.Tests
             enemy.AddResources(ECurrencyType.Gold, 1000, false);
 
             Send("1ButtonIcon(Clone)", 8, new Vector3(100f, 200f, 0f));
-            Send("2ButtonIcon(Clone)", 4, new Vector3(250f, 200f, 0f));
+            // Taps where the bean stands at home send troops: the castle's town puts up no bean.
+            MagicBeanBuilding bean = town.MagicBeanBuilding;
+            Send("2ButtonIcon(Clone)", 4, GridManager.RoomPosition(bean.LocationRows, bean.LocationColumns) + new Vector3(1f, 5f, 0f));
             Assert.Equal(12, Monster.Instances.Count);
             Assert.True(EngineHost.RunUntil(Razed, 2000, 0.1f), string.Join("\n", EngineHost.Exceptions.Take(1)));
             BattleSettlement settlement = GameApp.BattleSystem.Context.Settlement;
