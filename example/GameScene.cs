@@ -34,9 +34,9 @@ public static partial class GameScene
             uiCamera.AddComponent<UICamera>();
             GameObject panelRoot = Child(UiRoot, "UIPanel");
             panelRoot.AddComponent<UIPanel>();
-            // The main menu comes last: its corners hold objects named as panels (its VIP badge),
-            // and panels are found by name, depth first.
-            foreach (EUiPanel value in ((EUiPanel[])Enum.GetValues(typeof(EUiPanel))).OrderBy(v => v == EUiPanel.MainMenu))
+            // The main menu and the friends' talk come last: their parts bear panels' names (the
+            // menu's VIP badge, the friends' rank labels), and panels are found by name, depth first.
+            foreach (EUiPanel value in ((EUiPanel[])Enum.GetValues(typeof(EUiPanel))).OrderBy(v => v == EUiPanel.MainMenu || v == EUiPanel.KakaoTalk))
             {
                 if (panelRoot.transform.Find(value.ToString()) == null)
                 {

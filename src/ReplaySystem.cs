@@ -5,7 +5,7 @@ using System.Collections.Generic;
 /// request) and the one playing (mPlayReplay). Recordings of this session are kept by id, so a
 /// replay asked for again plays without the server; RequestReplay plays a known recording through
 /// the replay curtain and asks the server for any other. An ended battle's recording goes to the
-/// server, which names the id it keeps it under.
+/// server, which names the id it keeps it under (and the mail box's log of the battle with it).
 /// </summary>
 public class ReplaySystem : KernelSystem
 {
@@ -136,6 +136,15 @@ public class ReplaySystem : KernelSystem
         }
         mWaitReplays.Remove(replay);
         mReplays.Remove(replay.ReplayId);
+        // The mail box's log of the battle follows its recording to the server's id.
+        foreach (MailLog mail in GameApp.MailSystem.mMailLogs.Values)
+        {
+            if (mail.ReplayId == replay.ReplayId)
+            {
+                mail.ReplayId = response.replay_id;
+                GameApp.MailSystem.SaveMails();
+            }
+        }
         replay.ReplayId = response.replay_id;
         mReplays[replay.ReplayId] = replay;
     }

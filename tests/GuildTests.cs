@@ -278,6 +278,12 @@ namespace Game.Tests
         [Fact]
         public void ABattleLogRowInTheMailBoxSharesOnceAndOnlyFromAGuild()
         {
+            // In a palace-4 town, past the guide whose hero lesson hides the palace-2 town's mail
+            // button once the player is home from a battle.
+            using TestGame game = new TestGame();
+            game.StartToTownAtPalace(4);
+            ShowMenu();
+
             // A defence level fought from the campaign, and back home: its log is in the mail box.
             List<int> before = GameApp.MailSystem.mMailLogs.Keys.ToList();
             GameObject curtain = GameApp.GameGui.GetUI(EUiPanel.Curtain).gameObject;
@@ -303,7 +309,7 @@ namespace Game.Tests
             Assert.Equal("ShareReplayFailed", GameApp.GuildSystem.LastTips);
             Me.GuildId = 77;
             UIEventListener.Get(row.ButtonShare.gameObject).onClick(row.ButtonShare.gameObject);
-            Assert.True(Sent(530));
+            Assert.True(TestGame.Wait(() => game.Server.Requests.Contains(530)));
             Assert.False(row.ButtonShare.gameObject.activeSelf);
             GameApp.MailSystem.InitMail();
             Assert.Equal(0, GameApp.MailSystem.mMailLogs[mail.Id].Share);

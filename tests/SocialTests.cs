@@ -131,6 +131,15 @@ namespace Game.Tests
         [Fact]
         public void ABattlesLogShowsInTheMailBoxAndItsReplayPlays()
         {
+            // The guide of the palace-2 town (barracks, no hero yet) resumes its hero lesson once the
+            // menu is back after a battle, and that lesson hides the menu's mail button: the mail
+            // box is played in a new player's palace-4 town, which has no guide left.
+            using TestGame game = new TestGame();
+            game.StartToTownAtPalace(4);
+            GameApp.GameGui.OpenUI(EUiPanel.MainMenu);
+            EngineHost.Frame();
+            MainMenuController menu = Panel<MainMenuController>(EUiPanel.MainMenu);
+
             // A defence level fought from the campaign, and back home.
             int defences = GameApp.MailSystem.mDefenseNewMails;
             XTable battle = new XTable();
@@ -147,7 +156,7 @@ namespace Game.Tests
             Assert.True(EngineHost.RunUntil(() => !curtain.activeSelf, 200, 0.1f));
             Assert.Equal(defences + 1, GameApp.MailSystem.mDefenseNewMails);
 
-            mMenu.ButtonMail.Click();
+            menu.ButtonMail.Click();
             MailController mail = Panel<MailController>(EUiPanel.Mail);
             Assert.True(mail.IsOpen);
             Assert.Equal(GameApp.MailSystem.mMailLogs.Count, mail.Rows.Count);

@@ -72,6 +72,20 @@ namespace Game.Tests
             return GameApp.GameWorld.PlayerTown;
         }
 
+        // A new player's town at a palace level past the guide's lessons (a fresh save at palace 3
+        // to 8 has no guide left).
+        public Town StartToTownAtPalace(int level)
+        {
+            Server.SetHandler((int)EServerMsgId.LC_LOAD_TOWN, (b, o) =>
+            {
+                SprotoType.town.Town t = Server.BuildTown();
+                t.profile.castle_level = level;
+                t.layout[257].level = level;
+                return new SprotoType.LoadTown.response { town = t };
+            });
+            return StartToTown();
+        }
+
         // The game without its loading screen, connected to the server stand-in.
         public void Connect()
         {
