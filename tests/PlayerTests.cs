@@ -77,14 +77,15 @@ namespace Game.Tests
             MainMenuController menu = Panel<MainMenuController>(EUiPanel.MainMenu);
             Assert.Equal("500", menu.CrystalValue.text);
             Assert.Equal("1500", menu.GoldValue.text);
-            Assert.Equal("0/20", menu.LabelTrainNumber.text);
+            Assert.Equal(town.MonsterPopula + "/20", menu.LabelTrainNumber.text);
             GameApp.GameGui.OpenUI(EUiPanel.Setting);
             EngineHost.Frames(2);
             SettingController setting = Panel<SettingController>(EUiPanel.Setting);
             Assert.Equal("10001", setting.LabelPlayerId.text);
             setting.CountryFlagButton.Click();
-            setting.FlagCountryNumber = 826;
-            setting.ComfireButton.Click();
+            EngineHost.Frame();
+            setting.TableContryList.transform.Find("GB").GetComponent<UIToggle>().value = true;
+            Assert.True(setting.ComfireButton.Click());
             Assert.True(TestGame.Wait(() => game.Count(GameServer.UPDATE_COUNTRY_ID) == 1));
             GameApp.GameGui.CloseUI(EUiPanel.Setting);
 

@@ -393,6 +393,8 @@ namespace Game.Tests
 
             Assert.Equal(town.NickName, menu.PlayerName.text);
             Assert.Equal(town.PlayerLevel.ToString(), menu.Level.text);
+            // The figures count up to the town's amounts.
+            TestGame.Wait(() => menu.CrystalValue.text == town.CrystalNumber.ToString() && menu.GoldValue.text == town.GoldStockTotal.ToString());
             Assert.Equal(town.CrystalNumber.ToString(), menu.CrystalValue.text);
             Assert.Equal(town.GoldStockTotal.ToString(), menu.GoldValue.text);
             Assert.Equal(town.WorkerNumber + "/" + town.WorkerMaxNumber, menu.BuilderValue.text);
