@@ -344,6 +344,33 @@ public partial class Town
             VipPointShow = (int)townInfo.profile.vip_point;
             FlagChangeTime = (int)townInfo.profile.flag_change_time;
         }
+        if (townInfo.training != null && townInfo.training.troops != null)
+        {
+            foreach (common.Troop troop in townInfo.training.troops)
+            {
+                // A hero comes as a troop of its hero type, at its level among the troop levels,
+                // before the thrones that field it.
+                Dictionary<int, MonsterTemplate> heroLevels;
+                if (MonsterTemplate.HeroDic.TryGetValue((EHeroType)troop.troop_type, out heroLevels))
+                {
+                    town.TroopLevel heroLevel = null;
+                    if (townInfo.troop_levels != null)
+                    {
+                        townInfo.troop_levels.TryGetValue(troop.troop_type, out heroLevel);
+                    }
+                    MonsterTemplate heroTemplate;
+                    if (heroLevels.TryGetValue(heroLevel != null ? (int)heroLevel.level : 1, out heroTemplate))
+                    {
+                        AddHero(heroTemplate);
+                    }
+                    continue;
+                }
+                EMonsterType monsterType = (EMonsterType)troop.troop_type;
+                int count = 0;
+                mMonsters.TryGetValue(monsterType, out count);
+                mMonsters[monsterType] = count + (int)troop.count;
+            }
+        }
         // The grid: one row per row used, at least DefaultColumnsNumber columns.
         int rows = 0;
         int columns = DefaultColumnsNumber;
@@ -401,16 +428,6 @@ public partial class Town
             }
         }
         LoadTechs(townInfo.profile_ext);
-        if (townInfo.training != null && townInfo.training.troops != null)
-        {
-            foreach (common.Troop troop in townInfo.training.troops)
-            {
-                EMonsterType monsterType = (EMonsterType)troop.troop_type;
-                int count = 0;
-                mMonsters.TryGetValue(monsterType, out count);
-                mMonsters[monsterType] = count + (int)troop.count;
-            }
-        }
         // The objects: one per facility under the town's root object.
         mTownObject = new GameObject("Town");
         foreach (Facility facility in loaded)

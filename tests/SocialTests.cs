@@ -174,13 +174,10 @@ namespace Game.Tests
             Assert.Equal(3, formation.FormationIcons.Count);
             Assert.True(formation.FormationIcons[0].ObjUsed.activeSelf);
 
-            // The stand-in town is no complete formation (a staircase on each row), so saving the
-            // formation in use keeps it here only; using it tells the server.
+            // Using the formation tells the server.
             EngineHost.Frame();
-            formation.ButtonSave.Click();
             formation.ButtonUse.Click();
             Assert.True(TestGame.Wait(() => mGame.Server.Requests.Contains(703)));
-            Assert.DoesNotContain(701, mGame.Server.Requests);
 
             formation.ButtonClose.Click();
             Assert.False(formation.IsOpen);

@@ -1,4 +1,5 @@
-// Stand-in for the game server's battle part: the troops of the player's town, from the "battle" key of town.json, sent with the town.
+// Stand-in for the game server's battle part: the troops and heroes of the player's town, from the "battle" key of town.json, sent with the town
+// (a hero as a troop of its hero type, its level among the troop levels).
 using System.Collections.Generic;
 using System.Text.Json;
 using SprotoType;
@@ -6,6 +7,7 @@ using SprotoType;
 public partial class GameServer
 {
     private readonly List<long[]> mTroops = new List<long[]>();
+    private readonly List<long[]> mHeroes = new List<long[]>();
 
     partial void LoadBattle(JsonElement root)
     {
@@ -18,6 +20,14 @@ public partial class GameServer
         {
             mTroops.Add(new long[] { troop.GetProperty("type").GetInt64(), troop.GetProperty("count").GetInt64() });
         }
+        JsonElement heroes;
+        if (battle.TryGetProperty("heroes", out heroes))
+        {
+            foreach (JsonElement hero in heroes.EnumerateArray())
+            {
+                mHeroes.Add(new long[] { hero.GetProperty("type").GetInt64(), hero.GetProperty("level").GetInt64() });
+            }
+        }
     }
 
     // The town's trained troops, as the town load carries them.
@@ -25,7 +35,7 @@ public partial class GameServer
     {
         lock (mLock)
         {
-            if (mTroops.Count == 0)
+            if (mTroops.Count == 0 && mHeroes.Count == 0)
             {
                 return;
             }
@@ -34,6 +44,12 @@ public partial class GameServer
             foreach (long[] troop in mTroops)
             {
                 result.training.troops.Add(new common.Troop { troop_type = troop[0], count = troop[1] });
+            }
+            result.troop_levels = new Dictionary<long, town.TroopLevel>();
+            foreach (long[] hero in mHeroes)
+            {
+                result.training.troops.Add(new common.Troop { troop_type = hero[0], count = 1 });
+                result.troop_levels[hero[0]] = new town.TroopLevel { troop_type = hero[0], level = hero[1] };
             }
         }
     }
