@@ -348,8 +348,7 @@ public partial class Town
         {
             foreach (common.Troop troop in townInfo.training.troops)
             {
-                // A hero comes as a troop of its hero type, at its level among the troop levels,
-                // before the thrones that field it.
+                // A hero comes as a troop of its hero type, at its level among the troop levels.
                 Dictionary<int, MonsterTemplate> heroLevels;
                 if (MonsterTemplate.HeroDic.TryGetValue((EHeroType)troop.troop_type, out heroLevels))
                 {
