@@ -97,7 +97,6 @@ public static partial class GameScene
             Resources.Provide("Facilities/Movingcastle/Prefabs/Shelter", shelter);
 
             // The parts of each area's panels, laid out beside this file.
-            LayoutPlayer(panelRoot);
             LayoutBattle(panelRoot);
             LayoutTown(panelRoot);
             LayoutSignIn(panelRoot);
@@ -105,7 +104,6 @@ public static partial class GameScene
         });
     }
 
-    static partial void LayoutPlayer(GameObject panelRoot);
     static partial void LayoutBattle(GameObject panelRoot);
     static partial void LayoutTown(GameObject panelRoot);
     static partial void LayoutSignIn(GameObject panelRoot);

@@ -15,8 +15,9 @@ using SprotoType;
 /// town load (EServerMsgId.LC_LOAD_TOWN: the town from the data file), a pay order (1900: an order
 /// id and a payload it remembers), a receipt (1901: pushes PayProductNotify on 1903, code 0 for
 /// the receipt of an issued, unused payload of that product, else 2), a gift code (326: 0 for a
-/// code added by AddCdkey, once, else 1) and each other request
-/// that carries a session with an empty reply. Push sends a message to every connected client.
+/// code added by AddCdkey, once, else 1), the requests that each area answers in the files beside
+/// this one (GameServer.Player.cs, .Battle.cs, .Town.cs, .Activities.cs, .Social.cs), and each other
+/// request that carries a session with an empty reply. Push sends a message to every connected client.
 /// </summary>
 public partial class GameServer : IDisposable
 {
