@@ -123,8 +123,9 @@ public static partial class GameScene
         menu.NewValue = Child(badge, "NewValue").AddComponent<UILabel>();
         menu.TextureEvent = Child(m, "TextureEvent").AddComponent<UITexture>();
         menu.TextureEvent.gameObject.AddComponent<UIButton>();
+        // The light over the event picture plays out before the next bulletin shows.
         menu.Light = Child(m, "Light");
-        menu.Light.AddComponent<Animation>();
+        Clips(menu.Light, "EventOut");
         // The guild offer shows only when the menu suggests a guild.
         menu.guildJoinInvitation = Child(m, "GuildJoinInvitation").AddComponent<GuildJoinInvitation>();
         menu.guildJoinInvitation.gameObject.SetActive(false);
@@ -385,7 +386,8 @@ public static partial class GameScene
     // The class that serves a panel: a few serve it under another name (the harvest tips, the
     // friends' talk, the windows that ask yes or no); most are named after it (the guild info
     // panel's class is spelled GuildInfoConroller); a panel the game only opens and closes is a
-    // plain panel (the chat bar, shown under the menu, leaves the active panel alone).
+    // plain panel (the chat bar and the timing bars, shown under the menu, leave the active panel
+    // alone).
     private static Type ControllerOf(EUiPanel value)
     {
         switch (value)
@@ -410,7 +412,7 @@ public static partial class GameScene
         {
             return type;
         }
-        // The chat bar rides on the main menu, which opens it after taking the active place.
-        return value == EUiPanel.Chat ? typeof(GuiController) : typeof(PlainPanelController);
+        // The chat bar and the timing bars ride on the main menu, which opens them after taking the active place.
+        return value == EUiPanel.Chat || value == EUiPanel.Timing ? typeof(GuiController) : typeof(PlainPanelController);
     }
 }

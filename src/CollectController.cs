@@ -3,7 +3,8 @@ using UnityEngine;
 
 /// <summary>
 /// The collect buttons over the player's mines: one over each mine that holds output, showing
-/// how much; a click collects it into the stores.
+/// how much; a click collects it into the stores. It rides over the town under the main menu and
+/// leaves the active panel to it.
 /// </summary>
 public class CollectController : GuiController
 {
@@ -15,16 +16,6 @@ public class CollectController : GuiController
     public CollectController()
     {
         mUpdateTime = 1f;
-    }
-
-    public override void BeforeShow()
-    {
-        GameApp.GameGui.OpenedUI(gameObject);
-    }
-
-    public override void BeforeHidden()
-    {
-        GameApp.GameGui.ClosedUI(gameObject);
     }
 
     public override void PresentData(float elapsed)
