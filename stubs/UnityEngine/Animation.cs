@@ -1,4 +1,5 @@
 // Stand-in for UnityEngine's legacy Animation: plays the clips it was given; a clip ends after its length of game time.
+// An animation on an inactive object plays nothing.
 using System.Collections;
 using System.Collections.Generic;
 
@@ -89,6 +90,7 @@ namespace UnityEngine
                 Debug.LogWarning("The animation state " + animation + " could not be played because it couldn't be found!");
                 return false;
             }
+            if (!isActiveAndEnabled) return false;
             foreach (AnimationState other in mStates) other.mPlaying = false;
             mQueue.Clear();
             s.time = 0f;
@@ -110,6 +112,7 @@ namespace UnityEngine
                 Debug.LogWarning("The animation state " + animation + " could not be played because it couldn't be found!");
                 return null;
             }
+            if (!isActiveAndEnabled) return null;
             if (queue == QueueMode.PlayNow || !isPlaying)
             {
                 foreach (AnimationState other in mStates) other.mPlaying = false;
