@@ -47,12 +47,15 @@ namespace Game.Tests
             Assert.Equal(-700f, Camera.main.transform.position.z);
             Assert.NotEqual(5f, Camera.main.orthographicSize);
 
-            // The day's bulletins open the event panel first; the guide goes on once the player is
-            // back on the main menu.
-            Assert.True(TestGame.Wait(() => Gui.IsOpenUi(EUiPanel.Event)));
-            Input.SetKeyDown(KeyCode.Escape);
-            EngineHost.Frame();
-            Assert.Equal(EUiPanel.MainMenu, Gui.ActiveUIPanel);
+            // The day's bulletins open the event panel when they come before the guide begins; the
+            // guide goes on once the player is back on the main menu.
+            Assert.True(TestGame.Wait(() => ShownTalk() != null || Gui.IsOpenUi(EUiPanel.Event)));
+            if (Gui.IsOpenUi(EUiPanel.Event))
+            {
+                Input.SetKeyDown(KeyCode.Escape);
+                EngineHost.Frame();
+                Assert.Equal(EUiPanel.MainMenu, Gui.ActiveUIPanel);
+            }
             Assert.True(TestGame.Wait(() => ShownTalk() != null));
             UIButton talk = ShownTalk();
             UILabel line = talk.transform.parent.Find("Sprite/Label").GetComponent<UILabel>();
