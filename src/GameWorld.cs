@@ -258,10 +258,12 @@ public class GameWorld : KernelSystem
         mPlayerTown = town;
         GameApp.MagicBeanSystem.SetBuilding(town.MagicBeanBuilding);
         // The bean stands only in the player's own town: no other town (a battle's, a visit's)
-        // shows it, so it is nobody's target and takes no tap meant for the field.
+        // shows it, so it is nobody's target and takes no tap meant for the field. There it keeps
+        // the room it stands in, so no building is put or dragged over it.
         if (town.MagicBeanBuilding != null)
         {
             town.MagicBeanBuilding.CreateGameObject(town.mTownObject.transform);
+            town.MagicBeanBuilding.FillRoomId();
         }
         SetCurrentTown(town);
         GameApp.FormationSystem.Init(town, townInfo);

@@ -2,8 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// The magic bean plant: it comes with the town's layout but is none of the town's facilities (it
-/// takes no room and no part in battles). Only the player's own town puts it up, answering taps on
-/// the Bean layer; there MagicBeanSystem holds it and runs its hunts.
+/// takes no part in battles). Only the player's own town puts it up, in the room it stands in,
+/// answering taps on the Bean layer; there MagicBeanSystem holds it and runs its hunts.
 /// </summary>
 public class MagicBeanBuilding : Building
 {
