@@ -46,6 +46,7 @@ public enum EUiPanel
     GuildMembers,
     GuildOneButton,
     Hero,
+    HeroSummon,
     InputUserName,
     KakaoTalk,
     MagicBeansHavestTips,

@@ -27,6 +27,6 @@ public class HeroSystem : KernelSystem
         table["SummonKey_1"] = GameApp.ItemSystem.GetResource(ECurrencyType.SummonKey_1);
         table["SummonKey_2"] = GameApp.ItemSystem.GetResource(ECurrencyType.SummonKey_2);
         table["SummonKey_3"] = GameApp.ItemSystem.GetResource(ECurrencyType.SummonKey_3);
-        GameApp.GameGui.OpenUI(EUiPanel.GetHero, table);
+        GameApp.GameGui.OpenUI(EUiPanel.HeroSummon, table);
     }
 }

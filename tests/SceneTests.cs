@@ -23,6 +23,9 @@ namespace Game.Tests
         public void Dispose()
         {
             mGame.Dispose();
+            // The guide's saved step and its camera lock go back to a new process's.
+            typeof(LocalSaved).GetField("mInstance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            NGController.CanMoveCamera = true;
         }
 
         private static GameGui Gui { get { return GameApp.GameGui; } }
@@ -67,6 +70,53 @@ namespace Game.Tests
                 EngineHost.Frames(200);
             }
             Assert.NotEqual(said, line.text);
+            NoErrors();
+        }
+
+        [Fact]
+        public void GuidesHeroLessonGoesOnByTapsOnTheSummonWindows()
+        {
+            mGame.StartToTown();
+            NGController guide = GameApp.msInstance.GetNGController();
+            Transform panels = GameObject.Find("UI Root").transform.Find("UIPanel");
+            Func<string, UIButton> button = path => panels.Find(path).GetComponent<UIButton>();
+            // The palace-2 town's guide begins at its hero lesson, told by the talk boxes, then
+            // points at each tap: the menu's hero button, a summon, its key, its rewards, the got
+            // hero, back, and the summon window's close.
+            string[] taps =
+            {
+                "MainMenu/BottomLeft/Container_BL/ButtonHero", "HeroSummon/Window/Summon3",
+                "HeroSummon/Summon/Window/Button/ButtonKey", "HeroSummon/Summon/Window/Rewards/ButtonGet",
+                "GetHero/Window/Button/ButtonGet", "HeroSummon/Summon/Window/Sprite/Anchor/ButtonBack",
+                "HeroSummon/Window/TopRight/ButtonClose"
+            };
+            int saved = -1;
+            foreach (string tap in taps)
+            {
+                UIButton target = button(tap);
+                Assert.True(TestGame.Wait(() =>
+                {
+                    if (Gui.IsOpenUi(EUiPanel.Event))
+                    {
+                        Input.SetKeyDown(KeyCode.Escape);
+                    }
+                    if (target.onClick.Any(d => d.target == guide))
+                    {
+                        return true;
+                    }
+                    ShownTalk()?.Click();
+                    return false;
+                }), tap);
+                saved = saved < 0 ? LocalSaved.Instance.NG : saved;
+                Assert.True(target.Click(), tap);
+                EngineHost.Frames(5);
+            }
+            // The lesson is over and saved: the player is back on the menu, and the guide goes on
+            // to station the hero on its throne.
+            Assert.True(TestGame.Wait(() => LocalSaved.Instance.NG > saved));
+            Assert.False(Gui.IsOpenUi(EUiPanel.HeroSummon));
+            Assert.False(Gui.IsOpenUi(EUiPanel.GetHero));
+            Assert.Equal(EUiPanel.MainMenu, Gui.ActiveUIPanel);
             NoErrors();
         }
 
