@@ -81,7 +81,7 @@ public class Facility
     /// </summary>
     public virtual GameObject CreateGameObject(Transform parent)
     {
-        mGameObject = new GameObject(mFacilityTemplate.Face + "_" + mFacilityId);
+        mGameObject = new GameObject(mFacilityTemplate.Model + "(Clone)");
         if (parent != null)
         {
             mGameObject.transform.parent = parent;

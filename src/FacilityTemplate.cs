@@ -31,10 +31,11 @@ public class FacilityTemplate : IConfigTemplate
 	private int mAttackID;
 	private float mHealth;
 	private float mDamage;
+	private string mModel;
 	private FacilityTemplate()
 	{
 	}
-	private FacilityTemplate(int TemplateID, string Name1, string Name2, string Face, int Type, int Level, int Case, int PalaceLevel, int Tile, bool _PlacementCeiling, bool _PlacementWall, bool _PlacementFloor, bool _CanBeSeen, int CapacityGold, int CapacityMeat, int ProductType, int Product, float Range, float CloseRange, int AttackID, float Health, float Damage){
+	private FacilityTemplate(int TemplateID, string Name1, string Name2, string Face, int Type, int Level, int Case, int PalaceLevel, int Tile, bool _PlacementCeiling, bool _PlacementWall, bool _PlacementFloor, bool _CanBeSeen, int CapacityGold, int CapacityMeat, int ProductType, int Product, float Range, float CloseRange, int AttackID, float Health, float Damage, string Model){
 		mTemplateID=TemplateID;
 		mName.Add(Name1);
 		mName.Add(Name2);
@@ -57,6 +58,7 @@ public class FacilityTemplate : IConfigTemplate
 		mAttackID=AttackID;
 		mHealth=Health;
 		mDamage=Damage;
+		mModel=Model;
 	}
 	public int TemplateID{
 		get{
@@ -163,6 +165,12 @@ public class FacilityTemplate : IConfigTemplate
 			return mDamage;
 		}
 	}
+	/// <summary>The prefab a building is made from; its object is named as the prefab's clone.</summary>
+	public string Model{
+		get{
+			return mModel;
+		}
+	}
 	public static FacilityTemplate GetTemplate(int TemplateID){
 		FacilityTemplate ret = null;
 		msTemplates.TryGetValue(TemplateID, out ret);
@@ -198,7 +206,8 @@ public class FacilityTemplate : IConfigTemplate
 			int AttackID=int.Parse(row[19]);
 			float Health=IConfigTemplate.ToFloat(row[20]);
 			float Damage=IConfigTemplate.ToFloat(row[21]);
-			FacilityTemplate newTemlate = new FacilityTemplate(TemplateID, Name1, Name2, Face, Type, Level, Case, PalaceLevel, Tile, _PlacementCeiling, _PlacementWall, _PlacementFloor, _CanBeSeen, CapacityGold, CapacityMeat, ProductType, Product, Range, CloseRange, AttackID, Health, Damage);
+			string Model=row[22];
+			FacilityTemplate newTemlate = new FacilityTemplate(TemplateID, Name1, Name2, Face, Type, Level, Case, PalaceLevel, Tile, _PlacementCeiling, _PlacementWall, _PlacementFloor, _CanBeSeen, CapacityGold, CapacityMeat, ProductType, Product, Range, CloseRange, AttackID, Health, Damage, Model);
 			// Add throws if two rows share a TemplateID.
 			msTemplates.Add(TemplateID, newTemlate);
 			// Levels of one building type; Add throws if two rows share a Type and Level.

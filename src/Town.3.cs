@@ -435,11 +435,18 @@ public partial class Town
             }
         }
         LoadTechs(townInfo.profile_ext);
-        // The objects: one per facility under the town's root object.
+        // The objects: one per facility under the town's root object, which rides on the GameApp
+        // object; staircases carry their index after the prefab's name.
         mTownObject = new GameObject("Town");
+        mTownObject.transform.parent = GameApp.msInstance.transform;
+        int staircases = 0;
         foreach (Facility facility in loaded)
         {
             GameObject go = facility.CreateGameObject(mTownObject.transform);
+            if (facility.FacilityTemplate.BuildType == EBuildingType.Staircase)
+            {
+                go.name += staircases++;
+            }
             if (Playback != null)
             {
                 Playback(facility.FacilityId, go);

@@ -117,6 +117,9 @@ namespace Game.Tests
             Assert.False(Gui.IsOpenUi(EUiPanel.HeroSummon));
             Assert.False(Gui.IsOpenUi(EUiPanel.GetHero));
             Assert.Equal(EUiPanel.MainMenu, Gui.ActiveUIPanel);
+            // The lesson locked the town's buildings, found under the GameApp object as their prefabs' clones.
+            Assert.False(GameObject.Find("GameApp/Town/Palace1(Clone)").GetComponent<BoxCollider>().enabled);
+            Assert.False(GameObject.Find("GameApp/Town/Staircase1(Clone)1").GetComponent<BoxCollider>().enabled);
             NoErrors();
         }
 
