@@ -10,7 +10,7 @@ public static partial class GameScene
     static partial void LayoutSignIn(GameObject panelRoot)
     {
         // 7-day: one slot a day; the countdown sits in its own box, which hides once all are claimed.
-        DailyCheckIn7Controller sign7 = panelRoot.transform.Find("DailyCheckIn7").GetComponent<DailyCheckIn7Controller>();
+        DailyCheckIn7Controller sign7 = Panel<DailyCheckIn7Controller>(panelRoot, EUiPanel.DailyCheckIn7);
         sign7.Sign7InfoList = new System.Collections.Generic.List<Sign7Info>();
         for (int day = 1; day <= SignSystem.Sign7Days; day++)
         {
@@ -26,13 +26,13 @@ public static partial class GameScene
         }
 
         // 30-day: the row template stays hidden in the table its copies fill.
-        DailyCheckInController sign30 = panelRoot.transform.Find("DailyCheckIn").GetComponent<DailyCheckInController>();
+        DailyCheckInController sign30 = Panel<DailyCheckInController>(panelRoot, EUiPanel.DailyCheckIn);
         sign30.TableAward = Child(sign30.gameObject, "TableAward").AddComponent<UITable>();
         sign30.GuildRewardTemplate = Child(sign30.TableAward.gameObject, "DailyRewardInfo").AddComponent<DailyRewardInfo>();
         sign30.GuildRewardTemplate.gameObject.SetActive(false);
 
         // Month cards: one row a card of MonthCardTemplate (cards 1 and 2).
-        MonthCardsController cards = panelRoot.transform.Find("MonthCards").GetComponent<MonthCardsController>();
+        MonthCardsController cards = Panel<MonthCardsController>(panelRoot, EUiPanel.MonthCards);
         for (int card = 1; card <= 2; card++)
         {
             GameObject row = Child(cards.gameObject, "Card" + card);
@@ -51,7 +51,7 @@ public static partial class GameScene
         }
 
         // Chat: the bar the guide shows from palace 2 holds the list, the input and its buttons.
-        ChatController chat = panelRoot.transform.Find("Chat").GetComponent<ChatController>();
+        ChatController chat = Panel<ChatController>(panelRoot, EUiPanel.Chat);
         GameObject bar = ChildAt(chat.gameObject, "Anchor/Background/Bar");
         chat.TableMessage = Child(bar, "Table").AddComponent<UITable>();
         chat.IconModel = Child(chat.TableMessage.gameObject, "ChatIcon").AddComponent<ChatIcon>();

@@ -8,7 +8,7 @@ public static partial class GameScene
 {
     static partial void LayoutSocial(GameObject panelRoot)
     {
-        MailController mail = panelRoot.transform.Find(EUiPanel.Mail.ToString()).GetComponent<MailController>();
+        MailController mail = Panel<MailController>(panelRoot, EUiPanel.Mail);
         mail.TableMail = Child(mail.gameObject, "TableMail").AddComponent<UITable>();
         mail.MailModel = Child(mail.TableMail.gameObject, "MailModel").AddComponent<FriendWarLog>();
         mail.MailModel.Star = new[] { Child(mail.MailModel.gameObject, "Star1"), Child(mail.MailModel.gameObject, "Star2"), Child(mail.MailModel.gameObject, "Star3") };

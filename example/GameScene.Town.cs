@@ -2,13 +2,13 @@ using UnityEngine;
 
 /// <summary>
 /// The parts of the town's panels: the build window with its tabs and grids, the placement's OK
-/// and No, the chosen building's menu, the collect button over the mines, and the bean's harvest.
+/// and No, the chosen building's menu, and the collect button over the mines.
 /// </summary>
 public static partial class GameScene
 {
     static partial void LayoutTown(GameObject panelRoot)
     {
-        BuildController build = panelRoot.transform.Find("Build").GetComponent<BuildController>();
+        BuildController build = Panel<BuildController>(panelRoot, EUiPanel.Build);
         GameObject anchorLeft = Child(build.gameObject, "AnchorLeft");
         string[] tabs = { "1_Treasure", "2_Theme", "3_Building", "4_Defenses", "5_AP&Shield" };
         build.Toggles = new UIToggle[tabs.Length];
@@ -29,45 +29,20 @@ public static partial class GameScene
         Child(build.Item, "SpriteFace").AddComponent<UISprite>();
         build.Item.SetActive(false);
 
-        BuildOKorNoController okOrNo = panelRoot.transform.Find("BuildOKorNo").GetComponent<BuildOKorNoController>();
+        BuildOKorNoController okOrNo = Panel<BuildOKorNoController>(panelRoot, EUiPanel.BuildOKorNo);
         okOrNo.ButtonOK = Child(okOrNo.gameObject, "ButtonOK").AddComponent<UIButton>();
         okOrNo.ButtonNo = Child(okOrNo.gameObject, "ButtonNo").AddComponent<UIButton>();
 
-        BuildFunctionController function = panelRoot.transform.Find("BuildFunction").GetComponent<BuildFunctionController>();
+        BuildFunctionController function = Panel<BuildFunctionController>(panelRoot, EUiPanel.BuildFunction);
         function.LabelName = Child(function.gameObject, "LabelName").AddComponent<UILabel>();
         function.LabelLevel = Child(function.gameObject, "LabelLevel").AddComponent<UILabel>();
         function.ButtonUpgrade = Child(Child(function.gameObject, "Table"), "ButtonUpgrade").AddComponent<UIButton>();
 
-        CollectController collect = panelRoot.transform.Find("Collect").GetComponent<CollectController>();
+        CollectController collect = Panel<CollectController>(panelRoot, EUiPanel.Collect);
         collect.Item = Child(collect.gameObject, "Item");
         collect.Item.AddComponent<UIButton>();
         collect.Item.AddComponent<FollowTarget>();
         Child(collect.Item, "LabelValue").AddComponent<UILabel>();
         collect.Item.SetActive(false);
-
-        // The magic bean's harvest, where the scene does not hold it yet: three reward slots, each a
-        // hero, an item, its quality, face and count.
-        if (panelRoot.transform.Find(EUiPanel.MagicBeansHavestTips.ToString()) == null)
-        {
-            GameObject tips = Child(panelRoot, EUiPanel.MagicBeansHavestTips.ToString());
-            tips.SetActive(false);
-            MagicBeanHarvestController bean = tips.AddComponent<MagicBeanHarvestController>();
-            bean.Rewards = new Transform[3];
-            bean.RewardHeros = new UISprite[3];
-            bean.RewardItems = new UISprite[3];
-            bean.RewardPlusQuality = new UISprite[3];
-            bean.RewardPlusFace = new UISprite[3];
-            bean.RewardValue = new UILabel[3];
-            for (int i = 0; i < 3; i++)
-            {
-                GameObject slot = Child(tips, "Reward" + i);
-                bean.Rewards[i] = slot.transform;
-                bean.RewardHeros[i] = Child(slot, "Hero").AddComponent<UISprite>();
-                bean.RewardItems[i] = Child(slot, "Item").AddComponent<UISprite>();
-                bean.RewardPlusQuality[i] = Child(slot, "Quality").AddComponent<UISprite>();
-                bean.RewardPlusFace[i] = Child(slot, "Face").AddComponent<UISprite>();
-                bean.RewardValue[i] = Child(slot, "Value").AddComponent<UILabel>();
-            }
-        }
     }
 }
