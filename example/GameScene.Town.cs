@@ -2,7 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// The parts of the town's panels: the build window with its tabs and grids, the placement's OK
-/// and No, the chosen building's menu, and the collect button over the mines.
+/// and No, the chosen building's menu, the battle-prepare window's hero throne view, and the
+/// collect button over the mines.
 /// </summary>
 public static partial class GameScene
 {
@@ -36,7 +37,51 @@ public static partial class GameScene
         BuildFunctionController function = Panel<BuildFunctionController>(panelRoot, EUiPanel.BuildFunction);
         function.LabelName = Child(function.gameObject, "LabelName").AddComponent<UILabel>();
         function.LabelLevel = Child(function.gameObject, "LabelLevel").AddComponent<UILabel>();
-        function.ButtonUpgrade = Child(Child(function.gameObject, "Table"), "ButtonUpgrade").AddComponent<UIButton>();
+        function.ButtonUpgrade = Button(function.gameObject, "Table/_05Upgrade");
+        function.ButtonHero = Button(function.gameObject, "Table/_51Hero");
+        function.ButtonStationHero = Button(function.gameObject, "Table/_52StationHero");
+        foreach (string name in new[] { "_01Info", "_54ChangHero", "_91BoostCount" })
+        {
+            Button(function.gameObject, "Table/" + name);
+        }
+
+        // The battle-prepare window's hero throne view: the fielded hero, and a grid for each
+        // hero stage whose model row the throne copies for every hero.
+        BattlePrepareController prepare = Panel<BattlePrepareController>(panelRoot, EUiPanel.BattlePrepare);
+        Button(prepare.gameObject, "Black");
+        prepare.ButtonClose = Button(prepare.gameObject, "Window/ButtonClose");
+        foreach (string path in new[] { "Window/ButtonNext", "Window/ButtonPrevious", "Window/TableToggle/Toggle-1-Base", "Window/TableToggle/Toggle-2-Train_1", "Window/TableToggle/Toggle-5-HeroThrone_1" })
+        {
+            Button(prepare.gameObject, path);
+        }
+        HeroThroneController throne = prepare.HeroThrone = Nested(prepare.gameObject, "Window/HeroThrone").AddComponent<HeroThroneController>();
+        throne.ButtonSummon = Button(throne.gameObject, "ButtonHire");
+        throne.ButtonSkillList = Button(throne.gameObject, "SkillList");
+        Button(throne.gameObject, "ButtonHelp");
+        throne.Toggle1 = Button(throne.gameObject, "Toggle1").gameObject.AddComponent<UIToggle>();
+        throne.Toggle2 = Button(throne.gameObject, "Toggle2").gameObject.AddComponent<UIToggle>();
+        throne.Toggle3 = Button(throne.gameObject, "Toggle3").gameObject.AddComponent<UIToggle>();
+        throne.LabelHeroPieceNumber = Child(throne.gameObject, "LabelHeroPiece").AddComponent<UILabel>();
+        throne.HeroNumberLabel = Child(throne.gameObject, "LabelHeroNumber").AddComponent<UILabel>();
+        throne.ObjNoHero = Child(throne.gameObject, "NoHero");
+        throne.StationHeroIcon = HeroIcon(Child(throne.gameObject, "StationHero"));
+        throne.ButtonBlood = Button(throne.gameObject, "ButtonBlood");
+        throne.LabelBloodNumber = Child(throne.ButtonBlood.gameObject, "Label").AddComponent<UILabel>();
+        throne.ButtonHealth = Button(throne.gameObject, "ButtonHealth");
+        throne.LabelHealthCostCrystal = Child(throne.ButtonHealth.gameObject, "Label").AddComponent<UILabel>();
+        HeroThroneIcon[] models = new HeroThroneIcon[3];
+        UIGrid[] grids = new UIGrid[3];
+        for (int i = 0; i < 3; i++)
+        {
+            grids[i] = Nested(throne.gameObject, "Hero" + (i + 1) + "/ScrollView/GridHero").AddComponent<UIGrid>();
+            models[i] = HeroIcon(Child(grids[i].gameObject, "Hero"));
+        }
+        throne.GridBloodHeroes = grids[0];
+        throne.GridAttackHeroes = grids[1];
+        throne.GridSupportHeroes = grids[2];
+        throne.HeroIconBloodModel = models[0];
+        throne.HeroIconAttackModel = models[1];
+        throne.HeroIconSupportModel = models[2];
 
         CollectController collect = Panel<CollectController>(panelRoot, EUiPanel.Collect);
         collect.Item = Child(collect.gameObject, "Item");
@@ -44,5 +89,28 @@ public static partial class GameScene
         collect.Item.AddComponent<FollowTarget>();
         Child(collect.Item, "LabelValue").AddComponent<UILabel>();
         collect.Item.SetActive(false);
+    }
+
+    // A hero's icon: its face, level and stars, the lock over a hero not owned, the mark of the
+    // fielded one; its face tap (Command) shows Station for an owned hero, Unlock for another.
+    private static HeroThroneIcon HeroIcon(GameObject go)
+    {
+        HeroThroneIcon icon = go.AddComponent<HeroThroneIcon>();
+        icon.SpriteFace = Child(go, "Face").AddComponent<UISprite>();
+        icon.LabelLevel = Child(go, "Info").AddComponent<UILabel>();
+        Child(go, "HeroType").AddComponent<UISprite>();
+        icon.Stars = new UISprite[3];
+        for (int i = 0; i < icon.Stars.Length; i++)
+        {
+            icon.Stars[i] = Child(go, "Star" + (i + 1)).AddComponent<UISprite>();
+        }
+        icon.ObjUnowned = Button(go, "ButtonLocked").gameObject;
+        icon.ObjStation = Child(go, "Station");
+        icon.ButtonIcon = Button(go, "ButtonCommand");
+        icon.ButtonStation = Button(go, "ButtonStation");
+        Child(icon.ButtonStation.gameObject, "BoxCollider");
+        icon.ButtonRecruit = Button(go, "ButtonUnlouck");
+        Button(go, "ButtonAddStar");
+        return icon;
     }
 }

@@ -1,19 +1,29 @@
 /// <summary>
 /// The menu of the chosen building: its name and level, and its upgrade, which takes a free
-/// worker hut and is refused at the palace's level cap; for the magic bean, its harvest.
+/// worker hut and is refused at the palace's level cap; for the magic bean, its harvest; for the
+/// player's hero throne, its heroes to field one, and the hero fielded on it.
 /// </summary>
 public class BuildFunctionController : GuiController
 {
     public UILabel LabelName;
     public UILabel LabelLevel;
     public UIButton ButtonUpgrade;
+    public UIButton ButtonHero;
+    public UIButton ButtonStationHero;
 
     public override void BeforeShow()
     {
         GameApp.GameGui.OpenedUI(gameObject);
         ButtonUpgrade.onClick.Clear();
         ButtonUpgrade.onClick.Add(new EventDelegate(OnClickUpgrade));
+        ButtonHero.onClick.Clear();
+        ButtonHero.onClick.Add(new EventDelegate(OnClickHero));
+        ButtonStationHero.onClick.Clear();
+        ButtonStationHero.onClick.Add(new EventDelegate(OnClickStationHero));
         Facility facility = GameApp.GameGui.ChoisedFacility;
+        HeroThrone throne = facility as HeroThrone;
+        ButtonStationHero.gameObject.SetActive(throne != null && throne.mTown == GameApp.GameWorld.PlayerTown);
+        ButtonHero.gameObject.SetActive(ButtonStationHero.gameObject.activeSelf && throne.mStationHero != null);
         if (facility != null)
         {
             LabelName.text = Localization.Get(facility.FacilityTemplate.Names[1]);
@@ -46,5 +56,19 @@ public class BuildFunctionController : GuiController
             return;
         }
         GameApp.GameGui.OnSaveFacilityNewLocation();
+    }
+
+    // The throne's heroes, in the battle-prepare window's throne view.
+    private void OnClickStationHero()
+    {
+        GameApp.GameWorld.OpenBattlePrepare(EBattlePrepareType.HeroThrone, 0);
+    }
+
+    // The hero fielded on the throne, in the hero panel.
+    private void OnClickHero()
+    {
+        XTable attrParam = new XTable();
+        attrParam["Hidden"] = 1;
+        GameApp.GameGui.OpenUI(EUiPanel.Hero, attrParam, ((HeroThrone)GameApp.GameGui.ChoisedFacility).mStationHero);
     }
 }

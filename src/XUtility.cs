@@ -6,7 +6,7 @@ using UnityEngine;
 public static class XUtility
 {
     /// <summary>
-    /// Finds the first descendant of parent named name, depth first, inactive ones included
+    /// Finds the first descendant of parent named name, the direct children first, inactive ones included
     /// (panels start inactive). Returns null when parent is null or nothing matches.
     /// </summary>
     public static GameObject FindGameObjectInChildrenRecursively(GameObject parent, string name)
@@ -16,16 +16,19 @@ public static class XUtility
             return null;
         }
 
+        // The direct children come first, so a panel is found before a part of another panel that
+        // bears its name.
         Transform transform = parent.transform;
         for (int i = 0; i < transform.childCount; i++)
         {
-            Transform child = transform.GetChild(i);
-            if (child.name == name)
+            if (transform.GetChild(i).name == name)
             {
-                return child.gameObject;
+                return transform.GetChild(i).gameObject;
             }
-
-            GameObject found = FindGameObjectInChildrenRecursively(child.gameObject, name);
+        }
+        for (int i = 0; i < transform.childCount; i++)
+        {
+            GameObject found = FindGameObjectInChildrenRecursively(transform.GetChild(i).gameObject, name);
             if (found != null)
             {
                 return found;

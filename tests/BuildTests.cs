@@ -305,6 +305,52 @@ namespace Game.Tests
             Assert.Empty(EngineHost.Exceptions);
         }
 
+        // The town's hero throne, tapped: its menu lists the town's heroes, an owned one is fielded
+        // from its icon, and the menu then shows the fielded hero.
+        [Fact]
+        public void TappedThroneListsTheHeroesAndFieldsAnOwnedOne()
+        {
+            using var game = new TestGame();
+            game.Server.SetHandler((int)EServerMsgId.LC_LOAD_TOWN, (b, o) =>
+            {
+                SprotoType.town.Town t = game.Server.BuildTown();
+                t.training.troops.Add(new SprotoType.common.Troop { troop_type = (int)EHeroType.Duke, count = 1 });
+                return new SprotoType.LoadTown.response { town = t };
+            });
+            Town town = game.StartToTown();
+            EngineHost.Frames(2);
+            HeroThrone throne = town.Facilities.Values.OfType<HeroThrone>().Single();
+            Tap(throne);
+            BuildFunctionController function = Panel<BuildFunctionController>(EUiPanel.BuildFunction);
+            Assert.False(function.ButtonHero.gameObject.activeSelf);
+            function.ButtonStationHero.Click();
+            EngineHost.Frame();
+            BattlePrepareController prepare = Panel<BattlePrepareController>(EUiPanel.BattlePrepare);
+            HeroThroneController view = prepare.HeroThrone;
+            Assert.True(prepare.IsOpen && view.gameObject.activeSelf);
+            Assert.Equal("1/6", view.HeroNumberLabel.text);
+            Assert.True(view.ObjNoHero.activeSelf);
+            HeroThroneIcon duke = view.GridAttackHeroes.transform.Find("Hero(Clone)2101").GetComponent<HeroThroneIcon>();
+            HeroThroneIcon mk2 = view.GridAttackHeroes.transform.Find("Hero(Clone)2103").GetComponent<HeroThroneIcon>();
+            Assert.Equal(new[] { false, true }, new[] { duke.ObjUnowned.activeSelf, mk2.ObjUnowned.activeSelf });
+
+            mk2.ButtonIcon.Click();
+            Assert.Equal(new[] { false, true }, new[] { mk2.ButtonStation.gameObject.activeSelf, mk2.ButtonRecruit.gameObject.activeSelf });
+            duke.ButtonIcon.Click();
+            duke.ButtonStation.Click();
+            Assert.Same(town.Heroes[EHeroType.Duke], throne.mStationHero);
+            Assert.Equal("Duke", view.StationHeroIcon.SpriteFace.spriteName);
+            Assert.False(view.ObjNoHero.activeSelf);
+            Assert.True(function.ButtonHero.gameObject.activeSelf);
+
+            prepare.ButtonClose.Click();
+            Assert.False(prepare.IsOpen);
+            function.ButtonHero.Click();
+            Assert.True(Gui.IsOpenUi(EUiPanel.Hero));
+            Assert.Same(throne.mStationHero, Gui.GetUI(EUiPanel.Hero).ParamS);
+            Assert.Empty(EngineHost.Exceptions);
+        }
+
         [Fact]
         public void WorldBossTownKeepsEveryBuildingAtALevelItsDataHolds()
         {

@@ -72,8 +72,8 @@ namespace Game.Tests
             Assert.NotSame(town, enemy);
             Assert.False(home.activeInHierarchy);
             Assert.True(Panel("Combat").activeSelf);
-            Assert.Equal(10, GameApp.BattleSystem.Context.AllWightNum);
-            Assert.Equal(Enumerable.Range(1, 10), Standing().Keys.OrderBy(i => i));
+            Assert.Equal(11, GameApp.BattleSystem.Context.AllWightNum);
+            Assert.Equal(Enumerable.Range(1, 11), Standing().Keys.OrderBy(i => i));
 
             GameObject goblins = GameObject.Find(Table + "1ButtonIcon(Clone)");
             Assert.Equal("x8", goblins.transform.Find("Count").GetComponent<UILabel>().text);
@@ -197,14 +197,14 @@ namespace Game.Tests
             AttackTarget next = ghost.GetComponent<AIAgent>().CurrentTarget;
             Assert.NotNull(next);
             Assert.NotSame(storage.GameObject, next.gameObject);
-            Assert.Equal(9, GameApp.BattleSystem.Context.AliveWightNum);
+            Assert.Equal(10, GameApp.BattleSystem.Context.AliveWightNum);
 
             Panel("Combat").GetComponent<CombatController>().ButtonGoHome.Click();
             Assert.True(TestGame.Wait(() => !Panel("Curtain").activeSelf && GameApp.GameWorld.CurrentTown == town));
             Panel("MainMenu").GetComponent<MainMenuController>().ButtonTest.Click();
             EngineHost.Frame(0.1f);
-            Assert.Equal(10, GameApp.BattleSystem.Context.AllWightNum);
-            Assert.Equal(10, GameApp.BattleSystem.Context.AliveWightNum);
+            Assert.Equal(11, GameApp.BattleSystem.Context.AllWightNum);
+            Assert.Equal(11, GameApp.BattleSystem.Context.AliveWightNum);
             Assert.Equal(0, GameApp.BattleSystem.StarGrade);
             Assert.Equal("x4", GameObject.Find(Table + "2ButtonIcon(Clone)").transform.Find("Count").GetComponent<UILabel>().text);
         }

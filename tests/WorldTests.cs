@@ -374,29 +374,6 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void HeroThroneShowsItsFieldedHeroAndEveryHero()
-        {
-            StartWithTown(TownMessage());
-            Town town = GameApp.GameWorld.LoadPlayerTown(TownMessage(B(266, 1, 5, 1)));
-            HeroThrone throne = Assert.IsType<HeroThrone>(town.GetFacilityByID(266));
-            throne.mStationHero = town.AddHero(MonsterTemplate.GetTemplate(1011));
-            town.AddResources(ECurrencyType.HeroPiece, 7, false);
-            HeroThroneController controller = Make<HeroThroneController>();
-
-            controller.Open(throne);
-
-            Assert.Equal("1/6", controller.HeroNumberLabel.text);
-            Assert.Equal("7", controller.LabelHeroPieceNumber.text);
-            Assert.True(controller.StationHeroIcon.gameObject.activeSelf);
-            Assert.False(controller.ObjNoHero.activeSelf);
-            Assert.Equal("Duke", controller.StationHeroIcon.SpriteFace.spriteName);
-            Assert.Same(throne, town.GetHeroSationThrone(throne.mStationHero));
-            string[] icons = controller.GetComponentsInChildren<HeroThroneIcon>(true).Where(i => i.gameObject.activeSelf && i != controller.StationHeroIcon).Select(i => i.SpriteFace.spriteName).OrderBy(n => n, StringComparer.Ordinal).ToArray();
-            Assert.Equal(new[] { "Captain", "Duke", "Lava", "MK2", "Medusa", "Teddy" }, icons);
-            Assert.Empty(EngineHost.Exceptions);
-        }
-
-        [Fact]
         public void NpcToolIconShowsItsTroopsOrACross()
         {
             StartWithTown(TownMessage());
