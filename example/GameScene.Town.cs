@@ -45,6 +45,9 @@ public static partial class GameScene
             Button(function.gameObject, "Table/" + name);
         }
 
+        // The building info's grey "now" button, which the guide's throne lesson locks.
+        Button(panelRoot.transform.Find(EUiPanel.BuildingInfo.ToString()).gameObject, "Window/Button/ButtonNowGray/Background");
+
         // The battle-prepare window's hero throne view: the fielded hero, and a grid for each
         // hero stage whose model row the throne copies for every hero.
         BattlePrepareController prepare = Panel<BattlePrepareController>(panelRoot, EUiPanel.BattlePrepare);

@@ -328,7 +328,7 @@ namespace Game.Tests
             BattlePrepareController prepare = Panel<BattlePrepareController>(EUiPanel.BattlePrepare);
             HeroThroneController view = prepare.HeroThrone;
             Assert.True(prepare.IsOpen && view.gameObject.activeSelf);
-            Assert.Equal("1/6", view.HeroNumberLabel.text);
+            Assert.Equal("1/9", view.HeroNumberLabel.text);
             Assert.True(view.ObjNoHero.activeSelf);
             HeroThroneIcon duke = view.GridAttackHeroes.transform.Find("Hero(Clone)2101").GetComponent<HeroThroneIcon>();
             HeroThroneIcon mk2 = view.GridAttackHeroes.transform.Find("Hero(Clone)2103").GetComponent<HeroThroneIcon>();

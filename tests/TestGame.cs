@@ -21,6 +21,8 @@ namespace Game.Tests
             Dir = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(Dir);
             Environment.SetEnvironmentVariable("GAME_PERSISTENT_PATH", Dir);
+            // A new install: the save the game keeps in memory starts empty, as in a new process.
+            typeof(LocalSaved).GetField("mInstance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
             Server = new GameServer(0, null, Path.Combine(Dir, "server.state.json"));
             Server.Start();
             string list = Path.Combine(Dir, "ServerList.json");
