@@ -26,10 +26,23 @@ namespace Game.Tests
             FormationController formation = Panel<FormationController>(EUiPanel.Formation);
             Assert.True(formation.IsOpen);
             EngineHost.Frame();
+            // The first formation is in use; the second waits for its unlock.
+            Assert.Equal(new[] { true, false }, formation.FormationIcons.Take(2).Select(i => i.ObjUsed.activeSelf));
+            Assert.Equal(new[] { false, true }, formation.FormationIcons.Take(2).Select(i => i.LocalizeUnlockTips.gameObject.activeSelf));
+            Assert.Equal("Formation_Condition", formation.FormationIcons[1].LocalizeUnlockTips.key);
 
             formation.ButtonSave.Click();
             Assert.True(TestGame.Wait(() => game.Count(701) == 1));
             Assert.Equal(town.Facilities.Count, GameApp.FormationSystem.GetFormation(0).Count);
+
+            // Buildings taken off the grid wait in the stock, one icon a kind and level; a
+            // staircase shows no level.
+            formation.Remove(town.Barracks[0]);
+            formation.Remove(town.Facilities.Values.First(f => f.FacilityTemplate.FacilityCase == EFacilityCase.Stair));
+            FormationBuildingIcon barracks = formation.BuildingIcons.Single(i => i.SpriteIcon.spriteName == "Barracks");
+            FormationBuildingIcon stairs = formation.BuildingIcons.Single(i => i.SpriteIcon.spriteName == "Staircase");
+            Assert.Equal(new object[] { "1", "1", true }, new object[] { barracks.LabelNumber.text, barracks.LabelLevel.text, barracks.LabelLevel.gameObject.activeSelf });
+            Assert.Equal(new object[] { "1", false }, new object[] { stairs.LabelNumber.text, stairs.LabelLevel.gameObject.activeSelf });
             Assert.Empty(EngineHost.Exceptions);
         }
 
@@ -44,7 +57,9 @@ namespace Game.Tests
             NpcToolController tools = Panel<NpcToolController>(EUiPanel.NpcTool);
             Assert.True(tools.IsOpen);
             EngineHost.Frame();
-            Assert.Equal(new[] { "Goblin 8", "Ghost 4" }, tools.Icons.Where(i => !i.mIsTemporary).Select(i => i.mMonster.mTemplate.MonsterType + " " + i.Number.text));
+            Assert.Equal(new[] { "Goblin 8", "Ghost 4" }, tools.Icons.Where(i => !i.mIsTemporary).Select(i => i.Face.spriteName + " " + i.Number.text));
+            // The last place is the empty one for a temporary tool: a cross and no count.
+            Assert.Equal(new[] { "but_x", "" }, new[] { tools.Icons.Last().Face.spriteName, tools.Icons.Last().Number.text });
             Assert.Empty(EngineHost.Exceptions);
         }
     }

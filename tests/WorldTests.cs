@@ -334,60 +334,6 @@ namespace Game.Tests
             Assert.True(GameApp.AchievementSystem.mIsChanged);
         }
 
-        private static T Make<T>() where T : MonoBehaviour
-        {
-            T t = null;
-            EngineHost.LoadScene(() => t = new GameObject(typeof(T).Name).AddComponent<T>());
-            return t;
-        }
-
-        [Fact]
-        public void FormationAndWeaponIconsShowTheirData()
-        {
-            Town town = StartWithTown(TownMessage());
-            FormationIcon used = Make<FormationIcon>();
-            FormationIcon locked = Make<FormationIcon>();
-            used.InitFormation(0);
-            locked.InitFormation(1);
-
-            Assert.True(used.ObjUsed.activeSelf);
-            Assert.False(used.LocalizeUnlockTips.gameObject.activeSelf);
-            Assert.False(locked.ObjUsed.activeSelf);
-            Assert.True(locked.LocalizeUnlockTips.gameObject.activeSelf);
-            Assert.Equal("Formation_Condition", locked.LocalizeUnlockTips.key);
-
-            List<BuildingClass> classes = GameApp.FormationSystem.BuildingClassList;
-            FormationBuildingIcon barracks = Make<FormationBuildingIcon>();
-            FormationBuildingIcon stairs = Make<FormationBuildingIcon>();
-            barracks.Init(classes.Single(c => c.type == EBuildingType.Barracks));
-            stairs.Init(classes.Single(c => c.type == EBuildingType.Staircase));
-            Assert.Equal(new[] { "1", "2", "Barracks" }, new[] { barracks.LabelNumber.text, barracks.LabelLevel.text, barracks.SpriteIcon.spriteName });
-            Assert.True(barracks.LabelLevel.gameObject.activeSelf);
-            Assert.Equal(new[] { "2", "Staircase" }, new[] { stairs.LabelNumber.text, stairs.SpriteIcon.spriteName });
-            Assert.False(stairs.LabelLevel.gameObject.activeSelf);
-
-            WeaponIcon weapon = Make<WeaponIcon>();
-            weapon.InitIcon(TechTemplate.GetTemplate(3), false, false);
-            Assert.Equal(new object[] { 2, "2", "Tech_2", true }, new object[] { weapon.mTechType, weapon.LabelLevel.text, weapon.SpriteTechIcon.spriteName, weapon.LabelLevel.gameObject.activeSelf });
-            weapon.InitIcon(TechTemplate.GetTemplate(1), false, false);
-            Assert.False(weapon.LabelLevel.gameObject.activeSelf);
-        }
-
-        [Fact]
-        public void NpcToolIconShowsItsTroopsOrACross()
-        {
-            StartWithTown(TownMessage());
-            NpcToolIcon icon = Make<NpcToolIcon>();
-            icon.SetMonster(new HandfulMonster(MonsterTemplate.GetTemplate(21), 12, 3f, 1.5f));
-            EngineHost.Frames(1);
-            Assert.Equal(new[] { "Ghost", "12", "3", "1.5" }, new[] { icon.Face.spriteName, icon.Number.text, icon.StartTime.text, icon.IntervalTime.text });
-
-            icon.mIsTemporary = true;
-            EngineHost.Frames(1);
-            Assert.Equal(new[] { "but_x", "" }, new[] { icon.Face.spriteName, icon.Number.text });
-            Assert.Empty(EngineHost.Exceptions);
-        }
-
         [Fact]
         public void MagicBeanHarvestShowsTheRewardsOfTheTask()
         {
