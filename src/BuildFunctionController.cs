@@ -22,8 +22,9 @@ public class BuildFunctionController : GuiController
         ButtonStationHero.onClick.Add(new EventDelegate(OnClickStationHero));
         Facility facility = GameApp.GameGui.ChoisedFacility;
         HeroThrone throne = facility as HeroThrone;
-        ButtonStationHero.gameObject.SetActive(throne != null && throne.mTown == GameApp.GameWorld.PlayerTown);
-        ButtonHero.gameObject.SetActive(ButtonStationHero.gameObject.activeSelf && throne.mStationHero != null);
+        bool isOwnThrone = throne != null && throne.mTown == GameApp.GameWorld.PlayerTown;
+        ButtonStationHero.gameObject.SetActive(isOwnThrone);
+        ButtonHero.gameObject.SetActive(isOwnThrone && throne.mStationHero != null);
         if (facility != null)
         {
             LabelName.text = Localization.Get(facility.FacilityTemplate.Names[1]);

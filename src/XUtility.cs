@@ -19,12 +19,10 @@ public static class XUtility
         // The direct children come first, so a panel is found before a part of another panel that
         // bears its name.
         Transform transform = parent.transform;
-        for (int i = 0; i < transform.childCount; i++)
+        Transform direct = transform.Find(name);
+        if (direct != null)
         {
-            if (transform.GetChild(i).name == name)
-            {
-                return transform.GetChild(i).gameObject;
-            }
+            return direct.gameObject;
         }
         for (int i = 0; i < transform.childCount; i++)
         {

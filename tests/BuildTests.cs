@@ -13,22 +13,10 @@ namespace Game.Tests
     {
         private static GameGui Gui { get { return GameApp.GameGui; } }
 
-        private static void Drag(Vector3 from, Vector3 to)
-        {
-            Input.SetMouse(from, 0, true);
-            Input.SetMouseButton(0, true);
-            EngineHost.Frame();
-            Input.SetMouse(to);
-            EngineHost.Frame();
-            Input.SetMouseButton(0, false);
-            Input.SetMouse(to, 0, false);
-            EngineHost.Frame();
-        }
-
         private static void Tap(Facility f)
         {
             Vector3 at = Camera.main.WorldToScreenPoint(new Vector3(f.LocationColumns * GridManager.Width + 1f, f.LocationRows * GridManager.Height + 1f, 0f));
-            Drag(at, at);
+            TestGame.Drag(at, at);
         }
 
         private static T Panel<T>(EUiPanel panel) where T : GuiController

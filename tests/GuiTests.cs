@@ -54,25 +54,13 @@ namespace Game.Tests
             return f;
         }
 
-        private static void Tap(Vector3 at) { Drag(at, at); }
+        private static void Tap(Vector3 at) { TestGame.Drag(at, at); }
 
         private static GameObject Child(string parentPath, string name)
         {
             GameObject go = new GameObject(name);
             go.transform.parent = GameObject.Find("UI Root").transform.Find(parentPath);
             return go;
-        }
-
-        private static void Drag(Vector3 from, Vector3 to)
-        {
-            Input.SetMouse(from, 0, true);
-            Input.SetMouseButton(0, true);
-            EngineHost.Frame();
-            Input.SetMouse(to);
-            EngineHost.Frame();
-            Input.SetMouseButton(0, false);
-            Input.SetMouse(to, 0, false);
-            EngineHost.Frame();
         }
 
         private static Dictionary<int, NG.LoadNode> LoadNodes()
@@ -176,11 +164,11 @@ namespace Game.Tests
             Camera.main.orthographicSize = 52.5f;
             Camera.main.transform.position = new Vector3(100f, 100f, -700f);
 
-            Drag(new Vector3(300f, 300f, 0f), new Vector3(100000f, 100000f, 0f));
+            TestGame.Drag(new Vector3(300f, 300f, 0f), new Vector3(100000f, 100000f, 0f));
             Assert.Equal(-40f, Camera.main.transform.position.x, 2);
             Assert.Equal(-20f, Camera.main.transform.position.y, 2);
 
-            Drag(new Vector3(300f, 300f, 0f), new Vector3(-100000f, -100000f, 0f));
+            TestGame.Drag(new Vector3(300f, 300f, 0f), new Vector3(-100000f, -100000f, 0f));
             Assert.Equal(town.ColumnsNumber * GridManager.Width + GridManager.Width + 20f, Camera.main.transform.position.x, 2);
             Assert.Equal(town.RowsNumber * GridManager.Height + 60f, Camera.main.transform.position.y, 2);
 
@@ -216,7 +204,7 @@ namespace Game.Tests
             Tap(ScreenOf(worker));
             Assert.Same(worker, Gui.ChoisedFacility);
             Assert.True(Gui.GetUI(EUiPanel.Arrows).IsOpen);
-            Drag(ScreenOf(worker), ScreenOf(free.Rows, free.Columns));
+            TestGame.Drag(ScreenOf(worker), ScreenOf(free.Rows, free.Columns));
             Assert.True(Gui.IsCanMoveNow);
             Gui.OnSaveFacilityNewLocation();
             Assert.Equal(free.Rows, worker.LocationRows);
@@ -224,7 +212,7 @@ namespace Game.Tests
             Assert.Null(Gui.ChoisedFacility);
 
             Tap(ScreenOf(worker));
-            Drag(ScreenOf(worker), ScreenOf(town.Palace));
+            TestGame.Drag(ScreenOf(worker), ScreenOf(town.Palace));
             Assert.False(Gui.IsCanMoveNow);
             Assert.Equal(town.Palace.LocationRows, Gui.ChoisedLocation.Rows);
             Tap(ScreenOf(town.RowsNumber + 5, 0));
@@ -298,7 +286,7 @@ namespace Game.Tests
             Assert.Equal(Vector3.one, inner.localScale);
 
             int column = cannon.LocationColumns;
-            Drag(ScreenOf(cannon), ScreenOf(cannon.LocationRows, column + 1));
+            TestGame.Drag(ScreenOf(cannon), ScreenOf(cannon.LocationRows, column + 1));
             Assert.Equal((column + 1) * GridManager.Width, range.position.x);
 
             Gui.SetCholiseFacilityActive(Worker(town));

@@ -13,10 +13,9 @@ namespace Game.Tests
     {
         private readonly TestGame mGame;
 
-        // A new install: the save the game keeps in memory starts empty, as it does in a new process.
+        // A new install, as TestGame starts one.
         public SceneTests()
         {
-            typeof(LocalSaved).GetField("mInstance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
             mGame = new TestGame();
         }
 

@@ -45,6 +45,19 @@ namespace Game.Tests
             return EngineHost.RunUntil(cond, 200000, 0.0005f);
         }
 
+        // A press at one screen point, moved to another and let go there, a frame each.
+        public static void Drag(Vector3 from, Vector3 to)
+        {
+            Input.SetMouse(from, 0, true);
+            Input.SetMouseButton(0, true);
+            EngineHost.Frame();
+            Input.SetMouse(to);
+            EngineHost.Frame();
+            Input.SetMouseButton(0, false);
+            Input.SetMouse(to, 0, false);
+            EngineHost.Frame();
+        }
+
         public int Count(int id)
         {
             return Server.Requests.Count(r => r == id);
