@@ -52,7 +52,7 @@ public static partial class GameScene
 
         // Chat: the bar the guide shows from palace 2 holds the list, the input and its buttons.
         ChatController chat = Panel<ChatController>(panelRoot, EUiPanel.Chat);
-        GameObject bar = ChildAt(chat.gameObject, "Anchor/Background/Bar");
+        GameObject bar = Nested(chat.gameObject, "Anchor/Background/Bar");
         chat.TableMessage = Child(bar, "Table").AddComponent<UITable>();
         chat.IconModel = Child(chat.TableMessage.gameObject, "ChatIcon").AddComponent<ChatIcon>();
         chat.IconModel.ButtonMute = Child(chat.IconModel.gameObject, "ButtonMute").AddComponent<UIButton>();
@@ -61,16 +61,5 @@ public static partial class GameScene
         chat.InputMessage = Child(bar, "Input").AddComponent<UIInput>();
         chat.ButtonSend = Child(bar, "ButtonSend").AddComponent<UIButton>();
         chat.ToggleGuild = Child(bar, "ToggleGuild").AddComponent<UIToggle>();
-    }
-
-    // The object at path under parent, made where missing.
-    private static GameObject ChildAt(GameObject parent, string path)
-    {
-        foreach (string name in path.Split('/'))
-        {
-            Transform found = parent.transform.Find(name);
-            parent = found != null ? found.gameObject : Child(parent, name);
-        }
-        return parent;
     }
 }

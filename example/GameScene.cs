@@ -1,5 +1,4 @@
 using System;
-using System.Linq;
 using UnityEngine;
 
 /// <summary>
@@ -34,9 +33,7 @@ public static partial class GameScene
             uiCamera.AddComponent<UICamera>();
             GameObject panelRoot = Child(UiRoot, "UIPanel");
             panelRoot.AddComponent<UIPanel>();
-            // The main menu and the friends' talk come last: their parts bear panels' names (the
-            // menu's VIP badge, the friends' rank labels), and panels are found by name, depth first.
-            foreach (EUiPanel value in ((EUiPanel[])Enum.GetValues(typeof(EUiPanel))).OrderBy(v => v == EUiPanel.MainMenu || v == EUiPanel.KakaoTalk))
+            foreach (EUiPanel value in (EUiPanel[])Enum.GetValues(typeof(EUiPanel)))
             {
                 if (panelRoot.transform.Find(value.ToString()) == null)
                 {

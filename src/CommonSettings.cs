@@ -1,12 +1,10 @@
 using System;
-using System.Globalization;
 using System.IO;
 
 /// <summary>
 /// Client-wide settings: versions, release channel, file names and the addresses the client talks
-/// to. The game server address starts as this machine (127.0.0.1:8888) unless the environment
-/// variables GAME_SERVER_IP and GAME_SERVER_PORT name another; the chosen server list entry then
-/// replaces it.
+/// to. The game server address starts as this machine (127.0.0.1:8888); the loading screen
+/// replaces it with the address of the server chosen from the server list (ServerListUrl).
 /// </summary>
 public static class CommonSettings
 {
@@ -52,9 +50,9 @@ public static class CommonSettings
     /// </summary>
     public static string AccountFile = "Account.data";
 
-    public static string IP = ReadSetting("GAME_SERVER_IP", "127.0.0.1");
+    public static string IP = "127.0.0.1";
 
-    public static int Port = int.Parse(ReadSetting("GAME_SERVER_PORT", "8888"), CultureInfo.InvariantCulture);
+    public static int Port = 8888;
 
     public static string BackupIP = IP;
 
@@ -94,10 +92,4 @@ public static class CommonSettings
     public static VipConfig VipConfig = new VipConfig();
 
     public static GuildConfigs GuildConfigs = new GuildConfigs();
-
-    private static string ReadSetting(string name, string defaultValue)
-    {
-        string value = Environment.GetEnvironmentVariable(name);
-        return string.IsNullOrEmpty(value) ? defaultValue : value.Trim();
-    }
 }

@@ -690,22 +690,6 @@ public class GameApp : MonoBehaviour
     }
 
     /// <summary>
-    /// Loads a picture saved under the persistent folder as a width x height texture and hands it
-    /// to onLoaded with args; a missing file gives null.
-    /// </summary>
-    public void LoadLocalImg(string path, Action<Texture2D, Dictionary<string, object>> onLoaded, int width, int height, Dictionary<string, object> args)
-    {
-        Texture2D texture = null;
-        string fullPath = System.IO.Path.Combine(Application.persistentDataPath, path);
-        if (System.IO.File.Exists(fullPath))
-        {
-            texture = new Texture2D(width, height);
-            texture.name = path;
-        }
-        onLoaded(texture, args);
-    }
-
-    /// <summary>
     /// Hands the activity parts of the loaded town to their systems: city buffs, level package,
     /// month cards, then the promotional package, the bulletins (before the activity progress
     /// query) and the welfare offers.
