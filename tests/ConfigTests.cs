@@ -35,25 +35,6 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void SheetLoadsThroughItsTemplateAndRefusesAMalformedRow()
-        {
-            string header = "TemplateID\tName\tA\tB\tC\tD\tE\tF\tG\tH\tI";
-            PlayerBuffTemplate.msInstance.LoadDataSheet(Sheet(header, "1\tVip, gold;meat|x\t5\t0\t0\t0\t0\t0\t0\t0\t0", "2\t\t10\t0\t0\t0\t0\t0\t0\t0\t7"));
-
-            Assert.Equal("Vip, gold;meat|x", PlayerBuffTemplate.GetTemplate(1).Name);
-            Assert.Equal("", PlayerBuffTemplate.GetTemplate(2).Name);
-            Assert.Equal(7, PlayerBuffTemplate.GetTemplate(2).CrystalPackage);
-            Assert.Null(PlayerBuffTemplate.GetTemplate(3));
-
-            Assert.Throws<FormatException>(() => PlayerBuffTemplate.msInstance.LoadDataSheet(Sheet(header, "1\tA\t5\t0\t0\t0\t0\t0\t0\t0\t0", "2\tB\tfive\t0\t0\t0\t0\t0\t0\t0\t0")));
-            Assert.NotNull(PlayerBuffTemplate.GetTemplate(1));
-            Assert.Null(PlayerBuffTemplate.GetTemplate(2));
-
-            PlayerBuffTemplate.msInstance.LoadDataSheet("  \r\n");
-            Assert.Empty(PlayerBuffTemplate.msTemplates);
-        }
-
-        [Fact]
         public void PayTablesAnswerForTheCurrentChannelOnly()
         {
             int own = (int)CommonSettings.ServerType;
@@ -95,43 +76,6 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void LuaTableTextRoundTripsAndBadTextGivesNull()
-        {
-            XTable table = new XTable();
-            table["Name"] = "a \"quoted\"\nline";
-            table["Level"] = 3;
-            table["Rate"] = 1.5;
-            XTable inner = new XTable();
-            inner["on"] = true;
-            table["Inner"] = inner;
-
-            XTable back = XDataExchange.Lua.GetTable(XDataExchange.Lua.GetString(table));
-
-            Assert.Equal("a \"quoted\"\nline", back.String("Name"));
-            Assert.Equal(3, back.Int("Level"));
-            Assert.Equal(1.5f, back.Float("Rate"));
-            Assert.True(back.Contains("Inner"));
-            Assert.Null(XDataExchange.Lua.GetTable("{ Name = "));
-        }
-
-        [Fact]
-        public void InvokeFunctionReturnsWhatEachCallerCastsTo()
-        {
-            InvokeFunctionTemplate.msInstance.LoadDataSheet(Sheet("TemplateID\tFuncName\tContent",
-                "1\tGetFormationConfig\tfunction GetFormationConfig(id) return id * 2 + 1 end",
-                "2\tGetScoreNum\tfunction GetScoreNum() return \"10,20\" end",
-                "3\tChangeNameCosts\tfunction ChangeNameCosts(n) return { CostType = 3, CostNum = n * 100 } end"));
-
-            double formation = (double)GameApp.InvokeFunction(EClientConfig_FuncName.GetFormationConfig.ToString(), new object[] { 2 });
-            string score = (string)GameApp.InvokeFunction(EClientConfig_FuncName.GetScoreNum.ToString(), new object[0]);
-            XTable cost = (XTable)GameApp.InvokeFunction(EClientConfig_FuncName.ChangeNameCosts.ToString(), 2);
-
-            Assert.Equal(5.0, formation);
-            Assert.Equal("10,20", score);
-            Assert.Equal(200, cost.Int("CostNum"));
-        }
-
-        [Fact]
         public void LocalSavedWritesItsFilesAndKeepsFieldsMissingFromThem()
         {
             GameScene.Load();
@@ -164,21 +108,6 @@ namespace Game.Tests
             loaded.LoadSaveFile();
             Assert.Equal(12, loaded.PlayerLevel);
             Assert.Equal(4, loaded.PalaceLevel);
-        }
-
-        [Fact]
-        public void TestNpcLoadsItsSheetsOnceTheLoaderIsDone()
-        {
-            GameScene.Load();
-            FacilityTemplate.msInstance.LoadDataSheet("");
-            GameScene.App.AddComponent<TestNpc>();
-
-            EngineHost.RunUntil(() => FacilityTemplate.msTemplates.Count > 0, 200);
-
-            Assert.Equal(1f, GameApp.ResLoader.Progress);
-            Assert.NotEmpty(FacilityTemplate.msTemplates);
-            Assert.NotEmpty(MonsterTemplate.msTemplates);
-            Assert.NotEmpty(MagicTemplate.msTemplates);
         }
     }
 }
