@@ -421,7 +421,6 @@ public static partial class GameScene
                 return typeof(WindowOneButtonController);
             case EUiPanel.WindowTwoButton:
             case EUiPanel.WindowUseResources:
-            case EUiPanel.WindowUseCrystal:
             case EUiPanel.WindowUseHeroBlood:
             case EUiPanel.WindowGetCrystal:
             case EUiPanel.WindowLoginChoise:

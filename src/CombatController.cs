@@ -99,8 +99,9 @@ public class CombatController : GuiController
     public override void PresentData(float elapsed)
     {
         BattleSystem battle = GameApp.BattleSystem;
-        // Back home after the battle, the panel goes with it.
-        if (!battle.IsLiveBattle && GameApp.GameWorld.IsPlayersTown)
+        // Back home after the battle is settled, the panel goes with it; a defence is fought on
+        // the player's own town, so until then the panel and its home button stay.
+        if (!battle.IsLiveBattle && !battle.Context.IsStarted && GameApp.GameWorld.IsPlayersTown)
         {
             GameApp.GameGui.CloseUI(EUiPanel.Combat);
             return;

@@ -336,10 +336,10 @@ public class CurtainController : GuiController
                 XTable table = new XTable();
                 table["Type"] = 1;
                 // On search failure the curtain stays closed until the player confirms the dialog.
-                // Only then are gold added back for the palace level and the home town restored.
+                // Only then is the gold the search took given back and the home town restored.
                 GameApp.GameGui.OpenUI(EUiPanel.WindowOneButton, table, delegate
                 {
-                    int goldNum = GameWorld.FindMachCost(GameApp.GameWorld.PlayerTown.PalaceLevel);
+                    int goldNum = GameApp.GameWorld.SearchCost;
                     GameApp.GameWorld.PlayerTown.AddResources(ECurrencyType.Gold, goldNum, true, "search_enemy_fail");
                     GameApp.GuildSystem.PveLevelManager.ShowPveLevel();
                     GameApp.GameWorld.SetCurrentTown(GameApp.GameWorld.PlayerTown);

@@ -39,6 +39,7 @@ public class GameWorld : KernelSystem
     // The callers waiting for the reply to a search and to a visit.
     private Action<bool> mSearchCallback;
     private Action mVisitCallback;
+    private int mSearchCost;
 
     private const string EveryDayKey = "EveryDayCallBack";
 
@@ -295,14 +296,27 @@ public class GameWorld : KernelSystem
         }
     }
 
+    /// <summary>The gold the last search took: what a failed search gives back.</summary>
+    public int SearchCost
+    {
+        get { return mSearchCost; }
+    }
+
     /// <summary>
     /// Searches an opponent (any, or the player with this id) for its search cost in gold; the
-    /// callback runs on the reply, true with the opponent's town in mEnemyTown.
+    /// callback runs on the reply, true with the opponent's town in mEnemyTown. Without the gold
+    /// nothing is searched and the callback runs at once with false.
     /// </summary>
     public void SearchEnemy(Action<bool> callback, int playerId = 0)
     {
+        int cost = FindMachCost(mPlayerTown.PalaceLevel);
+        mSearchCost = mPlayerTown.ReductResources(ECurrencyType.Gold, cost, "search_enemy") ? cost : 0;
+        if (mSearchCost == 0)
+        {
+            callback(false);
+            return;
+        }
         mSearchCallback = callback;
-        mPlayerTown.ReductResources(ECurrencyType.Gold, FindMachCost(mPlayerTown.PalaceLevel), "search_enemy");
         SprotoType.TownSearch.request request = new SprotoType.TownSearch.request();
         request.uid = playerId;
         request.checksum = mPlayerTown.GenResourceCheckSum();

@@ -1,0 +1,158 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// The ways back to the player's town: from a defence level, a replay and a visit, each by its
+    /// panel's home button; and the search that pays its shortfall in crystals.
+    /// </summary>
+    public class WayHomeTests
+    {
+        private static T Panel<T>(EUiPanel panel) where T : GuiController
+        {
+            return (T)GameApp.GameGui.GetUI(panel);
+        }
+
+        // The curtain that a tap opened plays out.
+        private static void CurtainDone()
+        {
+            GameObject curtain = GameApp.GameGui.GetUI(EUiPanel.Curtain).gameObject;
+            Assert.True(curtain.activeSelf);
+            Assert.True(EngineHost.RunUntil(() => !curtain.activeSelf, 400, 0.1f));
+        }
+
+        private static MainMenuController Menu()
+        {
+            GameApp.GameGui.OpenUI(EUiPanel.MainMenu);
+            EngineHost.Frame();
+            return Panel<MainMenuController>(EUiPanel.MainMenu);
+        }
+
+        private static void Home(Town town, MainMenuController menu)
+        {
+            Assert.Same(town, GameApp.GameWorld.CurrentTown);
+            Assert.True(menu.IsOpen);
+            Assert.Empty(EngineHost.Exceptions);
+        }
+
+        [Fact]
+        public void ADefenceFoughtToItsTimeLimitIsSettledAndItsReplayFromTheMailBoxGoesHome()
+        {
+            using TestGame game = new TestGame();
+            Town town = game.StartToTownAtPalace(4);
+            MainMenuController menu = Menu();
+            int defences = GameApp.MailSystem.mDefenseNewMails;
+            XTable battle = new XTable();
+            battle["BattleType"] = (int)ECurtainType.BattleNpc;
+            battle["TemplateId"] = 4;
+            GameApp.GameGui.OpenUI(EUiPanel.Curtain, battle);
+            CurtainDone();
+            CombatController combat = Panel<CombatController>(EUiPanel.Combat);
+            Assert.True(EngineHost.RunUntil(() => GameApp.BattleSystem.BattleTime >= BattleSystem.BattleTimeLimit, 2000, 0.5f));
+            EngineHost.Frames(2);
+            Assert.True(combat.IsOpen);
+            combat.ButtonGoHome.Click();
+            CurtainDone();
+            Assert.False(combat.IsOpen);
+            Assert.True(GameApp.GameGui.GetUI(EUiPanel.PveMenu).IsOpen);
+            Assert.Equal(defences + 1, GameApp.MailSystem.mDefenseNewMails);
+            Assert.Same(town, GameApp.GameWorld.CurrentTown);
+
+            // The home button leaves the replay at once; played to its end, the end panel's button.
+            menu = Menu();
+            ReplayController replay = Panel<ReplayController>(EUiPanel.Replay);
+            ReplayEndController end = Panel<ReplayEndController>(EUiPanel.ReplayEnd);
+            for (int i = 0; i < 2; i++)
+            {
+                menu.ButtonMail.Click();
+                FriendWarLog row = (FriendWarLog)Panel<MailController>(EUiPanel.Mail).Rows[0];
+                UIEventListener.Get(row.ButtonReplay.gameObject).onClick(row.ButtonReplay.gameObject);
+                CurtainDone();
+                Assert.True(replay.IsOpen);
+                Assert.NotSame(town, GameApp.GameWorld.CurrentTown);
+                if (i == 0)
+                {
+                    replay.ButtonGoHome.Click();
+                }
+                else
+                {
+                    Assert.True(EngineHost.RunUntil(() => end.IsOpen, 2000, 0.5f));
+                    Assert.False(replay.IsOpen);
+                    end.ButtonGoHome.Click();
+                }
+                CurtainDone();
+                Assert.False(replay.IsOpen || end.IsOpen);
+                Home(town, menu);
+            }
+        }
+
+        [Fact]
+        public void AVisitFromARankRowGoesHomeByItsButton()
+        {
+            using TestGame game = new TestGame();
+            Town town = game.StartToTown();
+            MainMenuController menu = Menu();
+            menu.ButtonRank.Click();
+            RankController rank = Panel<RankController>(EUiPanel.Rank);
+            Assert.True(TestGame.Wait(() => rank.Rows.Count == 4));
+            EngineHost.Frame();
+            rank.Rows.Cast<RankTop100Kid>().Single(r => r.Name.text == "Hal").ButtonVisit.Click();
+            CurtainDone();
+            VisitController visit = Panel<VisitController>(EUiPanel.Visit);
+            Assert.True(visit.IsOpen);
+            Assert.Equal("Hal", GameApp.GameWorld.CurrentTown.NickName);
+            visit.ButtonGoHome.Click();
+            CurtainDone();
+            Assert.False(visit.IsOpen);
+            Home(town, menu);
+        }
+
+        [Fact]
+        public void ASearchShortOfGoldTakesCrystalsFirstAndAFailedSearchRefundsOnlyWhatItTook()
+        {
+            using TestGame game = new TestGame();
+            Town town = game.StartToTown();
+            MainMenuController menu = Menu();
+            WindowUseCrystalController useCrystal = Panel<WindowUseCrystalController>(EUiPanel.WindowUseCrystal);
+            WindowOneButtonController failed = Panel<WindowOneButtonController>(EUiPanel.WindowOneButton);
+            town.ReductResources(ECurrencyType.Gold, town.GoldStockTotal - 60);
+            town.CrystalNumber = 0;
+            menu.InputSearchTarget.value = "404";
+
+            // Too few crystals: the crystals are offered for sale and nothing is searched.
+            menu.ButtonSearchTarget.Click();
+            Assert.True(useCrystal.IsOpen);
+            useCrystal.ButtonYes.Click();
+            Assert.True(GameApp.GameGui.GetUI(EUiPanel.WindowGetCrystal).IsOpen);
+            Assert.False(GameApp.GameGui.GetUI(EUiPanel.Curtain).IsOpen);
+            Assert.Equal(60, town.GoldStockTotal);
+
+            // With the crystals: the 40 gold short cost one, the search takes 100 and gives it back.
+            town.CrystalNumber = 10;
+            menu.ButtonSearchTarget.Click();
+            useCrystal.ButtonYes.Click();
+            Assert.Equal(9, town.CrystalNumber);
+            Assert.Equal(0, town.GoldStockTotal);
+            Assert.True(EngineHost.RunUntil(() => failed.IsOpen, 400, 0.05f));
+            failed.ButtonOK.Click();
+            Assert.True(EngineHost.RunUntil(() => !GameApp.GameGui.GetUI(EUiPanel.Curtain).IsOpen, 400, 0.05f));
+            Assert.Equal(100, town.GoldStockTotal);
+
+            // A search started without the gold takes none, asks nothing and gives nothing back.
+            town.ReductResources(ECurrencyType.Gold, 40);
+            int searches = game.Count((int)EServerMsgId.LC_TOWN_SEARCH_ENEMY);
+            XTable search = new XTable();
+            search["BattleType"] = (int)EBattleType.Pvp;
+            search["PlayerId"] = 404;
+            GameApp.GameGui.OpenUI(EUiPanel.Curtain, search);
+            Assert.True(EngineHost.RunUntil(() => failed.IsOpen, 400, 0.05f));
+            failed.ButtonOK.Click();
+            Assert.True(EngineHost.RunUntil(() => !GameApp.GameGui.GetUI(EUiPanel.Curtain).IsOpen, 400, 0.05f));
+            Assert.Equal(60, town.GoldStockTotal);
+            Assert.Equal(searches, game.Count((int)EServerMsgId.LC_TOWN_SEARCH_ENEMY));
+            Assert.Empty(EngineHost.Exceptions);
+        }
+    }
+}
