@@ -177,12 +177,28 @@ public class BattleSystem : KernelSystem
         mRecorder.Record_MonsterTech(true, buffers.AttackMonsterTechDic);
         mRecorder.Record_MonsterTech(false, buffers.DefenseMonsterTechDic);
         mRecorder.Record_BuildingTech(buffers.DefenseBuildingTechDic);
+        mRecorder.Record_BuffAdd(true, 1, HeroSkills(buffers.AttackBuffDic));
+        mRecorder.Record_BuffAdd(false, 1, HeroSkills(buffers.DefenceBuffDic));
         QueryAllBuildingWight();
         mContext.AliveWightNum = mContext.AllWightNum;
         EffectControl.Instance.PreCreatBigEffect();
         mContext.VoluntarilyQuit = false;
         mContext.IsStarted = true;
         mIsLiveBattle = true;
+    }
+
+    /// <summary>The passive skills in force on a side, as hero type and skill id.</summary>
+    static List<KeyValuePair<EHeroType, int>> HeroSkills(Dictionary<EHeroType, List<PassiveSkillTemplate>> buffs)
+    {
+        List<KeyValuePair<EHeroType, int>> skills = new List<KeyValuePair<EHeroType, int>>();
+        foreach (KeyValuePair<EHeroType, List<PassiveSkillTemplate>> hero in buffs)
+        {
+            foreach (PassiveSkillTemplate skill in hero.Value)
+            {
+                skills.Add(new KeyValuePair<EHeroType, int>(hero.Key, skill.TemplateID));
+            }
+        }
+        return skills;
     }
 
     static void AddMonsterTechs(Town town, Dictionary<EMonsterType, TechTemplate> techs)
@@ -548,6 +564,14 @@ public class BattleSystem : KernelSystem
             if (target != null)
             {
                 target.CastDamage(attacker.PhysicalDamage + attacker.MagicalDamage);
+                // A defence whose tech lasts a while (a stun) holds the monster it hits that long.
+                Facility facility = attacker.GetComponent<BattleUnit>() != null ? attacker.GetComponent<BattleUnit>().HostFacility : null;
+                TechTemplate tech = facility != null ? BufferManager.GetInstance().GetBuildingTechTemplate(facility.FacilityId) : null;
+                if (tech != null && tech.Duration > 0f && target.monster != null && !target.IsDead)
+                {
+                    target.gameObject.AddComponent<LifeTimeBuff>().InitLifeTimeBuff(ELifeTimeBuff.Stun, tech.Duration, target);
+                    mRecorder.Record_Stun(target, facility.FacilityId);
+                }
             }
         }
         if (onHit != null)

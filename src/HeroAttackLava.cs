@@ -108,12 +108,14 @@ public class HeroAttackLava : HeroAttack
         // Defense is raised only for BuffTime and set back to the template value before the
         // explosion damage is dealt.
         mAttackTarget.PhysicalDefense = GetComponent<Monster>().Template.PhysicalDefense + Template.DefenceValue;
+        RecordShield(true);
         yield return new WaitForSeconds(mTemplate.BuffTime);//buff的持续时间
         BoomEffect = EffectControl.Instance.CreatNormalEffect("Lawafx3");
         // z -350 keeps the effect drawn in front of the battle layer.
         BoomEffect.transform.position = new Vector3(transform.position.x, transform.position.y, -350f);
         BoomTargets = SelectBoomRangeTargets(gameObject.transform.localPosition, mTemplate.BuffRange);
         mAttackTarget.PhysicalDefense = GetComponent<Monster>().Template.PhysicalDefense;
+        RecordShield(false);
         // Units already dead are skipped so no damage is cast on them.
         for (int i = 0; i < BoomTargets.Count; i++)
         {
@@ -124,6 +126,15 @@ public class HeroAttackLava : HeroAttack
         }
         HideEffect();
 
+    }
+
+    // The raised defence is the hero's shield; a live battle records it for its replay.
+    void RecordShield(bool show)
+    {
+        if (!IsReplay && GameApp.BattleSystem.IsLiveBattle)
+        {
+            GameApp.BattleSystem.Recorder.Record_ShowHideShield(mAttackTarget, show);
+        }
     }
 
     /// <summary>

@@ -6,7 +6,8 @@ namespace Game.Tests
 {
     /// <summary>
     /// The ways back to the player's town: from a defence level, a replay and a visit, each by its
-    /// panel's home button; and the search that pays its shortfall in crystals.
+    /// panel's home button; the search that pays its shortfall in crystals; and what a live
+    /// battle's replay shows of it.
     /// </summary>
     public class WayHomeTests
     {
@@ -152,6 +153,51 @@ namespace Game.Tests
             Assert.True(EngineHost.RunUntil(() => !GameApp.GameGui.GetUI(EUiPanel.Curtain).IsOpen, 400, 0.05f));
             Assert.Equal(60, town.GoldStockTotal);
             Assert.Equal(searches, game.Count((int)EServerMsgId.LC_TOWN_SEARCH_ENEMY));
+            Assert.Empty(EngineHost.Exceptions);
+        }
+            [Fact]
+        public void ALiveBattlesReplayShowsTheHerosShieldAndTheCannonsStun()
+        {
+            using TestGame game = new TestGame();
+            Town town = game.StartToTownAtPalace(4);
+            // The player's Lava hero, and the stun tech of the cannon (278) that the guide's battle
+            // town puts up, which the battle's defenders borrow from the player.
+            town.AddHero(MonsterTemplate.GetTemplate(1081));
+            Tech stun = new Tech(278);
+            stun.mUseTech = 10;
+            stun.SetLevel(10, 1);
+            town.mBuildingTechs[278] = stun;
+            XTable battle = new XTable();
+            battle["BattleType"] = (int)ECurtainType.BattleNG;
+            battle["BattleId"] = 1;
+            GameApp.GameGui.OpenUI(EUiPanel.Curtain, battle);
+            Assert.True(EngineHost.RunUntil(() => GameApp.BattleSystem.IsLiveBattle && !GameApp.GameGui.GetUI(EUiPanel.Curtain).IsOpen, 400, 0.05f));
+
+            const string table = "UI Root/UIPanel/Combat/BottomRight/Soldier/01Table/";
+            GameObject lava = GameObject.Find(table + "108ButtonHeroIcon(Clone)");
+            lava.GetComponent<UIButton>().Click();
+            Vector3 at = Camera.main.WorldToScreenPoint(GameApp.GameWorld.CurrentTown.Facilities[278].GameObject.transform.position);
+            Input.SetMouse(at, 0, true);
+            Input.SetMouseButton(0, true);
+            EngineHost.Frame(0.02f);
+            Input.SetMouseButton(0, false);
+            Input.SetMouse(at, 0, false);
+            EngineHost.Frame(0.02f);
+            lava.GetComponent<UIButton>().Click();
+            Assert.NotNull(Monster.Instances.Single().GetComponent<HeroAttackLava>());
+            Assert.True(EngineHost.RunUntil(() => Monster.Instances.Single().GetComponent<LifeTimeBuff>() != null, 400, 0.05f));
+            EngineHost.Frames(40, 0.05f);
+            Panel<CombatController>(EUiPanel.Combat).ButtonGoHome.Click();
+            CurtainDone();
+
+            XTable replay = new XTable();
+            replay["BattleType"] = (int)ECurtainType.Replay;
+            replay["BackType"] = 1;
+            GameApp.GameGui.OpenUI(EUiPanel.Curtain, replay);
+            CurtainDone();
+            Assert.True(EngineHost.RunUntil(() => Monster.Instances.Count == 1 && Monster.Instances[0].GetComponent<ShieldBuff>().EffectShield.activeSelf, 400, 0.05f));
+            Assert.True(EngineHost.RunUntil(() => Monster.Instances[0].GetComponent<LifeTimeBuff>() != null, 400, 0.05f));
+            Assert.Equal(ELifeTimeBuff.Stun, Monster.Instances[0].GetComponent<LifeTimeBuff>().BuffType);
             Assert.Empty(EngineHost.Exceptions);
         }
     }
