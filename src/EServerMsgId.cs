@@ -79,4 +79,5 @@ public enum EServerMsgId
     LC_PAY_PRODUCT_NOTIFY = 1903,
     LC_PING = 1904,
     LC_BUY_VIP_POINT = 1930,
+    LC_SHOP_BUY = 1931,
 }

@@ -912,15 +912,15 @@ public class MainMenuController : GuiController
     private void OnclickShop()
     {
         XTable tableParam = new XTable();
-        tableParam["BuildType"] = (int)EBuildType.CreditExchange1;
-        GameApp.GameGui.OpenUI(EUiPanel.Build, tableParam);
+        tableParam["ShopType"] = (int)EShopType.Crystal;
+        GameApp.GameGui.OpenUI(EUiPanel.Shop, tableParam);
     }
 
     private void OnclickShield()
     {
         XTable tableParam = new XTable();
-        tableParam["BuildType"] = (int)EBuildType.Altar;
-        GameApp.GameGui.OpenUI(EUiPanel.Build, tableParam);
+        tableParam["ShopType"] = (int)EShopType.Shield;
+        GameApp.GameGui.OpenUI(EUiPanel.Shop, tableParam);
     }
 
     private void OnClickSystemMail()
@@ -951,8 +951,8 @@ public class MainMenuController : GuiController
     private void OnclickCrystal()
     {
         XTable tableParam = new XTable();
-        tableParam["BuildType"] = (int)EBuildType.CreditExchange1;
-        GameApp.GameGui.OpenUI(EUiPanel.Build, tableParam);
+        tableParam["ShopType"] = (int)EShopType.Crystal;
+        GameApp.GameGui.OpenUI(EUiPanel.Shop, tableParam);
     }
 
 
@@ -961,15 +961,15 @@ public class MainMenuController : GuiController
     {
         Debug.Log("OnclickGoldAdd");
         XTable tableParam = new XTable();
-        tableParam["BuildType"] = (int)EBuildType.CreditExchange1;
-        GameApp.GameGui.OpenUI(EUiPanel.Build, tableParam);
+        tableParam["ShopType"] = (int)EShopType.Resource;
+        GameApp.GameGui.OpenUI(EUiPanel.Shop, tableParam);
     }
 
     private void OnclickMeatAdd()
     {
         XTable tableParam = new XTable();
-        tableParam["BuildType"] = (int)EBuildType.CreditExchange1;
-        GameApp.GameGui.OpenUI(EUiPanel.Build, tableParam);
+        tableParam["ShopType"] = (int)EShopType.Resource;
+        GameApp.GameGui.OpenUI(EUiPanel.Shop, tableParam);
     }
 
     private void OnclickTrainNumber()

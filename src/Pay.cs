@@ -197,6 +197,7 @@ public class Pay : MonoBehaviour
             // unconfirmed purchase can be sent again.
             ThridManager.Ins.confirmBuyProduct(payTemplate.ProductId);
             GameApp.ActivitiesSystem.PurchaseComplete(payTemplate);
+            StartCoroutine(CheckCrystalQuery(0));
 
             if (payTemplate.MonthCardId > 0) {
                 MonthCardManager.Ins.OnPruchase(payTemplate);

@@ -90,7 +90,7 @@ public abstract class ShopTab : MonoBehaviour
     }
 
     /// <summary>
-    /// Spends the cost and gives the goods; with too little Crystal the window for getting Crystal
+    /// Spends the cost, gives the goods and tells the server with the town's currencies; with too little Crystal the window for getting Crystal
     /// opens instead, with too little of another currency a tip shows.
     /// </summary>
     public void Buy(ShopTemplate template)
@@ -112,6 +112,10 @@ public abstract class ShopTab : MonoBehaviour
         Item item = Item.LoadItemByString(template.Item)[0];
         town.ReductResources(costType, template.Cost, "shop", template.TemplateID);
         town.AddResources((ECurrencyType)item.mTemplate.CSubTypeID, item.mCount, true, "shop");
+        SprotoType.ShopBuy.request request = new SprotoType.ShopBuy.request();
+        request.template_id = template.TemplateID;
+        request.checksum = town.GenResourceCheckSum();
+        GameApp.SendToServer(request, (int)EServerMsgId.LC_SHOP_BUY);
         UpdateInfo();
     }
 }

@@ -26,7 +26,20 @@ namespace Game.Tests
             if (mGame != null)
             {
                 mGame.Dispose();
+                mServer.Dispose();
             }
+        }
+
+        // The game and the server started again on the same save files.
+        private Town Restart()
+        {
+            GameApp.Client.CloseConnectionWithoutRetry();
+            mServer.Stop();
+            EngineHost.Reset();
+            mServer = new GameServer(0, null, Path.Combine(mGame.Dir, "server.state.json"));
+            mServer.Start();
+            File.WriteAllText(Path.Combine(mGame.Dir, "ServerList.json"), "{\"servers\":[{\"serverId\":1,\"name\":\"Local\",\"serverIp\":\"127.0.0.1\",\"serverPort\":" + mServer.Port + ",\"status\":3}]}");
+            return mGame.StartToTown();
         }
 
         // The player's town loaded through the loading screen, against the server stand-in.
@@ -106,6 +119,27 @@ namespace Game.Tests
             Assert.False(ThridManager.Ins.HasPurchase);
             Assert.Empty(IAPController.TestConfirmed);
             Assert.True(GameApp.ActivitiesSystem.PayManager.CanFirstPayed("com.game.crystal1"));
+            Assert.Equal(500, GameApp.GameWorld.PlayerTown.CrystalNumber);
+            Assert.Equal(500, mServer.Currency("crystal"));
+            NoErrors();
+        }
+
+        [Fact]
+        public void CrystalPackPaidFromTheMenusShopAddsItsCrystalsAtOnceAndAfterARestart()
+        {
+            Town town = StartGame();
+            IAPController.TestOpenStore(true, StoreProduct("com.game.crystal1"));
+            GameApp.InitPayment();
+            Menu().ButtonCrystalAdd.Click();
+            ShopController shop = Panel<ShopController>(EUiPanel.Shop);
+            Assert.True(shop.ToggleCrystal.value);
+            shop.ShopCrystal.Icons[0].GetComponent<UIButton>().Click();
+            Assert.True(TestGame.Wait(() => town.CrystalNumber == 560));
+            Assert.Equal(560, mServer.Currency("crystal"));
+            EngineHost.Frames(100, 0.05f);
+            Assert.Equal(560, town.CrystalNumber);
+
+            Assert.Equal(560, Restart().CrystalNumber);
             NoErrors();
         }
 
@@ -236,29 +270,37 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void ShopOpensOnTheAskedTabAndSellsGoodsForTheirCost()
+        public void ShopOpensFromEachMenuButtonOnItsKindAndABuyIsKeptOverARestart()
         {
             Town town = StartGame();
+            MainMenuController menu = Menu();
             ShopController shop = Panel<ShopController>(EUiPanel.Shop);
-            XTable tab = new XTable();
-            tab["ShopType"] = (int)EShopType.Crystal;
-            GameApp.GameGui.OpenUI(EUiPanel.Shop, tab);
-            EngineHost.Frames(2);
-            Assert.True(shop.ToggleCrystal.value);
-            Assert.False(shop.ToggleBlood.value);
-            Assert.Equal(PayTemplate.PayCrystalList.Values.Count(p => p.Disable == 0), shop.ShopCrystal.Icons.Count);
+            foreach ((UIButton button, UIToggle tab) in new[] { (menu.ButtonShop, shop.ToggleCrystal), (menu.ButtonCrystalAdd, shop.ToggleCrystal), (menu.ButtonGoldAdd, shop.ToggleResource), (menu.ButtonMeatAdd, shop.ToggleResource), (menu.ButtonShield, shop.ToggleShield) })
+            {
+                Assert.True(button.Click());
+                Assert.True(shop.gameObject.activeSelf);
+                Assert.True(tab.value);
+                Assert.True(shop.ReturnBack());
+            }
 
-            // A crystal card asks the server for an order.
-            Assert.True(shop.ShopCrystal.Icons[0].GetComponent<UIButton>().Click());
-            Assert.True(Received(GameServer.CREATE_PAY_ORDER_ID));
+            // 1000 gold for 10 crystals, then one short of the price: refused, nothing sent.
+            menu.ButtonGoldAdd.Click();
+            shop.ShopResource.Icons[0].GetComponent<UIButton>().Click();
+            Assert.True(Received((int)EServerMsgId.LC_SHOP_BUY));
+            Assert.Equal(490, town.CrystalNumber);
+            int gold = town.GoldStockTotal;
+            Assert.True(gold > 1500);
+            town.CrystalNumber = 9;
+            shop.ShopResource.Icons[0].GetComponent<UIButton>().Click();
+            Assert.True(Window(EUiPanel.WindowGetCrystal).gameObject.activeSelf);
+            Assert.Equal(gold, town.GoldStockTotal);
+            EngineHost.Frames(5);
+            Assert.Equal(1, mGame.Count((int)EServerMsgId.LC_SHOP_BUY));
+            Assert.Equal(490, mServer.Currency("crystal"));
 
-            GameApp.GameGui.CloseUI(EUiPanel.Shop);
-            tab["ShopType"] = (int)EShopType.Resource;
-            GameApp.GameGui.OpenUI(EUiPanel.Shop, tab);
-            Assert.True(shop.ToggleResource.value);
-            Assert.False(shop.ToggleCrystal.value);
-            Assert.True(shop.ReturnBack());
-            Assert.False(shop.gameObject.activeSelf);
+            town = Restart();
+            Assert.Equal(490, town.CrystalNumber);
+            Assert.Equal(gold, town.GoldStockTotal);
             NoErrors();
         }
 

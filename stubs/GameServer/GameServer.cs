@@ -273,6 +273,7 @@ public partial class GameServer : IDisposable
             LoadTown(root);
             LoadActivities(root);
             LoadSocial(root);
+            LoadPay(root);
         }
     }
 
@@ -281,6 +282,8 @@ public partial class GameServer : IDisposable
     partial void LoadTown(JsonElement root);
     partial void LoadActivities(JsonElement root);
     partial void LoadSocial(JsonElement root);
+    partial void LoadPay(JsonElement root);
+    partial void Paid(string productId);
     partial void FillPlayer(town.Town result);
     partial void Received(int id, byte[] data, int offset);
 
@@ -473,6 +476,7 @@ public partial class GameServer : IDisposable
                 {
                     mPayloads.Remove(payload);
                     notify.code = 0;
+                    Paid(notify.product_id);
                 }
             }
             Push(PAY_PRODUCT_NOTIFY_ID, notify);

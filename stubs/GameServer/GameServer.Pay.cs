@@ -1,0 +1,131 @@
+// Stand-in for the game server's purchases: the goods of each pay row in town.json ("pay"), given to the account when a paid product is settled, the crystals the order query reports, the welfare packs bought, and the shop's buys; kept with the player's state.
+using System.Collections.Generic;
+using System.Text.Json;
+using System.Text.Json.Nodes;
+using Sproto;
+using SprotoType;
+
+/// <summary>
+/// A product whose receipt was accepted (1901) is settled once by the settlement (1544): its pay
+/// row's crystals join the player's currencies and wait for the order query (1902), which answers
+/// them once; a row's worker puts a worker hut in the town; a row of a welfare pack (1 or 2) marks
+/// the pack bought in the welfare state. A shop buy (1931) keeps the currencies it reports.
+/// </summary>
+public partial class GameServer
+{
+    public const int SETTLE_ID = (int)ECaslteProtoID.PT_CR_ADJUSTVP;
+
+    private readonly Dictionary<long, JsonElement> mPayRows = new Dictionary<long, JsonElement>();
+    private readonly List<long> mPaid = new List<long>();
+    private long mCreditedCrystal;
+
+    partial void LoadPay(JsonElement root)
+    {
+        foreach (JsonProperty row in root.GetProperty("pay").EnumerateObject())
+        {
+            mPayRows[long.Parse(row.Name)] = row.Value.Clone();
+        }
+        foreach (JsonNode tid in WelfarePayed())
+        {
+            MarkWelfare((long)tid);
+        }
+        mChecksums[(int)EServerMsgId.LC_SHOP_BUY] = (d, o) => Decode<ShopBuy.request>(d, o).checksum;
+        mAnswers[SETTLE_ID] = Settle;
+        mAnswers[(int)EServerMsgId.LC_ORDER_QUERY] = (d, o) =>
+        {
+            lock (mLock)
+            {
+                OrderQuery.response query = new OrderQuery.response { crystal = mCreditedCrystal };
+                mCreditedCrystal = 0;
+                return query;
+            }
+        };
+    }
+
+    partial void Paid(string productId)
+    {
+        long tid;
+        if (long.TryParse(productId, out tid))
+        {
+            mPaid.Add(tid);
+        }
+    }
+
+    private SprotoTypeBase Settle(byte[] data, int offset)
+    {
+        AdjustVp.request request = Decode<AdjustVp.request>(data, offset);
+        JsonElement row;
+        lock (mLock)
+        {
+            if (!mPaid.Remove(request.pay_tid) || !mPayRows.TryGetValue(request.pay_tid, out row))
+            {
+                return null;
+            }
+            JsonElement value;
+            if (row.TryGetProperty("crystal", out value))
+            {
+                mPlayer["currencies"]["crystal"] = (long)mPlayer["currencies"]["crystal"] + value.GetInt64();
+                mCreditedCrystal += value.GetInt64();
+            }
+            if (row.TryGetProperty("worker", out value))
+            {
+                AddWorkerHut();
+            }
+            if (row.TryGetProperty("welfare", out value))
+            {
+                WelfarePayed().Add(request.pay_tid);
+                MarkWelfare(request.pay_tid);
+            }
+            SavePlayer();
+        }
+        return null;
+    }
+
+    // The welfare packs bought, kept with the player (a new player has none).
+    private JsonArray WelfarePayed()
+    {
+        if (mPlayer["welfare_payed"] == null)
+        {
+            mPlayer["welfare_payed"] = new JsonArray();
+        }
+        return mPlayer["welfare_payed"].AsArray();
+    }
+
+    // A pack of the first-pay offers (welfare 1) or of the event offers (welfare 2) shows as bought.
+    private void MarkWelfare(long tid)
+    {
+        JsonElement row;
+        if (!mPayRows.TryGetValue(tid, out row))
+        {
+            return;
+        }
+        string id = tid.ToString();
+        if (row.GetProperty("welfare").GetInt64() == 1)
+        {
+            mWelfare.welfare_1_payed = mWelfare.welfare_1_payed.Length > 0 ? mWelfare.welfare_1_payed + "," + id : id;
+        }
+        else
+        {
+            mWelfare.welfare_2_payed.Add(id);
+        }
+    }
+
+    // A new worker hut (building type 6) on the next free place of the town's third column.
+    private void AddWorkerHut()
+    {
+        long next = 0;
+        long y = 0;
+        foreach (long[] b in mLayout)
+        {
+            if (b[0] % 256 == 6 && b[0] / 256 > next)
+            {
+                next = b[0] / 256;
+            }
+            if (b[1] == 2 && b[2] >= y)
+            {
+                y = b[2] + 1;
+            }
+        }
+        mLayout.Add(new long[] { (next + 1) * 256 + 6, 2, y, 1 });
+    }
+}
