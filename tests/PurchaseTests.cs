@@ -253,20 +253,32 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void FirstPayCardShowsItsOfferAndBuysIt()
+        public void FirstPayAndEventPayPanelsListTheirOffersAndABoughtPackShowsAsBought()
         {
             StartGame();
-            FirstPayIcon card = null;
-            EngineHost.LoadScene(() => card = new GameObject("FirstPay").AddComponent<FirstPayIcon>());
-            EngineHost.Frames(1);
-            PayTemplate bought = null;
-            PayTemplate template = PayTemplate.GetTemplate(4);
-            card.Init(template, t => bought = t);
+            IAPController.TestOpenStore(true, StoreProduct("com.game.crystal1"), StoreProduct("com.game.package1"));
+            GameApp.InitPayment();
+            MainMenuController menu = Menu();
+            Assert.True(TestGame.Wait(() => menu.ButtonWelfareSC.gameObject.activeSelf));
+            menu.ButtonWelfareSC.Click();
+            EngineHost.Frame();
+            FirstPayController first = Panel<FirstPayController>(EUiPanel.FirstPay);
+            Assert.Equal(new[] { "60", "330" }, first.Icons.Select(i => i.label_number.text));
+            first.Icons[0].button_buy.Click();
+            Assert.True(TestGame.Wait(() => !first.gameObject.activeSelf && !menu.ButtonWelfareSC.gameObject.activeSelf));
 
-            Assert.Equal(template.pPrice.Length > 0 ? template.pPrice : template.Price, card.label_price.text);
-            Assert.Equal(template.GetItems()[0].mCount.ToString(), card.label_number.text);
-            card.button_buy.Click();
-            Assert.Same(template, bought);
+            // The day's packs: the bought one is sold out when the window opens again.
+            EventPayController offers = Panel<EventPayController>(EUiPanel.EventPay);
+            menu.ButtonEventPay.Click();
+            EngineHost.Frame();
+            Assert.Equal(new[] { true, true }, offers.Items.Select(i => i.button_buy.gameObject.activeSelf));
+            offers.Items[0].button_buy.Click();
+            Assert.True(TestGame.Wait(() => !offers.gameObject.activeSelf));
+            menu.ButtonEventPay.Click();
+            Assert.Equal(new[] { false, true }, offers.Items.Select(i => i.button_buy.gameObject.activeSelf));
+            // The pack's worker joins the town's two worker huts.
+            Assert.Equal(3, mServer.BuildTown().layout.Keys.Count(bid => bid % 256 == 6));
+            NoErrors();
         }
 
         [Fact]
