@@ -276,6 +276,9 @@ namespace Game.Tests
             Assert.True(TestGame.Wait(() => !offers.gameObject.activeSelf));
             menu.ButtonEventPay.Click();
             Assert.Equal(new[] { false, true }, offers.Items.Select(i => i.button_buy.gameObject.activeSelf));
+            // The two packs paid 260 points: the gift for 200 is reached, the one for 500 not.
+            Assert.Equal(new[] { "260/200", "260/500" }, offers.Gifts.Select(g => g.label_score_now.text));
+            Assert.Equal(new[] { true, false }, offers.Gifts.Select(g => g.obj_done.activeSelf));
             // The pack's worker joins the town's two worker huts.
             Assert.Equal(3, mServer.BuildTown().layout.Keys.Count(bid => bid % 256 == 6));
             NoErrors();

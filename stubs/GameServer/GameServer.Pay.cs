@@ -8,8 +8,8 @@ using SprotoType;
 /// <summary>
 /// A product whose receipt was accepted (1901) is settled once by the settlement (1544): its pay
 /// row's crystals join the player's currencies and wait for the order query (1902), which answers
-/// them once; a row's worker puts a worker hut in the town; a row of a welfare pack (1 or 2) marks
-/// the pack bought in the welfare state. A shop buy (1931) keeps the currencies it reports.
+/// them once; a row's worker puts a worker hut in the town; its payment score counts toward the
+/// payment-score gifts; a row of a welfare pack (1 or 2) marks the pack bought in the welfare state. A shop buy (1931) keeps the currencies it reports.
 /// </summary>
 public partial class GameServer
 {
@@ -28,6 +28,10 @@ public partial class GameServer
         foreach (JsonNode tid in WelfarePayed())
         {
             MarkWelfare((long)tid);
+        }
+        if (mPlayer["payment_score"] != null)
+        {
+            AddScore((long)mPlayer["payment_score"]);
         }
         mChecksums[(int)EServerMsgId.LC_SHOP_BUY] = (d, o) => Decode<ShopBuy.request>(d, o).checksum;
         mAnswers[SETTLE_ID] = Settle;
@@ -71,6 +75,11 @@ public partial class GameServer
             {
                 AddWorkerHut();
             }
+            if (row.TryGetProperty("score", out value))
+            {
+                mPlayer["payment_score"] = (mPlayer["payment_score"] != null ? (long)mPlayer["payment_score"] : 0) + value.GetInt64();
+                AddScore(value.GetInt64());
+            }
             if (row.TryGetProperty("welfare", out value))
             {
                 WelfarePayed().Add(request.pay_tid);
@@ -108,6 +117,13 @@ public partial class GameServer
         {
             mWelfare.welfare_2_payed.Add(id);
         }
+    }
+
+    // The payment score counts for the time-limited and the lasting payment-score gifts.
+    private void AddScore(long score)
+    {
+        mWelfare.welfare_3_exp += score;
+        mWelfare.welfare_4_exp += score;
     }
 
     // A new worker hut (building type 6) on the next free place of the town's third column.
