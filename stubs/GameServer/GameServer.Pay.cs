@@ -9,12 +9,11 @@ using SprotoType;
 /// A product whose receipt was accepted (1901) is settled once by the settlement (1544): its pay
 /// row's crystals join the player's currencies and wait for the order query (1902), which answers
 /// them once; a row's worker puts a worker hut in the town; its payment score counts toward the
-/// payment-score gifts; a row of a welfare pack (1 or 2) marks the pack bought in the welfare state. A shop buy (1931) keeps the currencies it reports.
+/// payment-score gifts; a row of a welfare pack (1 or 2) marks the pack bought in the welfare
+/// state. A shop buy (1931) keeps the currencies it reports.
 /// </summary>
 public partial class GameServer
 {
-    public const int SETTLE_ID = (int)ECaslteProtoID.PT_CR_ADJUSTVP;
-
     private readonly Dictionary<long, JsonElement> mPayRows = new Dictionary<long, JsonElement>();
     private readonly List<long> mPaid = new List<long>();
     private long mCreditedCrystal;
@@ -34,7 +33,7 @@ public partial class GameServer
             AddScore((long)mPlayer["payment_score"]);
         }
         mChecksums[(int)EServerMsgId.LC_SHOP_BUY] = (d, o) => Decode<ShopBuy.request>(d, o).checksum;
-        mAnswers[SETTLE_ID] = Settle;
+        mAnswers[(int)ECaslteProtoID.PT_CR_ADJUSTVP] = Settle;
         mAnswers[(int)EServerMsgId.LC_ORDER_QUERY] = (d, o) =>
         {
             lock (mLock)
