@@ -101,6 +101,7 @@ public static partial class GameScene
             LayoutTown(panelRoot);
             LayoutSignIn(panelRoot);
             LayoutSocial(panelRoot);
+            LayoutHeroes(panelRoot);
         });
     }
 
@@ -108,6 +109,7 @@ public static partial class GameScene
     static partial void LayoutTown(GameObject panelRoot);
     static partial void LayoutSignIn(GameObject panelRoot);
     static partial void LayoutSocial(GameObject panelRoot);
+    static partial void LayoutHeroes(GameObject panelRoot);
 
     // The main menu's corners at the paths that the menu's code, the guide and the palace rules
     // name; buttons the menu's code reads are its own fields.
@@ -266,29 +268,6 @@ public static partial class GameScene
         {
             friends.FriendWarLogTemplate.Star[i] = Child(friends.FriendWarLogTemplate.gameObject, "Star" + (i + 1));
         }
-
-        // The summon window: three summons, each opening the summon screen, whose key summons the
-        // rewards; their Get shows the got-hero window; Back leaves the screen, Close the window.
-        GameObject summon = panelRoot.transform.Find(EUiPanel.HeroSummon.ToString()).gameObject;
-        GameObject screen = Nested(summon, "Summon/Window");
-        for (int i = 1; i <= 3; i++)
-        {
-            Button(summon, "Window/Summon" + i).onClick.Add(new EventDelegate(() => screen.SetActive(true)));
-        }
-        Button(summon, "Window/TopLeft/ButtonHelp");
-        Button(summon, "Window/TopRight/ButtonClose").onClick.Add(new EventDelegate(() => GameApp.GameGui.CloseUI(EUiPanel.HeroSummon)));
-        GameObject rewards = Child(screen, "Rewards");
-        Button(screen, "Button/ButtonKey").onClick.Add(new EventDelegate(() => rewards.SetActive(true)));
-        Button(screen, "Button/ButtonX10");
-        Button(screen, "Button/ButtonSummon");
-        Button(screen, "Bar/Crystal/Button");
-        Button(rewards, "ButtonGet").onClick.Add(new EventDelegate(() => { rewards.SetActive(false); GameApp.GameGui.OpenUI(EUiPanel.GetHero); }));
-        Button(screen, "Sprite/Anchor/ButtonBack").onClick.Add(new EventDelegate(() => screen.SetActive(false)));
-        rewards.SetActive(false);
-        screen.SetActive(false);
-        GameObject got = panelRoot.transform.Find(EUiPanel.GetHero.ToString()).gameObject;
-        Button(got, "Window/Button/ButtonGet").onClick.Add(new EventDelegate(() => GameApp.GameGui.CloseUI(EUiPanel.GetHero)));
-        Button(got, "Window/Button/ButtonShare");
 
         // The chat bar the palace rules hide until the player has a guild.
         Nested(Panel<GuiController>(panelRoot, EUiPanel.Chat).gameObject, "Anchor/Background/Bar");

@@ -79,4 +79,7 @@ public enum EServerMsgId
     LC_PAY_PRODUCT_NOTIFY = 1903,
     LC_PING = 1904,
     LC_BUY_VIP_POINT = 1930,
+
+    // heroes (world block)
+    LC_SUMMON_HERO = 1233,
 }

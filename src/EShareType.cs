@@ -4,4 +4,5 @@
 public enum EShareType
 {
     PVPBattle = 1,
+    Hero = 2,
 }

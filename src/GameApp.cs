@@ -187,6 +187,7 @@ public class GameApp : MonoBehaviour
         Client.Register<SprotoType.OrderQuery.response>((int)EServerMsgId.LC_ORDER_QUERY, OnSC_OrderQuery);
         Client.Register<SprotoType.ClaimCdkey.response>(326, OnSC_ClaimCdkey);
         Client.Register<SprotoType.BuyVipPoint.response>((int)EServerMsgId.LC_BUY_VIP_POINT, GameWorld.OnSC_BuyVipPoint);
+        Client.Register<SprotoType.SummonHero.response>((int)EServerMsgId.LC_SUMMON_HERO, HeroSystem.OnSC_SummonHero);
     }
 
     void Start()

@@ -1083,6 +1083,7 @@ public class MainMenuController : GuiController
         Dictionary<string, string> dict = new Dictionary<string, string>();
         dict.Add("Tips", AchievementNew.activeInHierarchy ? "1" : "0");
         dict.Add("PalaceLevel",GameApp.GameWorld.PlayerTown.PalaceLevel.ToString("00"));
+        GameApp.GameGui.OpenUI(EUiPanel.Achievement, null, dict);
     }
 
     public void OnclickShot()

@@ -73,52 +73,77 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void GuidesHeroLessonGoesOnByTapsOnTheSummonWindows()
+        public void NewPlayerGetsMk2FieldsItAndClaimsTheGuidesQuestGroup()
         {
-            mGame.StartToTown();
+            Town town = mGame.StartToTown();
             NGController guide = GameApp.msInstance.GetNGController();
             Transform panels = GameObject.Find("UI Root").transform.Find("UIPanel");
-            Func<string, UIButton> button = path => panels.Find(path).GetComponent<UIButton>();
+            GameObject arrows = panels.Find("HelpArrows").gameObject;
+            string grid = "BattlePrepare/Window/HeroThrone/Hero2/ScrollView/GridHero/Hero(Clone)2103/";
             // The palace-2 town's guide begins at its hero lesson, told by the talk boxes, then
-            // points at each tap: the menu's hero button, a summon, its key, its rewards, the got
-            // hero, back, and the summon window's close.
+            // points at each tap: the summon, the throne (a tap on the town) and the achievements.
             string[] taps =
             {
                 "MainMenu/BottomLeft/Container_BL/ButtonHero", "HeroSummon/Window/Summon3",
                 "HeroSummon/Summon/Window/Button/ButtonKey", "HeroSummon/Summon/Window/Rewards/ButtonGet",
                 "GetHero/Window/Button/ButtonGet", "HeroSummon/Summon/Window/Sprite/Anchor/ButtonBack",
-                "HeroSummon/Window/TopRight/ButtonClose"
+                "HeroSummon/Window/TopRight/ButtonClose", "throne", "BuildFunction/Table/_52StationHero",
+                grid + "ButtonCommand", grid + "ButtonStation", "MainMenu/ButtonAchievement",
+                "Achievement/Window/Mission/SubPanel/Table/QuestGroup(Clone)01/Table/Rewards/ButtonGet",
+                "MainMenu/BottomRight/Container_BR/ButtonDefense"
             };
-            int saved = -1;
+            int lesson = -1;
             foreach (string tap in taps)
             {
-                UIButton target = button(tap);
+                UIButton target = tap == "throne" ? null : panels.Find(tap).GetComponent<UIButton>();
                 Assert.True(TestGame.Wait(() =>
                 {
                     if (Gui.IsOpenUi(EUiPanel.Event))
                     {
                         Input.SetKeyDown(KeyCode.Escape);
                     }
-                    if (target.onClick.Any(d => d.target == guide))
+                    if (target == null ? LocalSaved.Instance.NG > lesson && arrows.activeSelf && NGController.CanRay : target.gameObject.activeInHierarchy && target.onClick.Any(d => d.target == guide))
                     {
                         return true;
                     }
                     ShownTalk()?.Click();
                     return false;
                 }), tap);
-                saved = saved < 0 ? LocalSaved.Instance.NG : saved;
-                Assert.True(target.Click(), tap);
+                lesson = lesson < 0 ? LocalSaved.Instance.NG : lesson;
+                if (target == null)
+                {
+                    HeroThrone throne = town.Facilities.Values.OfType<HeroThrone>().Single();
+                    Vector3 at = Camera.main.WorldToScreenPoint(new Vector3(throne.LocationColumns * GridManager.Width + 1f, throne.LocationRows * GridManager.Height + 1f, 0f));
+                    TestGame.Drag(at, at);
+                }
+                else
+                {
+                    Assert.True(target.Click(), tap);
+                }
                 EngineHost.Frames(5);
             }
-            // The lesson is over and saved: the player is back on the menu, and the guide goes on
-            // to station the hero on its throne.
-            Assert.True(TestGame.Wait(() => LocalSaved.Instance.NG > saved));
-            Assert.False(Gui.IsOpenUi(EUiPanel.HeroSummon));
-            Assert.False(Gui.IsOpenUi(EUiPanel.GetHero));
-            Assert.Equal(EUiPanel.MainMenu, Gui.ActiveUIPanel);
-            // The lesson locked the town's buildings, found under the GameApp object as their prefabs' clones.
-            Assert.False(GameObject.Find("GameApp/Town/Palace1(Clone)").GetComponent<BoxCollider>().enabled);
-            Assert.False(GameObject.Find("GameApp/Town/Staircase1(Clone)1").GetComponent<BoxCollider>().enabled);
+            // MK2 is the player's, on the throne; the key is spent, and the server keeps both.
+            Assert.Same(town.Heroes[EHeroType.MK2], town.GetHeroSationThrone(null).mStationHero);
+            Assert.Equal(0, GameApp.ItemSystem.GetResource(ECurrencyType.SummonKey_3));
+            GameServer restarted = new GameServer(0, null, System.IO.Path.Combine(mGame.Dir, "server.state.json"));
+            Assert.Equal(0, restarted.SummonKey(3));
+            Assert.Contains(restarted.BuildTown().training.troops, t => t.troop_type == (long)EHeroType.MK2);
+            // The guide goes on past the lesson, and the menu shows its buttons again.
+            Assert.True(TestGame.Wait(() => LocalSaved.Instance.LNG == 3));
+            Assert.True(panels.Find("MainMenu/BottomLeft/Container_BL/ButtonMail").gameObject.activeInHierarchy);
+            Assert.True(panels.Find("MainMenu/ButtonAchievement").gameObject.activeInHierarchy);
+            Assert.True(panels.Find("MainMenu/BottomLeft/Container_BL/ButtonHero").GetComponent<BoxCollider>().enabled);
+
+            // A second summon with no key left is refused and asks nothing.
+            int asked = mGame.Count((int)EServerMsgId.LC_SUMMON_HERO);
+            panels.Find("MainMenu/BottomLeft/Container_BL/ButtonHero").GetComponent<UIButton>().Click();
+            Assert.True(TestGame.Wait(() => Gui.IsOpenUi(EUiPanel.HeroSummon)));
+            panels.Find("HeroSummon/Window/Summon3").GetComponent<UIButton>().Click();
+            panels.Find("HeroSummon/Summon/Window/Button/ButtonKey").GetComponent<UIButton>().Click();
+            EngineHost.Frames(20);
+            Assert.Equal(asked + 1, mGame.Count((int)EServerMsgId.LC_SUMMON_HERO));
+            Assert.False(panels.Find("HeroSummon/Summon/Window/Rewards").gameObject.activeSelf);
+            Assert.Equal(1, town.Heroes.Count);
             NoErrors();
         }
 

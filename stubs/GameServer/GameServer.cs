@@ -244,6 +244,7 @@ public partial class GameServer : IDisposable
         result.layout = layout;
         FillPlayer(result);
         AddBattleTown(result);
+        AddHeroes(result);
         return result;
     }
 
@@ -273,6 +274,7 @@ public partial class GameServer : IDisposable
             LoadTown(root);
             LoadActivities(root);
             LoadSocial(root);
+            LoadHeroes(root);
         }
     }
 
