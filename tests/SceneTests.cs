@@ -148,6 +148,37 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void DailyQuestTierPaysOnceOnlyWhenReached()
+        {
+            Town town = mGame.StartToTownAtPalace(3);
+            // The day's quests as the server holds them: all four done, the first tier taken, the
+            // second reached, the third not.
+            mGame.Server.Push((int)EServerMsgId.SC_DAILY_TASK_NOTIFY, new SprotoType.DailyTaskNotify.request
+            {
+                tid = 9, share = 3,
+                daily_quests = new SprotoType.stat.DailyQuests { refresh_time = 100, quests = new System.Collections.Generic.List<long> { 1, 2, 3, 4 }, status = "2,1,0;1,1000;2,10;3,3;4,2" },
+                continue_sign = new SprotoType.stat.ContinueSign { refresh_time = GameApp.GameSystemTime },
+            });
+            Assert.True(TestGame.Wait(() => mGame.Count(309) == 1));
+            ((MainMenuController)Gui.GetUI(EUiPanel.MainMenu)).ButtonAchievement.Click();
+            Transform groups = GameObject.Find("UI Root/UIPanel/Achievement/Window/Mission/SubPanel/Table").transform;
+            Func<int, UIButton> get = tier => groups.Find("QuestGroup(Clone)0" + tier + "/Table/Rewards/ButtonGet").GetComponent<UIButton>();
+            int crystal = town.CrystalNumber;
+
+            Assert.True(get(3).Click());
+            Assert.True(get(1).Click());
+            Assert.Equal(crystal, town.CrystalNumber);
+            Assert.True(get(2).Click());
+            Assert.True(get(2).Click());
+            Assert.Equal(crystal + 10, town.CrystalNumber);
+            Assert.Equal(EDailyQuestState.WasGet, GameApp.DailyQuestSystem.Reward_2.State);
+            Assert.Equal(EDailyQuestState.UnFinish, GameApp.DailyQuestSystem.Reward_3.State);
+            EngineHost.Frames(20);
+            Assert.Equal(1, mGame.Count(307));
+            NoErrors();
+        }
+
+        [Fact]
         public void PaidRenameIsSentOnlyOnceItsWindowIsConfirmed()
         {
             Town town = mGame.StartToTown();
