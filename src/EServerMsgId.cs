@@ -80,4 +80,7 @@ public enum EServerMsgId
     LC_PING = 1904,
     LC_BUY_VIP_POINT = 1930,
     LC_SHOP_BUY = 1931,
+
+    // heroes (world block)
+    LC_SUMMON_HERO = 1233,
 }

@@ -244,6 +244,7 @@ public partial class GameServer : IDisposable
         result.layout = layout;
         FillPlayer(result);
         AddBattleTown(result);
+        AddHeroes(result);
         return result;
     }
 
@@ -274,6 +275,7 @@ public partial class GameServer : IDisposable
             LoadActivities(root);
             LoadSocial(root);
             LoadPay(root);
+            LoadHeroes(root);
         }
     }
 
