@@ -59,10 +59,6 @@ public class ChallengeJim
 
         StartJim.request param = new StartJim.request();
         GameApp.SendToServer(param, (int)EServerMsgId.JC_STARTJIMBATTLETABLE);
-
-        // The cost is taken from the client right after sending, without waiting for the server
-        // reply, so it is paid even if the start fails.
-        ReductCost();
     }
 
     /// <summary>
@@ -72,6 +68,17 @@ public class ChallengeJim
     {
         if (null == msg) { return; }
         StartJim.response param = (StartJim.response)msg;
+
+        // A refused start comes without a town: the waiting curtain hears of it and no cost is taken.
+        if (!param.HasTown)
+        {
+            if (mActionChallenge != null)
+            {
+                mActionChallenge(false);
+                mActionChallenge = null;
+            }
+            return;
+        }
 
         Town town = new Town();
 
@@ -87,10 +94,12 @@ public class ChallengeJim
         town.LoadTownInfo(param.town);
         GameApp.GameWorld.mEnemyTown = town;
 
+        // Paid only after a successful start.
         if (mActionChallenge != null)
         {
             mActionChallenge(true);
             mActionChallenge = null;
+            ReductCost();
         }
     }
 

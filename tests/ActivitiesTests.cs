@@ -281,11 +281,13 @@ namespace Game.Tests
             using var game = new TestGame();
             Town town = game.StartToTown();
             ActivitiesSystem acts = GameApp.ActivitiesSystem;
+            // The stand-in's own notices come first, with the activities.
+            Assert.True(TestGame.Wait(() => acts.SamHeroTreasure.IsOpen));
             int end = GameApp.GameSystemTime + 3600;
             game.Server.Push((int)EServerMsgId.SC_CHALLENGE_NOTIFY, new ChallengeNotify.request { end_time = end, star = 1, level = 1, max_level = 2 });
             game.Server.Push((int)EServerMsgId.SC_JIM_NOTIFY, new JimNotify.request { end_time = end, star = 0, level = 1, max_level = 1 });
             game.Server.Push((int)EServerMsgId.SC_HERO_SAM_NOTIFY, new HeroSamNotify.request { end_time = end, star = 0, level = 1, max_level = 1 });
-            Assert.True(TestGame.Wait(() => acts.CastleIntrude.mIsOpen && acts.ChallengeJim.mIsOpen && acts.SamHeroTreasure.IsOpen));
+            Assert.True(TestGame.Wait(() => acts.CastleIntrude.mIsOpen && acts.ChallengeJim.mIsOpen && acts.SamHeroTreasure.IsOpen && acts.SamHeroTreasure.TimeLeft <= 3600));
             Assert.Equal(1, acts.CastleIntrude.mCurrentStar);
 
             game.Server.SetHandler((int)EServerMsgId.LC_CASTLE_CHALLENGEBACK, (b, o) => new StartChallenge.response

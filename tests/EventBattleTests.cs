@@ -1,0 +1,202 @@
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// The event battles, each opened from its control, started from its panel on the town the
+    /// server stand-in sends, fought, settled and reported.
+    /// </summary>
+    public class EventBattleTests
+    {
+        private static GameObject Panel(EUiPanel panel)
+        {
+            return GameObject.Find("UI Root/UIPanel").transform.Find(panel.ToString()).gameObject;
+        }
+
+        private static T Panel<T>(EUiPanel panel)
+        {
+            return Panel(panel).GetComponent<T>();
+        }
+
+        // The dungeon menu's castle rush, reached by the main menu's battle button.
+        private static ActivityPanelController FromDungeonMenu()
+        {
+            EngineHost.Frames(3);
+            Assert.True(Panel<MainMenuController>(EUiPanel.MainMenu).ButtonBattle.Click());
+            Assert.True(EngineHost.RunUntil(() => Panel(EUiPanel.PveMenu).activeSelf && !Panel(EUiPanel.CurtainMap).activeSelf, 300, 0.1f));
+            Assert.True(Panel(EUiPanel.PveMenu).transform.Find("Multiplayer/CastleIntrude/CastleRush").GetComponent<UIButton>().Click());
+            return Opened(EUiPanel.ActivityCastleIntrude);
+        }
+
+        // An entry of the event panel, which the day's bulletins open with the town.
+        private static ActivityPanelController FromEventPanel(string entry, EUiPanel panel)
+        {
+            Assert.True(TestGame.Wait(() => Panel(EUiPanel.Event).activeSelf));
+            Assert.True(Panel(EUiPanel.Event).transform.Find("Activities/" + entry).GetComponent<UIButton>().Click());
+            return Opened(panel);
+        }
+
+        private static ActivityPanelController Opened(EUiPanel panel)
+        {
+            EngineHost.Frame();
+            Assert.True(Panel(panel).activeSelf);
+            return Panel<ActivityPanelController>(panel);
+        }
+
+        // Starts the battle, razes the town the stand-in sent (its buildings counted) with the whole
+        // army and goes home.
+        private static void Fight(ActivityPanelController panel, int buildings)
+        {
+            Assert.True(panel.ButtonStart.Click());
+            Assert.True(TestGame.Wait(() => !Panel(EUiPanel.Curtain).activeSelf));
+            Town enemy = GameApp.GameWorld.mEnemyTown;
+            Assert.Same(enemy, GameApp.GameWorld.CurrentTown);
+            Assert.Equal(buildings, enemy.Facilities.Count);
+            Assert.False(panel.gameObject.activeSelf);
+            foreach (string icon in new[] { "1ButtonIcon(Clone)", "2ButtonIcon(Clone)" })
+            {
+                GameObject.Find("UI Root/UIPanel/Combat/BottomRight/Soldier/01Table/" + icon).GetComponent<UIButton>().Click();
+                for (int i = 0; i < 6; i++)
+                {
+                    Vector3 at = Camera.main.WorldToScreenPoint(new Vector3(100f + i * 5f, 200f, 0f));
+                    Input.SetMouse(at, 0, true);
+                    Input.SetMouseButton(0, true);
+                    EngineHost.Frame(0.02f);
+                    Input.SetMouseButton(0, false);
+                    Input.SetMouse(at, 0, false);
+                    EngineHost.Frame(0.02f);
+                }
+            }
+            Assert.True(EngineHost.RunUntil(() => !GameApp.BattleSystem.IsLiveBattle, 3000, 0.1f), string.Join("\n", EngineHost.Exceptions.Take(1)));
+            Assert.Equal(3, GameApp.BattleSystem.Context.Settlement.StarGrade);
+            Panel<CombatController>(EUiPanel.Combat).ButtonGoHome.Click();
+            Assert.True(TestGame.Wait(() => GameApp.GameWorld.CurrentTown == GameApp.GameWorld.PlayerTown && !Panel(EUiPanel.Curtain).activeSelf));
+        }
+
+        // The player's progress in the events as the stand-in keeps it.
+        private static string Kept(TestGame game)
+        {
+            return File.ReadAllText(Path.Combine(game.Dir, "player.state.json"));
+        }
+
+        [Fact]
+        public void CastleIntrudeFromTheDungeonMenuPaysItsStarsAndItsGiftsAndOpensTheNextLevel()
+        {
+            using var game = new TestGame();
+            Town town = game.StartToTownAtPalace(3);
+            ActivityPanelController panel = FromDungeonMenu();
+            Assert.Equal("1/2", panel.LabelLevel.text);
+            Assert.Equal("0", panel.LabelStar.text);
+            int crystal = town.CrystalNumber;
+            Fight(panel, 3);
+            Assert.True(TestGame.Wait(() => game.Count((int)EServerMsgId.LC_CASTLE_CHALLENGERESULT) == 1));
+            Assert.Equal(2, GameApp.ActivitiesSystem.CastleIntrude.mCurrentLevel);
+            Assert.Equal(crystal + 10 + 5, town.CrystalNumber);
+            Assert.True(TestGame.Wait(() => Kept(game).Contains("\"castle_intrude\":{\"level\":2,\"star\":0}")));
+            Assert.Empty(EngineHost.Exceptions);
+        }
+
+        [Fact]
+        public void JimFromTheEventPanelTakesItsGoldOnceStartedAndIsRefusedShortOfIt()
+        {
+            using var game = new TestGame();
+            Town town = game.StartToTownAtPalace(3);
+            ActivityPanelController panel = FromEventPanel("ChallengeJim", EUiPanel.ActivityCastleIntrude2);
+            Assert.Equal("1/2", panel.LabelLevel.text);
+            Assert.Equal("1,500", panel.LabelCost.text);
+            int gold = town.GoldStockTotal;
+            town.ReductResources(ECurrencyType.Gold, gold - 499);
+            Assert.True(panel.ButtonStart.Click());
+            EngineHost.Frames(5);
+            Assert.Equal(499, town.GoldStockTotal);
+            Assert.False(Panel(EUiPanel.Curtain).activeSelf);
+            Assert.Equal(0, game.Count((int)EServerMsgId.JC_STARTJIMBATTLETABLE));
+
+            town.AddResources(ECurrencyType.Gold, gold - 499, false);
+            Fight(panel, 3);
+            Assert.True(TestGame.Wait(() => game.Count((int)EServerMsgId.JC_ENDJIMBATTLETABLE) == 1));
+            Assert.Equal(gold - 500 + 1000, town.GoldStockTotal);
+            Assert.Equal(2, GameApp.ActivitiesSystem.ChallengeJim.mCurrentLevel);
+            Assert.True(TestGame.Wait(() => Kept(game).Contains("\"jim\":{\"level\":2,\"star\":0}")));
+            Assert.Empty(EngineHost.Exceptions);
+        }
+
+        [Fact]
+        public void AJimStartTheServerRefusesTakesNoGoldAndLeavesThePlayerHome()
+        {
+            using var game = new TestGame();
+            Town town = game.StartToTownAtPalace(3);
+            ActivityPanelController panel = FromEventPanel("ChallengeJim", EUiPanel.ActivityCastleIntrude2);
+            int gold = town.GoldStockTotal;
+            game.Server.EndEvent("jim");
+            Assert.True(panel.ButtonStart.Click());
+            Assert.True(TestGame.Wait(() => game.Count((int)EServerMsgId.JC_STARTJIMBATTLETABLE) == 1 && !Panel(EUiPanel.Curtain).activeSelf));
+            Assert.Equal(gold, town.GoldStockTotal);
+            Assert.Same(town, GameApp.GameWorld.CurrentTown);
+            Assert.Null(GameApp.GameWorld.mEnemyTown);
+            Assert.Empty(EngineHost.Exceptions);
+        }
+
+        [Fact]
+        public void HeroSamFromTheEventPanelTakesItsCrystalsAndKeepsTheStars()
+        {
+            using var game = new TestGame();
+            Town town = game.StartToTownAtPalace(3);
+            ActivityPanelController panel = FromEventPanel("SamHero", EUiPanel.ActivityCastleIntrude3);
+            Assert.Equal("1", panel.LabelLevel.text);
+            int crystal = town.CrystalNumber;
+            Fight(panel, 3);
+            Assert.True(TestGame.Wait(() => game.Count((int)GameApp.EGAME_SC_REQ_WARTAG.REQ_END_HERO_SAM) == 1));
+            Assert.Equal(crystal - 10 + 10, town.CrystalNumber);
+            Assert.Equal(2, GameApp.ActivitiesSystem.SamHeroTreasure.CurrentLevel);
+            Assert.True(TestGame.Wait(() => Kept(game).Contains("\"hero_sam\":{\"level\":2,\"star\":0}")));
+            Assert.Empty(EngineHost.Exceptions);
+        }
+
+        [Fact]
+        public void WorldBossShowsItsHpFightsItsTownAndKeepsTheScoreAndIsRefusedShortOfCrystals()
+        {
+            using var game = new TestGame();
+            Town town = game.StartToTownAtPalace(3);
+            ActivityWorldBossController panel = (ActivityWorldBossController)FromEventPanel("WorldBoss", EUiPanel.ActivityWorldBoss);
+            Assert.True(TestGame.Wait(() => panel.LabelHp.text == "80%"));
+            Assert.Equal("0", panel.LabelScore.text);
+            int crystal = town.CrystalNumber;
+            town.CrystalNumber = 9;
+            Assert.True(panel.ButtonStart.Click());
+            Assert.True(Panel(EUiPanel.WindowGetCrystal).activeSelf);
+            Assert.Equal(9, town.CrystalNumber);
+            Assert.Equal(0, game.Count((int)EServerMsgId.LC_TOWN_STARTBOSS));
+            GameApp.GameGui.CloseUI(EUiPanel.WindowGetCrystal);
+
+            town.CrystalNumber = crystal;
+            Fight(panel, 3);
+            Assert.True(TestGame.Wait(() => game.Count((int)EServerMsgId.LC_TOWN_ENDBOSS) == 1));
+            Assert.Equal(crystal - 10, town.CrystalNumber);
+            Assert.Equal(400, GameApp.ActivitiesSystem.ChallengeWorldBoss.Score);
+            Assert.True(TestGame.Wait(() => Kept(game).Contains("\"boss_scores\":[400]")));
+            Assert.Empty(EngineHost.Exceptions);
+        }
+        [Fact]
+        public void LordWarSearchAnswersTheTownOfThePlayerInTheChosenPlace()
+        {
+            using var game = new TestGame();
+            Town town = game.StartToTownAtPalace(3);
+            foreach (int uid in new[] { 7, 20002 })
+            {
+                XTable table = new XTable();
+                table["BattleType"] = (int)ECurtainType.DomainBattle;
+                table["WarId"] = 1;
+                table["PlayerId"] = uid;
+                GameApp.GameGui.OpenUI(EUiPanel.Curtain, table);
+                Assert.True(TestGame.Wait(() => game.Count((int)EServerMsgId.GC_LORDWAR_SEARCH) == (uid == 7 ? 1 : 2) && !Panel(EUiPanel.Curtain).activeSelf));
+            }
+            Assert.Equal("Raider20002", GameApp.GameWorld.CurrentTown.NickName);
+            Assert.Equal(EBattleType.DomainBattle, GameApp.BattleSystem.Context.Settlement.BattleType);
+            Assert.Empty(EngineHost.Exceptions);
+        }
+    }
+}
