@@ -79,6 +79,17 @@ public class CastleIntrude
         if (null == msg) { return; }
         StartChallenge.response param = (StartChallenge.response)msg;
 
+        // A refused start comes without a town: the waiting curtain hears of it.
+        if (!param.HasTown)
+        {
+            if (mActionChallenge != null)
+            {
+                mActionChallenge(false);
+                mActionChallenge = null;
+            }
+            return;
+        }
+
         // 怪物奖励
         if (param.HasGifts)
         {

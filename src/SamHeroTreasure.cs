@@ -243,6 +243,17 @@ public class SamHeroTreasure
             return;
         SprotoType.StartHeroSam.response response = message as SprotoType.StartHeroSam.response;
 
+        // A refused start comes without a town: the waiting curtain hears of it and no cost is taken.
+        if (!response.HasTown)
+        {
+            if (mActionChallenge != null)
+            {
+                mActionChallenge(false);
+                mActionChallenge = null;
+            }
+            return;
+        }
+
         Town town = new Town();
 
         HeroAdventureTemplate template = GetCurrentTemplate();

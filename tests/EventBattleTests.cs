@@ -124,17 +124,21 @@ namespace Game.Tests
             Assert.Empty(EngineHost.Exceptions);
         }
 
-        [Fact]
-        public void AJimStartTheServerRefusesTakesNoGoldAndLeavesThePlayerHome()
+        [Theory]
+        [InlineData("castle_intrude", null, EUiPanel.ActivityCastleIntrude)]
+        [InlineData("jim", "ChallengeJim", EUiPanel.ActivityCastleIntrude2)]
+        [InlineData("hero_sam", "SamHero", EUiPanel.ActivityCastleIntrude3)]
+        public void AStartTheServerRefusesTakesNothingAndLeavesThePlayerHome(string name, string entry, EUiPanel shown)
         {
             using var game = new TestGame();
             Town town = game.StartToTownAtPalace(3);
-            ActivityPanelController panel = FromEventPanel("ChallengeJim", EUiPanel.ActivityCastleIntrude2);
-            int gold = town.GoldStockTotal;
-            game.Server.EndEvent("jim");
+            ActivityPanelController panel = entry == null ? FromDungeonMenu() : FromEventPanel(entry, shown);
+            int[] held = { town.GoldStockTotal, town.CrystalNumber, town.HeartNumber };
+            // The event ends on the server as the player taps the start.
+            game.Server.EndEvent(name);
             Assert.True(panel.ButtonStart.Click());
-            Assert.True(TestGame.Wait(() => game.Count((int)EServerMsgId.JC_STARTJIMBATTLETABLE) == 1 && !Panel(EUiPanel.Curtain).activeSelf));
-            Assert.Equal(gold, town.GoldStockTotal);
+            Assert.True(TestGame.Wait(() => !Panel(EUiPanel.Curtain).activeSelf));
+            Assert.Equal(held, new[] { town.GoldStockTotal, town.CrystalNumber, town.HeartNumber });
             Assert.Same(town, GameApp.GameWorld.CurrentTown);
             Assert.Null(GameApp.GameWorld.mEnemyTown);
             Assert.Empty(EngineHost.Exceptions);
