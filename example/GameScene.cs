@@ -99,6 +99,7 @@ public static partial class GameScene
             LayoutSignIn(panelRoot);
             LayoutSocial(panelRoot);
             LayoutHeroes(panelRoot);
+            LayoutEvents(panelRoot);
         });
     }
 
@@ -107,6 +108,7 @@ public static partial class GameScene
     static partial void LayoutSignIn(GameObject panelRoot);
     static partial void LayoutSocial(GameObject panelRoot);
     static partial void LayoutHeroes(GameObject panelRoot);
+    static partial void LayoutEvents(GameObject panelRoot);
 
     // The main menu's corners at the paths that the menu's code, the guide and the palace rules
     // name; buttons the menu's code reads are its own fields.

@@ -276,6 +276,7 @@ public partial class GameServer : IDisposable
             LoadSocial(root);
             LoadPay(root);
             LoadHeroes(root);
+            LoadEvents(root);
         }
     }
 
@@ -286,6 +287,7 @@ public partial class GameServer : IDisposable
     partial void LoadSocial(JsonElement root);
     partial void LoadPay(JsonElement root);
     partial void Paid(string productId);
+    partial void LoadEvents(JsonElement root);
     partial void FillPlayer(town.Town result);
     partial void Received(int id, byte[] data, int offset);
 
