@@ -101,6 +101,7 @@ public static partial class GameScene
             LayoutTown(panelRoot);
             LayoutSignIn(panelRoot);
             LayoutSocial(panelRoot);
+            LayoutTrain(panelRoot);
         });
     }
 
@@ -108,6 +109,7 @@ public static partial class GameScene
     static partial void LayoutTown(GameObject panelRoot);
     static partial void LayoutSignIn(GameObject panelRoot);
     static partial void LayoutSocial(GameObject panelRoot);
+    static partial void LayoutTrain(GameObject panelRoot);
 
     // The main menu's corners at the paths that the menu's code, the guide and the palace rules
     // name; buttons the menu's code reads are its own fields.

@@ -1,7 +1,8 @@
 /// <summary>
 /// The menu of the chosen building: its name and level, and its upgrade, which takes a free
 /// worker hut and is refused at the palace's level cap; for the magic bean, its harvest; for the
-/// player's hero throne, its heroes to field one, and the hero fielded on it.
+/// player's hero throne, its heroes to field one, and the hero fielded on it; for the player's
+/// barracks, its Train view.
 /// </summary>
 public class BuildFunctionController : GuiController
 {
@@ -10,6 +11,7 @@ public class BuildFunctionController : GuiController
     public UIButton ButtonUpgrade;
     public UIButton ButtonHero;
     public UIButton ButtonStationHero;
+    public UIButton ButtonTrain;
 
     public override void BeforeShow()
     {
@@ -20,11 +22,14 @@ public class BuildFunctionController : GuiController
         ButtonHero.onClick.Add(new EventDelegate(OnClickHero));
         ButtonStationHero.onClick.Clear();
         ButtonStationHero.onClick.Add(new EventDelegate(OnClickStationHero));
+        ButtonTrain.onClick.Clear();
+        ButtonTrain.onClick.Add(new EventDelegate(OnClickTrain));
         Facility facility = GameApp.GameGui.ChoisedFacility;
         HeroThrone throne = facility as HeroThrone;
         bool isOwnThrone = throne != null && throne.mTown == GameApp.GameWorld.PlayerTown;
         ButtonStationHero.gameObject.SetActive(isOwnThrone);
         ButtonHero.gameObject.SetActive(isOwnThrone && throne.mStationHero != null);
+        ButtonTrain.gameObject.SetActive(facility is Barracks && facility.mTown == GameApp.GameWorld.PlayerTown);
         if (facility != null)
         {
             LabelName.text = Localization.Get(facility.FacilityTemplate.Names[1]);
@@ -71,5 +76,11 @@ public class BuildFunctionController : GuiController
         XTable attrParam = new XTable();
         attrParam["Hidden"] = 1;
         GameApp.GameGui.OpenUI(EUiPanel.Hero, attrParam, ((HeroThrone)GameApp.GameGui.ChoisedFacility).mStationHero);
+    }
+
+    // The barracks' troops to train, in the battle-prepare window's Train view.
+    private void OnClickTrain()
+    {
+        GameApp.GameWorld.OpenBattlePrepare(EBattlePrepareType.Train, 0);
     }
 }

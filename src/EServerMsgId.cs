@@ -26,6 +26,7 @@ public enum EServerMsgId
     LC_TOWN_BUILD = 1230,
     LC_TOWN_UPGRADE = 1231,
     LC_TOWN_COLLECT = 1232,
+    LC_TOWN_TRAINING = 1233,
 
     // ui 1300-1399 (this file: 1300-1339)
     LC_OOPS_NOTIFY = 1300,

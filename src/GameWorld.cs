@@ -49,7 +49,7 @@ public class GameWorld : KernelSystem
 
     public void Update(float elapsed)
     {
-        // Upgrades of the player's town finish when the game clock reaches their end.
+        // Upgrades and trained troops of the player's town finish when the game clock reaches their end.
         if (mPlayerTown != null && mPlayerTown.mIsInitOver)
         {
             foreach (Facility facility in mPlayerTown.Facilities.Values)
@@ -60,6 +60,7 @@ public class GameWorld : KernelSystem
                     building.FinishUpgrade();
                 }
             }
+            mPlayerTown.UpdateTraining();
         }
     }
 

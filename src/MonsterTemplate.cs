@@ -6,7 +6,8 @@ using System.Collections.Generic;
 /// 101 an EMonsterType, from 101 up an EHeroType (heroes). ExtendID names the
 /// MonsterExtendTemplate row with the shared name and face; Model is the prefab path. In battle
 /// it has Health, Damage a hit, the attack AttackID within Range, walks Speed units a second and
-/// goes for buildings of the type AttackFavor first (0: the nearest building).
+/// goes for buildings of the type AttackFavor first (0: the nearest building). A monster is
+/// trained in a barracks of BarracksLevel or more, for TrainCost meat, in TrainTime seconds.
 /// </summary>
 public class MonsterTemplate : IConfigTemplate
 {
@@ -22,10 +23,13 @@ public class MonsterTemplate : IConfigTemplate
 	private float mRange;
 	private float mSpeed;
 	private int mAttackFavor;
+	private int mBarracksLevel;
+	private int mTrainCost;
+	private int mTrainTime;
 	private MonsterTemplate()
 	{
 	}
-	private MonsterTemplate(int TemplateID, int Type, int Level, int ExtendID, string Model, int PhysicalDefense, float Health, float Damage, int AttackID, float Range, float Speed, int AttackFavor){
+	private MonsterTemplate(int TemplateID, int Type, int Level, int ExtendID, string Model, int PhysicalDefense, float Health, float Damage, int AttackID, float Range, float Speed, int AttackFavor, int BarracksLevel, int TrainCost, int TrainTime){
 		mTemplateID=TemplateID;
 		mType=Type;
 		mLevel=Level;
@@ -38,6 +42,9 @@ public class MonsterTemplate : IConfigTemplate
 		mRange=Range;
 		mSpeed=Speed;
 		mAttackFavor=AttackFavor;
+		mBarracksLevel=BarracksLevel;
+		mTrainCost=TrainCost;
+		mTrainTime=TrainTime;
 	}
 	public int TemplateID{
 		get{
@@ -99,6 +106,21 @@ public class MonsterTemplate : IConfigTemplate
 			return mAttackFavor;
 		}
 	}
+	public int BarracksLevel{
+		get{
+			return mBarracksLevel;
+		}
+	}
+	public int TrainCost{
+		get{
+			return mTrainCost;
+		}
+	}
+	public int TrainTime{
+		get{
+			return mTrainTime;
+		}
+	}
 	public static MonsterTemplate GetTemplate(int TemplateID){
 		MonsterTemplate ret = null;
 		msTemplates.TryGetValue(TemplateID, out ret);
@@ -123,7 +145,10 @@ public class MonsterTemplate : IConfigTemplate
 			float Range=IConfigTemplate.ToFloat(row[9]);
 			float Speed=IConfigTemplate.ToFloat(row[10]);
 			int AttackFavor=int.Parse(row[11]);
-			MonsterTemplate newTemlate = new MonsterTemplate(TemplateID, Type, Level, ExtendID, Model, PhysicalDefense, Health, Damage, AttackID, Range, Speed, AttackFavor);
+			int BarracksLevel=int.Parse(row[12]);
+			int TrainCost=int.Parse(row[13]);
+			int TrainTime=int.Parse(row[14]);
+			MonsterTemplate newTemlate = new MonsterTemplate(TemplateID, Type, Level, ExtendID, Model, PhysicalDefense, Health, Damage, AttackID, Range, Speed, AttackFavor, BarracksLevel, TrainCost, TrainTime);
 			// Add throws if two rows share a TemplateID.
 			msTemplates.Add(TemplateID, newTemlate);
 			if(newTemlate.IsItHero)

@@ -30,18 +30,19 @@ public partial class GameServer
         }
     }
 
-    // The town's trained troops, as the town load carries them.
+    // The town's trained troops (kept as trained, see GameServer.Training.cs), as the town load carries them.
     partial void AddBattleTown(town.Town result)
     {
         lock (mLock)
         {
-            if (mTroops.Count == 0 && mHeroes.Count == 0)
+            List<long[]> troops = Troops();
+            if (troops.Count == 0 && mHeroes.Count == 0)
             {
                 return;
             }
             result.training = new town.TrainingProduce();
             result.training.troops = new List<common.Troop>();
-            foreach (long[] troop in mTroops)
+            foreach (long[] troop in troops)
             {
                 result.training.troops.Add(new common.Troop { troop_type = troop[0], count = troop[1] });
             }

@@ -273,6 +273,7 @@ public partial class GameServer : IDisposable
             LoadTown(root);
             LoadActivities(root);
             LoadSocial(root);
+            LoadTraining(root);
         }
     }
 
@@ -281,6 +282,7 @@ public partial class GameServer : IDisposable
     partial void LoadTown(JsonElement root);
     partial void LoadActivities(JsonElement root);
     partial void LoadSocial(JsonElement root);
+    partial void LoadTraining(JsonElement root);
     partial void FillPlayer(town.Town result);
     partial void Received(int id, byte[] data, int offset);
 
