@@ -135,7 +135,11 @@ public partial class Town
         {
             CountMonsterPopula();
             mIsMonsterChanged = true;
-            GameApp.DailyQuestSystem.UpdateTrainingMonster(before);
+            if (GameApp.DailyQuestSystem.mIsHasQuest)
+            {
+                GameApp.DailyQuestSystem.UpdateTrainingMonster(before);
+                GameApp.DailyQuestSystem.SaveFile();
+            }
             GameApp.GameWorld.SaveTrainingMonster();
         }
     }

@@ -14,12 +14,16 @@ namespace Game.Tests
     {
         private static GameGui Gui { get { return GameApp.GameGui; } }
 
+        private static void Tap(Facility f)
+        {
+            Vector3 at = Camera.main.WorldToScreenPoint(new Vector3(f.LocationColumns * GridManager.Width + 1f, f.LocationRows * GridManager.Height + 1f, 0f));
+            TestGame.Drag(at, at);
+        }
+
         // A tap on the barracks and its menu's Train button go to its Train view.
         private static TrainController OpenTrain(Town town)
         {
-            Facility f = town.Barracks[0];
-            Vector3 at = Camera.main.WorldToScreenPoint(new Vector3(f.LocationColumns * GridManager.Width + 1f, f.LocationRows * GridManager.Height + 1f, 0f));
-            TestGame.Drag(at, at);
+            Tap(town.Barracks[0]);
             Assert.True(((BuildFunctionController)Gui.GetUI(EUiPanel.BuildFunction)).ButtonTrain.Click());
             EngineHost.Frame();
             TrainController train = ((BattlePrepareController)Gui.GetUI(EUiPanel.BattlePrepare)).Train;
@@ -64,6 +68,7 @@ namespace Game.Tests
             EngineHost.Frames(4, 10f);
             Assert.Equal(troops + 4, town.MonsterPopula);
             Assert.Empty(town.Barracks[0].MonstersProducting);
+            // The daily quests counted them from the troops they last saw, and see the new ones now.
             Assert.Equal("1,11;2,5", LocalSaved.Instance.TrainingMonster);
             Gui.CloseUI(EUiPanel.BattlePrepare);
             EngineHost.Frames(2);
@@ -108,6 +113,63 @@ namespace Game.Tests
             Assert.Equal(5, town.MeatStockTotal);
             Assert.Equal(1, barracks.MonstersProducting[EMonsterType.Goblin]);
             Assert.Empty(EngineHost.Exceptions);
+        }
+    
+        [Fact]
+        public void TheGuidesBarracksLessonGoesThroughItsWaitsByTheTrainViewsTaps()
+        {
+            EngineHost.Reset();
+            Environment.SetEnvironmentVariable("GAME_PERSISTENT_PATH", Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N")));
+            GameScene.Load();
+            EngineHost.Frames(2);
+            GameApp.msInstance.InitTemplateConfig();
+            // A town of seven troops, as the server would hold it.
+            string data = Path.Combine(Path.GetTempPath(), "town-" + Guid.NewGuid().ToString("N") + ".json");
+            File.WriteAllText(data, File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "town.json")).Replace("\"count\": 8", "\"count\": 3"));
+            using (GameServer server = new GameServer(0, data, data + ".state"))
+            {
+                GameApp.GameWorld.LoadPlayerTown(server.BuildTown());
+            }
+            Assert.True(EngineHost.RunUntil(() => GameApp.GameWorld.PlayerTown.mIsInitOver, 100));
+            Town town = GameApp.GameWorld.PlayerTown;
+            Assert.Equal(7, town.MonsterPopula);
+            Gui.ActiveUIPanel = EUiPanel.MainMenu;
+            NGController guide = GameApp.msInstance.GetNGController();
+            guide.InitNG();
+            // The palace-2 lesson from its barracks step, as a saved step resumes it.
+            LocalSaved.Instance.LNG = 2;
+            LocalSaved.Instance.NG = 2;
+            guide.CheckLoadNode(NG.LoadType.PalaceLevel, EBuildingType.Palace, 2);
+
+            Transform panels = GameObject.Find("UI Root/UIPanel").transform;
+            UIButton talk = panels.Find("Story/NPCtalk/Black").GetComponent<UIButton>();
+            // Runs the game, tapping the talk boxes, until the guide waits for a tap on the target.
+            Func<UIButton, Action, bool> until = (target, act) => EngineHost.RunUntil(() =>
+            {
+                if (talk.onClick.Any(d => d.target == guide))
+                {
+                    talk.Click();
+                }
+                act();
+                return target.onClick.Any(d => d.target == guide);
+            }, 3000, 0.05f);
+            // The barracks, then its menu's Train button and the goblin's icon.
+            UIButton trainButton = panels.Find("BuildFunction/Table/_10Train").GetComponent<UIButton>();
+            Assert.True(until(trainButton, () => { if (!trainButton.gameObject.activeInHierarchy) Tap(town.Barracks[0]); }));
+            Assert.True(trainButton.Click());
+            UIButton goblin = null;
+            Assert.True(EngineHost.RunUntil(() => (goblin = panels.Find("BattlePrepare/Window/Train/Window1/TableMonster/1MonsterIcon(Clone)")?.GetComponent<UIButton>()) != null, 100));
+            Assert.True(until(goblin, () => { }));
+            Assert.True(goblin.Click());
+            Assert.Equal(1, town.ProducingPopula);
+            // The goblin is trained on the game clock, and the lesson goes on to its next talk.
+            UILabel line = panels.Find("Story/NPCtalk/Sprite/Label").GetComponent<UILabel>();
+            Assert.True(EngineHost.RunUntil(() => line.text == "talk024", 2000, 0.05f));
+            Assert.Equal(8, town.MonsterPopula);
+            Assert.Empty(EngineHost.Exceptions);
+            // The guide's locks go back to a new process's.
+            NGController.CanMoveCamera = true;
+            NGController.mLayerDisabled.Clear();
         }
     }
 }
