@@ -89,6 +89,7 @@ public partial class GameServer
                     string type = ((long)q[1]).ToString();
                     troops[type] = (troops[type] != null ? (long)troops[type] : 0) + 1;
                     queue.Remove(q);
+                    SavePlayer();
                 }
             }
             List<long[]> list = new List<long[]>();
