@@ -61,6 +61,7 @@ namespace Game.Tests
             Assert.Equal((troops + 4) + "/20", train.LabelPopulation.text);
             Assert.True(TestGame.Wait(() => game.Server.Training.Count == 4));
             Assert.Equal(meat - 125, game.Server.Currency("meat"));
+            Assert.Equal(4, new GameServer(0, null, Path.Combine(game.Dir, "server.state.json")).Training.Count);
 
             // Three goblins and a ghost take 90 seconds.
             EngineHost.Frames(8, 10f);
@@ -68,7 +69,7 @@ namespace Game.Tests
             EngineHost.Frames(4, 10f);
             Assert.Equal(troops + 4, town.MonsterPopula);
             Assert.Empty(town.Barracks[0].MonstersProducting);
-            // The daily quests counted them from the troops they last saw, and see the new ones now.
+            // The daily quests count training from the troops they saw last.
             Assert.Equal("1,11;2,5", LocalSaved.Instance.TrainingMonster);
             Gui.CloseUI(EUiPanel.BattlePrepare);
             EngineHost.Frames(2);
