@@ -100,6 +100,7 @@ public static partial class GameScene
             LayoutSocial(panelRoot);
             LayoutHeroes(panelRoot);
             LayoutEvents(panelRoot);
+            LayoutTrain(panelRoot);
         });
     }
 
@@ -109,6 +110,7 @@ public static partial class GameScene
     static partial void LayoutSocial(GameObject panelRoot);
     static partial void LayoutHeroes(GameObject panelRoot);
     static partial void LayoutEvents(GameObject panelRoot);
+    static partial void LayoutTrain(GameObject panelRoot);
 
     // The main menu's corners at the paths that the menu's code, the guide and the palace rules
     // name; buttons the menu's code reads are its own fields.

@@ -26,6 +26,8 @@ public enum EServerMsgId
     LC_TOWN_BUILD = 1230,
     LC_TOWN_UPGRADE = 1231,
     LC_TOWN_COLLECT = 1232,
+    LC_TOWN_TRAINING = 1233,
+    LC_SUMMON_HERO = 1234,
 
     // ui 1300-1399 (this file: 1300-1339)
     LC_OOPS_NOTIFY = 1300,
@@ -80,7 +82,4 @@ public enum EServerMsgId
     LC_PING = 1904,
     LC_BUY_VIP_POINT = 1930,
     LC_SHOP_BUY = 1931,
-
-    // heroes (world block)
-    LC_SUMMON_HERO = 1233,
 }

@@ -277,6 +277,7 @@ public partial class GameServer : IDisposable
             LoadPay(root);
             LoadHeroes(root);
             LoadEvents(root);
+            LoadTraining(root);
         }
     }
 
@@ -288,6 +289,7 @@ public partial class GameServer : IDisposable
     partial void LoadPay(JsonElement root);
     partial void Paid(string productId);
     partial void LoadEvents(JsonElement root);
+    partial void LoadTraining(JsonElement root);
     partial void FillPlayer(town.Town result);
     partial void Received(int id, byte[] data, int offset);
 

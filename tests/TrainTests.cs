@@ -1,0 +1,176 @@
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// Training troops in the barracks as a player does it: its Train view, the queue on the game
+    /// clock, what the server keeps, and the refusals.
+    /// </summary>
+    public class TrainTests
+    {
+        private static GameGui Gui { get { return GameApp.GameGui; } }
+
+        private static void Tap(Facility f)
+        {
+            Vector3 at = Camera.main.WorldToScreenPoint(new Vector3(f.LocationColumns * GridManager.Width + 1f, f.LocationRows * GridManager.Height + 1f, 0f));
+            TestGame.Drag(at, at);
+        }
+
+        // A tap on the barracks and its menu's Train button go to its Train view.
+        private static TrainController OpenTrain(Town town)
+        {
+            Tap(town.Barracks[0]);
+            Assert.True(((BuildFunctionController)Gui.GetUI(EUiPanel.BuildFunction)).ButtonTrain.Click());
+            EngineHost.Frame();
+            TrainController train = ((BattlePrepareController)Gui.GetUI(EUiPanel.BattlePrepare)).Train;
+            Assert.True(train.gameObject.activeInHierarchy);
+            return train;
+        }
+
+        private static UIButton Icon(TrainController train, int type)
+        {
+            Transform icon = train.TableMonster.transform.Find(type + "MonsterIcon(Clone)");
+            return icon != null && icon.gameObject.activeSelf ? icon.GetComponent<UIButton>() : null;
+        }
+
+        [Fact]
+        public void BarracksTrainsTheKindsItsLevelAllowsOnTheGameClockAndTheServerKeepsThem()
+        {
+            using var game = new TestGame();
+            Town town = game.StartToTown();
+            EngineHost.Frames(2);
+            TrainController train = OpenTrain(town);
+            // A level-1 barracks trains goblins and ghosts, not shamans.
+            Assert.NotNull(Icon(train, 1));
+            Assert.NotNull(Icon(train, 2));
+            Assert.Null(Icon(train, 4));
+            Assert.Equal("25", Icon(train, 1).transform.Find("LabelCost").GetComponent<UILabel>().text);
+
+            int troops = town.MonsterPopula, meat = town.MeatStockTotal;
+            for (int i = 0; i < 3; i++)
+            {
+                Icon(train, 1).Click();
+            }
+            Icon(train, 2).Click();
+            Assert.Equal(meat - 3 * 25 - 50, town.MeatStockTotal);
+            Assert.Equal(new[] { 3, 1 }, new[] { town.Barracks[0].MonstersProducting[EMonsterType.Goblin], town.Barracks[0].MonstersProducting[EMonsterType.Ghost] });
+            Assert.Equal((troops + 4) + "/20", train.LabelPopulation.text);
+            Assert.True(TestGame.Wait(() => game.Server.Training.Count == 4));
+            Assert.Equal(meat - 125, game.Server.Currency("meat"));
+            Assert.Equal(4, new GameServer(0, null, Path.Combine(game.Dir, "server.state.json")).Training.Count);
+
+            // Three goblins and a ghost take 90 seconds.
+            EngineHost.Frames(8, 10f);
+            Assert.Equal(troops + 3, town.MonsterPopula);
+            EngineHost.Frames(4, 10f);
+            Assert.Equal(troops + 4, town.MonsterPopula);
+            Assert.Empty(town.Barracks[0].MonstersProducting);
+            // The daily quests count training from the troops they saw last.
+            Assert.Equal("1,11;2,5", LocalSaved.Instance.TrainingMonster);
+            Gui.CloseUI(EUiPanel.BattlePrepare);
+            EngineHost.Frames(2);
+            Assert.Equal((troops + 4) + "/20", ((MainMenuController)Gui.GetUI(EUiPanel.MainMenu)).LabelTrainNumber.text);
+
+            // The server keeps them over its restart.
+            Assert.True(TestGame.Wait(() => game.Server.Training.Count == 0));
+            using GameServer again = new GameServer(0, null, Path.Combine(game.Dir, "server.state.json"));
+            Assert.Equal(new[] { "1,11", "2,5" }, again.Troops().Select(t => t[0] + "," + t[1]).OrderBy(s => s).ToArray());
+            Assert.Empty(EngineHost.Exceptions);
+        }
+    
+        [Fact]
+        public void ATroopIsRefusedAndTakesNothingWhenTheMeatIsShortOrTheTownIsFull()
+        {
+            using var game = new TestGame();
+            // The server holds a town with room for one more troop and 30 meat.
+            string data = Path.Combine(game.Dir, "town.json");
+            File.WriteAllText(data, File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "town.json")).Replace("\"meat\": 1200", "\"meat\": 30").Replace("\"count\": 8", "\"count\": 15"));
+            game.Server.Stop();
+            using GameServer server = new GameServer(0, data, Path.Combine(game.Dir, "server.state.json"));
+            server.Start();
+            File.WriteAllText(Path.Combine(game.Dir, "ServerList.json"), "{\"servers\":[{\"serverId\":1,\"name\":\"Local\",\"serverIp\":\"127.0.0.1\",\"serverPort\":" + server.Port + ",\"status\":3}]}");
+            Town town = game.StartToTown();
+            EngineHost.Frames(2);
+            TrainController train = OpenTrain(town);
+            WindowOneButtonController window = (WindowOneButtonController)Gui.GetUI(EUiPanel.WindowOneButton);
+            Barracks barracks = town.Barracks[0];
+
+            Icon(train, 2).Click();
+            Assert.Equal("Train_Refusal_Cost", window.Attribute.String("Msg"));
+            Assert.Equal(30, town.MeatStockTotal);
+            Assert.Empty(barracks.MonstersProducting);
+            window.Close();
+
+            Icon(train, 1).Click();
+            Assert.Equal(5, town.MeatStockTotal);
+            Assert.Equal("20/20", train.LabelPopulation.text);
+            Icon(train, 1).Click();
+            Assert.True(window.IsOpen);
+            Assert.Equal("Train_Refusal_Capacity", window.Attribute.String("Msg"));
+            Assert.Equal(5, town.MeatStockTotal);
+            Assert.Equal(1, barracks.MonstersProducting[EMonsterType.Goblin]);
+            Assert.Empty(EngineHost.Exceptions);
+        }
+    
+        [Fact]
+        public void TheGuidesBarracksLessonGoesThroughItsWaitsByTheTrainViewsTaps()
+        {
+            EngineHost.Reset();
+            Environment.SetEnvironmentVariable("GAME_PERSISTENT_PATH", Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N")));
+            GameScene.Load();
+            EngineHost.Frames(2);
+            GameApp.msInstance.InitTemplateConfig();
+            // A town of seven troops, as the server would hold it.
+            string data = Path.Combine(Path.GetTempPath(), "town-" + Guid.NewGuid().ToString("N") + ".json");
+            File.WriteAllText(data, File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "town.json")).Replace("\"count\": 8", "\"count\": 3"));
+            using (GameServer server = new GameServer(0, data, data + ".state"))
+            {
+                GameApp.GameWorld.LoadPlayerTown(server.BuildTown());
+            }
+            Assert.True(EngineHost.RunUntil(() => GameApp.GameWorld.PlayerTown.mIsInitOver, 100));
+            Town town = GameApp.GameWorld.PlayerTown;
+            Assert.Equal(7, town.MonsterPopula);
+            Gui.ActiveUIPanel = EUiPanel.MainMenu;
+            NGController guide = GameApp.msInstance.GetNGController();
+            guide.InitNG();
+            // The palace-2 lesson from its barracks step, as a saved step resumes it.
+            LocalSaved.Instance.LNG = 2;
+            LocalSaved.Instance.NG = 2;
+            guide.CheckLoadNode(NG.LoadType.PalaceLevel, EBuildingType.Palace, 2);
+
+            Transform panels = GameObject.Find("UI Root/UIPanel").transform;
+            UIButton talk = panels.Find("Story/NPCtalk/Black").GetComponent<UIButton>();
+            // Runs the game, tapping the talk boxes, until the guide waits for a tap on the target.
+            Func<UIButton, Action, bool> until = (target, act) => EngineHost.RunUntil(() =>
+            {
+                if (talk.onClick.Any(d => d.target == guide))
+                {
+                    talk.Click();
+                }
+                act();
+                return target.onClick.Any(d => d.target == guide);
+            }, 3000, 0.05f);
+            // The barracks, then its menu's Train button and the goblin's icon.
+            UIButton trainButton = panels.Find("BuildFunction/Table/_10Train").GetComponent<UIButton>();
+            Assert.True(until(trainButton, () => { if (!trainButton.gameObject.activeInHierarchy) Tap(town.Barracks[0]); }));
+            Assert.True(trainButton.Click());
+            UIButton goblin = null;
+            Assert.True(EngineHost.RunUntil(() => (goblin = panels.Find("BattlePrepare/Window/Train/Window1/TableMonster/1MonsterIcon(Clone)")?.GetComponent<UIButton>()) != null, 100));
+            Assert.True(until(goblin, () => { }));
+            Assert.True(goblin.Click());
+            Assert.Equal(1, town.ProducingPopula);
+            // The goblin is trained on the game clock, and the lesson goes on to its next talk.
+            UILabel line = panels.Find("Story/NPCtalk/Sprite/Label").GetComponent<UILabel>();
+            Assert.True(EngineHost.RunUntil(() => line.text == "talk024", 2000, 0.05f));
+            Assert.Equal(8, town.MonsterPopula);
+            Assert.Empty(EngineHost.Exceptions);
+            // The guide's locks go back to a new process's.
+            NGController.CanMoveCamera = true;
+            NGController.mLayerDisabled.Clear();
+        }
+    }
+}
