@@ -60,6 +60,7 @@ public partial class GameServer
             reset.share = mShare;
             reset.pvp_share = mPvpShare;
             reset.continue_sign = ContinueSign();
+            reset.daily_quests = NewDayQuests();
         }
         Push((int)EServerMsgId.SC_DAILY_TASK_NOTIFY, reset);
     }
@@ -214,6 +215,8 @@ public partial class GameServer
         };
     }
 
+    partial void FillActivity(LoadActivity.response load);
+
     private SprotoTypeBase LoadActivityAnswer()
     {
         LoadActivity.response load = new LoadActivity.response();
@@ -224,6 +227,7 @@ public partial class GameServer
             load.sign_days = mSignDays;
             load.sign_today = mSignedDay == Today ? 1 : 0;
             load.continue_sign = ContinueSign();
+            FillActivity(load);
         }
         return load;
     }

@@ -16,7 +16,7 @@ using SprotoType;
 /// id and a payload it remembers), a receipt (1901: pushes PayProductNotify on 1903, code 0 for
 /// the receipt of an issued, unused payload of that product, else 2), a gift code (326: 0 for a
 /// code added by AddCdkey, once, else 1), the requests that each area answers in the files beside
-/// this one (GameServer.Player.cs, .Battle.cs, .Town.cs, .Activities.cs, .Social.cs), and each other
+/// this one (GameServer.Player.cs, .Battle.cs, .Town.cs, .Activities.cs, .Social.cs, .Keep.cs), and each other
 /// request that carries a session with an empty reply. Push sends a message to every connected client.
 /// </summary>
 public partial class GameServer : IDisposable
@@ -243,6 +243,7 @@ public partial class GameServer : IDisposable
         result.profile = profile;
         result.layout = layout;
         FillPlayer(result);
+        FillKept(result);
         AddBattleTown(result);
         return result;
     }
@@ -273,6 +274,7 @@ public partial class GameServer : IDisposable
             LoadTown(root);
             LoadActivities(root);
             LoadSocial(root);
+            LoadKept(root);
         }
     }
 
@@ -281,6 +283,8 @@ public partial class GameServer : IDisposable
     partial void LoadTown(JsonElement root);
     partial void LoadActivities(JsonElement root);
     partial void LoadSocial(JsonElement root);
+    partial void LoadKept(JsonElement root);
+    partial void FillKept(town.Town result);
     partial void FillPlayer(town.Town result);
     partial void Received(int id, byte[] data, int offset);
 
