@@ -74,8 +74,11 @@ public static partial class GameScene
 
             GameObject mainCamera = new GameObject("Main Camera");
             mainCamera.tag = "MainCamera";
-            // The town camera zooms by its orthographic size.
-            mainCamera.AddComponent<Camera>().orthographic = true;
+            // The town camera zooms by its orthographic size; it sits at z -700 and sees from -950, so
+            // a building lifted to -900 while it is placed is in its view and under a press.
+            Camera townCamera = mainCamera.AddComponent<Camera>();
+            townCamera.orthographic = true;
+            townCamera.nearClipPlane = -250f;
 
             // Art the engine stand-in has no file for: the free-room hint plays an Animator; the
             // range indicator has its rings.

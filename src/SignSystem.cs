@@ -189,6 +189,7 @@ public class SignSystem : KernelSystem
             && GameApp.GameWorld.PlayerTown.PalaceLevel >= GameApp.GameWorld.GetViewStartPalaceLevel(EIconShowState.Sign7Day))
         {
             panel.UpdateShowInfo();
+            panel.ButtonGet.gameObject.SetActive(true);
             GameApp.GameGui.OpenUI(EUiPanel.DailyCheckIn7);
         }
     }

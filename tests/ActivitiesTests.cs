@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using SprotoType;
 using UnityEngine;
 using Xunit;
@@ -90,32 +91,31 @@ namespace Game.Tests
 
 
 
+        // The stand-in's day: shares, both sign-ins claimed today, a bulletin, the day's quests and
+        // the promotional package, which the game reports as offered and finds again after a restart.
         [Fact]
         public void TownLoadQueriesActivitiesAndAppliesTheDailyState()
         {
             using var game = new TestGame();
-            game.Server.SetHandler((int)EServerMsgId.LC_LOAD_ACTIVITY, (b, o) => new LoadActivity.response
-            {
-                share = 2, pvp_share = 1, sign_days = 3, sign_today = 0,
-                continue_sign = new stat.ContinueSign { sign_id = 2, get_id = 1, refresh_time = 0, close = 0 },
-            });
-            game.Server.SetHandler((int)ProtoID.CS_QueryBulletin, (b, o) => new QueryBulletin.response
-            {
-                bulletins = new List<stat.Bulletin> { new stat.Bulletin { id = 7, title = "T", content = "C", start_time = 1, end_time = 2000000000, actids = new List<long> { 5 } } },
-            });
             game.StartToTown();
-            Assert.True(TestGame.Wait(() => GameApp.ActivitiesSystem.ShareMaxCount == 2 && GameApp.ActivitiesSystem.ActivityInfo != null));
-            Assert.Equal(1, GameApp.ActivitiesSystem.SharePVPBattle);
-            Assert.Equal(4, GameApp.SignSystem.ProcessID);
-            Assert.True(GameApp.SignSystem.CanSign);
-            Assert.True(GameApp.SignSystem.CanSign7Day);
-            Assert.Equal(IconState.Geted, GameApp.SignSystem.SignInfoDic[3].State);
-            Assert.Equal(IconState.GetAble, GameApp.SignSystem.SignInfoDic[4].State);
-            ActivityNotice notice = Assert.Single(GameApp.ActivitiesSystem.ActivityInfo.Data);
-            Assert.Equal("T", notice.Title);
+            ActivitiesSystem activities = GameApp.ActivitiesSystem;
+            Assert.True(TestGame.Wait(() => activities.ShareMaxCount == 3 && activities.ActivityInfo != null));
+            Assert.Equal(1, activities.SharePVPBattle);
+            Assert.Equal(2, GameApp.SignSystem.ProcessID);
+            Assert.False(GameApp.SignSystem.CanSign);
+            Assert.Equal(IconState.GetAble, GameApp.SignSystem.SignInfoDic[2].State);
+            Assert.Equal("Harvest Week", Assert.Single(activities.ActivityInfo.Data).Title);
+            Assert.Equal(new[] { 1, 2, 3, 4 }, GameApp.DailyQuestSystem.DailyQuestList.Keys);
+            Assert.True(activities.mPayPackageActive);
+            Assert.Equal("Pay_Package_Worker", activities.mPayPackageTemplate.Name);
             // The bulletins go before the activity progress query; welfare is asked once.
             Assert.True(game.Server.Requests.IndexOf((int)ProtoID.CS_QueryBulletin) < game.Server.Requests.IndexOf((int)ECaslteProtoID.PT_CS_TXPROGRESS));
-            Assert.True(TestGame.Wait(() => game.Count((int)GameApp.EGAME_SC_REQ_WARTAG.REQ_GET_PAYMENT_WELFARE_STATE) >= 1));
+            Assert.True(TestGame.Wait(() => game.Count((int)GameApp.EGAME_SC_REQ_WARTAG.REQ_GET_PAYMENT_WELFARE_STATE) >= 1 && game.Count((int)ECaslteProtoID.PT_CR_REFESH_VP) == 1));
+
+            using GameServer again = game.Restart();
+            Assert.True(TestGame.Wait(() => GameApp.ActivitiesSystem.mPayPackageActive));
+            Assert.Equal(4, GameApp.ActivitiesSystem.mPayPackageTemplate.TemplateID);
+            Assert.Equal(0, again.Requests.Count(r => r == (int)ECaslteProtoID.PT_CR_REFESH_VP));
             Assert.Empty(EngineHost.Exceptions);
         }
 
@@ -166,46 +166,13 @@ namespace Game.Tests
 
 
         [Fact]
-        public void ThirtyDaySignInClaimsTodayOnceAndRefusesASecondClaim()
-        {
-            using var game = new TestGame();
-            game.Server.SetHandler((int)EServerMsgId.LC_LOAD_ACTIVITY, (b, o) => new LoadActivity.response { sign_days = 0, sign_today = 0 });
-            game.StartToTown();
-            Assert.True(TestGame.Wait(() => GameApp.SignSystem.SignInfoDic.Count == SignSystem.SignDays));
-            DailyCheckInController panel = (DailyCheckInController)GameApp.GameGui.GetUI(EUiPanel.DailyCheckIn);
-            // The calendar opens beside the panel container, which the guide may hide over a new town.
-            panel.transform.parent = GameObject.Find("UI Root").transform;
-            // The sign state built the 30 days and opened the calendar, since today is claimable.
-            EngineHost.Frames(2);
-            Assert.True(panel.gameObject.activeInHierarchy);
-            Assert.Equal(SignSystem.SignDays, panel.DailyRewardInfoList.Count);
-            panel.ButtonGet.Click();
-            Assert.True(TestGame.Wait(() => game.Count(304) == 1));
-            Assert.Equal(2, GameApp.SignSystem.ProcessID);
-            Assert.Equal(IconState.Geted, GameApp.SignSystem.SignInfoDic[1].State);
-            Assert.Equal(IconState.GetAble, GameApp.SignSystem.SignInfoDic[2].State);
-            Assert.True(GameApp.SignSystem.CountDownTime > 0);
-            // Today is claimed: a second tap is refused.
-            panel.ButtonGet.Click();
-            EngineHost.Frames(5);
-            Assert.Equal(1, game.Count(304));
-            Assert.Equal(2, GameApp.SignSystem.ProcessID);
-            Assert.DoesNotContain(EngineHost.Exceptions, e => e.ToString().Contains("DailyCheckIn"));
-        }
-
-        [Fact]
         public void DailyQuestsRefreshProgressAndClaimTiers()
         {
             using var game = new TestGame();
             Town town = game.StartToTown();
             town.Palace.FinishUpgrade();
             Assert.Equal(3, town.PalaceLevel);
-            game.Server.Push((int)EServerMsgId.SC_DAILY_TASK_NOTIFY, new DailyTaskNotify.request
-            {
-                tid = 9, share = 3,
-                daily_quests = new stat.DailyQuests { refresh_time = 100, quests = new List<long> { 1, 2, 3, 4 }, status = "" },
-                continue_sign = new stat.ContinueSign { sign_id = 0, get_id = 0, refresh_time = GameApp.GameSystemTime },
-            });
+            game.Server.NewDay();
             Assert.True(TestGame.Wait(() => game.Count(309) == 1));
             DailyQuestSystem quests = GameApp.DailyQuestSystem;
             Assert.Equal(4, quests.DailyQuestList.Count);
@@ -227,6 +194,13 @@ namespace Game.Tests
             quests.GetReward(quests.Reward_1);
             Assert.Equal(EDailyQuestState.WasGet, quests.Reward_1.State);
             Assert.True(TestGame.Wait(() => game.Count(307) == sent + 1));
+
+            // The server keeps the day's progress: the claimed tier and the finished quests.
+            using GameServer again = game.Restart();
+            quests = GameApp.DailyQuestSystem;
+            Assert.True(TestGame.Wait(() => quests.DailyQuestList.Count == 4));
+            Assert.Equal(EDailyQuestState.WasGet, quests.Reward_1.State);
+            Assert.True(quests.DailyQuestList[1].mIsFinish);
             Assert.Empty(EngineHost.Exceptions);
         }
 
@@ -264,10 +238,9 @@ namespace Game.Tests
             game.StartToTown();
             ActivitiesSystem activities = GameApp.ActivitiesSystem;
             PayTemplate package = PayTemplate.PackageList["Pay_Package_Worker"];
-            activities.SetGiftPackage("Pay_Package_Worker");
-            Assert.True(activities.mPayPackageActive);
+            // The server's package of the day is offered with the town.
+            Assert.True(TestGame.Wait(() => activities.mPayPackageActive && game.Count((int)ECaslteProtoID.PT_CR_REFESH_VP) == 1));
             Assert.Same(package, activities.mPayPackageTemplate);
-            Assert.True(TestGame.Wait(() => game.Count((int)ECaslteProtoID.PT_CR_REFESH_VP) == 1));
 
             activities.PurchaseComplete(package);
             Assert.False(activities.mPayPackageActive);
@@ -410,13 +383,8 @@ namespace Game.Tests
         public void LevelPackageLoadsFromTheTownAndComesWithThePalaceLevelUp()
         {
             using var game = new TestGame();
-            game.Server.SetHandler((int)EServerMsgId.LC_LOAD_TOWN, (b, o) =>
-            {
-                SprotoType.town.Town t = game.Server.BuildTown();
-                long now = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
-                t.personal = new SprotoType.town.Personal { pay_vp_status = 1, pay_vp_level_id = 3, pay_vp_level_start = now, pay_vp_level_end = now + 3600, pay_vp_level_vaild = 1 };
-                return new LoadTown.response { town = t };
-            });
+            long now = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+            game.Server.SetState("personal", "{\"pay_vp_status\":1,\"pay_vp_level_id\":3,\"pay_vp_level_start\":" + now + ",\"pay_vp_level_end\":" + (now + 3600) + ",\"pay_vp_level_vaild\":1}");
             Town town = game.StartToTown();
             LevelPackage package = GameApp.ActivitiesSystem.LevelPackage;
             Assert.True(package.IsPackageValid);
@@ -428,37 +396,11 @@ namespace Game.Tests
             Assert.Equal(3, town.PalaceLevel);
             Assert.Equal(8, package.PayTemplate.TemplateID);
             Assert.True(package.TimeLeft > 7000);
-        }
 
-        [Fact]
-        public void SevenDaySignInClaimsTheDueDayAndRefusesUntilTheNext()
-        {
-            using var game = new TestGame();
-            Town town = game.StartToTown();
-            GameApp.SignSystem.Reset7DayInfo(new stat.ContinueSign { sign_id = 1, get_id = 1, refresh_time = GameApp.GameSystemTime });
-            Assert.True(GameApp.SignSystem.CanSign7Day);
-            DailyCheckIn7Controller panel = (DailyCheckIn7Controller)GameApp.GameGui.GetUI(EUiPanel.DailyCheckIn7);
-            for (int i = 0; i < SignSystem.Sign7Days; i++) panel.Sign7InfoList.Add(Made<Sign7Info>());
-            // The seventh day's hero is shown by its model, which plays its stand clip.
-            XTable last = (XTable)GameApp.InvokeFunction("GetContinuousSignInReward", new object[] { 7 });
-            GameObject hero = new GameObject("Hero");
-            hero.AddComponent<Animation>();
-            Resources.Provide(GameApp.ItemSystem.GetHeroTemplateId(last.Int("Type"), 1).Model, hero);
-            // The state's arrival opened the panel with its days filled in.
-            EngineHost.Frames(2);
-            Assert.True(panel.gameObject.activeInHierarchy);
-            Sign7Info day = GameApp.SignSystem.SignInfo7DayDic[1];
-            day.ResourceType = (int)ECurrencyType.Crystal;
-            day.NumberOrHeroTID = 50;
-            int before = town.CrystalNumber;
-            panel.ButtonGet.Click();
-            Assert.True(TestGame.Wait(() => game.Count(308) == 1));
-            Assert.Equal(before + 50, town.CrystalNumber);
-            Assert.Equal(2, GameApp.SignSystem.ProcessGetID7Day);
-            Assert.True(GameApp.SignSystem.CountDown7DayTime > 0);
-            Assert.False(panel.ButtonGet.gameObject.activeSelf);
-            Assert.True(day.AlreadyGet.activeSelf);
-            Assert.Empty(EngineHost.Exceptions);
+            // The server keeps the new package.
+            using GameServer again = game.Restart();
+            Assert.True(GameApp.ActivitiesSystem.LevelPackage.IsPackageValid);
+            Assert.Equal(8, GameApp.ActivitiesSystem.LevelPackage.PayTemplate.TemplateID);
         }
 
         [Fact]

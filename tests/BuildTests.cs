@@ -13,9 +13,14 @@ namespace Game.Tests
     {
         private static GameGui Gui { get { return GameApp.GameGui; } }
 
+        private static Vector3 ScreenOf(int rows, int columns)
+        {
+            return Camera.main.WorldToScreenPoint(new Vector3(columns * GridManager.Width + 1f, rows * GridManager.Height + 1f, 0f));
+        }
+
         private static void Tap(Facility f)
         {
-            Vector3 at = Camera.main.WorldToScreenPoint(new Vector3(f.LocationColumns * GridManager.Width + 1f, f.LocationRows * GridManager.Height + 1f, 0f));
+            Vector3 at = ScreenOf(f.LocationRows, f.LocationColumns);
             TestGame.Drag(at, at);
         }
 
@@ -68,7 +73,16 @@ namespace Game.Tests
             Assert.True(Panel<BuildOKorNoController>(EUiPanel.BuildOKorNo).IsOpen);
             Assert.True(GameObject.Find("Facilityrange").transform.Find("Facilityrange2").gameObject.activeSelf);
 
+            // Before OK, once the camera is over it, it is dragged to another free place.
+            EngineHost.Frames(10, 0.1f);
+            FacilityLocation free = null;
+            for (int r = town.RowsNumber - 1; r >= 0 && free == null; r--)
+                for (int c = town.ColumnsNumber - 1; c >= 0 && free == null; c--)
+                    if ((r != cannon.LocationRows || c != cannon.LocationColumns) && town.IsCanMoveToNewLocation(cannon, new FacilityLocation(r, c))) free = new FacilityLocation(r, c);
+            TestGame.Drag(ScreenOf(cannon.LocationRows, cannon.LocationColumns), ScreenOf(free.Rows, free.Columns));
+            Assert.True(Gui.IsCanMoveNow);
             Panel<BuildOKorNoController>(EUiPanel.BuildOKorNo).ButtonOK.Click();
+            Assert.Equal(new[] { free.Rows, free.Columns }, new[] { cannon.LocationRows, cannon.LocationColumns });
             Assert.False(Gui.IsBuild);
             Assert.False(Panel<BuildOKorNoController>(EUiPanel.BuildOKorNo).IsOpen);
             Assert.Same(cannon, town.GetFacilityByID(cannon.FacilityId));
@@ -244,6 +258,10 @@ namespace Game.Tests
             // A mine holds no more than its capacity.
             EngineHost.Frames(4, 3600f);
             Assert.Equal(mine.Capacity, mine.GetProduct());
+
+            // The collected gold is the server's.
+            using GameServer again = game.Restart();
+            Assert.Equal(gold + 400, GameApp.GameWorld.PlayerTown.GoldStockTotal);
             Assert.Empty(EngineHost.Exceptions);
         }
 
@@ -251,12 +269,8 @@ namespace Game.Tests
         public void MonthCardsAndCityBuffsChangeTheTownsProduction()
         {
             using var game = new TestGame();
-            game.Server.SetHandler((int)EServerMsgId.LC_LOAD_TOWN, (b, o) =>
-            {
-                SprotoType.town.Town t = game.Server.BuildTown();
-                t.month_cards = new System.Collections.Generic.Dictionary<long, SprotoType.town.MonthCard> { { 1, new SprotoType.town.MonthCard { type = 1, expiry_time = GameApp.GameSystemTime + 3600, reward_time = GameApp.GameSystemTime } } };
-                return new SprotoType.LoadTown.response { town = t };
-            });
+            long now = System.DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+            game.Server.SetState("month_cards", "{\"1\":{\"type\":1,\"expiry_time\":" + (now + 3600) + ",\"reward_time\":" + now + "}}");
             Town town = game.StartToTown();
             EngineHost.Frames(2);
             Assert.Equal(220, town.ProductGoldHour);

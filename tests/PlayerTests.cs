@@ -206,6 +206,19 @@ namespace Game.Tests
             // Points the server has not counted make no level.
             town.AddVipPoint(500);
             Assert.Equal(1, town.VIPLevel);
+
+            // At 1100 points the top card is the player's.
+            VIPPointAddInfo more = Panel<VIPController>(EUiPanel.VIP).BuyPointIcons.Single(i => i.TemplateID == 2);
+            for (int i = 0; i < 2; i++)
+            {
+                more.SureBuy.Click();
+                GameApp.GameGui.GetUI(EUiPanel.WindowUseCrystal).OnClickYes();
+                Assert.True(TestGame.Wait(() => game.Count((int)EServerMsgId.LC_BUY_VIP_POINT) == 2 + i));
+            }
+            Assert.True(TestGame.Wait(() => town.VIPLevel == 3));
+            EngineHost.Frames(2);
+            VIPIcon top = Panel<VIPController>(EUiPanel.VIP).VIPIcons.Last();
+            Assert.Equal(new object[] { 3, GameGui.NGUI }, new object[] { top.Level, top.GetComponent<UISprite>().atlas });
         }
 
         [Fact]

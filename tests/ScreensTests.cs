@@ -31,6 +31,17 @@ namespace Game.Tests
             Assert.Equal(new[] { false, true }, formation.FormationIcons.Take(2).Select(i => i.LocalizeUnlockTips.gameObject.activeSelf));
             Assert.Equal("Formation_Condition", formation.FormationIcons[1].LocalizeUnlockTips.key);
 
+            // A hut moved on the grid is saved with the formation in use and stands there after a restart.
+            Facility hut = town.Facilities.Values.First(f => f.FacilityTemplate.BuildType == EBuildingType.Worker);
+            FacilityLocation free = null;
+            for (int r = town.RowsNumber - 1; r >= 0 && free == null; r--)
+                for (int c = town.ColumnsNumber - 1; c >= 0 && free == null; c--)
+                    if ((r != hut.LocationRows || c != hut.LocationColumns) && town.IsCanMoveToNewLocation(hut, new FacilityLocation(r, c))) free = new FacilityLocation(r, c);
+            EngineHost.Frames(10, 0.1f);
+            TestGame.Drag(ScreenOf(hut.LocationRows, hut.LocationColumns), ScreenOf(hut.LocationRows, hut.LocationColumns));
+            TestGame.Drag(ScreenOf(hut.LocationRows, hut.LocationColumns), ScreenOf(free.Rows, free.Columns));
+            TestGame.Drag(ScreenOf(town.RowsNumber + 5, 0), ScreenOf(town.RowsNumber + 5, 0));
+            Assert.Equal(new[] { free.Rows, free.Columns }, new[] { hut.LocationRows, hut.LocationColumns });
             formation.ButtonSave.Click();
             Assert.True(TestGame.Wait(() => game.Count(701) == 1));
             Assert.Equal(town.Facilities.Count, GameApp.FormationSystem.GetFormation(0).Count);
@@ -43,7 +54,16 @@ namespace Game.Tests
             FormationBuildingIcon stairs = formation.BuildingIcons.Single(i => i.SpriteIcon.spriteName == "Staircase");
             Assert.Equal(new object[] { "1", "1", true }, new object[] { barracks.LabelNumber.text, barracks.LabelLevel.text, barracks.LabelLevel.gameObject.activeSelf });
             Assert.Equal(new object[] { "1", false }, new object[] { stairs.LabelNumber.text, stairs.LabelLevel.gameObject.activeSelf });
+
+            using GameServer again = game.Restart();
+            Facility kept = GameApp.GameWorld.PlayerTown.GetFacilityByID(hut.FacilityId);
+            Assert.Equal(new[] { free.Rows, free.Columns }, new[] { kept.LocationRows, kept.LocationColumns });
             Assert.Empty(EngineHost.Exceptions);
+        }
+
+        private static Vector3 ScreenOf(int rows, int columns)
+        {
+            return Camera.main.WorldToScreenPoint(new Vector3(columns * GridManager.Width + 1f, rows * GridManager.Height + 1f, 0f));
         }
 
         // The NPC tools list the troops the town arrives with, each with its count.

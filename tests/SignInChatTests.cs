@@ -69,9 +69,14 @@ namespace Game.Tests
             Assert.Equal(crystal + 20, town.CrystalNumber);
             Assert.True(seven.Sign7InfoList[1].AlreadyGet.activeSelf);
             Assert.False(seven.ButtonGet.gameObject.activeSelf);
-            // Its back closes it.
+            // Its back closes it; the next day it opens again with its button for day 3.
             Assert.True(seven.ReturnBack());
             Assert.False(seven.gameObject.activeSelf);
+            mGame.Server.NewDay();
+            Assert.True(TestGame.Wait(() => seven.gameObject.activeInHierarchy));
+            Assert.True(seven.ButtonGet.Click());
+            Assert.True(TestGame.Wait(() => mGame.Server.Sign7Days == 3));
+            Assert.True(seven.ReturnBack());
 
             // On the next start the calendar opens on its due day 2, which pays once.
             Restart();

@@ -101,6 +101,20 @@ namespace Game.Tests
             return StartToTown();
         }
 
+        // The game and the server started again on the same save files; the caller disposes the
+        // new server.
+        public GameServer Restart()
+        {
+            GameApp.Client.CloseConnectionWithoutRetry();
+            Server.Stop();
+            EngineHost.Reset();
+            GameServer server = new GameServer(0, null, Path.Combine(Dir, "server.state.json"));
+            server.Start();
+            File.WriteAllText(Path.Combine(Dir, "ServerList.json"), "{\"servers\":[{\"serverId\":1,\"name\":\"Local\",\"serverIp\":\"127.0.0.1\",\"serverPort\":" + server.Port + ",\"status\":3}]}");
+            StartToTown();
+            return server;
+        }
+
         // The game without its loading screen, connected to the server stand-in.
         public void Connect()
         {

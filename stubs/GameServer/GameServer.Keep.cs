@@ -29,12 +29,16 @@ public partial class GameServer
 
     /// <summary>
     /// Sets a part of the player's state as the server would hold it, by its name in the data
-    /// file's "player" part (for example "month_cards" or "gift_package"), from its JSON text.
+    /// file's "player" part (for example "month_cards" or "gift_package"), from its JSON text; an
+    /// account created later starts with it too.
     /// </summary>
     public void SetState(string name, string json)
     {
         lock (mLock)
         {
+            JsonNode data = JsonNode.Parse(mPlayerData);
+            data[name] = JsonNode.Parse(json);
+            mPlayerData = data.ToJsonString();
             mPlayer[name] = JsonNode.Parse(json);
             SavePlayer();
         }
@@ -73,7 +77,7 @@ public partial class GameServer
             {
                 // Open, USL, UPC, effective, template, start, end of the pause.
                 JsonArray package = Kept("gift_package").AsArray();
-                package[3] = 1;
+                package[3] = 1L;
                 package[4] = request.pay_tid;
                 package[5] = Now;
                 SavePlayer();
@@ -89,7 +93,7 @@ public partial class GameServer
                 personal["pay_vp_level_id"] = request.pay_tid;
                 personal["pay_vp_level_start"] = Now;
                 personal["pay_vp_level_end"] = Now + (long)Kept("level_package_seconds");
-                personal["pay_vp_level_vaild"] = 1;
+                personal["pay_vp_level_vaild"] = 1L;
                 SavePlayer();
             }
             return null;
