@@ -11,7 +11,8 @@ using SprotoType;
 /// day can still be claimed. A 30-day claim (304) and a 7-day claim (308) count once a day. The
 /// bulletins, activity progress and welfare come from the data file. A chat message (530) is
 /// kept and pushed to every client; the catch-up (531) answers the kept messages after its time.
-/// NewDay starts the next day and pushes the daily reset.
+/// NewDay starts the next day and pushes the daily reset, with the day's quests anew. The day's
+/// quests and the promotional package in the activity load are kept in GameServer.Keep.cs.
 /// </summary>
 public partial class GameServer
 {
