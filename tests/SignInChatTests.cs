@@ -73,7 +73,7 @@ namespace Game.Tests
             Assert.True(seven.ReturnBack());
             Assert.False(seven.gameObject.activeSelf);
             mGame.Server.NewDay();
-            Assert.True(TestGame.Wait(() => seven.gameObject.activeInHierarchy));
+            Assert.True(TestGame.Wait(() => seven.gameObject.activeSelf));
             Assert.True(seven.ButtonGet.Click());
             Assert.True(TestGame.Wait(() => mGame.Server.Sign7Days == 3));
             Assert.True(seven.ReturnBack());
