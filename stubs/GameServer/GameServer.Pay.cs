@@ -9,7 +9,8 @@ using SprotoType;
 /// A product whose receipt was accepted (1901) is settled once by the settlement (1544): its pay
 /// row's crystals join the player's currencies and wait for the order query (1902), which answers
 /// them once; a row's worker puts a worker hut in the town; its payment score counts toward the
-/// payment-score gifts; a row of a welfare pack (1 or 2) marks the pack bought in the welfare
+/// payment-score gifts; a month card's row starts or lengthens the card; every product's count of
+/// purchases is kept; a row of a welfare pack (1 or 2) marks the pack bought in the welfare
 /// state. A shop buy (1931) keeps the currencies it reports.
 /// </summary>
 public partial class GameServer
@@ -84,6 +85,15 @@ public partial class GameServer
                 WelfarePayed().Add(request.pay_tid);
                 MarkWelfare(request.pay_tid);
             }
+            if (row.TryGetProperty("month_card", out value))
+            {
+                // A month card runs thirty days from now, or from the end of the one still running.
+                JsonNode card = Kept("month_cards")[value.ToString()];
+                long from = card != null && (long)card["expiry_time"] > Now ? (long)card["expiry_time"] : Now;
+                Kept("month_cards")[value.ToString()] = new JsonObject { ["type"] = value.GetInt64(), ["expiry_time"] = from + 2592000, ["reward_time"] = card != null ? (long)card["reward_time"] : 0L };
+            }
+            JsonNode bought = Kept("purchase_payed")[request.pay_tid.ToString()];
+            Kept("purchase_payed")[request.pay_tid.ToString()] = new JsonObject { ["id"] = request.pay_tid, ["count"] = (bought != null ? (long)bought["count"] : 0L) + 1 };
             SavePlayer();
         }
         return null;
