@@ -101,6 +101,7 @@ public static partial class GameScene
             LayoutTown(panelRoot);
             LayoutSignIn(panelRoot);
             LayoutSocial(panelRoot);
+            LayoutDungeon(panelRoot);
         });
     }
 
@@ -108,6 +109,7 @@ public static partial class GameScene
     static partial void LayoutTown(GameObject panelRoot);
     static partial void LayoutSignIn(GameObject panelRoot);
     static partial void LayoutSocial(GameObject panelRoot);
+    static partial void LayoutDungeon(GameObject panelRoot);
 
     // The main menu's corners at the paths that the menu's code, the guide and the palace rules
     // name; buttons the menu's code reads are its own fields.
@@ -128,7 +130,7 @@ public static partial class GameScene
         menu.guildJoinInvitation = Child(m, "GuildJoinInvitation").AddComponent<GuildJoinInvitation>();
         menu.guildJoinInvitation.gameObject.SetActive(false);
 
-        Button(m, "BottomRight/Container_BR/ButtonDefense");
+        menu.ButtonBattle = Button(m, "BottomRight/Container_BR/ButtonDefense");
         Button(m, "BottomRight/Container_BR/ButtonCombatReady");
         menu.ButtonGuild = Button(m, "BottomRight/Container_BR/ButtonGuild");
         menu.ButtonBuild = Button(m, "BottomLeft/Container_BL/ButtonBuild");

@@ -81,4 +81,5 @@ public enum EUiPanel
     WindowUseCrystal,
     WindowUseHeroBlood,
     WindowUseResources,
+    PveBattle,
 }
