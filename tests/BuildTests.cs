@@ -57,14 +57,14 @@ namespace Game.Tests
             Assert.Equal(new[] { "*002", "*003", "*004", "*005", "*006", "*007" }, Enumerable.Range(0, grid.childCount).Select(i => grid.GetChild(i).name).ToArray());
             Assert.Equal("GoldMine", grid.Find("*002/Item/SpriteFace").GetComponent<UISprite>().spriteName);
 
-            // The defences tab lists the cannon; choosing it starts placing it with its range.
+            // The defences tab lists the autoballista; choosing it starts placing it with its range.
             build.Toggles[(int)EBuildType.Defense - 1].value = true;
             Transform defences = build.Grids[(int)EBuildType.Defense - 1].transform;
             defences.Find("*010/Item").GetComponent<UIButton>().Click();
             Assert.False(build.IsOpen);
             Assert.True(Gui.IsBuild);
             Facility cannon = Gui.ChoisedFacility;
-            Assert.Equal(EBuildingType.Cannon, cannon.FacilityTemplate.BuildType);
+            Assert.Equal(EBuildingType.Autoballista, cannon.FacilityTemplate.BuildType);
             Assert.True(Panel<BuildOKorNoController>(EUiPanel.BuildOKorNo).IsOpen);
             Assert.True(GameObject.Find("Facilityrange").transform.Find("Facilityrange2").gameObject.activeSelf);
 
@@ -80,7 +80,7 @@ namespace Game.Tests
 
             // Another one, dropped with No.
             menu.ButtonBuild.Click();
-            grid.Find("*006/Item").GetComponent<UIButton>().Click();
+            grid.Find("*007/Item").GetComponent<UIButton>().Click();
             GameObject dropped = Gui.ChoisedFacility.GameObject;
             Panel<BuildOKorNoController>(EUiPanel.BuildOKorNo).ButtonNo.Click();
             EngineHost.Frame();
@@ -99,11 +99,14 @@ namespace Game.Tests
             game.StartToTown();
             EngineHost.Frames(2);
             Panel<MainMenuController>(EUiPanel.MainMenu).ButtonBuild.Click();
-            // The worker hut of the palace-2 lesson, then the cannon of the defence lesson.
-            Assert.NotNull(GameObject.Find("UI Root/UIPanel/Build/3_Building/ScrollView/Anchor/Grid/*006/Item"));
+            // The barracks of the palace-2 lesson, then the autoballista of the defence lesson.
+            GameObject.Find("UI Root/UIPanel/Build/3_Building/ScrollView/Anchor/Grid/*006/Item").GetComponent<UIButton>().Click();
+            Assert.Equal(EBuildingType.Barracks, Gui.ChoisedFacility.FacilityTemplate.BuildType);
+            Panel<BuildOKorNoController>(EUiPanel.BuildOKorNo).ButtonNo.Click();
+            Panel<MainMenuController>(EUiPanel.MainMenu).ButtonBuild.Click();
             Panel<BuildController>(EUiPanel.Build).Toggles[(int)EBuildType.Defense - 1].value = true;
             GameObject.Find("UI Root/UIPanel/Build/4_Defenses/ScrollView/Anchor/Grid/*010/Item").GetComponent<UIButton>().Click();
-            Assert.Equal(EBuildingType.Cannon, Gui.ChoisedFacility.FacilityTemplate.BuildType);
+            Assert.Equal(EBuildingType.Autoballista, Gui.ChoisedFacility.FacilityTemplate.BuildType);
             Assert.True(Panel<BuildOKorNoController>(EUiPanel.BuildOKorNo).IsOpen);
         }
 
