@@ -102,6 +102,7 @@ public static partial class GameScene
             LayoutSignIn(panelRoot);
             LayoutSocial(panelRoot);
             LayoutDungeon(panelRoot);
+            LayoutGuild(panelRoot);
         });
     }
 
@@ -110,6 +111,7 @@ public static partial class GameScene
     static partial void LayoutSignIn(GameObject panelRoot);
     static partial void LayoutSocial(GameObject panelRoot);
     static partial void LayoutDungeon(GameObject panelRoot);
+    static partial void LayoutGuild(GameObject panelRoot);
 
     // The main menu's corners at the paths that the menu's code, the guide and the palace rules
     // name; buttons the menu's code reads are its own fields.

@@ -197,6 +197,7 @@ namespace Game.Tests
             mServer.SetHandler((int)EServerMsgId.GC_GUILD_JOIN, (b, o) => new GuildJoin.response { guild = Info(90, "Pines", 50), members = new List<union.MemberInfo> { Member(901, "Hal", 400, EGuildPostionType.King) } });
             GuildSearchInfo search = ((GuildController)GameApp.GameGui.GetUI(EUiPanel.Guild)).GuildSearchPanel;
             GameApp.GameGui.OpenUI(EUiPanel.Guild);
+            ((GuildController)GameApp.GameGui.GetUI(EUiPanel.Guild)).ButtonJoin.Click();
             Func<GuildSearchIcon[]> rows = () => search.GetComponentsInChildren<GuildSearchIcon>().Where(r => r.gameObject.activeSelf && r != search.GuildSearchIconModel && r != search.GuildRecommendIconModel).ToArray();
             Assert.True(TestGame.Wait(() => rows().Length == 2));
             GuildSearchIcon pines = rows()[0], elms = rows()[1];
@@ -220,6 +221,7 @@ namespace Game.Tests
 
             GameApp.GameGui.CloseUI(EUiPanel.Guild);
             GameApp.GameGui.OpenUI(EUiPanel.Guild);
+            ((GuildController)GameApp.GameGui.GetUI(EUiPanel.Guild)).ButtonJoin.Click();
             GuildSearchIcon before = pines;
             Assert.True(TestGame.Wait(() => rows().Length == 2 && rows()[0] != before));
             pines = rows()[0];

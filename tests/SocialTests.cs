@@ -37,12 +37,46 @@ namespace Game.Tests
             return search.GetComponentsInChildren<GuildSearchIcon>().Where(r => r.gameObject.activeSelf && r != search.GuildSearchIconModel && r != search.GuildRecommendIconModel).ToArray();
         }
 
+        // The guild button shows the no-guild page, whose Join opens the guild search.
+        private GuildSearchInfo OpenGuildSearch()
+        {
+            mMenu.ButtonGuild.Click();
+            GuildController guild = Panel<GuildController>(EUiPanel.Guild);
+            Assert.True(guild.NoGuild.activeSelf);
+            Assert.False(guild.GuildSearchPanel.gameObject.activeSelf);
+            guild.ButtonJoin.Click();
+            Assert.False(guild.NoGuild.activeSelf);
+            return guild.GuildSearchPanel;
+        }
+
+        [Fact]
+        public void AGuildSearchByNameFromTheSearchTabListsTheMatchingGuilds()
+        {
+            GuildSearchInfo search = OpenGuildSearch();
+            Assert.True(search.ObjRecommend.activeSelf);
+            UICamera.Notify(search.ToggleSearch.gameObject, "OnClick", null);
+            Assert.True(search.ObjSearch.activeSelf);
+            Assert.False(search.ObjRecommend.activeSelf);
+            EngineHost.Frame();
+            search.LabelSearchValue.value = "pines";
+            search.ButtonSearch.Click();
+            Func<GuildSearchIcon[]> found = () => Guilds(search).Where(r => r.transform.parent == search.TableSearchGuild.transform).ToArray();
+            Assert.True(TestGame.Wait(() => found().Length == 1));
+            Assert.Equal("Iron Pines", found()[0].LabelGuildName.text);
+
+            // Back on the recommended tab, its list shows again; Close shuts the panel.
+            UICamera.Notify(search.ToggleRecommend.gameObject, "OnClick", null);
+            Assert.True(search.ObjRecommend.activeSelf);
+            Assert.False(search.ObjSearch.activeSelf);
+            Panel<GuildController>(EUiPanel.Guild).ButtonClose.Click();
+            Assert.False(GameApp.GameGui.IsOpenUi(EUiPanel.Guild));
+        }
+
         // The guild button shows the stand-in's guilds; joining one without a king makes the player
         // its leader.
         private Guild JoinAsLeader()
         {
-            mMenu.ButtonGuild.Click();
-            GuildSearchInfo search = Panel<GuildController>(EUiPanel.Guild).GuildSearchPanel;
+            GuildSearchInfo search = OpenGuildSearch();
             Assert.True(TestGame.Wait(() => Guilds(search).Length == 3));
             GuildSearchIcon oaks = Guilds(search).Single(r => r.LabelGuildName.text == "Oak Riders");
             EngineHost.Frame();
@@ -92,8 +126,7 @@ namespace Game.Tests
         [Fact]
         public void JoiningAGuildThatAsksMoreMedalsShowsTheRefusalInTheMessageWindow()
         {
-            mMenu.ButtonGuild.Click();
-            GuildSearchInfo search = Panel<GuildController>(EUiPanel.Guild).GuildSearchPanel;
+            GuildSearchInfo search = OpenGuildSearch();
             Assert.True(TestGame.Wait(() => Guilds(search).Length == 3));
             EngineHost.Frame();
             Guilds(search).Single(r => r.LabelGuildName.text == "Iron Pines").ButtonJoin.Click();
