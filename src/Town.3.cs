@@ -989,6 +989,34 @@ public partial class Town
                 result.layout[profile.bid] = profile;
             }
         }
+        // The army, as the town message carries it: troops by type and count, each hero as a
+        // troop of its hero type with its level among the troop levels.
+        result.training = new town.TrainingProduce();
+        result.training.troops = new List<common.Troop>();
+        result.troop_levels = new Dictionary<long, town.TroopLevel>();
+        foreach (XTable troop in Entries(table, "Troops"))
+        {
+            result.training.troops.Add(new common.Troop { troop_type = troop.Int("Type"), count = troop.Int("Count") });
+        }
+        foreach (XTable hero in Entries(table, "Heroes"))
+        {
+            result.training.troops.Add(new common.Troop { troop_type = hero.Int("Type"), count = 1 });
+            result.troop_levels[hero.Int("Type")] = new town.TroopLevel { troop_type = hero.Int("Type"), level = hero.Int("Level") };
+        }
         return result;
+    }
+
+    private static List<XTable> Entries(XTable table, string key)
+    {
+        List<XTable> entries = new List<XTable>();
+        XTable list = table.Contains(key) ? table[key] as XTable : null;
+        foreach (string item in list != null ? list.Keys : new List<string>())
+        {
+            if (list[item] is XTable)
+            {
+                entries.Add((XTable)list[item]);
+            }
+        }
+        return entries;
     }
 }

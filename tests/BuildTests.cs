@@ -293,6 +293,16 @@ namespace Game.Tests
             Assert.Equal(1, defense.PalaceLevel);
             Assert.Equal(6, defense.Facilities.Count);
             Assert.Contains(defense.Facilities.Values, f => f.FacilityTemplate.Range > 0 && f.FacilityTemplate.AttackTemplate != null);
+            // It is fought by the battle's own army, whose icons the guide lines up.
+            Assert.NotSame(GameApp.GameWorld.PlayerTown, GameApp.BattleSystem.Context.MyTown);
+            Transform icons = Panel<CombatController>(EUiPanel.Combat).SoldierTable.transform;
+            foreach (string icon in new[] { "4ButtonIcon", "7ButtonIcon", "9ButtonIcon", "110ButtonHeroIcon", "112ButtonHeroIcon" })
+            {
+                Assert.NotNull(icons.Find(icon + "(Clone)"));
+            }
+            Assert.Equal("x10", icons.Find("4ButtonIcon(Clone)/Count").GetComponent<UILabel>().text);
+            // The guide's later battles have their towns.
+            Assert.Equal(7, new Town(new NGTown().Attack_DefenseTown(3)).Facilities.Count);
             Assert.Empty(EngineHost.Exceptions);
         }
 
@@ -319,7 +329,7 @@ namespace Game.Tests
             BattlePrepareController prepare = Panel<BattlePrepareController>(EUiPanel.BattlePrepare);
             HeroThroneController view = prepare.HeroThrone;
             Assert.True(prepare.IsOpen && view.gameObject.activeSelf);
-            Assert.Equal("1/9", view.HeroNumberLabel.text);
+            Assert.Equal("1/11", view.HeroNumberLabel.text);
             Assert.True(view.ObjNoHero.activeSelf);
             HeroThroneIcon duke = view.GridAttackHeroes.transform.Find("Hero(Clone)2101").GetComponent<HeroThroneIcon>();
             HeroThroneIcon mk2 = view.GridAttackHeroes.transform.Find("Hero(Clone)2103").GetComponent<HeroThroneIcon>();
