@@ -1,4 +1,6 @@
 using System;
+using System.IO;
+using System.Text.Json.Nodes;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -24,14 +26,16 @@ namespace Game.Tests
         private static void Tap(string path)
         {
             NGController guide = GameApp.msInstance.GetNGController();
-            UIButton target = GameObject.Find("UI Root").transform.Find("UIPanel/" + path).GetComponent<UIButton>();
+            UIButton target = null;
             Assert.True(EngineHost.RunUntil(() =>
             {
                 if (Gui.IsOpenUi(EUiPanel.Event))
                 {
                     Input.SetKeyDown(KeyCode.Escape);
                 }
-                if (target.onClick.Any(d => d.target == guide))
+                Transform found = GameObject.Find("UI Root").transform.Find("UIPanel/" + path);
+                target = found != null ? found.GetComponent<UIButton>() : null;
+                if (target != null && target.onClick.Any(d => d.target == guide))
                 {
                     return true;
                 }
@@ -79,6 +83,32 @@ namespace Game.Tests
             Assert.True(((GuildController)Gui.GetUI(EUiPanel.Guild)).GuildSearchPanel.gameObject.activeSelf);
             TalkToTheEnd();
             Assert.Equal(4, LocalSaved.Instance.LNG);
+            Assert.Empty(EngineHost.Exceptions);
+        }
+
+        [Fact]
+        public void APalaceTwoTownWithoutBarracksBuildsThemFromTheGuidesBuildRow()
+        {
+            using var game = new TestGame();
+            // The server's town has no barracks.
+            string data = Path.Combine(game.Dir, "town.json");
+            JsonNode town = JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "town.json")));
+            JsonArray layout = town["town"]["layout"].AsArray();
+            layout.Remove(layout.First(b => (int)b["bid"] % 256 == (int)EBuildingType.Barracks));
+            File.WriteAllText(data, town.ToJsonString());
+            game.Server.Stop();
+            using GameServer server = new GameServer(0, data, Path.Combine(game.Dir, "server.state.json"));
+            server.Start();
+            File.WriteAllText(Path.Combine(game.Dir, "ServerList.json"), "{\"servers\":[{\"serverId\":1,\"name\":\"Local\",\"serverIp\":\"127.0.0.1\",\"serverPort\":" + server.Port + ",\"status\":3}]}");
+            Town player = game.StartToTown();
+            Assert.Empty(player.Barracks);
+
+            Tap("MainMenu/BottomLeft/Container_BL/ButtonBuild");
+            Tap("Build/3_Building/ScrollView/Anchor/Grid/*006/Item");
+            Tap("BuildOKorNo/ButtonOK");
+            Assert.Single(player.Barracks);
+            Assert.True(TestGame.Wait(() => server.BuildTown().layout.Keys.Any(bid => bid % 256 == (int)EBuildingType.Barracks)));
+            Assert.Equal(2, LocalSaved.Instance.LNG);
             Assert.Empty(EngineHost.Exceptions);
         }
     }
