@@ -75,6 +75,7 @@ namespace Game.Tests
             Vector3 at = Camera.main.WorldToScreenPoint(new Vector3(town.Palace.LocationColumns * GridManager.Width + 1f, town.Palace.LocationRows * GridManager.Height + 1f, 0f));
             TestGame.Drag(at, at);
             Assert.True(((BuildFunctionController)Gui.GetUI(EUiPanel.BuildFunction)).ButtonUpgrade.Click());
+            Assert.True(TestGame.Wait(() => town.Palace.BuildingState == EBuildingState.Upgrade));
             EngineHost.Frames(2, 700f);
             Assert.Equal(4, town.PalaceLevel);
 
