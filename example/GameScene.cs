@@ -104,6 +104,8 @@ public static partial class GameScene
             LayoutHeroes(panelRoot);
             LayoutEvents(panelRoot);
             LayoutTrain(panelRoot);
+            LayoutDungeon(panelRoot);
+            LayoutGuild(panelRoot);
         });
     }
 
@@ -114,6 +116,8 @@ public static partial class GameScene
     static partial void LayoutHeroes(GameObject panelRoot);
     static partial void LayoutEvents(GameObject panelRoot);
     static partial void LayoutTrain(GameObject panelRoot);
+    static partial void LayoutDungeon(GameObject panelRoot);
+    static partial void LayoutGuild(GameObject panelRoot);
 
     // The main menu's corners at the paths that the menu's code, the guide and the palace rules
     // name; buttons the menu's code reads are its own fields.
@@ -134,7 +138,7 @@ public static partial class GameScene
         menu.guildJoinInvitation = Child(m, "GuildJoinInvitation").AddComponent<GuildJoinInvitation>();
         menu.guildJoinInvitation.gameObject.SetActive(false);
 
-        Button(m, "BottomRight/Container_BR/ButtonDefense");
+        menu.ButtonBattle = Button(m, "BottomRight/Container_BR/ButtonDefense");
         Button(m, "BottomRight/Container_BR/ButtonCombatReady");
         menu.ButtonGuild = Button(m, "BottomRight/Container_BR/ButtonGuild");
         menu.ButtonBuild = Button(m, "BottomLeft/Container_BL/ButtonBuild");

@@ -82,4 +82,5 @@ public enum EUiPanel
     WindowUseHeroBlood,
     WindowUseResources,
     Achievement,
+    PveBattle,
 }
