@@ -21,7 +21,7 @@ namespace Game.Tests
             return new[] { "NPCtalk", "NPCtalk2", "NPCtalk3" }.Select(name => story.Find(name + "/Black").GetComponent<UIButton>()).FirstOrDefault(b => b.gameObject.activeInHierarchy);
         }
 
-        // Goes on through the talks (back from the day's event panel) until the guide points at
+        // Goes on through the talks (back from the day's event panel and the package offer) until the guide points at
         // the panel's button at path, and taps it.
         private static void Tap(string path)
         {
@@ -29,7 +29,7 @@ namespace Game.Tests
             UIButton target = null;
             Assert.True(EngineHost.RunUntil(() =>
             {
-                if (Gui.IsOpenUi(EUiPanel.Event))
+                if (Gui.IsOpenUi(EUiPanel.Event) || Gui.IsOpenUi(EUiPanel.GiftPay))
                 {
                     Input.SetKeyDown(KeyCode.Escape);
                 }

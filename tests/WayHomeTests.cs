@@ -160,7 +160,7 @@ namespace Game.Tests
         {
             using TestGame game = new TestGame();
             Town town = game.StartToTownAtPalace(4);
-            // The player's Lava hero, and the stun tech of the cannon (278) that the guide's battle
+            // The player's Lava hero, and the stun tech of the cannon (278) that the guide's second battle
             // town puts up, which the battle's defenders borrow from the player.
             town.AddHero(MonsterTemplate.GetTemplate(1081));
             Tech stun = new Tech(278);
@@ -169,7 +169,7 @@ namespace Game.Tests
             town.mBuildingTechs[278] = stun;
             XTable battle = new XTable();
             battle["BattleType"] = (int)ECurtainType.BattleNG;
-            battle["BattleId"] = 1;
+            battle["BattleId"] = 2;
             GameApp.GameGui.OpenUI(EUiPanel.Curtain, battle);
             Assert.True(EngineHost.RunUntil(() => GameApp.BattleSystem.IsLiveBattle && !GameApp.GameGui.GetUI(EUiPanel.Curtain).IsOpen, 400, 0.05f));
 
