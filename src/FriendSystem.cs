@@ -24,11 +24,6 @@ public class FriendSystem : KernelSystem
     {
     }
 
-    public void AddFriend(Friend friend)
-    {
-        mFriends[friend.mFBid] = friend;
-    }
-
     /// <summary>
     /// Sends a heart to a friend once; the friend's give button stays off afterwards.
     /// </summary>

@@ -16,14 +16,6 @@ public static class GlobalEvent
     /// </summary>
     public static event Action TownLayoutChanged;
 
-    public static void DispatchIconDownloaded(Texture2D texture, string friendId)
-    {
-        if (IconDownloaded != null)
-        {
-            IconDownloaded(texture, friendId);
-        }
-    }
-
     public static void DispatchTownLayoutChanged()
     {
         if (TownLayoutChanged != null)

@@ -32,11 +32,6 @@ public class GuildSystem : KernelSystem
     /// </summary>
     public Action ActionLoadingOver;
 
-    /// <summary>
-    /// The last tip shown, as its localization key.
-    /// </summary>
-    public string LastTips = string.Empty;
-
     Dictionary<int, Queue<Action<Sproto.SprotoTypeBase>>> mPending = new Dictionary<int, Queue<Action<Sproto.SprotoTypeBase>>>();
 
     bool mIsLoadingGuild;
@@ -556,7 +551,6 @@ public class GuildSystem : KernelSystem
     /// </summary>
     public void Tips(string key)
     {
-        LastTips = key;
         XTable param = new XTable();
         param["Msg"] = key;
         GameApp.GameGui.OpenUI(EUiPanel.WindowOneButton, param);

@@ -66,16 +66,6 @@ public class ItemSystem : KernelSystem
         }
     }
 
-    public bool ReductResource(ECurrencyType currencyType, int number)
-    {
-        if (number < 0 || GetResource(currencyType) < number)
-        {
-            return false;
-        }
-        mResources[currencyType] = GetResource(currencyType) - number;
-        return true;
-    }
-
     public int GetResource(ECurrencyType currencyType)
     {
         int number = 0;

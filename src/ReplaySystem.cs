@@ -18,11 +18,6 @@ public class ReplaySystem : KernelSystem
     List<Replay> mWaitReplays = new List<Replay>();
     int mNextLocalId = 1;
 
-    public List<Replay> WaitReplays
-    {
-        get { return mWaitReplays; }
-    }
-
     public bool Init()
     {
         return true;

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -9,57 +8,19 @@ namespace Game.Tests
 {
     public class BattleTests : IDisposable
     {
-        private readonly GameServer mServer;
-
-        public BattleTests()
-        {
-            EngineHost.Reset();
-            string dir = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            Environment.SetEnvironmentVariable("GAME_PERSISTENT_PATH", dir);
-            mServer = new GameServer(0);
-            mServer.Start();
-            string list = Path.Combine(dir, "ServerList.json");
-            File.WriteAllText(list, "{\"servers\":[{\"serverId\":1,\"name\":\"Local\",\"serverIp\":\"127.0.0.1\",\"serverPort\":" + mServer.Port + ",\"status\":3}]}");
-            CommonSettings.ServerListUrl = new Uri(list).AbsoluteUri;
-            CommonSettings.IP = "127.0.0.1";
-            CommonSettings.Port = mServer.Port;
-        }
+        private readonly TestGame mGame = new TestGame();
 
         public void Dispose()
         {
-            mServer.Dispose();
+            mGame.Dispose();
         }
 
-        private static bool TownLoaded()
-        {
-            return GameApp.GameWorld.PlayerTown != null && GameApp.GameWorld.PlayerTown.mIsInitOver;
-        }
-
-        // Starts the game and loads the player's town as the town-load reply does.
+        // The player's town, loaded as a player starts the game.
         private Town LogIn()
         {
-            GameScene.Load();
-            EngineHost.Frames(2);
-            GameApp.ResLoader.LoadAsyc();
-            Assert.True(EngineHost.RunUntil(() => GameApp.ResLoader.Progress == 1f, 300));
-            GameApp.msInstance.InitTemplateConfig();
-            Town town = GameApp.GameWorld.LoadPlayerTown(mServer.BuildTown());
-            EngineHost.RunUntil(TownLoaded, 100);
+            Town town = mGame.StartToTown();
             EngineHost.Frames(3);
             return town;
-        }
-
-        // A unit of the given id and side with a health bar, registered with the battle player.
-        private static AttackTarget Unit(int id, BattleUnitSide side)
-        {
-            GameObject go = new GameObject("Unit" + id);
-            BattleUnit unit = go.AddComponent<BattleUnit>();
-            unit.InstanceId = id;
-            unit.Side = side;
-            AttackTarget target = go.AddComponent<AttackTarget>();
-            target.HealthMax = target.Health = 100f;
-            return target;
         }
 
         [Fact]
@@ -286,8 +247,7 @@ namespace Game.Tests
         [Fact]
         public void ABattleFromTheTownThroughTheCurtainAndBackHomeAppliesTheSettlement()
         {
-            using var game = new TestGame();
-            Town town = game.StartToTown();
+            Town town = mGame.StartToTown();
             int hearts = town.HeartNumber = 5;
             Curtain(ECurtainType.BattleNpc, 0, 4);
             Assert.True(GameApp.BattleSystem.Context.IsStarted);
@@ -322,8 +282,7 @@ namespace Game.Tests
         [Fact]
         public void ReplayCurtainsPlayAndEndTheReplayAndABrokenOneReturnsHome()
         {
-            using var game = new TestGame();
-            Town town = game.StartToTown();
+            Town town = mGame.StartToTown();
             GameApp.ReplaySystem.mCurrentReplay = new Replay { ReplayInfo = ReplayText(town) };
 
             Curtain(ECurtainType.Replay);
@@ -360,12 +319,10 @@ namespace Game.Tests
         [Fact]
         public void EndingAReplayDuringADomainBattleOpensTheMapCurtain()
         {
-            using var game = new TestGame();
-            Town town = game.StartToTown();
-            GameObject map = new GameObject("GuildBattleMap");
-            map.SetActive(false);
-            GameApp.GuildSystem.UnionActivityControl.Map = map;
-            GameApp.GuildSystem.UnionActivityControl.CurrentActivityBattleStatus = EDomainBattleState.Combating;
+            Town town = mGame.StartToTown();
+            // The server tells of the guilds' battle begun.
+            mGame.Server.Push((int)EServerMsgId.GC_LORDWAR_NOTIFY, new SprotoType.LordWarNotify.request { state = 1, battle_id = 4 });
+            Assert.True(TestGame.Wait(() => GameApp.GuildSystem.UnionActivityControl.CurrentActivityBattleStatus == EDomainBattleState.Combating));
             GameApp.ReplaySystem.mCurrentReplay = new Replay { ReplayInfo = ReplayText(town) };
             Curtain(ECurtainType.Replay);
             GameObject curtainMap = GameObject.Find("UI Root/UIPanel").transform.Find("CurtainMap").gameObject;
@@ -373,8 +330,8 @@ namespace Game.Tests
             Curtain(ECurtainType.ReplayEnd, 3);
             Assert.True(curtainMap.activeSelf);
             Assert.True(EngineHost.RunUntil(() => !curtainMap.activeSelf, 200, 0.1f), "map curtain stays closed");
-            Assert.True(TestGame.Wait(() => game.Count((int)EServerMsgId.GC_LORDWAR_INFO) > 0));
-            Assert.True(TestGame.Wait(() => map.activeSelf));
+            Assert.True(TestGame.Wait(() => mGame.Count((int)EServerMsgId.GC_LORDWAR_INFO) > 0));
+            Assert.True(TestGame.Wait(() => GameApp.GuildSystem.UnionActivityControl.Map.activeSelf));
             Assert.False(Shown(EUiPanel.MainMenu));
             Assert.Empty(EngineHost.Exceptions);
         }

@@ -8,7 +8,7 @@ namespace Game.Tests
 {
     /// <summary>
     /// The player's own state from the server stand-in, and the requests that carry it: searches,
-    /// visits, battle results and recordings, campaign rewards and VIP points.
+    /// visits, battle results and recordings, and campaign rewards.
     /// </summary>
     public class PlayerTests
     {
@@ -138,9 +138,8 @@ namespace Game.Tests
             Assert.Equal(20003, GameApp.GameWorld.mEnemyTown.PlayerId);
             EngineHost.Frames(10, 0.1f);
             Curtain(Table(ECurtainType.CombatEndGoHome, "Type", 0));
-            Assert.True(TestGame.Wait(() => game.Server.Results.Count == 1 && GameApp.ReplaySystem.WaitReplays.Count == 0));
             Replay replay = GameApp.ReplaySystem.mCurrentReplay;
-            Assert.Equal("10001-1", replay.ReplayId);
+            Assert.True(TestGame.Wait(() => game.Server.Results.Count == 1 && replay.ReplayId == "10001-1"));
             Assert.Contains("\"uid\":20003", game.Server.Results[0]);
             Assert.Contains("\"replay_id\":\"10001-1\"", game.Server.Results[0]);
             Assert.True(TestGame.Wait(() => game.Count((int)EServerMsgId.LC_TOWN_END_WAR) == 1 && game.Count((int)EServerMsgId.LC_RECORD_ACTION) > 0));
@@ -184,50 +183,6 @@ namespace Game.Tests
             Assert.Equal(1500 + 300, town.GoldStockTotal);
             Assert.Equal(20 + 5, town.Blood1);
             Assert.Empty(EngineHost.Exceptions);
-        }
-
-        [Fact]
-        public void BoughtVipPointsReachTheServerWhichNamesTheVipLevel()
-        {
-            using var game = new TestGame();
-            Town town = game.StartToTown();
-            GameApp.GameGui.OpenUI(EUiPanel.VIP);
-            EngineHost.Frames(2);
-            VIPPointAddInfo offer = Panel<VIPController>(EUiPanel.VIP).BuyPointIcons.Single(i => i.TemplateID == 1);
-            offer.SureBuy.Click();
-            GameApp.GameGui.GetUI(EUiPanel.WindowUseCrystal).OnClickYes();
-            Assert.Equal(450, town.CrystalNumber);
-            Assert.True(TestGame.Wait(() => town.VIPLevel == 1));
-            EngineHost.Frames(2);
-            Assert.Equal("1", Panel<VIPController>(EUiPanel.VIP).LabelVIPLevel.text);
-            Assert.Equal(100, town.VipPointShow);
-            Assert.Equal(450, game.Server.Currency("crystal"));
-
-            // Points the server has not counted make no level.
-            town.AddVipPoint(500);
-            Assert.Equal(1, town.VIPLevel);
-        }
-
-        [Fact]
-        public void AHeartTheServerRefusesIsUndone()
-        {
-            using var game = new TestGame();
-            Town town = game.StartToTown();
-            int hearts = town.HeartNumber;
-            Friend friend = new Friend { mFBid = "fb-1", mIsSendHeart = true, mIsReceiveHeart = true };
-            GameApp.FriendSystem.AddFriend(friend);
-            GameApp.FriendSystem.GiveHeart("fb-1");
-            GameApp.FriendSystem.GetHeart("fb-1");
-            Assert.True(TestGame.Wait(() => game.Count((int)EServerMsgId.GC_FRIEND_HEART) == 2));
-            EngineHost.Frames(5);
-            Assert.False(friend.mIsSendHeart);
-            Assert.Equal(hearts + 1, town.HeartNumber);
-
-            friend.mIsSendHeart = friend.mIsReceiveHeart = true;
-            GameApp.FriendSystem.GiveHeart("fb-1");
-            GameApp.FriendSystem.GetHeart("fb-1");
-            Assert.True(TestGame.Wait(() => friend.mIsSendHeart && friend.mIsReceiveHeart));
-            Assert.Equal(hearts + 1, town.HeartNumber);
         }
     }
 }

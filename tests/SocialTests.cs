@@ -1,25 +1,24 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
+using SprotoType;
 using UnityEngine;
 using Xunit;
 
 namespace Game.Tests
 {
     /// <summary>
-    /// Guilds, rankings, mail, formations and the NPC tools, driven from the main menu over the
-    /// loaded town against the server stand-in's guilds.
+    /// Guilds and their wars, rankings, mail, formations and the NPC tools, driven from the main
+    /// menu over the loaded town against the server stand-in's guilds.
     /// </summary>
     public class SocialTests : IDisposable
     {
         private readonly TestGame mGame = new TestGame();
-        private readonly MainMenuController mMenu;
 
         public SocialTests()
         {
             mGame.StartToTown();
-            GameApp.GameGui.OpenUI(EUiPanel.MainMenu);
-            EngineHost.Frame();
-            mMenu = (MainMenuController)GameApp.GameGui.GetUI(EUiPanel.MainMenu);
+            ShowMenu();
         }
 
         public void Dispose()
@@ -27,40 +26,64 @@ namespace Game.Tests
             mGame.Dispose();
         }
 
+        // The main menu over the town (the guide may have hidden it).
+        private static void ShowMenu()
+        {
+            GameApp.GameGui.OpenUI(EUiPanel.MainMenu);
+            EngineHost.Frame();
+            Assert.True(Menu.IsOpen);
+        }
+
+        private static MainMenuController Menu { get { return Panel<MainMenuController>(EUiPanel.MainMenu); } }
+
         private static T Panel<T>(EUiPanel panel) where T : GuiController
         {
             return (T)GameApp.GameGui.GetUI(panel);
         }
 
+        private bool Sent(int id)
+        {
+            return TestGame.Wait(() => mGame.Server.Requests.Contains(id));
+        }
+
+        // The text of the message window, which is open; then the window is closed.
+        private static string Message()
+        {
+            WindowOneButtonController window = Panel<WindowOneButtonController>(EUiPanel.WindowOneButton);
+            Assert.True(window.IsOpen);
+            GameApp.GameGui.CloseUI(EUiPanel.WindowOneButton);
+            return window.Text;
+        }
+
         private static GuildSearchIcon[] Guilds(GuildSearchInfo search)
         {
-            return search.GetComponentsInChildren<GuildSearchIcon>().Where(r => r.gameObject.activeSelf && r != search.GuildSearchIconModel && r != search.GuildRecommendIconModel).ToArray();
+            return search.GetComponentsInChildren<GuildSearchIcon>().Where(r => r.gameObject.activeSelf && !r.name.EndsWith("IconModel")).ToArray();
         }
 
         // The guild button shows the stand-in's guilds; joining one without a king makes the player
         // its leader.
-        private Guild JoinAsLeader()
+        private static Guild JoinAsLeader()
         {
-            mMenu.ButtonGuild.Click();
+            Menu.ButtonGuild.Click();
             GuildSearchInfo search = Panel<GuildController>(EUiPanel.Guild).GuildSearchPanel;
             Assert.True(TestGame.Wait(() => Guilds(search).Length == 3));
-            GuildSearchIcon oaks = Guilds(search).Single(r => r.LabelGuildName.text == "Oak Riders");
             EngineHost.Frame();
-            oaks.ButtonJoin.Click();
+            Guilds(search).Single(r => r.LabelGuildName.text == "Oak Riders").ButtonJoin.Click();
             Assert.True(TestGame.Wait(() => GameApp.GuildSystem.MyGuild != null));
+            Assert.Equal(Localization.Get("JoinGuildSuccess"), Message());
             GameApp.GameGui.CloseUI(EUiPanel.Guild);
             return GameApp.GuildSystem.MyGuild;
         }
 
         [Fact]
-        public void ALeaderSeesTheJoinRequestsAcceptsOneRefusesOneAndOpensTheMembers()
+        public void ALeaderAcceptsOneRequestRefusesOneAndSeatsASentryOnceASeatIsFree()
         {
             Guild guild = JoinAsLeader();
             Assert.Equal("Oak Riders", guild.GuildBase.Name);
             Assert.Equal(301, GameApp.GameWorld.PlayerTown.GuildId);
             Assert.Equal(EGuildPostionType.King, guild.MyMemberInfo.PositionType);
 
-            mMenu.ButtonGuild.Click();
+            Menu.ButtonGuild.Click();
             GuildMainInfo main = Panel<GuildController>(EUiPanel.Guild).GuildMainPanel;
             Assert.True(TestGame.Wait(() => main.ApplyIcons.Count == 2));
             Assert.Equal(new[] { "Ann", "Bob" }, main.ApplyIcons.Select(i => i.LabelName.text));
@@ -77,43 +100,108 @@ namespace Game.Tests
             // Opened again, the page shows what the server now holds: no requests, Ann a member.
             GameApp.GameGui.CloseUI(EUiPanel.Guild);
             int loads = mGame.Count((int)EServerMsgId.GC_GUILD_LOAD);
-            mMenu.ButtonGuild.Click();
+            Menu.ButtonGuild.Click();
             Assert.True(TestGame.Wait(() => mGame.Count((int)EServerMsgId.GC_GUILD_LOAD) > loads));
             EngineHost.Frames(5);
             Assert.Empty(main.ApplyIcons);
             Assert.False(main.ObjNews.activeSelf);
-            Assert.Equal(new[] { 9101, GameApp.GameWorld.PlayerTown.PlayerId }.OrderBy(i => i), GameApp.GuildSystem.MyGuild.Members.Keys.OrderBy(i => i));
+            guild = GameApp.GuildSystem.MyGuild;
+            Assert.Equal(6, guild.Members.Count);
 
+            // The four sentry seats are taken: Ann's is refused until one is dismissed.
             main.ButtonMembers.Click();
-            Assert.True(GameApp.GameGui.IsOpenUi(EUiPanel.GuildMembers));
-            Assert.Contains("Ann", Panel<GuildMembersController>(EUiPanel.GuildMembers).Icons.Select(i => i.LabelName.text));
+            GuildMembersController panel = Panel<GuildMembersController>(EUiPanel.GuildMembers);
+            Assert.True(panel.IsOpen);
+            EngineHost.Frame();
+            Func<int, GuildMembersIcon> row = uid => panel.Icons.Single(i => i.mGuildMember.PlayerId == uid);
+            Func<GuildAppointedIcon> sentry = () => panel.AppointedInfo.GetComponentsInChildren<GuildAppointedIcon>().Single(i => i.gameObject.activeSelf && i != panel.AppointedInfo.GuildAppointedIconModel);
+            Assert.False(row(GameApp.GameWorld.PlayerTown.PlayerId).ButtonFunction.gameObject.activeSelf);
+            row(9101).ButtonFunction.Click();
+            EngineHost.Frame();
+            Assert.Equal("4/4", sentry().LabelNumber.text);
+            sentry().ButtonAppoint.Click();
+            Assert.Equal(Localization.Get("GuildPositionFull"), Message());
+            Assert.Equal(0, mGame.Count((int)EServerMsgId.GC_GUILD_APPOINT));
+
+            GuildAppointedIconChild seat = sentry().GetComponentsInChildren<GuildAppointedIconChild>().Single(c => c.mPlayerId == 9111);
+            seat.ButtonFire.Click();
+            Assert.True(TestGame.Wait(() => guild.Members[9111].PositionType == EGuildPostionType.Commoner));
+            Assert.Equal("3/4", sentry().LabelNumber.text);
+            Assert.True(seat.ObjEmpty.activeSelf);
+            EngineHost.Frame();
+            sentry().ButtonAppoint.Click();
+            Assert.True(TestGame.Wait(() => guild.Members[9101].PositionType == EGuildPostionType.Sentry));
+            Assert.Equal("4/4", sentry().LabelNumber.text);
+            Assert.Equal("pos4", row(9101).SpritePosition.spriteName);
         }
 
         [Fact]
-        public void JoiningAGuildThatAsksMoreMedalsShowsTheRefusalInTheMessageWindow()
+        public void AGuildThatAsksMoreMedalsRefusesThePlayerAndShowsItsMembersOnAVisit()
         {
-            mMenu.ButtonGuild.Click();
+            Menu.ButtonGuild.Click();
             GuildSearchInfo search = Panel<GuildController>(EUiPanel.Guild).GuildSearchPanel;
             Assert.True(TestGame.Wait(() => Guilds(search).Length == 3));
             EngineHost.Frame();
-            Guilds(search).Single(r => r.LabelGuildName.text == "Iron Pines").ButtonJoin.Click();
-
-            Assert.True(Panel<WindowOneButtonController>(EUiPanel.WindowOneButton).IsOpen);
-            Assert.Equal(Localization.Get("条件不符"), Panel<WindowOneButtonController>(EUiPanel.WindowOneButton).Text);
+            GuildSearchIcon pines = Guilds(search).Single(r => r.LabelGuildName.text == "Iron Pines");
+            Assert.Equal("500", pines.LabelInviteMedal.text);
+            pines.ButtonJoin.Click();
+            Assert.Equal(Localization.Get("条件不符"), Message());
             Assert.DoesNotContain((int)EServerMsgId.GC_GUILD_JOIN, mGame.Server.Requests);
+
+            pines.ButtonVisit.Click();
+            Assert.True(TestGame.Wait(() => GameApp.GameGui.IsOpenUi(EUiPanel.GuildMembers)));
+            GuildMembersController members = Panel<GuildMembersController>(EUiPanel.GuildMembers);
+            Assert.Equal("Iron Pines", members.LabelGuildName.text);
+            Assert.Equal(new[] { "Hal", "Ivy" }, members.Icons.Select(i => i.LabelName.text));
+            Assert.False(members.Icons[0].ButtonFunction.gameObject.activeSelf);
+        }
+
+        // The player a visit opened the curtain for.
+        private static int Visited(string key)
+        {
+            GuiController curtain = GameApp.GameGui.GetUI(EUiPanel.Curtain);
+            Assert.True(curtain.gameObject.activeSelf);
+            Assert.Equal((int)EBattleType.VisitOther, curtain.Attribute.Int("BattleType"));
+            return curtain.Attribute.Int(key);
+        }
+
+        // The visit's curtain plays out (the stand-in holds no town for a guild member) and the
+        // menu is back.
+        private static void VisitEnds()
+        {
+            GameObject curtain = GameApp.GameGui.GetUI(EUiPanel.Curtain).gameObject;
+            Assert.True(EngineHost.RunUntil(() => !curtain.activeSelf, 200, 0.1f));
+            ShowMenu();
         }
 
         [Fact]
-        public void TheRankPanelShowsThePlayersAndTheGuildsAsTheServerRanksThem()
+        public void TheRankPanelShowsPlayersBossScoresAndGuildsAsTheServerRanksThemAndVisitsThem()
         {
-            mMenu.ButtonRank.Click();
+            Menu.ButtonRank.Click();
             RankController rank = Panel<RankController>(EUiPanel.Rank);
-            Assert.True(TestGame.Wait(() => rank.Rows.Count == 4));
+            Assert.True(TestGame.Wait(() => rank.Rows.Count == 8));
+            EngineHost.Frame();
             RankTop100Kid[] players = rank.Rows.Cast<RankTop100Kid>().ToArray();
-            Assert.Equal(new[] { "Hal", "Ivy", "Jon", GameApp.GameWorld.PlayerTown.NickName }, players.Select(r => r.Name.text));
-            Assert.Equal(new[] { "1", "2", "3", "4" }, players.Select(r => r.Rank.text));
+            Assert.Equal(new[] { "Hal", "Ivy", "Jon", "Cal" }, players.Take(4).Select(r => r.Name.text));
+            Assert.Equal(new[] { GameApp.GameWorld.PlayerTown.NickName, "8" }, new[] { players[7].Name.text, players[7].Rank.text });
             Assert.Equal("1800", players[0].Medal.text);
-            Assert.False(players[3].ButtonVisit.gameObject.activeSelf);
+            Assert.Equal("Rank2", players[1].SpriteHonerIcon.spriteName);
+            Assert.False(players[7].ButtonVisit.gameObject.activeSelf);
+            players[1].ButtonVisit.Click();
+            Assert.Equal(9202, Visited("PlayerId"));
+            Assert.Equal((int)EVisitType.CheckOther, Visited("VisitType"));
+            VisitEnds();
+
+            // A visit that shows no town leaves the panel open.
+            Assert.True(rank.IsOpen);
+            rank.ButtonBoss.Click();
+            Assert.True(TestGame.Wait(() => rank.Rows.Count == 8 && rank.Rows[0] is RankBossPlayerKidInfo));
+            EngineHost.Frame();
+            RankBossPlayerKidInfo jon = (RankBossPlayerKidInfo)rank.Rows[0];
+            Assert.Equal("Jon", jon.LabelName.text);
+            jon.ButtonVisit.Click();
+            Assert.Equal(9301, Visited("PlayerId"));
+            VisitEnds();
 
             rank.ButtonGuilds.Click();
             Assert.True(TestGame.Wait(() => rank.Rows.Count == 3 && rank.Rows[0] is RankGuildKidInfo));
@@ -126,19 +214,18 @@ namespace Game.Tests
             guilds[1].ButtonVisit.Click();
             Assert.True(TestGame.Wait(() => GameApp.GameGui.IsOpenUi(EUiPanel.GuildMembers)));
             Assert.Equal("Jon", Panel<GuildMembersController>(EUiPanel.GuildMembers).Icons.Single().LabelName.text);
+            Assert.False(GameApp.GameGui.IsOpenUi(EUiPanel.BoxColliderWaitting));
         }
 
         [Fact]
-        public void ABattlesLogShowsInTheMailBoxAndItsReplayPlays()
+        public void ABattlesLogShowsInTheMailBoxIsSharedOnlyFromAGuildAndItsReplayPlays()
         {
             // The guide of the palace-2 town (barracks, no hero yet) resumes its hero lesson once the
             // menu is back after a battle, and that lesson hides the menu's mail button: the mail
             // box is played in a new player's palace-4 town, which has no guide left.
             using TestGame game = new TestGame();
             game.StartToTownAtPalace(4);
-            GameApp.GameGui.OpenUI(EUiPanel.MainMenu);
-            EngineHost.Frame();
-            MainMenuController menu = Panel<MainMenuController>(EUiPanel.MainMenu);
+            ShowMenu();
 
             // A defence level fought from the campaign, and back home.
             int defences = GameApp.MailSystem.mDefenseNewMails;
@@ -156,7 +243,7 @@ namespace Game.Tests
             Assert.True(EngineHost.RunUntil(() => !curtain.activeSelf, 200, 0.1f));
             Assert.Equal(defences + 1, GameApp.MailSystem.mDefenseNewMails);
 
-            menu.ButtonMail.Click();
+            Menu.ButtonMail.Click();
             MailController mail = Panel<MailController>(EUiPanel.Mail);
             Assert.True(mail.IsOpen);
             Assert.Equal(GameApp.MailSystem.mMailLogs.Count, mail.Rows.Count);
@@ -164,6 +251,18 @@ namespace Game.Tests
             Assert.True(row.DefenseVictory.activeSelf || row.DefenseLost.activeSelf);
             Assert.False(mail.NoMail.activeSelf);
             Assert.Equal(0, GameApp.MailSystem.mDefenseNewMails);
+
+            // Sharing needs a guild; from one, the log goes to its chat once.
+            UIEventListener.Get(row.ButtonShare.gameObject).onClick(row.ButtonShare.gameObject);
+            Assert.Equal(Localization.Get("ShareReplayFailed"), Message());
+            GameApp.GameGui.CloseUI(EUiPanel.Mail);
+            ShowMenu();
+            JoinAsLeader();
+            Menu.ButtonMail.Click();
+            row = mail.Rows[0];
+            UIEventListener.Get(row.ButtonShare.gameObject).onClick(row.ButtonShare.gameObject);
+            Assert.True(TestGame.Wait(() => game.Count(GameServer.SPEAK_ID) == 1));
+            Assert.False(row.ButtonShare.gameObject.activeSelf);
 
             UIEventListener.Get(row.ButtonReplay.gameObject).onClick(row.ButtonReplay.gameObject);
             Assert.Same(GameApp.ReplaySystem.mCurrentReplay, GameApp.ReplaySystem.mPlayReplay);
@@ -173,34 +272,54 @@ namespace Game.Tests
             Assert.Empty(EngineHost.Exceptions);
         }
 
+        // The stand-in's town is a complete formation: saving the formation in use sends it.
         [Fact]
-        public void TheFormationButtonOpensTheFormationsUsesOneAndReturnsToTheMenu()
+        public void TheFormationButtonOpensTheFormationsUsesAndSavesTheOneInUseAndReturnsToTheMenu()
         {
-            mMenu.ButtonFormation.Click();
+            Town town = GameApp.GameWorld.PlayerTown;
+            MainMenuController menu = Menu;
+            menu.ButtonFormation.Click();
             FormationController formation = Panel<FormationController>(EUiPanel.Formation);
             Assert.True(formation.IsOpen);
-            Assert.False(mMenu.IsOpen);
-            Assert.Equal(3, formation.FormationIcons.Count);
-            Assert.True(formation.FormationIcons[0].ObjUsed.activeSelf);
-
-            // Using the formation tells the server.
+            Assert.False(menu.IsOpen);
             EngineHost.Frame();
-            formation.ButtonUse.Click();
-            Assert.True(TestGame.Wait(() => mGame.Server.Requests.Contains(703)));
+            // The first formation is in use; the second waits for its unlock.
+            Assert.Equal(new[] { true, false }, formation.FormationIcons.Take(2).Select(i => i.ObjUsed.activeSelf));
+            Assert.Equal(new[] { false, true }, formation.FormationIcons.Take(2).Select(i => i.LocalizeUnlockTips.gameObject.activeSelf));
+            Assert.Equal("Formation_Condition", formation.FormationIcons[1].LocalizeUnlockTips.key);
 
+            formation.ButtonUse.Click();
+            Assert.True(TestGame.Wait(() => mGame.Count(703) == 1));
+            formation.ButtonSave.Click();
+            Assert.True(TestGame.Wait(() => mGame.Count(701) == 1));
+            Assert.Equal(town.Facilities.Count, GameApp.FormationSystem.GetFormation(0).Count);
+
+            // Buildings taken off the grid wait in the stock, one icon a kind and level; a
+            // staircase shows no level.
+            formation.Remove(town.Barracks[0]);
+            formation.Remove(town.Facilities.Values.First(f => f.FacilityTemplate.FacilityCase == EFacilityCase.Stair));
+            FormationBuildingIcon barracks = formation.BuildingIcons.Single(i => i.SpriteIcon.spriteName == "Barracks");
+            FormationBuildingIcon stairs = formation.BuildingIcons.Single(i => i.SpriteIcon.spriteName == "Staircase");
+            Assert.Equal(new object[] { "1", "1", true }, new object[] { barracks.LabelNumber.text, barracks.LabelLevel.text, barracks.LabelLevel.gameObject.activeSelf });
+            Assert.Equal(new object[] { "1", false }, new object[] { stairs.LabelNumber.text, stairs.LabelLevel.gameObject.activeSelf });
             formation.ButtonClose.Click();
             Assert.False(formation.IsOpen);
-            Assert.True(mMenu.IsOpen);
+            Assert.True(menu.IsOpen);
+            Assert.Empty(EngineHost.Exceptions);
         }
 
+        // The NPC tools list the troops the town arrives with, each with its count.
         [Fact]
-        public void TheNpcToolPanelListsTheTownsTroopsAndAnEmptySlot()
+        public void TheNpcToolPanelListsTheTroopsOfTheLoadedTown()
         {
-            mMenu.ButtonNpcTools.Click();
+            Menu.ButtonNpcTools.Click();
             NpcToolController tools = Panel<NpcToolController>(EUiPanel.NpcTool);
             Assert.True(tools.IsOpen);
-            Assert.Equal(GameApp.GameWorld.PlayerTown.Monsters.Count + 1, tools.Icons.Count);
-            Assert.True(tools.Icons.Last().mIsTemporary);
+            EngineHost.Frame();
+            Assert.Equal(new[] { "Goblin 8", "Ghost 4" }, tools.Icons.Where(i => !i.mIsTemporary).Select(i => i.Face.spriteName + " " + i.Number.text));
+            // The last place is the empty one for a temporary tool: a cross and no count.
+            Assert.Equal(new[] { "but_x", "" }, new[] { tools.Icons.Last().Face.spriteName, tools.Icons.Last().Number.text });
+            Assert.Empty(EngineHost.Exceptions);
         }
 
         [Fact]
@@ -225,6 +344,70 @@ namespace Game.Tests
             Assert.Equal(new[] { true, false }, weapon.Icons.Select(i => i.ObjChosed.activeSelf));
             Assert.Equal("Tech_Goblin_Fire_Info", weapon.LocalizeTechInfo.key);
             Assert.Empty(EngineHost.Exceptions);
+        }
+        [Fact]
+        public void BattleEndPushOpensTheRewardWindowAndItsClaimReachesTheServer()
+        {
+            mGame.Server.Push((int)EServerMsgId.GC_LORDWAR_NOTIFY, new LordWarNotify.request { state = 2, battle_id = 9, rank = 3,
+                rewards = new List<union.Reward> { new union.Reward { type = (int)ECurrencyType.Gold, num = 500 }, new union.Reward { type = (int)ECurrencyType.Crystal, num = 20 } } });
+
+            // The main menu over the town shows the pending window once.
+            Assert.True(TestGame.Wait(() => GameApp.GameGui.IsOpenUi(EUiPanel.GuildBattleAward)));
+            Assert.Null(GameApp.GuildSystem.ShowBattleEndReward);
+            GuildBattleAwardController award = Panel<GuildBattleAwardController>(EUiPanel.GuildBattleAward);
+            Assert.Equal("3", award.LabelRank.text);
+            Assert.Equal(new[] { "500", "20" }, award.GuildRewardList.Select(r => r.Num.text));
+            Assert.Equal(ECurrencyType.Gold.ToString(), award.GuildRewardList[0].ResourceIcon.spriteName);
+            Assert.Equal(EDomainBattleState.End, GameApp.GuildSystem.UnionActivityControl.CurrentActivityBattleStatus);
+
+            EngineHost.Frame();
+            award.ButtonGet.Click();
+            Assert.True(Sent((int)ECaslteProtoID.PT_CS_GETLORDWARRESULT));
+        }
+
+        private static union.WarGuild War(int id, int side)
+        {
+            return new union.WarGuild { guild_id = id, name = "G" + id, orientation = side, score = id * 10, banner = new List<long> { 1, 2, 3, 3 } };
+        }
+
+        [Fact]
+        public void BattleStartPushOpensTheBeginWindowWithTheFourGuilds()
+        {
+            mGame.Server.Push((int)EServerMsgId.GC_LORDWAR_NOTIFY, new LordWarNotify.request { state = 1, battle_id = 4,
+                guilds = new List<union.WarGuild> { War(61, 0), War(62, 1), War(63, 2), War(64, 3) } });
+
+            GuildBattleBeginController begin = Panel<GuildBattleBeginController>(EUiPanel.GuildBattleBegin);
+            Assert.True(TestGame.Wait(() => begin.gameObject.activeSelf));
+            Assert.Null(GameApp.GuildSystem.ShowBattleStartView);
+            Assert.Equal(EDomainBattleState.Combating, GameApp.GuildSystem.UnionActivityControl.CurrentActivityBattleStatus);
+            Assert.Equal(4, GameApp.GuildSystem.UnionActivityControl.BattleId);
+            Assert.Equal(new[] { "G61", "G62", "G63", "G64" }, new[] { begin.GuildIcon_1, begin.GuildIcon_2, begin.GuildIcon_3, begin.GuildIcon_4 }.Select(i => i.LabelGuildName.text));
+            Assert.Equal("640", begin.GuildIcon_4.LabelGuildScore.text);
+
+            EngineHost.Frame();
+            begin.ButtonFight.Click();
+            Assert.True(Sent((int)EServerMsgId.GC_LORDWAR_INFO));
+            Assert.False(begin.gameObject.activeSelf);
+        }
+
+        [Fact]
+        public void BattleResultRowsOnTheGuildPageShowOneKillIconPerKill()
+        {
+            JoinAsLeader();
+            mGame.Server.Push((int)EServerMsgId.GC_LORDWAR_NOTIFY, new LordWarNotify.request { state = 2, battle_id = 9, rank = 1, guilds = new List<union.WarGuild> { War(301, 0) },
+                players = new List<union.WarPlayer> { new union.WarPlayer { uid = 5, name = "Eve", position = (int)EGuildPostionType.Sentry, score = 120, kill_king = 1, kill_sentry = 2 } } });
+            Assert.True(TestGame.Wait(() => GameApp.GuildSystem.GuildActivityInfo.PlayerInfos.Count == 1));
+
+            Menu.ButtonGuild.Click();
+            GuildMainInfo main = Panel<GuildController>(EUiPanel.Guild).GuildMainPanel;
+            EngineHost.Frame();
+            GuildBattleInfoBody row = main.BattleBodies.Single();
+            Assert.Equal("Eve", row.LabelPlayerName.text);
+            Assert.Equal("120", row.LabelScore.text);
+            Assert.EndsWith("9879", row.name);
+            Assert.Equal("3010", main.GetComponentsInChildren<GuildBattleInfoHead>().Single(h => h.gameObject.activeSelf).LabelScore.text);
+            UISprite[] kills = row.SpriteKillIconModel.transform.parent.GetComponentsInChildren<UISprite>().Where(s => s.gameObject.activeSelf && s != row.CountryFlag && s != row.SpriteKillIconModel).ToArray();
+            Assert.Equal(new[] { GuildPositionTemplate.GetTemplate(1).Icon, GuildPositionTemplate.GetTemplate(4).Icon, GuildPositionTemplate.GetTemplate(4).Icon }, kills.Select(s => s.spriteName));
         }
     }
 }
