@@ -24,7 +24,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void BeginRefusesAMissingVersionTagOrABadLengthAndPlaysEachKeyframeWhenDue()
+        public void BeginRefusesAMissingVersionTagOrLengthOrBrokenTextAndPlaysEachKeyframeWhenDue()
         {
             Town town = LogIn();
             BattlePlayer player = GameApp.BattleSystem.Player;
@@ -37,6 +37,8 @@ namespace Game.Tests
 
             Assert.False(player.Begin(text.Replace(recorder.RecordVersion, "")));
             Assert.False(player.Begin(text.Substring(0, text.LastIndexOf('*') + 1) + "7"));
+            Assert.False(player.Begin(recorder.RecordVersion + "AAAA"));
+            Assert.False(player.Begin(recorder.RecordVersion + "!!!!*4"));
             Assert.True(player.Begin(text));
             EngineHost.Frames(2, 0.1f);
             Assert.Null(player.SelectActor<Monster>(40));

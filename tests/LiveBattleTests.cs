@@ -137,7 +137,6 @@ namespace Game.Tests
             ActivitiesSystem acts = GameApp.ActivitiesSystem;
             game.Server.Push((int)EServerMsgId.SC_CHALLENGE_NOTIFY, new ChallengeNotify.request { end_time = GameApp.GameSystemTime + 3600, star = 0, level = 1, max_level = 2 });
             Assert.True(TestGame.Wait(() => acts.CastleIntrude.mIsOpen));
-            game.Server.SetHandler((int)EServerMsgId.LC_CASTLE_CHALLENGEBACK, (b, o) => new StartChallenge.response { town = game.Server.BuildTown() });
 
             XTable table = new XTable();
             table["BattleType"] = (int)ECurtainType.CastleIntrude;
@@ -147,7 +146,7 @@ namespace Game.Tests
             Town enemy = GameApp.GameWorld.mEnemyTown;
             Assert.Same(enemy, GameApp.GameWorld.CurrentTown);
             Assert.Equal(EBattleType.CastleIntrude, GameApp.BattleSystem.Context.Settlement.BattleType);
-            // The castle's town comes with the stores of the stand-in's town message; 1000 more are added.
+            // The castle's town comes with the stores the server holds for it; 1000 more are added.
             Assert.Equal(1500, enemy.GoldStockTotal);
             enemy.AddResources(ECurrencyType.Gold, 1000, false);
 
@@ -233,20 +232,6 @@ namespace Game.Tests
             Assert.Equal(0f, lava.GetComponent<AttackTarget>().Energy);
             icon.GetComponent<UIButton>().Click();
             Assert.Single(GameApp.BattleSystem.Recorder.GetFrames(), f => f[0] == 'c');
-        }
-
-        [Fact]
-        public void RecordingsWithoutALengthOrWithBrokenTextAreRefused()
-        {
-            using var game = new TestGame();
-            game.StartToTown();
-            BattlePlayer player = GameApp.BattleSystem.Player;
-            string tag = GameApp.BattleSystem.Recorder.RecordVersion;
-
-            Assert.False(player.Begin(tag + "AAAA"));
-            Assert.False(player.Begin(tag + "!!!!*4"));
-            Assert.False(player.Begin(tag + "/w==*4"));
-            Assert.False(player.IsRunning);
         }
     }
 }

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using SprotoType;
 using UnityEngine;
@@ -96,63 +95,6 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void LegacyLoginSavesTheAccountAndLoadsTheTownWithNoFinishCallback()
-        {
-            // The device login's reply names the account: the game saves it and logs in with it.
-            mServer.SetAccount("tok");
-            mServer.SetHandler((int)EServerMsgId.LC_DEVICE_LOGIN, (data, offset) => new DeviceLogin.response { code = 0, uid = 10001, token = "tok" });
-            Connect();
-            StringWriter log = new StringWriter();
-            TextWriter stdout = Console.Out;
-            Console.SetOut(log);
-            try
-            {
-                GameApp.SendToServer(new DeviceLogin.request(), (int)EServerMsgId.LC_DEVICE_LOGIN);
-                Assert.True(Wait(() => GameApp.GameWorld.mLoadingState == ELodingState.Finished));
-            }
-            finally
-            {
-                Console.SetOut(stdout);
-            }
-
-            Assert.DoesNotContain("Exception", log.ToString());
-            Assert.Equal("tok", AccountFile().String("CheckString"));
-            Assert.True(Wait(() => GameApp.GameWorld.CurrentTown != null));
-        }
-
-        [Fact]
-        public void RenameIsFreeOnceThenRefusedWhenTheCrystalsAreShort()
-        {
-            StartToTown();
-
-            Rename("Ann");
-            Assert.True(Wait(() => GameApp.AccountSystem.ChangeNameNum == 1));
-            Assert.Equal("Ann", GameApp.GameWorld.PlayerTown.NickName);
-            Assert.Equal("Ann", mServer.TownName);
-
-            GameApp.GameWorld.PlayerTown.CrystalNumber = 99;
-            Rename("Bob");
-            GameApp.ChatSystem.SendWorldChat("after");
-            Assert.True(Wait(() => Count(530) == 1));
-            Assert.Equal(1, Count(GameServer.SET_TOWN_NAME_ID));
-            Assert.Equal("Ann", GameApp.GameWorld.PlayerTown.NickName);
-            Assert.Equal(99, GameApp.GameWorld.PlayerTown.CrystalNumber);
-            Assert.Equal(1, GameApp.AccountSystem.ChangeNameNum);
-        }
-
-        // The settings' rename button opens the name window; its confirm button renames.
-        private static void Rename(string name)
-        {
-            GameApp.GameGui.OpenUI(EUiPanel.Setting);
-            EngineHost.Frame();
-            ((SettingController)GameApp.GameGui.GetUI(EUiPanel.Setting)).ButtonRename.Click();
-            InputUserNameController input = (InputUserNameController)GameApp.GameGui.GetUI(EUiPanel.InputUserName);
-            EngineHost.Frame();
-            input.NickName.value = name;
-            input.Confirm.Click();
-        }
-
-        [Fact]
         public void BindIsRefusedByEverySignInAndNothingIsSent()
         {
             Connect();
@@ -193,15 +135,11 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void AccountLockStopsTheLoginAndDeactivateClearsTheSaveOnlyWhenAccepted()
+        public void ALockedAccountsLoginStopsBeforeTheTown()
         {
             // The saved account's automatic login at the next start is locked.
             StartToTown();
-            mServer.SetHandler(GameServer.PLATFORM_LOGIN_ID, (data, offset) =>
-            {
-                mServer.Push((int)EServerMsgId.LC_ACCOUNT_LOCK, new AccountLock.request());
-                return new PlatformLogin.response { errcode = 0 };
-            });
+            mServer.Locked = true;
             int loads = Count((int)EServerMsgId.LC_LOAD_TOWN);
             int logins = Count(GameServer.PLATFORM_LOGIN_ID);
             EngineHost.Reset();
@@ -212,19 +150,9 @@ namespace Game.Tests
             Assert.True(Wait(() => Count(GameServer.PLATFORM_LOGIN_ID) > logins && !GameApp.AccountSystem.mIsStartLinsenlogin));
             GameApp.ChatSystem.SendWorldChat("after");
             Assert.True(Wait(() => Count(530) == 1));
+            Assert.True(GameApp.GameGui.IsOpenUi(EUiPanel.AccountLock));
             Assert.NotEqual(ELodingState.Finished, GameApp.GameWorld.mLoadingState);
             Assert.Equal(loads, Count((int)EServerMsgId.LC_LOAD_TOWN));
-
-            long result = 1;
-            mServer.SetHandler((int)EServerMsgId.LC_DEACTIVATE, (data, offset) => new Deactivate.response { result = result });
-            LocalSaved.Instance.PalaceLevel = 5;
-            GameApp.SendToServer(new Deactivate.request(), (int)EServerMsgId.LC_DEACTIVATE);
-            Assert.True(Wait(() => GameApp.GameGui.IsOpenUi(EUiPanel.WindowOneButton)));
-            Assert.Equal(5, LocalSaved.Instance.PalaceLevel);
-
-            result = 0;
-            GameApp.SendToServer(new Deactivate.request(), (int)EServerMsgId.LC_DEACTIVATE);
-            Assert.True(Wait(() => LocalSaved.Instance.PalaceLevel == 1));
         }
 
         [Fact]

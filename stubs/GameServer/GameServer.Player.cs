@@ -91,6 +91,9 @@ public partial class GameServer
             }
             return visit;
         };
+        // The castle intrude's battle is fought in the data file's castle.
+        JsonElement castle = data.GetProperty("castle").Clone();
+        mAnswers[(int)EServerMsgId.LC_CASTLE_CHALLENGEBACK] = (d, o) => new StartChallenge.response { town = OtherTownMessage(castle) };
         mAnswers[(int)EServerMsgId.LC_SAVE_REPLAY] = (d, o) =>
         {
             SaveReplay.request request = Decode<SaveReplay.request>(d, o);
@@ -266,10 +269,25 @@ public partial class GameServer
         }
     }
 
+    private bool mLocked;
+
+    /// <summary>
+    /// Whether the account is locked: each of its logins is told so first.
+    /// </summary>
+    public bool Locked
+    {
+        get { lock (mLock) { return mLocked; } }
+        set { lock (mLock) { mLocked = value; } }
+    }
+
     // A created account starts as the data file's player; the other requests keep the currencies
     // that they report with their checksum.
     partial void Received(int id, byte[] data, int offset)
     {
+        if (id == PLATFORM_LOGIN_ID && Locked)
+        {
+            Push((int)EServerMsgId.LC_ACCOUNT_LOCK, new AccountLock.request());
+        }
         if (id == CREATE_ID)
         {
             lock (mLock)
