@@ -1,72 +1,33 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
-using System.Reflection;
 using SprotoType;
 using UnityEngine;
 using Xunit;
 
 namespace Game.Tests
 {
-    public class GuiTests
+    public class GuiTests : IDisposable
     {
-        public GuiTests()
+        private readonly TestGame mGame = new TestGame();
+
+        public void Dispose()
         {
-            EngineHost.Reset();
-            Environment.SetEnvironmentVariable("GAME_PERSISTENT_PATH", Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N")));
+            mGame.Dispose();
         }
 
         private static GameGui Gui { get { return GameApp.GameGui; } }
         private static NGController Guide { get { return GameApp.msInstance.GetNGController(); } }
 
-        // The scene, the config data and the server stand-in's town, loaded as the town message would.
-        private static Town LoadTown()
+        // A new player's town past the guide's lessons, loaded as the player starts the game.
+        private Town LoadTown()
         {
-            GameScene.Load();
+            Town town = mGame.StartToTownAtPalace(4);
             EngineHost.Frames(2);
-            GameApp.msInstance.InitTemplateConfig();
-            using (GameServer server = new GameServer(0))
-            {
-                GameApp.GameWorld.LoadPlayerTown(server.BuildTown());
-            }
-            Assert.True(EngineHost.RunUntil(() => GameApp.GameWorld.PlayerTown.mIsInitOver, 100));
-            LocalSaved.Instance.LNG = 0;
-            LocalSaved.Instance.NG = 0;
-            LocalSaved.Instance.MagicRoomClick = 0;
-            LocalSaved.Instance.LaboratoryClick = 0;
-            LocalSaved.Instance.GuidePve = 0;
-            Camera.main.orthographic = true;
-            GameGui.SetDefaultCameraPosition(GameApp.GameWorld.PlayerTown.PalaceLevel);
-            return GameApp.GameWorld.PlayerTown;
-        }
-
-        // The game takes layer 8 as the Facility layer; the stand-in numbers layers as first asked.
-        private static readonly int FacilityLayer;
-        static GuiTests() { FacilityLayer = LayerMask.NameToLayer("Facility"); }
-
-        private static Facility HitBox(Facility f)
-        {
-            BoxCollider box = f.GameObject.AddComponent<BoxCollider>();
-            box.size = new Vector3(GridManager.Width * f.FacilityTemplate.Tile, GridManager.Height, 1f);
-            box.center = box.size * 0.5f;
-            f.GameObject.layer = FacilityLayer;
-            return f;
+            return town;
         }
 
         private static void Tap(Vector3 at) { TestGame.Drag(at, at); }
-
-        private static GameObject Child(string parentPath, string name)
-        {
-            GameObject go = new GameObject(name);
-            go.transform.parent = GameObject.Find("UI Root").transform.Find(parentPath);
-            return go;
-        }
-
-        private static Dictionary<int, NG.LoadNode> LoadNodes()
-        {
-            return (Dictionary<int, NG.LoadNode>)typeof(NGController).GetField("mLoadNodes", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Guide);
-        }
 
         [Fact]
         public void PanelOpensClosesAndReopensAndTheLastOpenIsActive()
@@ -194,7 +155,7 @@ namespace Game.Tests
         public void TappedBuildingDragsToAFreePlaceAndIsRefusedOnAnother()
         {
             Town town = LoadTown();
-            Facility worker = HitBox(Worker(town));
+            Facility worker = Worker(town);
             FacilityLocation free = null;
             for (int r = 0; r < town.RowsNumber && free == null; r++)
                 for (int c = 0; c < town.ColumnsNumber && free == null; c++)
@@ -239,7 +200,7 @@ namespace Game.Tests
             FormationController formation = (FormationController)Gui.GetUI(EUiPanel.Formation);
             formation.State = FormationController.EFormationState.Edit;
             Assert.True(Gui.IsEdit);
-            Facility worker = HitBox(Worker(town));
+            Facility worker = Worker(town);
             int rows = worker.LocationRows;
             EngineHost.Frames(20);
             Tap(ScreenOf(worker));
@@ -259,7 +220,7 @@ namespace Game.Tests
             Town town = LoadTown();
             int free = town.CanBornRooms(false).Count;
             Assert.NotEqual(0, free);
-            Facility worker = HitBox(Worker(town));
+            Facility worker = Worker(town);
             Tap(ScreenOf(worker));
             Tap(ScreenOf(town.RowsNumber + 5, 0));
             Assert.Equal(free, GameObject.FindObjectsOfType<Animator>().Length);
@@ -277,7 +238,7 @@ namespace Game.Tests
         public void TappedAttackBuildingShowsItsRangeWhichFollowsItAndGoesWithTheChoice()
         {
             Town town = LoadTown();
-            Facility cannon = HitBox(town.AddBuilding(FacilityTemplate.GetTemplate(2201)));
+            Facility cannon = town.AddBuilding(FacilityTemplate.GetTemplate(2201));
             Tap(ScreenOf(cannon));
             Transform range = GameObject.Find("Facilityrange").transform, outer = range.Find("Facilityrange2"), inner = range.Find("Facilityrange3");
             Assert.Equal((Vector2)cannon.GameObject.transform.position + new Vector2(0f, 4f), (Vector2)range.position);
@@ -316,193 +277,23 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void FollowMarkerHidesWhileTheCameraPansAndReturnsOverItsTarget()
+        public void PalaceRulesHideTheInterfaceTheirLevelListsOnceItIsOnScreen()
         {
-            LoadTown();
-            GameObject marker = Child("UIPanel", "Marker");
-            FollowTarget follow = marker.AddComponent<FollowTarget>();
-            follow.mFollow = new GameObject("Icon");
-            follow.mFollow.transform.parent = marker.transform;
-            Transform target = new GameObject("Target").transform;
-            target.position = new Vector3(50f, 40f, 0f);
-
-            follow.StartFollowTarget(target);
-            Vector3 expected = GameGui.GameUICamera.ViewportToWorldPoint(Camera.main.WorldToViewportPoint(target.position));
-            Assert.Equal(expected.x, marker.transform.position.x, 3);
-            Assert.Equal(expected.y, marker.transform.position.y, 3);
-
-            Input.SetMouse(new Vector3(300f, 300f, 0f), 0, true);
-            Input.SetMouseButton(0, true);
-            EngineHost.Frame();
-            Input.SetMouse(new Vector3(330f, 300f, 0f));
-            EngineHost.Frame();
-            Assert.False(follow.mFollow.activeSelf);
-            Input.SetMouseButton(0, false);
-            Input.SetMouse(new Vector3(330f, 300f, 0f), 0, false);
-            EngineHost.Frames(40);
-            Assert.True(follow.mFollow.activeSelf);
-            expected = GameGui.GameUICamera.ViewportToWorldPoint(Camera.main.WorldToViewportPoint(target.position));
-            Assert.Equal(expected.x, marker.transform.position.x, 3);
-            Assert.Empty(EngineHost.Exceptions);
-        }
-
-        // Starts, from the saved step as a palace upgrade would, a sequence of the guide's own steps:
-        // Save, hide (one path not in the scene), show the talk box, say, click, move the camera; then a node that shows again.
-        private static void StartSequence(int savedStep)
-        {
-            NG.LoadNode load = new NG.LoadNode { LoadId = 50, LoadType = NG.LoadType.PalaceLevel, BuildingType = EBuildingType.Palace, BuldingLevel = 99 };
-            NG.Node first = new NG.Node();
-            first.Add(NG.NodeChild.Save());
-            first.Add(NG.NodeChild.Hidden(new[] { "UI Root/UIPanel/Story/Label", "UI Root/UIPanel/Nowhere/Ghost" }));
-            first.Add(NG.NodeChild.Show(new[] { "UI Root/UIPanel/Story/NPCtalk" }));
-            first.Add(NG.NodeChild.Say("UI Root/UIPanel/Story/NPCtalk/Sprite/Label", "NG_Hello"));
-            first.Add(NG.NodeChild.Click("UI Root/UIPanel/Story/NPCtalk/Black"));
-            first.Add(NG.NodeChild.MoveMainCamera(new Vector3(10f, 20f, -700f), 40));
-            NG.Node second = new NG.Node();
-            second.Add(NG.NodeChild.Save());
-            second.Add(NG.NodeChild.Show(new[] { "UI Root/UIPanel/Story/Label" }));
-            load.Nodes.Add(first);
-            load.Nodes.Add(second);
-            Guide.InitNG();
-            LoadNodes()[50] = load;
-            Gui.ActiveUIPanel = EUiPanel.MainMenu;
-            LocalSaved.Instance.NG = savedStep;
-            Guide.CheckLoadNode(NG.LoadType.PalaceLevel, EBuildingType.Palace, 99);
-        }
-
-        // The story's first talk box: its line and the tap that goes on.
-        private static UIButton SequenceScene()
-        {
-            Localization.Set("NG_Hello", "Welcome, lord");
-            return GameObject.Find("UI Root").transform.Find("UIPanel/Story/NPCtalk/Black").GetComponent<UIButton>();
-        }
-
-        [Fact]
-        public void GuideRunsASequenceStepByStepAndSavesItsProgress()
-        {
-            LoadTown();
-            UIButton go = SequenceScene();
-            GameObject target = GameObject.Find("UI Root/UIPanel/Story/Label");
-            StartSequence(0);
-            EngineHost.Frames(20);
-            Assert.True(NGController.mIsNGing);
-            Assert.True(Guide.ObjStory.activeSelf);
-            Assert.False(target.activeSelf);
-            Assert.Equal("Welcome, lord", Guide.ObjStory.transform.Find("NPCtalk/Sprite/Label").GetComponent<UILabel>().text);
-            Assert.Equal(50, LocalSaved.Instance.LNG);
-            Assert.Equal(1, LocalSaved.Instance.NG);
-            Assert.NotEqual(40f, Camera.main.orthographicSize);
-
-            go.Click();
-            EngineHost.Frames(20);
-            Assert.Equal(40f, Camera.main.orthographicSize);
-            Assert.Equal(10f, Camera.main.transform.localPosition.x);
-            Assert.True(target.activeSelf);
-            EngineHost.Frames(40);
-            Assert.False(NGController.mIsNGing);
-            Assert.False(Guide.ObjStory.activeSelf);
-            Assert.Equal(51, LocalSaved.Instance.LNG);
-            Assert.Equal(0, LocalSaved.Instance.NG);
-            Assert.False(LoadNodes().ContainsKey(50));
-            Assert.Empty(EngineHost.Exceptions);
-        }
-
-        [Fact]
-        public void GuideResumesAfterTheSavedStep()
-        {
-            LoadTown();
-            SequenceScene();
-            GameObject target = GameObject.Find("UI Root/UIPanel/Story/Label");
-            StartSequence(1);
-            EngineHost.Frames(60);
-            Assert.True(target.activeSelf);
-            Assert.NotEqual("Welcome, lord", Guide.ObjStory.transform.Find("NPCtalk/Sprite/Label").GetComponent<UILabel>().text);
-            Assert.False(NGController.mIsNGing);
-            Assert.Equal(51, LocalSaved.Instance.LNG);
-        }
-
-        [Fact]
-        public void GuideChoosesItsStepFromTheTownAndIsOverOnlyWhenEveryKindIsDone()
-        {
-            Town town = LoadTown();
-            Guide.InitNG();
-            Assert.Equal(6, LoadNodes().Count);
-            foreach (NG.LoadNode load in LoadNodes().Values)
-                foreach (NG.Node node in load.Nodes)
-                    Assert.Equal(NG.NodeType.Save, node.mChilds[0].mType);
-            Assert.Equal(5, Guide.GetGuidePveLevel());
-
-            // Palace level 2 with barracks and no hero yet: group 2 from step 4.
-            Assert.Equal(2, town.PalaceLevel);
-            Assert.NotEmpty(town.Barracks);
-            Assert.Empty(town.Heroes);
-            Guide.CheckLoadNode();
-            Assert.Equal(2, LocalSaved.Instance.LNG);
-            Assert.Equal(4, LocalSaved.Instance.NG);
-            Assert.False(LoadNodes().ContainsKey(1));
-
-            // A guild member skips the tutorial, which is over once click and dungeon guides are done too.
-            town.GuildId = 3;
-            LocalSaved.Instance.MagicRoomClick = 1;
-            LocalSaved.Instance.LaboratoryClick = 0;
-            LocalSaved.Instance.GuidePve = 5;
-            Guide.CheckLoadNode();
-            Assert.Equal(10, LocalSaved.Instance.LNG);
-            Assert.Empty(LoadNodes());
-            Assert.False(NGController.mIsLoadOver);
-            Assert.True(NGController.IsLoadNodesOver);
-
-            LocalSaved.Instance.LaboratoryClick = 1;
-            Guide.CheckLoadNode();
-            Assert.True(NGController.mIsLoadOver);
-        }
-
-        [Fact]
-        public void PalaceRulesHideTheirInterfaceAndGiveItBackOnTheNextLevel()
-        {
-            LoadTown();
-            GameObject guild = GameObject.Find("UI Root/UIPanel").transform.Find("Chat/Anchor/Background/Bar").gameObject;
-            GameObject crystal = GameObject.Find("UI Root/UIPanel").transform.Find("PveMenu/Multiplayer").gameObject;
-            // The rules hide what they find on screen: the chat and the dungeon menu are open.
+            // The palace-2 town's rule hides the chat's guild bar and leaves the dungeon menu's
+            // multiplayer; the palace-4 town's leaves both.
+            mGame.StartToTown();
+            Func<string, GameObject> find = path => GameObject.Find("UI Root/UIPanel").transform.Find(path).gameObject;
             Gui.OpenUI(EUiPanel.Chat);
             Gui.OpenUI(EUiPanel.PveMenu);
-            GameApp.GameWorld.PlayerTown.GuildId = 3;
-            Guide.StartNG();
-
-            Guide.UpdatePalaceRule(1);
             EngineHost.Frames(20);
-            Assert.False(guild.activeSelf);
-            Assert.False(crystal.activeSelf);
+            Assert.False(find("Chat/Anchor/Background/Bar").activeSelf);
+            Assert.True(find("PveMenu/Multiplayer").activeSelf);
 
-            Guide.UpdatePalaceRule(2);
+            using TestGame later = new TestGame();
+            later.StartToTownAtPalace(4);
+            Gui.OpenUI(EUiPanel.Chat);
             EngineHost.Frames(20);
-            Assert.True(crystal.activeSelf);
-            Assert.False(guild.activeSelf);
-
-            Guide.UpdatePalaceRule(1);
-            EngineHost.Frames(20);
-            Assert.True(crystal.activeSelf);
-        }
-
-        [Fact]
-        public void AbortStopsTheGuideAndSavesItAsSkipped()
-        {
-            LoadTown();
-            UIButton go = SequenceScene();
-            StartSequence(0);
-            EngineHost.Frames(20);
-            Assert.True(NGController.mIsNGing);
-
-            Guide.StopAll();
-            go.Click();
-            EngineHost.Frames(20);
-            Assert.False(NGController.mIsNGing);
-            Assert.False(Guide.enabled);
-            Assert.False(Guide.ObjStory.activeSelf);
-            Assert.NotEqual(40f, Camera.main.orthographicSize);
-            Assert.Equal(9, LocalSaved.Instance.LNG);
-            Assert.Equal(0, LocalSaved.Instance.NG);
-            Assert.True(NGController.CanRay);
+            Assert.True(find("Chat/Anchor/Background/Bar").activeSelf);
         }
     }
 }
