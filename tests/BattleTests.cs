@@ -323,7 +323,8 @@ namespace Game.Tests
         {
             Town town = mGame.StartToTown();
             // The server tells of the guilds' battle begun.
-            mGame.Server.Push((int)EServerMsgId.GC_LORDWAR_NOTIFY, new SprotoType.LordWarNotify.request { state = 1, battle_id = 4 });
+            mGame.Server.Push((int)EServerMsgId.GC_LORDWAR_NOTIFY, new SprotoType.LordWarNotify.request { state = 1, battle_id = 4,
+                guilds = Enumerable.Range(0, 4).Select(i => new SprotoType.union.WarGuild { guild_id = 61 + i, name = "G" + i, orientation = i, banner = new List<long> { 1, 2, 3, 3 } }).ToList() });
             Assert.True(TestGame.Wait(() => GameApp.GuildSystem.UnionActivityControl.CurrentActivityBattleStatus == EDomainBattleState.Combating));
             GameApp.ReplaySystem.mCurrentReplay = new Replay { ReplayInfo = ReplayText(town) };
             Curtain(ECurtainType.Replay);

@@ -277,6 +277,31 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AMinesCollectIconSitsOverItHidesWhileTheCameraPansAndComesBack()
+        {
+            Town town = LoadTown();
+            Mine mine = town.Mines.First();
+            EngineHost.Frames(2, 3600f);
+            Transform item = Gui.GetUI(EUiPanel.Collect).transform.Find("Collect_" + mine.FacilityId);
+            Func<float> over = () => GameGui.GameUICamera.ViewportToWorldPoint(Camera.main.WorldToViewportPoint(mine.GameObject.transform.position)).x;
+            Assert.True(item.gameObject.activeSelf);
+            Assert.Equal(over(), item.position.x, 3);
+
+            Input.SetMouse(new Vector3(300f, 300f, 0f), 0, true);
+            Input.SetMouseButton(0, true);
+            EngineHost.Frame();
+            Input.SetMouse(new Vector3(330f, 300f, 0f));
+            EngineHost.Frame();
+            Assert.False(item.gameObject.activeSelf);
+            Input.SetMouseButton(0, false);
+            Input.SetMouse(new Vector3(330f, 300f, 0f), 0, false);
+            EngineHost.Frames(40);
+            Assert.True(item.gameObject.activeSelf);
+            Assert.Equal(over(), item.position.x, 3);
+            Assert.Empty(EngineHost.Exceptions);
+        }
+
+        [Fact]
         public void PalaceRulesHideTheInterfaceTheirLevelListsOnceItIsOnScreen()
         {
             // The palace-2 town's rule hides the chat's guild bar and leaves the dungeon menu's
