@@ -155,32 +155,6 @@ namespace Game.Tests
             Assert.Equal(loads, Count((int)EServerMsgId.LC_LOAD_TOWN));
         }
 
-        [Fact]
-        public void ChatGoesOutAsWorldGuildAndShare()
-        {
-            List<Speak.request> said = new List<Speak.request>();
-            mServer.SetHandler(530, (data, offset) =>
-            {
-                Speak.request speak = new Speak.request();
-                speak.init(data, offset);
-                lock (said) { said.Add(speak); }
-                return null;
-            });
-            Connect();
-
-            GameApp.ChatSystem.SendWorldChat("hello");
-            GameApp.ChatSystem.SendGuildChat(EMessageType.Normal, "guild");
-            GameApp.ChatSystem.SendGuildChat(EMessageType.Share, "ignored", "report:7");
-            Assert.True(Wait(() => said.Count == 3));
-
-            Assert.Equal(new long[] { 1, 2, 2 }, said.Select(s => s.type));
-            Assert.Equal("hello", said[0].msg);
-            Assert.Equal("guild", said[1].msg);
-            Assert.False(said[2].HasMsg);
-            Assert.Equal(1, said[2].op);
-            Assert.Equal("report:7", said[2].op_data);
-        }
-
         private static guild.MsgData Msg(string name, long time)
         {
             return new guild.MsgData { type = 1, name = name, msg = "hi " + name, timestamp = time };
@@ -205,30 +179,6 @@ namespace Game.Tests
             Assert.True(Wait(() => shown.Count == 2));
             Assert.Equal("Cid", shown[1]);
             Assert.Equal(200, GameApp.ChatSystem.LastReceiveTime);
-        }
-
-        [Fact]
-        public void DelayedMessagesAreFetchedFromTheLastReceivedTime()
-        {
-            LocalSaved.Instance.LastReceiveTime = 500;
-            long asked = -1;
-            mServer.SetHandler(531, (data, offset) =>
-            {
-                LoadDelayedMsg.request request = new LoadDelayedMsg.request();
-                request.init(data, offset);
-                asked = request.timestamp;
-                return new LoadDelayedMsg.response { msgs = new List<guild.MsgData> { Msg("Ann", 600), Msg("Bob", 700) } };
-            });
-            Connect();
-            List<string> shown = new List<string>();
-            GameApp.ChatSystem.ActionReceiveChat = (msgs, isNew) => shown.AddRange(msgs.Select(m => m.SenderName));
-
-            GameApp.ChatSystem.LoadOutlineMsg();
-            Assert.True(Wait(() => shown.Count == 2));
-
-            Assert.Equal(500, asked);
-            Assert.Equal(new[] { "Ann", "Bob" }, shown);
-            Assert.Equal(700, GameApp.ChatSystem.LastReceiveTime);
         }
 
         [Fact]

@@ -262,6 +262,7 @@ namespace Game.Tests
             row = mail.Rows[0];
             UIEventListener.Get(row.ButtonShare.gameObject).onClick(row.ButtonShare.gameObject);
             Assert.True(TestGame.Wait(() => game.Count(GameServer.SPEAK_ID) == 1));
+            Assert.Equal(new long[] { 2, 1 }, new[] { game.Server.Chat.Last().type, game.Server.Chat.Last().op });
             Assert.False(row.ButtonShare.gameObject.activeSelf);
 
             UIEventListener.Get(row.ButtonReplay.gameObject).onClick(row.ButtonReplay.gameObject);
