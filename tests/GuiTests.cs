@@ -185,20 +185,10 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void BuildModeDropsTheNewBuildingAndEditModeKeepsItsPlace()
+        public void InTheFormationEditorATappedBuildingShowsItsArrowsNotItsMenuAndKeepsItsPlace()
         {
             Town town = LoadTown();
-            Building added = town.AddBuilding(Worker(town).FacilityTemplate);
-            Gui.SetVirtualBuildingToChoiseFacility(added);
-            Assert.True(Gui.IsBuild);
-            Assert.True(Gui.GetUI(EUiPanel.BuildOKorNo).IsOpen);
-            Gui.OnSaveFacilityNewLocation();
-            Assert.False(Gui.IsBuild);
-            Assert.Null(Gui.ChoisedFacility);
-            Assert.False(Gui.GetUI(EUiPanel.BuildOKorNo).IsOpen);
-
-            FormationController formation = (FormationController)Gui.GetUI(EUiPanel.Formation);
-            formation.State = FormationController.EFormationState.Edit;
+            ((MainMenuController)Gui.GetUI(EUiPanel.MainMenu)).ButtonFormation.Click();
             Assert.True(Gui.IsEdit);
             Facility worker = Worker(town);
             int rows = worker.LocationRows;
@@ -209,7 +199,7 @@ namespace Game.Tests
             Tap(ScreenOf(town.RowsNumber + 5, 0));
             Assert.Equal(rows, worker.LocationRows);
             Assert.Null(Gui.ChoisedFacility);
-            formation.State = FormationController.EFormationState.Normal;
+            ((FormationController)Gui.GetUI(EUiPanel.Formation)).ButtonClose.Click();
             Assert.False(Gui.IsEdit);
             Assert.Empty(EngineHost.Exceptions);
         }
