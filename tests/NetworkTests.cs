@@ -113,25 +113,17 @@ namespace Game.Tests
         [Fact]
         public void EveryThreeHundredSecondsTheReconnectCountIsReported()
         {
-            List<DelayReport.request> reports = new List<DelayReport.request>();
-            mServer.SetHandler(1011, (data, offset) =>
-            {
-                DelayReport.request report = new DelayReport.request();
-                report.init(data, offset);
-                lock (reports) { reports.Add(report); }
-                return null;
-            });
             Connect();
 
             EngineHost.Frames(290, 1f);
             GameApp.ChatSystem.SendWorldChat("after");
             Assert.True(Wait(() => Count(530) == 1));
-            Assert.Empty(reports);
+            Assert.Empty(mServer.DelayReports);
             EngineHost.Frames(11, 1f);
-            Assert.True(Wait(() => reports.Count == 1));
+            Assert.True(Wait(() => mServer.DelayReports.Count == 1));
 
-            Assert.Equal(3, reports[0].delays[0].dtype);
-            Assert.Equal(NetConnection.ReconnectTotal, reports[0].delays[0].dvalue);
+            Assert.Equal(3, mServer.DelayReports[0].delays[0].dtype);
+            Assert.Equal(NetConnection.ReconnectTotal, mServer.DelayReports[0].delays[0].dvalue);
         }
 
         [Fact]

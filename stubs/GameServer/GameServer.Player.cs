@@ -1,7 +1,8 @@
 // Stand-in for the game server's player part: the player's level, experience, VIP and currencies
 // (kept from each checksum the client reports), the other players' towns to search and visit, the
-// campaign's rewards, and the battle results and recordings; kept across restarts in a file
-// beside the account's state.
+// campaign's rewards and the castle intrude's castle, the battle results and recordings (kept
+// across restarts in a file beside the account's state), the account's lock and the connection
+// reports the client sends.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -13,6 +14,7 @@ using SprotoType;
 public partial class GameServer
 {
     public const int UPDATE_COUNTRY_ID = 175;
+    public const int DELAY_REPORT_ID = 1011;
 
     private static readonly string[] msCurrencies = { "crystal", "gold", "meat", "blood1", "blood2", "blood3", "blood4", "spirit", "hero_piece", "heart", "activity_point" };
 
@@ -270,6 +272,15 @@ public partial class GameServer
     }
 
     private bool mLocked;
+    private readonly List<DelayReport.request> mDelayReports = new List<DelayReport.request>();
+
+    /// <summary>
+    /// The connection reports the client sent, oldest first.
+    /// </summary>
+    public List<DelayReport.request> DelayReports
+    {
+        get { lock (mLock) { return new List<DelayReport.request>(mDelayReports); } }
+    }
 
     /// <summary>
     /// Whether the account is locked: each of its logins is told so first.
@@ -287,6 +298,14 @@ public partial class GameServer
         if (id == PLATFORM_LOGIN_ID && Locked)
         {
             Push((int)EServerMsgId.LC_ACCOUNT_LOCK, new AccountLock.request());
+        }
+        if (id == DELAY_REPORT_ID)
+        {
+            lock (mLock)
+            {
+                mDelayReports.Add(Decode<DelayReport.request>(data, offset));
+            }
+            return;
         }
         if (id == CREATE_ID)
         {
