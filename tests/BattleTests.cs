@@ -231,8 +231,7 @@ namespace Game.Tests
             Assert.Empty(ally.GetComponents<LifeTimeBuff>());
             Assert.Equal(100f, far.Health);
         }
-    
-        // The scene's light sprite lacks the fade the curtains play on it (see the report).
+
         // Opens a curtain of a type over the game and runs frames until it has closed again.
         private static void Curtain(ECurtainType type, int backType = 0, int templateId = 0)
         {
@@ -337,6 +336,14 @@ namespace Game.Tests
             Assert.True(TestGame.Wait(() => GameApp.GuildSystem.UnionActivityControl.Map.activeSelf));
             Assert.False(Shown(EUiPanel.MainMenu));
             Assert.Empty(EngineHost.Exceptions);
+            WarEnds(mGame);
+        }
+
+        // The server tells of the guilds' battle ended (the war's state outlives the game).
+        public static void WarEnds(TestGame game)
+        {
+            game.Server.Push((int)EServerMsgId.GC_LORDWAR_NOTIFY, new SprotoType.LordWarNotify.request { state = 2, battle_id = 4 });
+            Assert.True(TestGame.Wait(() => GameApp.GuildSystem.UnionActivityControl.CurrentActivityBattleStatus == EDomainBattleState.End));
         }
     }
 }

@@ -389,6 +389,7 @@ namespace Game.Tests
             begin.ButtonFight.Click();
             Assert.True(Sent((int)EServerMsgId.GC_LORDWAR_INFO));
             Assert.False(begin.gameObject.activeSelf);
+            BattleTests.WarEnds(mGame);
         }
 
         [Fact]
