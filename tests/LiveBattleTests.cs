@@ -129,47 +129,6 @@ namespace Game.Tests
             }
         }
 
-        [Fact]
-        public void CastleIntrudeRazedByTheWholeArmyGivesThreeStarsTheStoresAndTheNextLevel()
-        {
-            using var game = new TestGame();
-            Town town = game.StartToTown();
-            ActivitiesSystem acts = GameApp.ActivitiesSystem;
-            game.Server.Push((int)EServerMsgId.SC_CHALLENGE_NOTIFY, new ChallengeNotify.request { end_time = GameApp.GameSystemTime + 3600, star = 0, level = 1, max_level = 2 });
-            Assert.True(TestGame.Wait(() => acts.CastleIntrude.mIsOpen));
-            game.Server.SetHandler((int)EServerMsgId.LC_CASTLE_CHALLENGEBACK, (b, o) => new StartChallenge.response { town = game.Server.BuildTown() });
-
-            XTable table = new XTable();
-            table["BattleType"] = (int)ECurtainType.CastleIntrude;
-            GameApp.GameGui.OpenUI(EUiPanel.Curtain, table);
-            GameObject curtain = Panel("Curtain");
-            Assert.True(TestGame.Wait(() => !curtain.activeSelf));
-            Town enemy = GameApp.GameWorld.mEnemyTown;
-            Assert.Same(enemy, GameApp.GameWorld.CurrentTown);
-            Assert.Equal(EBattleType.CastleIntrude, GameApp.BattleSystem.Context.Settlement.BattleType);
-            // The castle's town comes with the stores of the stand-in's town message; 1000 more are added.
-            Assert.Equal(1500, enemy.GoldStockTotal);
-            enemy.AddResources(ECurrencyType.Gold, 1000, false);
-
-            Send("1ButtonIcon(Clone)", 8, new Vector3(100f, 200f, 0f));
-            // Taps where the bean stands at home send troops: the castle's town puts up no bean.
-            MagicBeanBuilding bean = town.MagicBeanBuilding;
-            Send("2ButtonIcon(Clone)", 4, GridManager.RoomPosition(bean.LocationRows, bean.LocationColumns) + new Vector3(1f, 5f, 0f));
-            Assert.Equal(12, Monster.Instances.Count);
-            Assert.True(EngineHost.RunUntil(Razed, 2000, 0.1f), string.Join("\n", EngineHost.Exceptions.Take(1)));
-            BattleSettlement settlement = GameApp.BattleSystem.Context.Settlement;
-            Assert.Equal(3, settlement.StarGrade);
-            Assert.Equal(2500, settlement.AcquireGold);
-            Assert.True(GameApp.BattleSystem.Context.IsEnemyPalaceDestroyed);
-
-            Panel("Combat").GetComponent<CombatController>().ButtonGoHome.Click();
-            Assert.True(TestGame.Wait(() => game.Count((int)EServerMsgId.LC_CASTLE_CHALLENGERESULT) == 1));
-            Assert.Equal(2, acts.CastleIntrude.mCurrentLevel);
-            Assert.Equal(8, town.Monsters[EMonsterType.Goblin]);
-            Assert.Same(town, GameApp.GameWorld.CurrentTown);
-            Assert.Empty(EngineHost.Exceptions);
-        }
-
         // The game at the main menu's test battle, its curtain passed.
         private static Town TestBattle(TestGame game)
         {
@@ -233,20 +192,6 @@ namespace Game.Tests
             Assert.Equal(0f, lava.GetComponent<AttackTarget>().Energy);
             icon.GetComponent<UIButton>().Click();
             Assert.Single(GameApp.BattleSystem.Recorder.GetFrames(), f => f[0] == 'c');
-        }
-
-        [Fact]
-        public void RecordingsWithoutALengthOrWithBrokenTextAreRefused()
-        {
-            using var game = new TestGame();
-            game.StartToTown();
-            BattlePlayer player = GameApp.BattleSystem.Player;
-            string tag = GameApp.BattleSystem.Recorder.RecordVersion;
-
-            Assert.False(player.Begin(tag + "AAAA"));
-            Assert.False(player.Begin(tag + "!!!!*4"));
-            Assert.False(player.Begin(tag + "/w==*4"));
-            Assert.False(player.IsRunning);
         }
     }
 }

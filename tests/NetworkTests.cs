@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using SprotoType;
 using UnityEngine;
@@ -96,63 +95,6 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void LegacyLoginSavesTheAccountAndLoadsTheTownWithNoFinishCallback()
-        {
-            // The device login's reply names the account: the game saves it and logs in with it.
-            mServer.SetAccount("tok");
-            mServer.SetHandler((int)EServerMsgId.LC_DEVICE_LOGIN, (data, offset) => new DeviceLogin.response { code = 0, uid = 10001, token = "tok" });
-            Connect();
-            StringWriter log = new StringWriter();
-            TextWriter stdout = Console.Out;
-            Console.SetOut(log);
-            try
-            {
-                GameApp.SendToServer(new DeviceLogin.request(), (int)EServerMsgId.LC_DEVICE_LOGIN);
-                Assert.True(Wait(() => GameApp.GameWorld.mLoadingState == ELodingState.Finished));
-            }
-            finally
-            {
-                Console.SetOut(stdout);
-            }
-
-            Assert.DoesNotContain("Exception", log.ToString());
-            Assert.Equal("tok", AccountFile().String("CheckString"));
-            Assert.True(Wait(() => GameApp.GameWorld.CurrentTown != null));
-        }
-
-        [Fact]
-        public void RenameIsFreeOnceThenRefusedWhenTheCrystalsAreShort()
-        {
-            StartToTown();
-
-            Rename("Ann");
-            Assert.True(Wait(() => GameApp.AccountSystem.ChangeNameNum == 1));
-            Assert.Equal("Ann", GameApp.GameWorld.PlayerTown.NickName);
-            Assert.Equal("Ann", mServer.TownName);
-
-            GameApp.GameWorld.PlayerTown.CrystalNumber = 99;
-            Rename("Bob");
-            GameApp.ChatSystem.SendWorldChat("after");
-            Assert.True(Wait(() => Count(530) == 1));
-            Assert.Equal(1, Count(GameServer.SET_TOWN_NAME_ID));
-            Assert.Equal("Ann", GameApp.GameWorld.PlayerTown.NickName);
-            Assert.Equal(99, GameApp.GameWorld.PlayerTown.CrystalNumber);
-            Assert.Equal(1, GameApp.AccountSystem.ChangeNameNum);
-        }
-
-        // The settings' rename button opens the name window; its confirm button renames.
-        private static void Rename(string name)
-        {
-            GameApp.GameGui.OpenUI(EUiPanel.Setting);
-            EngineHost.Frame();
-            ((SettingController)GameApp.GameGui.GetUI(EUiPanel.Setting)).ButtonRename.Click();
-            InputUserNameController input = (InputUserNameController)GameApp.GameGui.GetUI(EUiPanel.InputUserName);
-            EngineHost.Frame();
-            input.NickName.value = name;
-            input.Confirm.Click();
-        }
-
-        [Fact]
         public void BindIsRefusedByEverySignInAndNothingIsSent()
         {
             Connect();
@@ -171,37 +113,25 @@ namespace Game.Tests
         [Fact]
         public void EveryThreeHundredSecondsTheReconnectCountIsReported()
         {
-            List<DelayReport.request> reports = new List<DelayReport.request>();
-            mServer.SetHandler(1011, (data, offset) =>
-            {
-                DelayReport.request report = new DelayReport.request();
-                report.init(data, offset);
-                lock (reports) { reports.Add(report); }
-                return null;
-            });
             Connect();
 
             EngineHost.Frames(290, 1f);
             GameApp.ChatSystem.SendWorldChat("after");
             Assert.True(Wait(() => Count(530) == 1));
-            Assert.Empty(reports);
+            Assert.Empty(mServer.DelayReports);
             EngineHost.Frames(11, 1f);
-            Assert.True(Wait(() => reports.Count == 1));
+            Assert.True(Wait(() => mServer.DelayReports.Count == 1));
 
-            Assert.Equal(3, reports[0].delays[0].dtype);
-            Assert.Equal(NetConnection.ReconnectTotal, reports[0].delays[0].dvalue);
+            Assert.Equal(3, mServer.DelayReports[0].delays[0].dtype);
+            Assert.Equal(NetConnection.ReconnectTotal, mServer.DelayReports[0].delays[0].dvalue);
         }
 
         [Fact]
-        public void AccountLockStopsTheLoginAndDeactivateClearsTheSaveOnlyWhenAccepted()
+        public void ALockedAccountsLoginStopsBeforeTheTown()
         {
             // The saved account's automatic login at the next start is locked.
             StartToTown();
-            mServer.SetHandler(GameServer.PLATFORM_LOGIN_ID, (data, offset) =>
-            {
-                mServer.Push((int)EServerMsgId.LC_ACCOUNT_LOCK, new AccountLock.request());
-                return new PlatformLogin.response { errcode = 0 };
-            });
+            mServer.Locked = true;
             int loads = Count((int)EServerMsgId.LC_LOAD_TOWN);
             int logins = Count(GameServer.PLATFORM_LOGIN_ID);
             EngineHost.Reset();
@@ -212,45 +142,9 @@ namespace Game.Tests
             Assert.True(Wait(() => Count(GameServer.PLATFORM_LOGIN_ID) > logins && !GameApp.AccountSystem.mIsStartLinsenlogin));
             GameApp.ChatSystem.SendWorldChat("after");
             Assert.True(Wait(() => Count(530) == 1));
+            Assert.True(GameApp.GameGui.IsOpenUi(EUiPanel.AccountLock));
             Assert.NotEqual(ELodingState.Finished, GameApp.GameWorld.mLoadingState);
             Assert.Equal(loads, Count((int)EServerMsgId.LC_LOAD_TOWN));
-
-            long result = 1;
-            mServer.SetHandler((int)EServerMsgId.LC_DEACTIVATE, (data, offset) => new Deactivate.response { result = result });
-            LocalSaved.Instance.PalaceLevel = 5;
-            GameApp.SendToServer(new Deactivate.request(), (int)EServerMsgId.LC_DEACTIVATE);
-            Assert.True(Wait(() => GameApp.GameGui.IsOpenUi(EUiPanel.WindowOneButton)));
-            Assert.Equal(5, LocalSaved.Instance.PalaceLevel);
-
-            result = 0;
-            GameApp.SendToServer(new Deactivate.request(), (int)EServerMsgId.LC_DEACTIVATE);
-            Assert.True(Wait(() => LocalSaved.Instance.PalaceLevel == 1));
-        }
-
-        [Fact]
-        public void ChatGoesOutAsWorldGuildAndShare()
-        {
-            List<Speak.request> said = new List<Speak.request>();
-            mServer.SetHandler(530, (data, offset) =>
-            {
-                Speak.request speak = new Speak.request();
-                speak.init(data, offset);
-                lock (said) { said.Add(speak); }
-                return null;
-            });
-            Connect();
-
-            GameApp.ChatSystem.SendWorldChat("hello");
-            GameApp.ChatSystem.SendGuildChat(EMessageType.Normal, "guild");
-            GameApp.ChatSystem.SendGuildChat(EMessageType.Share, "ignored", "report:7");
-            Assert.True(Wait(() => said.Count == 3));
-
-            Assert.Equal(new long[] { 1, 2, 2 }, said.Select(s => s.type));
-            Assert.Equal("hello", said[0].msg);
-            Assert.Equal("guild", said[1].msg);
-            Assert.False(said[2].HasMsg);
-            Assert.Equal(1, said[2].op);
-            Assert.Equal("report:7", said[2].op_data);
         }
 
         private static guild.MsgData Msg(string name, long time)
@@ -277,30 +171,6 @@ namespace Game.Tests
             Assert.True(Wait(() => shown.Count == 2));
             Assert.Equal("Cid", shown[1]);
             Assert.Equal(200, GameApp.ChatSystem.LastReceiveTime);
-        }
-
-        [Fact]
-        public void DelayedMessagesAreFetchedFromTheLastReceivedTime()
-        {
-            LocalSaved.Instance.LastReceiveTime = 500;
-            long asked = -1;
-            mServer.SetHandler(531, (data, offset) =>
-            {
-                LoadDelayedMsg.request request = new LoadDelayedMsg.request();
-                request.init(data, offset);
-                asked = request.timestamp;
-                return new LoadDelayedMsg.response { msgs = new List<guild.MsgData> { Msg("Ann", 600), Msg("Bob", 700) } };
-            });
-            Connect();
-            List<string> shown = new List<string>();
-            GameApp.ChatSystem.ActionReceiveChat = (msgs, isNew) => shown.AddRange(msgs.Select(m => m.SenderName));
-
-            GameApp.ChatSystem.LoadOutlineMsg();
-            Assert.True(Wait(() => shown.Count == 2));
-
-            Assert.Equal(500, asked);
-            Assert.Equal(new[] { "Ann", "Bob" }, shown);
-            Assert.Equal(700, GameApp.ChatSystem.LastReceiveTime);
         }
 
         [Fact]

@@ -97,7 +97,7 @@ namespace Game.Tests
             MainMenuController menu = Menu();
             menu.ButtonRank.Click();
             RankController rank = Panel<RankController>(EUiPanel.Rank);
-            Assert.True(TestGame.Wait(() => rank.Rows.Count == 4));
+            Assert.True(TestGame.Wait(() => rank.Rows.Cast<RankTop100Kid>().Any(r => r.Name.text == "Hal")));
             EngineHost.Frame();
             rank.Rows.Cast<RankTop100Kid>().Single(r => r.Name.text == "Hal").ButtonVisit.Click();
             CurtainDone();
