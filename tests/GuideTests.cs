@@ -101,7 +101,7 @@ namespace Game.Tests
             using GameServer server = new GameServer(0, data, Path.Combine(game.Dir, "server.state.json"));
             server.Start();
             File.WriteAllText(Path.Combine(game.Dir, "ServerList.json"), "{\"servers\":[{\"serverId\":1,\"name\":\"Local\",\"serverIp\":\"127.0.0.1\",\"serverPort\":" + server.Port + ",\"status\":3}]}");
-            Town player = game.StartToTown();
+            Town player = game.StartToTown(true);
             Assert.Empty(player.Barracks);
 
             Tap("MainMenu/BottomLeft/Container_BL/ButtonBuild");

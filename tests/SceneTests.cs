@@ -44,7 +44,7 @@ namespace Game.Tests
         [Fact]
         public void GuideOfANewTownGoesOnByTapsOnItsTalkBoxes()
         {
-            mGame.StartToTown();
+            mGame.StartToTown(true);
             // The town camera starts at the view of the palace's level.
             Assert.Equal(-700f, Camera.main.transform.position.z);
             Assert.NotEqual(5f, Camera.main.orthographicSize);
@@ -75,7 +75,7 @@ namespace Game.Tests
         [Fact]
         public void NewPlayerGetsMk2FieldsItAndClaimsTheGuidesQuestGroup()
         {
-            Town town = mGame.StartToTown();
+            Town town = mGame.StartToTown(true);
             NGController guide = GameApp.msInstance.GetNGController();
             Transform panels = GameObject.Find("UI Root").transform.Find("UIPanel");
             GameObject arrows = panels.Find("HelpArrows").gameObject;

@@ -14,6 +14,7 @@ namespace Game.Tests
     {
         public readonly string Dir;
         public readonly GameServer Server;
+        private bool mStarted;
 
         public TestGame()
         {
@@ -21,8 +22,18 @@ namespace Game.Tests
             Dir = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(Dir);
             Environment.SetEnvironmentVariable("GAME_PERSISTENT_PATH", Dir);
-            // A new install: the save the game keeps in memory starts empty, as in a new process.
-            typeof(LocalSaved).GetField("mInstance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
+            // A new install in a new process: the game's singletons start empty and the guide's
+            // flags and locks start as the class declares them.
+            System.Reflection.BindingFlags statics = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static;
+            foreach ((Type type, string field) in new[] { (typeof(LocalSaved), "mInstance"), (typeof(WelfareManager), "_ins"), (typeof(MonthCardManager), "_Ins"), (typeof(UnionActivityControl), "msInstance"), (typeof(PveLevelManager), "msInstances") })
+            {
+                type.GetField(field, statics).SetValue(null, null);
+            }
+            NGController.mIsNGing = NGController.mIsLoadOver = NGController.IsLoadNodesOver = false;
+            NGController.mIsChangeBornPosition = NGController.mIsSendHero = NGController.mIsSendMagic = false;
+            NGController.mIsCanClick = NGController.CanMoveCamera = true;
+            typeof(NGController).GetField("mCanRay", statics).SetValue(null, true);
+            NGController.mLayerDisabled.Clear();
             Server = new GameServer(0, null, Path.Combine(Dir, "server.state.json"));
             Server.Start();
             string list = Path.Combine(Dir, "ServerList.json");
@@ -75,15 +86,28 @@ namespace Game.Tests
             return loading;
         }
 
-        // Plays as a guest until the loading screen closes over the player's town.
-        public Town StartToTown()
+        // Plays as a guest until the loading screen closes over the player's town; unless it is a
+        // new player, the server holds a hero for the account, so the guide's hero lessons of
+        // palace 2 are behind it.
+        public Town StartToTown(bool newPlayer = false)
         {
+            bool first = !mStarted;
+            if (!newPlayer && first)
+            {
+                Server.SetState("heroes", "[101]");
+            }
+            mStarted = true;
             LoadingController loading = Start();
             if (loading != null)
             {
                 loading.m_button_guest.Click();
             }
             Assert.True(Wait(() => loading == null));
+            if (!newPlayer && first)
+            {
+                // The day's event panel comes with the activities.
+                Assert.True(Wait(() => GameApp.GameGui.IsOpenUi(EUiPanel.Event)));
+            }
             return GameApp.GameWorld.PlayerTown;
         }
 

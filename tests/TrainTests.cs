@@ -88,7 +88,7 @@ namespace Game.Tests
             using var game = new TestGame();
             // The server holds a town with room for one more troop and 30 meat.
             string data = Path.Combine(game.Dir, "town.json");
-            File.WriteAllText(data, File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "town.json")).Replace("\"meat\": 1200", "\"meat\": 30").Replace("\"count\": 8", "\"count\": 15"));
+            File.WriteAllText(data, File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "town.json")).Replace("\"meat\": 1200", "\"meat\": 30").Replace("\"count\": 8", "\"count\": 15").Replace("\"summon_keys\"", "\"heroes\": [101], \"summon_keys\""));
             game.Server.Stop();
             using GameServer server = new GameServer(0, data, Path.Combine(game.Dir, "server.state.json"));
             server.Start();
