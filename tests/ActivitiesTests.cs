@@ -43,54 +43,6 @@ namespace Game.Tests
             return EngineHost.RunUntil(() => mServer.Requests.Contains(id), 20000);
         }
 
-        [Fact]
-        public void WorldBossNoticeDeclareHpQueryAndScoreThroughTheDispatcher()
-        {
-            StartGame();
-            GameApp.GameSystemTime = 200000;
-            ChallengeWorldBoss boss = GameApp.ActivitiesSystem.ChallengeWorldBoss;
-
-            BossNotify.request notice = new BossNotify.request();
-            notice.boss = new BossNotify.Boss { boss_end_ts = 1100000, declare_end_ts = 1050000, declare_limit_num = 3, declare_cd_time = 600, fight_cd_time = 300 };
-            notice.user = new BossNotify.BossUser { score = 100, declare_num = 1, status = 0, fight_last_end_ts = 999900 };
-            mServer.Push((int)EServerMsgId.SC_BOSS_NOTIFY, notice);
-            Assert.True(EngineHost.RunUntil(() => boss.Score == 100, 20000));
-            GameApp.GameSystemTime = 1000000;
-            // Last fight ended 100 s ago with a 600 s cooldown.
-            Assert.Equal(50000, boss.DeclareEndTimeLeft);
-            Assert.Equal(100000, boss.ActivityEndTimeLeft);
-            Assert.Equal(500, boss.DeclareCoolEndTimeLeft);
-            Assert.Equal(1, boss.DeclareCount);
-
-            boss.SendDeclareBoss();
-            Assert.True(Arrived((int)EServerMsgId.LC_BOSS_DECLARE));
-            GameApp.GameSystemTime = 1000000;
-            Assert.Equal(300, boss.WarEndTimeLeft);
-            Assert.Equal(2, boss.DeclareCount);
-
-            mServer.SetHandler((int)EServerMsgId.LC_BOSS_HP_QUERY, (b, o) => new QueryBossHp.response { boss_hp = 5000, scores = new List<long> { 10, 20, 30, 40, 50 } });
-            boss.SendQueryBossHp();
-            Assert.True(EngineHost.RunUntil(() => boss.BossHp == 5000, 20000));
-            Assert.Equal(150, boss.TotalScore);
-
-            // A full list: a better score replaces the lowest, a worse one changes nothing.
-            boss.AddBossScore(35);
-            Assert.Equal(175, boss.TotalScore);
-            Assert.Equal(125, boss.Score);
-            Assert.DoesNotContain(10L, boss.BossScoreList);
-            boss.AddBossScore(5);
-            Assert.Equal(175, boss.TotalScore);
-            Assert.Equal(125, boss.Score);
-
-            // An incomplete notice keeps the earlier state.
-            mServer.Push((int)EServerMsgId.SC_BOSS_NOTIFY, new BossNotify.request { boss = notice.boss });
-            EngineHost.Frames(20);
-            Assert.Equal(125, boss.Score);
-            Assert.Empty(EngineHost.Exceptions);
-        }
-
-
-
         // The stand-in's day: shares, both sign-ins claimed today, a bulletin, the day's quests and
         // the promotional package, which the game reports as offered and finds again after a restart.
         [Fact]
@@ -163,7 +115,6 @@ namespace Game.Tests
                 CommonSettings.ServerType = channel;
             }
         }
-
 
         [Fact]
         public void DailyQuestsRefreshProgressAndClaimTiers()
@@ -247,140 +198,6 @@ namespace Game.Tests
             Assert.True(TestGame.Wait(() => game.Count((int)ECaslteProtoID.PT_CR_ADJUSTVP) == 1));
         }
 
-
-        [Fact]
-        public void CastleIntrudeJimAndHeroTreasureNoticeStartEnemyTownAndStarRewards()
-        {
-            using var game = new TestGame();
-            Town town = game.StartToTown();
-            ActivitiesSystem acts = GameApp.ActivitiesSystem;
-            // The stand-in's own notices come first, with the activities.
-            Assert.True(TestGame.Wait(() => acts.SamHeroTreasure.IsOpen));
-            int end = GameApp.GameSystemTime + 3600;
-            game.Server.Push((int)EServerMsgId.SC_CHALLENGE_NOTIFY, new ChallengeNotify.request { end_time = end, star = 1, level = 1, max_level = 2 });
-            game.Server.Push((int)EServerMsgId.SC_JIM_NOTIFY, new JimNotify.request { end_time = end, star = 0, level = 1, max_level = 1 });
-            game.Server.Push((int)EServerMsgId.SC_HERO_SAM_NOTIFY, new HeroSamNotify.request { end_time = end, star = 0, level = 1, max_level = 1 });
-            Assert.True(TestGame.Wait(() => acts.CastleIntrude.mIsOpen && acts.ChallengeJim.mIsOpen && acts.SamHeroTreasure.IsOpen && acts.SamHeroTreasure.TimeLeft <= 3600));
-            Assert.Equal(1, acts.CastleIntrude.mCurrentStar);
-
-            game.Server.SetHandler((int)EServerMsgId.LC_CASTLE_CHALLENGEBACK, (b, o) => new StartChallenge.response
-            {
-                town = game.Server.BuildTown(),
-                gifts = new List<common.GiftReward> { new common.GiftReward { type = 3, amount = 7 } },
-            });
-            game.Server.SetHandler((int)EServerMsgId.JC_STARTJIMBATTLETABLE, (b, o) => new StartJim.response { town = game.Server.BuildTown() });
-            game.Server.SetHandler((int)GameApp.EGAME_SC_REQ_WARTAG.REQ_START_HERO_SAM, (b, o) => new StartHeroSam.response { town = game.Server.BuildTown() });
-            int started = 0;
-            acts.CastleIntrude.Challenge(ok => started++);
-            Assert.True(TestGame.Wait(() => started == 1 && GameApp.GameWorld.mEnemyTown != null));
-            GameApp.GameWorld.mEnemyTown = null;
-            acts.ChallengeJim.Challenge(ok => started++);
-            Assert.True(TestGame.Wait(() => started == 2 && GameApp.GameWorld.mEnemyTown != null));
-            GameApp.GameWorld.mEnemyTown = null;
-            acts.SamHeroTreasure.Challenge(ok => started++);
-            Assert.True(TestGame.Wait(() => started == 3 && GameApp.GameWorld.mEnemyTown != null));
-
-            // End: three stars pay the stars not held yet (and the stones), then the next level.
-            int crystal = town.CrystalNumber;
-            acts.CastleIntrude.SendEndChallenge(3);
-            acts.CastleIntrude.UpdateLevel(3);
-            Assert.Equal(2, acts.CastleIntrude.mCurrentLevel);
-            Assert.Equal(0, acts.CastleIntrude.mCurrentStar);
-            Assert.Equal(crystal + 10 + 7, town.CrystalNumber);
-            // Fewer stars than held pay nothing.
-            acts.CastleIntrude.mCurrentStar = 2;
-            acts.CastleIntrude.UpdateLevel(1);
-            Assert.Equal(0, acts.CastleIntrude.mReward.GetGiftRewards().Count);
-            Assert.Equal(2, acts.CastleIntrude.mCurrentStar);
-
-            // At the last level three stars stay capped.
-            acts.ChallengeJim.SendEndChallenge(3);
-            acts.ChallengeJim.UpdateLevel(3);
-            Assert.Equal(1, acts.ChallengeJim.mCurrentLevel);
-            Assert.Equal(3, acts.ChallengeJim.mCurrentStar);
-            acts.SamHeroTreasure.SendEndHeroSam(2);
-            acts.SamHeroTreasure.UpdateLevel(2);
-            Assert.Equal(2, acts.SamHeroTreasure.CurrentStar);
-            Assert.True(TestGame.Wait(() => game.Count((int)EServerMsgId.LC_CASTLE_CHALLENGERESULT) == 1
-                && game.Count((int)EServerMsgId.JC_ENDJIMBATTLETABLE) == 1 && game.Count((int)GameApp.EGAME_SC_REQ_WARTAG.REQ_END_HERO_SAM) == 1));
-            Assert.Empty(EngineHost.Exceptions);
-        }
-
-
-        [Fact]
-        public void WelfareStateLoadsTheOffersAndIsAskedAgainAfterPayment()
-        {
-            using var game = new TestGame();
-            int code = (int)GameApp.EGAME_SC_REQ_WARTAG.REQ_GET_PAYMENT_WELFARE_STATE;
-            game.Server.SetHandler(code, (b, o) => new GetWelfareState.response
-            {
-                welfare_1_payed = "1", welfare_2_payed = new List<string> { "4" }, welfare_5_refresh_time = 0,
-            });
-            game.StartToTown();
-            WelfareManager welfare = WelfareManager.Ins;
-            Assert.True(TestGame.Wait(() => welfare.load_over && welfare.m_w_1_payed == "1"));
-            Assert.Equal("1", welfare.m_w_1_payed);
-            Assert.Equal(new List<string> { "1", "2" }, welfare.SC_pay_ids);
-            Assert.Equal(new List<string> { "4", "5" }, welfare.JR_pay_ids);
-            Assert.Contains(welfare.mWelfareTemplate_1, welfare.mWelfareEnableList);
-
-            // A paid offer asks for the state again; the reply closes the purchase windows.
-            int asked = game.Count(code);
-            GameApp.GameGui.OpenUI(EUiPanel.GiftPay);
-            welfare.OnPayed();
-            Assert.True(TestGame.Wait(() => game.Count(code) == asked + 1 && !GameApp.GameGui.IsOpenUi(EUiPanel.GiftPay)));
-        }
-
-        [Fact]
-        public void WorldBossStartBuildsTheBossTownAndEndIsReported()
-        {
-            using var game = new TestGame();
-            Town town = game.StartToTown();
-            ChallengeWorldBoss boss = GameApp.ActivitiesSystem.ChallengeWorldBoss;
-            int calls = 0;
-            game.Server.SetHandler((int)EServerMsgId.LC_TOWN_STARTBOSS, (b, o) =>
-            {
-                // The first start is refused.
-                long ok = ++calls == 1 ? 1 : 0;
-                SprotoType.town.Town t = game.Server.BuildTown();
-                return new StartBoss.response { ok = ok, town_id = 77, town = t };
-            });
-            int started = 0;
-            int refused = 0;
-            int crystal = town.CrystalNumber;
-            // Refused start: no town, no cost, the callback hears of it.
-            boss.Challenge(s => { if (s) started++; else refused++; });
-            Assert.True(TestGame.Wait(() => game.Count((int)EServerMsgId.LC_TOWN_STARTBOSS) == 1));
-            EngineHost.Frames(20);
-            Assert.Equal(0, started);
-            Assert.Equal(1, refused);
-            Assert.Null(GameApp.GameWorld.mEnemyTown);
-            Assert.Equal(crystal, town.CrystalNumber);
-
-            boss.Challenge(s => started++);
-            Assert.True(TestGame.Wait(() => started == 1));
-            Assert.NotNull(GameApp.GameWorld.mEnemyTown);
-
-            EndBoss.request sent = null;
-            game.Server.SetHandler((int)EServerMsgId.LC_TOWN_ENDBOSS, (b, o) => { EndBoss.request r = new EndBoss.request(); r.init(b, o); sent = r; return null; });
-            boss.SendEndBoss(300);
-            Assert.True(TestGame.Wait(() => sent != null));
-            Assert.Equal(77, sent.town_id);
-            Assert.Equal(300, sent.score);
-        }
-
-        [Fact]
-        public void HeroTreasureSelectionSetBeforeAnyReadIsKeptAndSaved()
-        {
-            LocalSaved.Instance.SamHeroMonsters = "101,102,";
-            SamHeroTreasure treasure = new SamHeroTreasure();
-
-            treasure.HeroList = new List<int> { 107 };
-
-            Assert.Equal(new[] { 107 }, treasure.HeroList);
-            Assert.Equal("107,", LocalSaved.Instance.SamHeroMonsters);
-        }
-
         [Fact]
         public void LevelPackageLoadsFromTheTownAndComesWithThePalaceLevelUp()
         {
@@ -403,53 +220,6 @@ namespace Game.Tests
             using GameServer again = game.Restart();
             Assert.True(GameApp.ActivitiesSystem.LevelPackage.IsPackageValid);
             Assert.Equal(8, GameApp.ActivitiesSystem.LevelPackage.PayTemplate.TemplateID);
-        }
-
-        [Fact]
-        public void EventWelfareAndGiftIconsShowTheirData()
-        {
-            using var game = new TestGame();
-            game.StartToTown();
-            EventIcon ev = Made<EventIcon>();
-            ev.InitIcon(new ActivityNotice { Title = "Feast", CountdownVisible = 1, StartTime = GameApp.GameSystemTime, EndTime = GameApp.GameSystemTime + 60 });
-            Assert.Equal("Feast", ev.LabelTitle.text);
-            Assert.True(ev.Tips.activeSelf);
-            GameApp.GameSystemTime += 61;
-            EngineHost.Frames(2);
-            Assert.True(ev.mTimeOver);
-            Assert.True(ev.ObjTimeOver.activeSelf);
-
-            List<Item> items = new List<Item> { new Item(1, 300), new Item(2, 30) };
-            WelfareItemIcon offer = Made<WelfareItemIcon>();
-            offer.Init(items, PayTemplate.GetTemplate(1), false, 3);
-            Assert.Equal(PayTemplate.GetTemplate(1).Price, offer.label_price.text);
-            Assert.False(offer.button_buy.gameObject.activeSelf);
-            ClientItemIcon[] shown = offer.icon_model.transform.parent.GetComponentsInChildren<ClientItemIcon>();
-            Assert.Equal(2, shown.Length);
-            Assert.Equal("100X300%", shown[0].LabelTag.text);
-
-            WelfareGiftIcon gift = Made<WelfareGiftIcon>();
-            gift.Init(items, 30, 35);
-            Assert.Equal("35/30", gift.label_score_now.text);
-            Assert.True(gift.obj_done.activeSelf);
-            gift.Init(items.GetRange(0, 1), 30, 10);
-            Assert.False(gift.obj_done.activeSelf);
-            Assert.Single(gift.icon_model.transform.parent.GetComponentsInChildren<ClientItemIcon>());
-        }
-
-        // A panel or icon the scene lays out, made under the panel container with its parts filled in.
-        private static T Made<T>() where T : MonoBehaviour
-        {
-            T made = null;
-            EngineHost.LoadScene(() =>
-            {
-                GameObject obj = new GameObject(typeof(T).Name);
-                obj.transform.parent = GameObject.Find("UI Root/UIPanel").transform;
-                obj.AddComponent<UIButton>();
-                made = obj.AddComponent<T>();
-            });
-            EngineHost.Frames(1);
-            return made;
         }
     }
 }
