@@ -51,6 +51,8 @@ namespace Game.Tests
             Assert.Equal("25", Icon(train, 1).transform.Find("LabelCost").GetComponent<UILabel>().text);
 
             int troops = town.MonsterPopula, meat = town.MeatStockTotal;
+            DailyQuest goblins = GameApp.DailyQuestSystem.DailyQuestList[2];
+            int counted = goblins.mValue;
             for (int i = 0; i < 3; i++)
             {
                 Icon(train, 1).Click();
@@ -69,7 +71,8 @@ namespace Game.Tests
             EngineHost.Frames(4, 10f);
             Assert.Equal(troops + 4, town.MonsterPopula);
             Assert.Empty(town.Barracks[0].MonstersProducting);
-            // The daily quests count training from the troops they saw last.
+            // The day's goblin training quest counts the three goblins, up to its target.
+            Assert.Equal(Math.Min(counted + 3, goblins.mTemplate.TargetNumber), goblins.mValue);
             Assert.Equal("1,11;2,5", LocalSaved.Instance.TrainingMonster);
             Gui.CloseUI(EUiPanel.BattlePrepare);
             EngineHost.Frames(2);
