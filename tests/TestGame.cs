@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Text.Json.Nodes;
 using UnityEngine;
 using Xunit;
 
@@ -13,7 +14,7 @@ namespace Game.Tests
     public class TestGame : IDisposable
     {
         public readonly string Dir;
-        public readonly GameServer Server;
+        public GameServer Server { get; private set; }
         private bool mStarted;
 
         public TestGame()
@@ -112,16 +113,18 @@ namespace Game.Tests
         }
 
         // A new player's town at a palace level past the guide's lessons (a fresh save at palace 3
-        // to 8 has no guide left).
+        // to 8 has no guide left): the server's data holds the town at that level.
         public Town StartToTownAtPalace(int level)
         {
-            Server.SetHandler((int)EServerMsgId.LC_LOAD_TOWN, (b, o) =>
-            {
-                SprotoType.town.Town t = Server.BuildTown();
-                t.profile.castle_level = level;
-                t.layout[257].level = level;
-                return new SprotoType.LoadTown.response { town = t };
-            });
+            JsonNode data = JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "town.json")));
+            data["town"]["castle_level"] = level;
+            data["town"]["layout"].AsArray().First(b => (int)b["bid"] == 257)["level"] = level;
+            string file = Path.Combine(Dir, "town.json");
+            File.WriteAllText(file, data.ToJsonString());
+            Server.Dispose();
+            Server = new GameServer(0, file, Path.Combine(Dir, "server.state.json"));
+            Server.Start();
+            File.WriteAllText(Path.Combine(Dir, "ServerList.json"), "{\"servers\":[{\"serverId\":1,\"name\":\"Local\",\"serverIp\":\"127.0.0.1\",\"serverPort\":" + Server.Port + ",\"status\":3}]}");
             return StartToTown();
         }
 
