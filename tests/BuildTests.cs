@@ -326,12 +326,7 @@ namespace Game.Tests
         public void TappedThroneListsTheHeroesAndFieldsAnOwnedOne()
         {
             using var game = new TestGame();
-            game.Server.SetHandler((int)EServerMsgId.LC_LOAD_TOWN, (b, o) =>
-            {
-                SprotoType.town.Town t = game.Server.BuildTown();
-                t.training.troops.Add(new SprotoType.common.Troop { troop_type = (int)EHeroType.Duke, count = 1 });
-                return new SprotoType.LoadTown.response { town = t };
-            });
+            // The server's account holds Duke.
             Town town = game.StartToTown();
             EngineHost.Frames(2);
             HeroThrone throne = town.Facilities.Values.OfType<HeroThrone>().Single();

@@ -190,17 +190,8 @@ namespace Game.Tests
         [Fact]
         public void PurchaseHistoryOfTheTownCountsAndMarksProductsAsPaid()
         {
-            StartGame(g => g.Server.SetHandler((int)EServerMsgId.LC_LOAD_TOWN, (d, o) =>
-            {
-                SprotoType.LoadTown.response load = new SprotoType.LoadTown.response();
-                load.town = g.Server.BuildTown();
-                load.town.purchase_payed = new Dictionary<long, SprotoType.town.Item>
-                {
-                    { 2, new SprotoType.town.Item { id = 2, count = 3 } },
-                    { 99, new SprotoType.town.Item { id = 99, count = 1 } },
-                };
-                return load;
-            }));
+            // The server holds the products bought: one of this channel three times, one unknown.
+            StartGame(g => g.Server.SetState("purchase_payed", "{\"2\":{\"id\":2,\"count\":3},\"99\":{\"id\":99,\"count\":1}}"));
             PayManager pay = GameApp.ActivitiesSystem.PayManager;
             Assert.Equal(3, pay.mPurchasePayed["com.game.crystal2"]);
             Assert.Single(pay.mPurchasePayed);

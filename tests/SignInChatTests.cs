@@ -128,14 +128,7 @@ namespace Game.Tests
         // A town at palace 4, where the guide shows the chat bar.
         private Town StartToTownAtPalace4()
         {
-            mGame.Server.SetHandler((int)EServerMsgId.LC_LOAD_TOWN, (b, o) =>
-            {
-                town.Town t = mGame.Server.BuildTown();
-                t.profile.castle_level = 4;
-                t.layout[257].level = 4;
-                return new LoadTown.response { town = t };
-            });
-            return mGame.StartToTown();
+            return mGame.StartToTownAtPalace(4);
         }
 
         [Fact]
