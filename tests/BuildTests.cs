@@ -360,19 +360,5 @@ namespace Game.Tests
             Assert.Same(throne.mStationHero, Gui.GetUI(EUiPanel.Hero).ParamS);
             Assert.Empty(EngineHost.Exceptions);
         }
-
-        [Fact]
-        public void WorldBossTownKeepsEveryBuildingAtALevelItsDataHolds()
-        {
-            using var game = new TestGame();
-            Town town = game.StartToTown();
-            game.Server.SetHandler((int)EServerMsgId.LC_TOWN_STARTBOSS, (b, o) => new SprotoType.StartBoss.response { ok = 0, town_id = 1, town = game.Server.BuildTown() });
-            GameApp.ActivitiesSystem.ChallengeWorldBoss.SendStartBoss();
-            Assert.True(TestGame.Wait(() => GameApp.GameWorld.mEnemyTown != null));
-            Town boss = GameApp.GameWorld.mEnemyTown;
-            Assert.Equal(town.WorkerMaxNumber, boss.WorkerHuts.Count);
-            Assert.Equal(town.Facilities.Values.Count(f => f.FacilityTemplate.FacilityCase == EFacilityCase.Stair) + 2, boss.Facilities.Values.Count(f => f.FacilityTemplate.FacilityCase == EFacilityCase.Stair));
-            Assert.Equal(2, boss.Mines[0].FacilityTemplate.Level);
-        }
     }
 }

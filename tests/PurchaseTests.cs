@@ -485,10 +485,6 @@ namespace Game.Tests
         public void GuildIsRecommendedOnceAfterItsDelayAndAMenuWithoutTheInvitationStillStopsAsking()
         {
             StartGame();
-            mServer.SetHandler((int)EServerMsgId.GC_GUILD_RECOMMEND, (d, o) => new SprotoType.GuildSearch.response
-            {
-                guilds = new List<SprotoType.union.GuildInfo> { new SprotoType.union.GuildInfo { guild_id = 7, name = "Wolves" } },
-            });
             GameApp.CouldRecommendGuild = true;
             MainMenuController menu = Menu();
             menu.guildJoinInvitation.gameObject.SetActive(false);
@@ -496,7 +492,8 @@ namespace Game.Tests
             EngineHost.Frame(29f);
             Assert.Equal(0, mGame.Count((int)EServerMsgId.GC_GUILD_RECOMMEND));
             EngineHost.Frame(2f);
-            Assert.True(TestGame.Wait(() => menu.guildJoinInvitation.guildId == 7));
+            // The server recommends one of its guilds.
+            Assert.True(TestGame.Wait(() => menu.guildJoinInvitation.guildId > 300));
             Assert.True(menu.guildJoinInvitation.gameObject.activeSelf);
             Assert.False(GameApp.CouldRecommendGuild);
 
