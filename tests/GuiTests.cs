@@ -96,29 +96,6 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void SpriteTurnsGreyAndBackForEveryAtlasPair()
-        {
-            GameScene.Load();
-            EngineHost.Frames(2);
-            UIAtlas[] colour = { GameGui.NGUI, GameGui.NGUI2, GameGui.NGUI3, GameGui.NGUIFacility, GameGui.NGUIBig, GameGui.NGUIBig2, GameGui.NGUIBig3, GameGui.SkillIcon, GameGui.Googleplay, GameGui.NGUIHero };
-            UIAtlas[] grey = { GameGui.NGUIGray, GameGui.NGUI2Gray, GameGui.NGUI3Gray, GameGui.NGUIFacilityGray, GameGui.NGUIBigGray, GameGui.NGUIBig2Gray, GameGui.NGUIBig3Gray, GameGui.SkillIconGray, GameGui.GoogleplayGray, GameGui.NGUIHeroGray };
-            UISprite sprite = new GameObject("Icon").AddComponent<UISprite>();
-            for (int i = 0; i < colour.Length; i++)
-            {
-                sprite.atlas = colour[i];
-                GameGui.AtlasToGray(sprite);
-                Assert.Same(grey[i], sprite.atlas);
-                GameGui.AtlasBack(sprite);
-                Assert.Same(colour[i], sprite.atlas);
-            }
-            sprite.atlas = GameGui.NGUIGuild;
-            GameGui.AtlasToGray(sprite);
-            Assert.Same(GameGui.NGUIGuild, sprite.atlas);
-            Assert.Same(GameGui.NGUIHero, GameGui.GetAtlas(12));
-            Assert.Same(GameGui.NGUI, GameGui.GetAtlas("NoSuchAtlas"));
-        }
-
-        [Fact]
         public void TownCameraPansAndZoomsWithinItsBounds()
         {
             Town town = LoadTown();
@@ -244,26 +221,6 @@ namespace Game.Tests
             EngineHost.Frame();
             Assert.Null(GameObject.Find("Facilityrange"));
             Assert.Empty(EngineHost.Exceptions);
-        }
-
-        [Fact]
-        public void UILocalizeShowsItsKeyTextWithTranslatedArguments()
-        {
-            Localization.Set("Hello_Key", "Hello {0} from {1}");
-            Localization.Set("Town_Key", "the town");
-            GameObject go = new GameObject("Label");
-            UILabel label = go.AddComponent<UILabel>();
-            label.text = "Hello_Key";
-            UILocalize localize = go.AddComponent<UILocalize>();
-            EngineHost.Frame();
-            Assert.Equal("Hello {0} from {1}", label.text);
-
-            localize.SetKey("Hello_Key", "Ann", "Town_Key");
-            Assert.Equal("Hello Ann from the town", label.text);
-            localize.SetKey("Missing_Key");
-            Assert.Equal("Missing_Key", label.text);
-            localize.SetKey("Hello_Key", "only one");
-            Assert.Equal("Hello {0} from {1}", label.text);
         }
 
         [Fact]

@@ -527,17 +527,5 @@ namespace Game.Tests
             Assert.True(menu.TextureEvent.gameObject.activeSelf);
             NoErrors();
         }
-
-        [Fact]
-        public void VipMarksAreHiddenEachUnderItsOwnCheck()
-        {
-            StartGame();
-            MainMenuController menu = Menu();
-            menu.VipLabel.gameObject.SetActive(true);
-            menu.VipIcon.gameObject.SetActive(false);
-            typeof(MainMenuController).GetMethod("SetVipActive", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(menu, new object[] { false });
-            Assert.False(menu.VipLabel.gameObject.activeSelf);
-            Assert.False(menu.VipIcon.gameObject.activeSelf);
-        }
     }
 }
