@@ -62,12 +62,7 @@ namespace Game.Tests
                 for (int i = 0; i < 6; i++)
                 {
                     Vector3 at = Camera.main.WorldToScreenPoint(new Vector3(100f + i * 5f, 200f, 0f));
-                    Input.SetMouse(at, 0, true);
-                    Input.SetMouseButton(0, true);
-                    EngineHost.Frame(0.02f);
-                    Input.SetMouseButton(0, false);
-                    Input.SetMouse(at, 0, false);
-                    EngineHost.Frame(0.02f);
+                    TestGame.Drag(at, at);
                 }
             }
             Assert.True(EngineHost.RunUntil(() => !GameApp.BattleSystem.IsLiveBattle, 3000, 0.1f), string.Join("\n", EngineHost.Exceptions.Take(1)));

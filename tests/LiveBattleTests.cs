@@ -36,12 +36,7 @@ namespace Game.Tests
         private static void TapField(Vector3 world)
         {
             Vector3 at = Camera.main.WorldToScreenPoint(world);
-            Input.SetMouse(at, 0, true);
-            Input.SetMouseButton(0, true);
-            EngineHost.Frame(0.02f);
-            Input.SetMouseButton(0, false);
-            Input.SetMouse(at, 0, false);
-            EngineHost.Frame(0.02f);
+            TestGame.Drag(at, at);
         }
 
         // Building unit ids of the town on the field, with whether each stands.

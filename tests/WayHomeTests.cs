@@ -177,12 +177,7 @@ namespace Game.Tests
             GameObject lava = GameObject.Find(table + "108ButtonHeroIcon(Clone)");
             lava.GetComponent<UIButton>().Click();
             Vector3 at = Camera.main.WorldToScreenPoint(GameApp.GameWorld.CurrentTown.Facilities[278].GameObject.transform.position);
-            Input.SetMouse(at, 0, true);
-            Input.SetMouseButton(0, true);
-            EngineHost.Frame(0.02f);
-            Input.SetMouseButton(0, false);
-            Input.SetMouse(at, 0, false);
-            EngineHost.Frame(0.02f);
+            TestGame.Drag(at, at);
             lava.GetComponent<UIButton>().Click();
             Assert.NotNull(Monster.Instances.Single().GetComponent<HeroAttackLava>());
             Assert.True(EngineHost.RunUntil(() => Monster.Instances.Single().GetComponent<LifeTimeBuff>() != null, 400, 0.05f));
