@@ -146,6 +146,8 @@ namespace Game.Tests
             main.ButtonMembers.Click();
             GuildMembersController panel = Panel<GuildMembersController>(EUiPanel.GuildMembers);
             Assert.True(panel.IsOpen);
+            // The rows come with the server's answer.
+            Assert.True(TestGame.Wait(() => panel.Icons.Count == 6));
             EngineHost.Frame();
             Func<int, GuildMembersIcon> row = uid => panel.Icons.Single(i => i.mGuildMember.PlayerId == uid);
             Func<GuildAppointedIcon> sentry = () => panel.AppointedInfo.GetComponentsInChildren<GuildAppointedIcon>().Single(i => i.gameObject.activeSelf && i != panel.AppointedInfo.GuildAppointedIconModel);
@@ -293,8 +295,9 @@ namespace Game.Tests
             JoinAsLeader();
             Menu.ButtonMail.Click();
             row = mail.Rows[0];
+            int said = game.Server.Chat.Count;
             UIEventListener.Get(row.ButtonShare.gameObject).onClick(row.ButtonShare.gameObject);
-            Assert.True(TestGame.Wait(() => game.Count(GameServer.SPEAK_ID) == 1));
+            Assert.True(TestGame.Wait(() => game.Count(GameServer.SPEAK_ID) == 1 && game.Server.Chat.Count > said));
             Assert.Equal(new long[] { 2, 1 }, new[] { game.Server.Chat.Last().type, game.Server.Chat.Last().op });
             Assert.False(row.ButtonShare.gameObject.activeSelf);
 
