@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// The battle panel's parts: the home button, the defender's name, time and destruction, the
-/// icon table the guide finds by path, and the icons it is filled with.
+/// icon table the guide finds by path, and the icons it is filled with; the results' home button.
 /// </summary>
 public static partial class GameScene
 {
@@ -31,6 +31,12 @@ public static partial class GameScene
         skill.AddComponent<UISlider>();
         skill.AddComponent<BoxCollider>();
         combat.ButtonMagicIcon = CombatIcon(prefabs, "ButtonMagicIcon");
+        // The results' home button, which the guide locks and points at.
+        CombatEndController end = panelRoot.transform.Find("CombatEnd").GetComponent<CombatEndController>();
+        end.ButtonGoHome = Child(Child(end.gameObject, "Botton"), "ButtonGoHome").AddComponent<UIButton>();
+        end.ButtonGoHome.gameObject.AddComponent<BoxCollider>();
+        // The scene's figure that the guide's first battle brings forward once the hero is sent.
+        Child(App, "Monster_844");
     }
 
     // An army icon: a button with its face and the count left.

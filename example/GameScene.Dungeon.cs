@@ -39,5 +39,7 @@ public static partial class GameScene
 
         GameObject combat = panelRoot.transform.Find(EUiPanel.Combat.ToString()).gameObject;
         Button(combat, "TopLeft/Speed").onClick.Add(new EventDelegate(GameApp.DoubleSpeed));
+        // The attack button the guide points at in its first defence, which is on from its start.
+        Button(combat, "ButtonAttack");
     }
 }

@@ -45,8 +45,13 @@ public static partial class GameScene
             Button(function.gameObject, "Table/" + name);
         }
 
-        // The building info's grey "now" button, which the guide's throne lesson locks.
-        Button(panelRoot.transform.Find(EUiPanel.BuildingInfo.ToString()).gameObject, "Window/Button/ButtonNowGray/Background");
+        // The building's window: its upgrade button, and the grey "now" button, which the guide's
+        // throne lesson locks.
+        BuildingInfoController info = Panel<BuildingInfoController>(panelRoot, EUiPanel.BuildingInfo);
+        info.ButtonNow = Button(info.gameObject, "Window/ButtonNow");
+        info.ButtonClose = Button(info.gameObject, "Window/ButtonClose");
+        info.Black = Button(info.gameObject, "Black");
+        Button(info.gameObject, "Window/Button/ButtonNowGray/Background");
 
         // The battle-prepare window's hero throne view: the fielded hero, and a grid for each
         // hero stage whose model row the throne copies for every hero.

@@ -31,12 +31,12 @@ public class AIAgent : MonoBehaviour
         }
     }
 
-    /// <summary>Only a live battle's AI fights, and only while its unit lives.</summary>
+    /// <summary>Only a live, unpaused battle's AI fights, and only while its unit lives.</summary>
     protected bool IsFighting
     {
         get
         {
-            if (!GameApp.BattleSystem.IsLiveBattle || !GameApp.BattleSystem.Context.IsStarted || GameApp.BattleSystem.Context.VoluntarilyQuit)
+            if (!GameApp.BattleSystem.IsLiveBattle || GameApp.BattleSystem.Paused || !GameApp.BattleSystem.Context.IsStarted || GameApp.BattleSystem.Context.VoluntarilyQuit)
             {
                 return false;
             }

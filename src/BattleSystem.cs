@@ -80,6 +80,9 @@ public class BattleSystem : KernelSystem
         set { Time.timeScale = value; }
     }
 
+    /// <summary>A paused battle's units neither move nor fight, and its time stands.</summary>
+    public bool Paused { get; set; }
+
     public bool Init()
     {
         return true;
@@ -88,7 +91,7 @@ public class BattleSystem : KernelSystem
     public void Update(float elapsed)
     {
         mPlayer.Update(elapsed);
-        if (!mIsLiveBattle)
+        if (!mIsLiveBattle || Paused)
         {
             return;
         }
@@ -97,6 +100,11 @@ public class BattleSystem : KernelSystem
         if (mContext.VoluntarilyQuit || mContext.IsEnemyPalaceDestroyed && mContext.AliveWightNum <= 0 || mBattleTime >= BattleTimeLimit || IsArmySpent())
         {
             EndBattle();
+            // A battle played out shows its results; one left goes home at once.
+            if (!mContext.VoluntarilyQuit)
+            {
+                GameApp.GameGui.OpenUI(EUiPanel.CombatEnd);
+            }
         }
     }
 
@@ -451,7 +459,9 @@ public class BattleSystem : KernelSystem
         BattleSettlement settlement = mContext.Settlement;
         if (settlement != null)
         {
-            settlement.StarGrade = StarGrade;
+            // A defence is graded for the defender: a star for each that the attack missed, none
+            // when the player left it.
+            settlement.StarGrade = settlement.BattleType != EBattleType.NpcDefense ? StarGrade : mContext.VoluntarilyQuit ? 0 : 3 - StarGrade;
             settlement.BattleCompleteness = mContext.DestoryPercent / 100f;
             settlement.IsQuit = mContext.VoluntarilyQuit;
             // The loot: the share of the defender's stores that the destruction reached.

@@ -1,8 +1,7 @@
 /// <summary>
-/// The menu of the chosen building: its name and level, and its upgrade, which takes a free
-/// worker hut and is refused at the palace's level cap; for the magic bean, its harvest; for the
-/// player's hero throne, its heroes to field one, and the hero fielded on it; for the player's
-/// barracks, its Train view.
+/// The menu of the chosen building: its name and level, and its upgrade, offered in the
+/// building's window; for the magic bean, its harvest; for the player's hero throne, its heroes
+/// to field one, and the hero fielded on it; for the player's barracks, its Train view.
 /// </summary>
 public class BuildFunctionController : GuiController
 {
@@ -48,20 +47,15 @@ public class BuildFunctionController : GuiController
         GameApp.GameGui.ClosedUI(gameObject);
     }
 
+    // The upgrade is offered in the building's window.
     private void OnClickUpgrade()
     {
-        Building building = GameApp.GameGui.ChoisedFacility as Building;
-        if (building == null)
+        if (GameApp.GameGui.ChoisedFacility is Building)
         {
-            return;
+            XTable attribute = new XTable();
+            attribute["isUpgrade"] = true;
+            GameApp.GameGui.OpenUI(EUiPanel.BuildingInfo, attribute);
         }
-        Town.EBuildRefusal refusal = GameApp.GameWorld.PlayerTown.UpgradeBuilding(building);
-        if (refusal != Town.EBuildRefusal.None)
-        {
-            BuildOKorNoController.Refuse(refusal);
-            return;
-        }
-        GameApp.GameGui.OnSaveFacilityNewLocation();
     }
 
     // The throne's heroes, in the battle-prepare window's throne view.

@@ -29,7 +29,7 @@ public class CombatController : GuiController
 
     void Awake()
     {
-        ButtonGoHome.onClick.Add(new EventDelegate(OnClickGoHome));
+        ButtonGoHome.onClick.Add(new EventDelegate(GoHome));
     }
 
     public override void BeforeShow()
@@ -162,8 +162,11 @@ public class CombatController : GuiController
         PresentData(0f);
     }
 
-    /// <summary>Leaves the battle: it ends as left and is settled on the way home.</summary>
-    void OnClickGoHome()
+    /// <summary>
+    /// Leaves the battle (this panel's and the results' home button): a battle still on ends as
+    /// left, and it is settled on the way home.
+    /// </summary>
+    public static void GoHome()
     {
         if (GameApp.BattleSystem.IsLiveBattle)
         {

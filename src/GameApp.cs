@@ -841,16 +841,17 @@ public class GameApp : MonoBehaviour
     }
 
     /// <summary>
-    /// Stops game time, as a guide step that pauses a battle does; Resume restores it.
+    /// Holds the battle still, as a guide step that pauses a battle does, while the game clock
+    /// (and so the guide's own waits) runs on; Resume lets it go on.
     /// </summary>
     public static void Pause()
     {
-        Time.timeScale = 0f;
+        BattleSystem.Paused = true;
     }
 
     public static void Resume()
     {
-        Time.timeScale = 1f;
+        BattleSystem.Paused = false;
     }
 
     /// <summary>

@@ -376,7 +376,9 @@ public class GameGui : KernelSystem
         Vector3 position = Input.mousePosition;
         if (Input.GetMouseButtonDown(0))
         {
-            if (UICamera.isOverUI || !NGController.mIsCanClick || !NGController.CanRay)
+            // The guide's ray lock holds the town's objects; a live battle's field still takes
+            // the taps that send troops.
+            if (UICamera.isOverUI || !NGController.mIsCanClick || !NGController.CanRay && !GameApp.BattleSystem.IsLiveBattle)
             {
                 return;
             }

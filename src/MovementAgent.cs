@@ -75,7 +75,7 @@ public class MovementAgent : MonoBehaviour
 
     void Update()
     {
-        if (!mIsMoving)
+        if (!mIsMoving || GameApp.BattleSystem.Paused)
         {
             return;
         }

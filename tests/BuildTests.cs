@@ -34,6 +34,13 @@ namespace Game.Tests
             return town.Mines.First(m => m.FacilityTemplate.ProductCurrencyType == ECurrencyType.Gold);
         }
 
+        // The menu's upgrade, started from the building's window.
+        private static void Upgrade(BuildFunctionController function)
+        {
+            Assert.True(function.ButtonUpgrade.Click());
+            Assert.True(Panel<BuildingInfoController>(EUiPanel.BuildingInfo).ButtonNow.Click());
+        }
+
         // The message window that tells why something is refused.
         private static string Refusal()
         {
@@ -198,7 +205,7 @@ namespace Game.Tests
             BuildFunctionController function = Panel<BuildFunctionController>(EUiPanel.BuildFunction);
             Assert.True(function.IsOpen);
             Assert.Equal("1", function.LabelLevel.text);
-            function.ButtonUpgrade.Click();
+            Upgrade(function);
             Assert.False(function.IsOpen);
             Assert.True(TestGame.Wait(() => mine.BuildingState == EBuildingState.Upgrade));
             Assert.Equal(1, town.WorkerNumber);
@@ -207,10 +214,10 @@ namespace Game.Tests
 
             // A second building upgrades with the other hut; a third finds none free.
             Tap(town.Barracks[0]);
-            function.ButtonUpgrade.Click();
+            Upgrade(function);
             Assert.Equal(0, town.WorkerNumber);
             Tap(town.Palace);
-            function.ButtonUpgrade.Click();
+            Upgrade(function);
             Assert.Equal("Build_Refusal_NoFreeWorker", Refusal());
             // Nor is anything built without a free hut.
             int count = town.Facilities.Count;
@@ -231,7 +238,7 @@ namespace Game.Tests
 
             // Level 3 needs a palace of level 3.
             Tap(mine);
-            function.ButtonUpgrade.Click();
+            Upgrade(function);
             Assert.Equal("Build_Refusal_PalaceLevel", Refusal());
             Assert.Equal(EBuildingState.Normal, mine.BuildingState);
             Assert.Empty(EngineHost.Exceptions);

@@ -22,26 +22,38 @@ namespace Game.Tests
         }
 
         // Goes on through the talks (back from the day's event panel and the package offer) until the guide points at
-        // the panel's button at path, and taps it.
+        // the button at path with its arrow (the dungeon map's levels light up by themselves), and taps it.
         private static void Tap(string path)
         {
+            bool onMap = path.StartsWith(PveLevelManager.RootName + "/");
+            string full = onMap ? path : "UI Root/UIPanel/" + path;
             NGController guide = GameApp.msInstance.GetNGController();
+            Transform arrows = GameObject.Find("UI Root").transform.Find("UIPanel/HelpArrows");
             UIButton target = null;
+            Func<bool> pointed = () =>
+            {
+                GameObject root = GameObject.Find(full.Substring(0, full.IndexOf('/')));
+                Transform found = root != null ? root.transform.Find(full.Substring(full.IndexOf('/') + 1)) : null;
+                target = found != null ? found.GetComponent<UIButton>() : null;
+                return target != null && target.gameObject.activeInHierarchy && target.onClick.Any(d => d.target == guide)
+                    && (target.GetComponent<BoxCollider>() == null || target.GetComponent<BoxCollider>().enabled)
+                    && (onMap || arrows.gameObject.activeSelf && Vector3.Distance(arrows.position, found.position) < 1f);
+            };
             Assert.True(EngineHost.RunUntil(() =>
             {
                 if (Gui.IsOpenUi(EUiPanel.Event) || Gui.IsOpenUi(EUiPanel.GiftPay))
                 {
                     Input.SetKeyDown(KeyCode.Escape);
                 }
-                Transform found = GameObject.Find("UI Root").transform.Find("UIPanel/" + path);
-                target = found != null ? found.GetComponent<UIButton>() : null;
-                if (target != null && target.onClick.Any(d => d.target == guide))
+                if (pointed())
                 {
                     return true;
                 }
                 ShownTalk()?.Click();
                 return false;
             }, 3000, 0.1f), path + " " + string.Join("\n", EngineHost.Exceptions.Take(1)));
+            // A player's tap comes a moment after the arrow.
+            EngineHost.Frames(3);
             Assert.True(target.Click(), path);
             EngineHost.Frames(5);
         }
@@ -54,6 +66,74 @@ namespace Game.Tests
                 ShownTalk()?.Click();
                 return !NGController.mIsNGing;
             }, 3000, 0.1f));
+        }
+
+        // Goes on through the talks until the guide's pointer shows and cond holds, then taps the
+        // screen at a point.
+        private static void TapScreen(Func<bool> cond, Func<Vector3> at)
+        {
+            GameObject arrows = GameObject.Find("UI Root").transform.Find("UIPanel/HelpArrows").gameObject;
+            GameObject point = GameObject.Find("UI Root").transform.Find("UIPanel/HelpPoint").gameObject;
+            Assert.True(EngineHost.RunUntil(() =>
+            {
+                ShownTalk()?.Click();
+                return (arrows.activeSelf || point.activeSelf) && cond();
+            }, 3000, 0.1f));
+            EngineHost.Frames(3);
+            Vector3 screen = at();
+            TestGame.Drag(screen, screen);
+            EngineHost.Frames(5);
+        }
+
+        [Fact]
+        public void APalaceOneTownPlaysTheFirstLessonsByTaps()
+        {
+            using var game = new TestGame();
+            Town town = game.StartToTownAtPalace(1, true);
+            long hearts = game.Server.Currency("heart");
+
+            // The first battle, with the army the guide lines up, holds still while the guide talks;
+            // its hero is sent where the guide points.
+            Assert.True(EngineHost.RunUntil(() => ShownTalk() != null, 3000, 0.1f));
+            float time = GameApp.BattleSystem.BattleTime;
+            EngineHost.Frames(10, 0.1f);
+            Assert.Equal(time, GameApp.BattleSystem.BattleTime);
+            Tap("Combat/BottomRight/Soldier/01Table/112ButtonHeroIcon(Clone)");
+            Transform point = GameObject.Find("UI Root").transform.Find("UIPanel/HelpPoint/Point");
+            TapScreen(() => true, () => GameObject.Find("UI Root/Camera").GetComponent<Camera>().WorldToScreenPoint(point.position));
+            CombatUnit hero = GameApp.BattleSystem.Context.MyTown.ExpeditionsArmy.First(a => (int)a.MonsterTemplate.HeroType == 112);
+            Assert.NotNull(GameApp.BattleSystem.DeployedHero(hero));
+            Assert.NotSame(town, GameApp.BattleSystem.Context.MyTown);
+            Tap("Combat/BottomRight/Soldier/01Table/112ButtonHeroIcon(Clone)");
+            Tap("CombatEnd/Botton/ButtonGoHome");
+
+            // The cannon from the guide's build row.
+            Tap("MainMenu/BottomLeft/Container_BL/ButtonBuild");
+            Tap("Build/4_Defenses/ScrollView/Anchor/Grid/*010/Item");
+            Tap("BuildOKorNo/ButtonOK");
+            Assert.Contains(town.Facilities.Values, f => f.FacilityTemplate.BuildType == EBuildingType.Autoballista);
+            Assert.True(TestGame.Wait(() => game.Server.BuildTown().layout.Keys.Any(bid => bid % 256 == (int)EBuildingType.Autoballista)));
+
+            // The dungeon's first level, a defence, for a heart.
+            Tap("MainMenu/BottomRight/Container_BR/ButtonDefense");
+            Tap(PveLevelManager.RootName + "/PveLevelInfo/PveMap/Level/S1");
+            Tap("PveBattle/Window/ButtonGet");
+            Assert.Equal(EBattleType.NpcDefense, GameApp.BattleSystem.Context.Settlement.BattleType);
+            Tap("Combat/ButtonAttack");
+            Tap("Combat/TopLeft/Speed");
+            Tap("CombatEnd/Botton/ButtonGoHome");
+            Assert.True(TestGame.Wait(() => game.Server.PveStar(1) == 3 && game.Server.Currency("heart") == hearts - 1));
+            Tap("PveMenu/BottomRight/BackHome");
+
+            // The palace upgrade.
+            TapScreen(() => !NGController.CanMoveCamera && NGController.mIsCanClick && Gui.ActiveUIPanel == EUiPanel.MainMenu,
+                () => Camera.main.WorldToScreenPoint(new Vector3(town.Palace.LocationColumns * GridManager.Width + 1f, town.Palace.LocationRows * GridManager.Height + 1f, 0f)));
+            Tap("BuildFunction/Table/_05Upgrade");
+            Tap("BuildingInfo/Window/ButtonNow");
+            Assert.True(TestGame.Wait(() => town.Palace.BuildingState == EBuildingState.Upgrade));
+            TalkToTheEnd();
+            Assert.Single(game.Server.BuildTown().worker_dorms.Values, d => d.working_bid == town.Palace.FacilityId);
+            Assert.Empty(EngineHost.Exceptions);
         }
 
         [Fact]
@@ -75,6 +155,7 @@ namespace Game.Tests
             Vector3 at = Camera.main.WorldToScreenPoint(new Vector3(town.Palace.LocationColumns * GridManager.Width + 1f, town.Palace.LocationRows * GridManager.Height + 1f, 0f));
             TestGame.Drag(at, at);
             Assert.True(((BuildFunctionController)Gui.GetUI(EUiPanel.BuildFunction)).ButtonUpgrade.Click());
+            Assert.True(((BuildingInfoController)Gui.GetUI(EUiPanel.BuildingInfo)).ButtonNow.Click());
             Assert.True(TestGame.Wait(() => town.Palace.BuildingState == EBuildingState.Upgrade));
             EngineHost.Frames(2, 700f);
             Assert.Equal(4, town.PalaceLevel);

@@ -114,7 +114,7 @@ namespace Game.Tests
 
         // A new player's town at a palace level past the guide's lessons (a fresh save at palace 3
         // to 8 has no guide left): the server's data holds the town at that level.
-        public Town StartToTownAtPalace(int level)
+        public Town StartToTownAtPalace(int level, bool newPlayer = false)
         {
             JsonNode data = JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "town.json")));
             data["town"]["castle_level"] = level;
@@ -125,7 +125,7 @@ namespace Game.Tests
             Server = new GameServer(0, file, Path.Combine(Dir, "server.state.json"));
             Server.Start();
             File.WriteAllText(Path.Combine(Dir, "ServerList.json"), "{\"servers\":[{\"serverId\":1,\"name\":\"Local\",\"serverIp\":\"127.0.0.1\",\"serverPort\":" + Server.Port + ",\"status\":3}]}");
-            return StartToTown();
+            return StartToTown(newPlayer);
         }
 
         // The game and the server started again on the same save files; the caller disposes the

@@ -53,9 +53,11 @@ namespace Game.Tests
             CombatController combat = Panel<CombatController>(EUiPanel.Combat);
             Assert.True(EngineHost.RunUntil(() => GameApp.BattleSystem.BattleTime >= BattleSystem.BattleTimeLimit, 2000, 0.5f));
             EngineHost.Frames(2);
-            Assert.True(combat.IsOpen);
-            combat.ButtonGoHome.Click();
+            CombatEndController results = Panel<CombatEndController>(EUiPanel.CombatEnd);
+            Assert.True(results.IsOpen);
+            results.ButtonGoHome.Click();
             CurtainDone();
+            Assert.False(results.IsOpen);
             Assert.False(combat.IsOpen);
             Assert.True(GameApp.GameGui.GetUI(EUiPanel.PveMenu).IsOpen);
             Assert.Equal(defences + 1, GameApp.MailSystem.mDefenseNewMails);
