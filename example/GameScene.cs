@@ -171,8 +171,7 @@ public static partial class GameScene
         menu.ExpSlider = menu.ExpValue.transform.parent.GetComponent<UISlider>();
         menu.PlayerName = Nested(m, "PlayerInfo/Container_TL/Exp/PlayerName").AddComponent<UILabel>();
         menu.CountryFlag = Nested(m, "PlayerInfo/Container_TL/Exp/FlagIcon").AddComponent<UISprite>();
-        // The settings button opens the settings panel.
-        Button(m, "PlayerInfo/Container_TL/Exp/ButtonSetting").onClick.Add(new EventDelegate(() => GameApp.GameGui.OpenUI(EUiPanel.Setting)));
+        Button(m, "PlayerInfo/Container_TL/Exp/ButtonSetting");
         menu.MedalValue = Child(Nested(m, "PlayerInfo/Container_TL/Medal"), "MedalValue").AddComponent<UILabel>();
         Button(m, "PlayerInfo/Container_TL/ButtonScreenCapture");
         Nested(m, "PlayerInfo/Container_TL/VIP");
@@ -188,6 +187,8 @@ public static partial class GameScene
 
         SettingController setting = Panel<SettingController>(panelRoot, EUiPanel.Setting);
         GameObject s = setting.gameObject;
+        // The main menu's settings button opens the settings panel.
+        Nested(panelRoot, "MainMenu/PlayerInfo/Container_TL/Exp/ButtonSetting").GetComponent<UIButton>().onClick.Add(new EventDelegate(setting.Open));
         setting.replayKitButton = Button(s, "replayKitButton");
         setting.replayKitButton.gameObject.AddComponent<UIToggle>();
         setting.BattleFxButton = Button(s, "BattleFxButton");

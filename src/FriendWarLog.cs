@@ -96,6 +96,9 @@ public class FriendWarLog : MonoBehaviour
             }
         }
 
+        // A log already shared keeps its share button hidden.
+        ButtonShare.gameObject.SetActive(mail.Share == 1);
+
         Time.text = GameWorld.GetTimeString(GameApp.GameSystemTime - mMail.BattleTime,false);
         // Assumes Star has at least 3 entries; a Star value of 2 lights stars 0 and 1.
         for (int i = 0; i < 3; i++)

@@ -72,6 +72,11 @@ public class WelfareManager
 
         loadData();
         init_lisen = false;
+        // The event panel, when open, lists the offers as they now stand.
+        if (GameApp.GameGui.IsOpenUi(EUiPanel.Event))
+        {
+            ((EventController)GameApp.GameGui.GetUI(EUiPanel.Event)).RefreshIcon();
+        }
 
         // A code of 1 marks a refresh after payment; only then are the purchase panels closed.
         if (request_code == 1)

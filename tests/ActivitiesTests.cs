@@ -63,6 +63,14 @@ namespace Game.Tests
             // The bulletins go before the activity progress query; welfare is asked once.
             Assert.True(game.Server.Requests.IndexOf((int)ProtoID.CS_QueryBulletin) < game.Server.Requests.IndexOf((int)ECaslteProtoID.PT_CS_TXPROGRESS));
             Assert.True(TestGame.Wait(() => game.Count((int)GameApp.EGAME_SC_REQ_WARTAG.REQ_GET_PAYMENT_WELFARE_STATE) >= 1 && game.Count((int)ECaslteProtoID.PT_CR_REFESH_VP) == 1));
+            // The event panel that opened with the bulletins lists the welfare offers once they come.
+            EventController events = (EventController)GameApp.GameGui.GetUI(EUiPanel.Event);
+            Assert.True(TestGame.Wait(() => WelfareManager.Ins.load_over));
+            EngineHost.Frame();
+            Assert.True(events.IsOpen);
+            string[] offers = WelfareManager.Ins.mWelfareEnableList.Select(t => Localization.Get(t.Name)).ToArray();
+            Assert.NotEmpty(offers);
+            Assert.Equal(new[] { "Harvest Week" }.Concat(offers), events.GetComponentsInChildren<EventIcon>().Select(i => i.LabelTitle.text));
 
             using GameServer again = game.Restart();
             Assert.True(TestGame.Wait(() => GameApp.ActivitiesSystem.mPayPackageActive));

@@ -78,9 +78,10 @@ namespace Game.Tests
             Assert.Equal("500", menu.CrystalValue.text);
             Assert.Equal("1500", menu.GoldValue.text);
             Assert.Equal(town.MonsterPopula + "/20", menu.LabelTrainNumber.text);
-            GameApp.GameGui.OpenUI(EUiPanel.Setting);
+            menu.transform.Find("PlayerInfo/Container_TL/Exp/ButtonSetting").GetComponent<UIButton>().Click();
             EngineHost.Frames(2);
             SettingController setting = Panel<SettingController>(EUiPanel.Setting);
+            Assert.True(setting.IsOpen);
             Assert.Equal("10001", setting.LabelPlayerId.text);
             setting.CountryFlagButton.Click();
             EngineHost.Frame();

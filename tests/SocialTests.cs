@@ -300,6 +300,12 @@ namespace Game.Tests
             Assert.True(TestGame.Wait(() => game.Count(GameServer.SPEAK_ID) == 1 && game.Server.Chat.Count > said));
             Assert.Equal(new long[] { 2, 1 }, new[] { game.Server.Chat.Last().type, game.Server.Chat.Last().op });
             Assert.False(row.ButtonShare.gameObject.activeSelf);
+            // A shared log offers no share when the mail box is opened again.
+            GameApp.GameGui.CloseUI(EUiPanel.Mail);
+            ShowMenu();
+            Menu.ButtonMail.Click();
+            row = mail.Rows[0];
+            Assert.False(row.ButtonShare.gameObject.activeSelf);
 
             UIEventListener.Get(row.ButtonReplay.gameObject).onClick(row.ButtonReplay.gameObject);
             Assert.Same(GameApp.ReplaySystem.mCurrentReplay, GameApp.ReplaySystem.mPlayReplay);
