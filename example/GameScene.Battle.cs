@@ -2,7 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// The battle panel's parts: the home button, the defender's name, time and destruction, the
-/// icon table the guide finds by path, and the icons it is filled with; the results' home button.
+/// icon table the guide finds by path, and the icons it is filled with; the results' texts and
+/// buttons.
 /// </summary>
 public static partial class GameScene
 {
@@ -31,10 +32,18 @@ public static partial class GameScene
         skill.AddComponent<UISlider>();
         skill.AddComponent<BoxCollider>();
         combat.ButtonMagicIcon = CombatIcon(prefabs, "ButtonMagicIcon");
-        // The results' home button, which the guide locks and points at.
+        // The results' texts and buttons; the guide locks and points at the home button.
         CombatEndController end = panelRoot.transform.Find("CombatEnd").GetComponent<CombatEndController>();
-        end.ButtonGoHome = Child(Child(end.gameObject, "Botton"), "ButtonGoHome").AddComponent<UIButton>();
+        end.TextGet = Child(end.gameObject, "TextGet").AddComponent<UILabel>();
+        end.TextTroops = Child(end.gameObject, "TextTroops").AddComponent<UILabel>();
+        end.TextMyhero = Child(end.gameObject, "TextMyhero").AddComponent<UILabel>();
+        GameObject botton = Child(end.gameObject, "Botton");
+        end.ButtonGoHome = Child(botton, "ButtonGoHome").AddComponent<UIButton>();
         end.ButtonGoHome.gameObject.AddComponent<BoxCollider>();
+        end.ButtonReplay = Child(botton, "ButtonReplay").AddComponent<UIButton>();
+        end.ButtonReplay.gameObject.AddComponent<BoxCollider>();
+        end.ButtonShare = Child(botton, "ButtonShare").AddComponent<UIButton>();
+        end.ButtonShare.gameObject.AddComponent<BoxCollider>();
         // The scene's figure that the guide's first battle brings forward once the hero is sent.
         Child(App, "Monster_844");
     }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -52,11 +53,36 @@ namespace Game.Tests
             Assert.Equal(EBattleType.NpcAttack, GameApp.BattleSystem.Context.Settlement.BattleType);
             Assert.Equal(4, town.HeartNumber);
             Assert.True(TestGame.Wait(() => game.Server.Currency("heart") == 4));
-            Assert.True(EngineHost.RunUntil(() => !GameApp.BattleSystem.IsLiveBattle, 100, 5f));
-            Panel<CombatController>(EUiPanel.Combat).ButtonGoHome.Click();
+            // Three goblins and the hero are sent; played out, the results show what the battle won and cost.
+            foreach ((string icon, int sent) in new[] { ("1ButtonIcon(Clone)", 3), ("101ButtonHeroIcon(Clone)", 1) })
+            {
+                GameObject.Find("UI Root/UIPanel/Combat/BottomRight/Soldier/01Table/" + icon).GetComponent<UIButton>().Click();
+                for (int i = 0; i < sent; i++)
+                {
+                    Vector3 at = Camera.main.WorldToScreenPoint(new Vector3(100f + i * 5f, 200f, 0f));
+                    TestGame.Drag(at, at);
+                }
+            }
+            Assert.True(EngineHost.RunUntil(() => !GameApp.BattleSystem.IsLiveBattle, 3000, 0.1f));
+            CombatEndController results = Panel<CombatEndController>(EUiPanel.CombatEnd);
+            Assert.True(results.IsOpen);
+            BattleSettlement settlement = GameApp.BattleSystem.Context.Settlement;
+            Assert.Equal(string.Format("Stars {0}/3  Destroyed {1}%\nGold +{2}  Meat +{3}  Medals +{4}", settlement.StarGrade,
+                (int)(settlement.BattleCompleteness * 100f), settlement.AcquireGold, settlement.AcquireMeat, settlement.AttackMedal), results.TextGet.text);
+            Assert.Equal("Goblin  sent 3  lost " + (8 - town.Monsters.GetValueOrDefault(EMonsterType.Goblin)), results.TextTroops.text);
+            Assert.StartsWith("Duke  ", results.TextMyhero.text);
+            // Its replay plays the battle and goes back to the dungeon's menu.
+            results.ButtonReplay.Click();
+            Assert.True(EngineHost.RunUntil(() => !GameApp.GameGui.IsOpenUi(EUiPanel.Curtain), 200, 0.1f));
+            Assert.False(results.IsOpen);
+            Assert.True(GameApp.GameGui.IsOpenUi(EUiPanel.Replay));
+            Assert.True(GameApp.BattleSystem.Player.IsRunning);
+            Panel<ReplayController>(EUiPanel.Replay).ButtonGoHome.Click();
             Assert.True(EngineHost.RunUntil(() => !GameApp.GameGui.IsOpenUi(EUiPanel.Curtain), 200, 0.1f));
             Assert.True(GameApp.GameGui.IsOpenUi(EUiPanel.PveMenu));
-            Assert.True(TestGame.Wait(() => game.Server.PveStar(2) == 0));
+            Assert.False(GameApp.GameGui.IsOpenUi(EUiPanel.Combat));
+            Assert.Same(town, GameApp.GameWorld.CurrentTown);
+            Assert.True(TestGame.Wait(() => game.Server.PveStar(2) == settlement.StarGrade));
 
             // A defence level is fought on the player's own town.
             Level(1).Click();

@@ -315,6 +315,46 @@ namespace Game.Tests
             Assert.Empty(EngineHost.Exceptions);
         }
 
+        // A battle with the town the menu's search finds, played out by taps: the results show its
+        // stars, destruction, loot, troops and hero, and share its recording to the guild's chat.
+        [Fact]
+        public void APlayedOutBattleWithAPlayersTownShowsItsResultsAndSharesItsRecording()
+        {
+            JoinAsLeader();
+            GameObject curtain = GameApp.GameGui.GetUI(EUiPanel.Curtain).gameObject;
+            Menu.InputSearchTarget.value = "20003";
+            Menu.ButtonSearchTarget.Click();
+            Assert.True(EngineHost.RunUntil(() => !curtain.activeSelf, 400, 0.05f));
+            Assert.Equal(20003, GameApp.GameWorld.mEnemyTown.PlayerId);
+            foreach ((string icon, int sent) in new[] { ("1ButtonIcon(Clone)", 5), ("101ButtonHeroIcon(Clone)", 1) })
+            {
+                GameObject.Find("UI Root/UIPanel/Combat/BottomRight/Soldier/01Table/" + icon).GetComponent<UIButton>().Click();
+                for (int i = 0; i < sent; i++)
+                {
+                    Vector3 at = Camera.main.WorldToScreenPoint(new Vector3(100f + i * 5f, 200f, 0f));
+                    TestGame.Drag(at, at);
+                }
+            }
+            Assert.True(EngineHost.RunUntil(() => !GameApp.BattleSystem.IsLiveBattle, 3000, 0.1f));
+            CombatEndController results = Panel<CombatEndController>(EUiPanel.CombatEnd);
+            Assert.True(results.IsOpen);
+            BattleSettlement settlement = GameApp.BattleSystem.Context.Settlement;
+            Assert.Equal(EBattleType.Online, settlement.BattleType);
+            Assert.True(settlement.AcquireGold > 0);
+            Assert.Equal(string.Format("Stars {0}/3  Destroyed {1}%\nGold +{2}  Meat +{3}  Medals +{4}", settlement.StarGrade,
+                (int)(settlement.BattleCompleteness * 100f), settlement.AcquireGold, settlement.AcquireMeat, settlement.AttackMedal), results.TextGet.text);
+            Assert.Equal("Goblin  sent 5  lost " + (8 - GameApp.GameWorld.PlayerTown.Monsters.GetValueOrDefault(EMonsterType.Goblin)), results.TextTroops.text);
+            Assert.StartsWith("Duke  ", results.TextMyhero.text);
+
+            Assert.True(TestGame.Wait(() => settlement.LoadReplay().ReplayId == "10001-1"));
+            int said = mGame.Server.Chat.Count;
+            results.ButtonShare.Click();
+            Assert.True(TestGame.Wait(() => mGame.Server.Chat.Count > said));
+            Assert.Equal("10001-1", mGame.Server.Chat.Last().op_data);
+            Assert.False(results.ButtonShare.gameObject.activeSelf);
+            Assert.Empty(EngineHost.Exceptions);
+        }
+
         // The stand-in's town is a complete formation: saving the formation in use sends it.
         [Fact]
         public void TheFormationButtonOpensTheFormationsUsesAndSavesTheOneInUseAndReturnsToTheMenu()
