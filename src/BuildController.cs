@@ -56,11 +56,12 @@ public class BuildController : GuiController
     }
 
     /// <summary>
-    /// The tab a building type is listed under; the palace is the town's one and is not built.
+    /// The tab a building type is listed under; the palace and the hero throne are the town's
+    /// own and are not built.
     /// </summary>
     public static EBuildType? TabOf(EBuildingType type)
     {
-        if (type == EBuildingType.Palace || type >= EBuildingType.SmallChest)
+        if (type == EBuildingType.Palace || type == EBuildingType.HeroThrone || type >= EBuildingType.SmallChest)
         {
             return null;
         }

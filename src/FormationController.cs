@@ -6,7 +6,8 @@ using UnityEngine;
 /// grid wait in its stock until they are placed again. It lists the formations (a tap chooses
 /// one) and the stock's buildings by kind (a tap places one); its buttons save the town's layout
 /// as the chosen formation, use the chosen formation, and copy it onto another (the next tap).
-/// Closing it returns to the main menu.
+/// Choosing a formation lays the town out as it; closing the panel lays the town out as the
+/// formation in use again and returns to the main menu.
 /// </summary>
 public class FormationController : GuiController
 {
@@ -75,6 +76,8 @@ public class FormationController : GuiController
     {
         mState = EFormationState.Edit;
         GameApp.GameGui.OpenedUI(gameObject);
+        // The formation in use is the town as it stands now, built and moved since the load.
+        GameApp.FormationSystem.InitUsingFormation(GameApp.GameWorld.PlayerTown);
         mChooseId = GameApp.FormationSystem.CurrentUseID;
         mIsCopying = false;
         InitFormations();
@@ -172,7 +175,41 @@ public class FormationController : GuiController
             return;
         }
         mChooseId = icon.FormationId;
+        LayOut(mChooseId);
         InitFormations();
+    }
+
+    /// <summary>
+    /// The town's buildings stand where the formation places them; those it leaves out are taken
+    /// off the grid into the stock.
+    /// </summary>
+    void LayOut(int id)
+    {
+        Dictionary<int, BuildingProfile> formation = GameApp.FormationSystem.GetFormation(id);
+        GameApp.GameGui.OnSaveFacilityNewLocation();
+        mStock.Clear();
+        Town town = GameApp.GameWorld.PlayerTown;
+        foreach (Facility facility in town.Facilities.Values)
+        {
+            facility.ClearRoomId();
+        }
+        foreach (Facility facility in town.Facilities.Values)
+        {
+            BuildingProfile profile;
+            if (formation != null && formation.TryGetValue(facility.FacilityId, out profile))
+            {
+                facility.SaveLocationInEdit(new FacilityLocation(profile.x, profile.y));
+                facility.GameObject.SetActive(true);
+            }
+            else
+            {
+                facility.ClearLocation();
+                facility.GameObject.SetActive(false);
+                mStock.Add(facility);
+            }
+        }
+        InitBuildings();
+        GlobalEvent.DispatchTownLayoutChanged();
     }
 
     // The town's buildings where they stand now become the chosen formation.
@@ -216,8 +253,10 @@ public class FormationController : GuiController
         }
     }
 
+    // The town stands again as the formation in use.
     void OnclickClose()
     {
+        LayOut(GameApp.FormationSystem.CurrentUseID);
         GameApp.GameGui.CloseUI(EUiPanel.Formation);
         GameApp.GameGui.OpenUI(EUiPanel.MainMenu);
     }

@@ -65,7 +65,7 @@ namespace Game.Tests
             Assert.True(build.IsOpen);
             Assert.Equal(EBuildType.Building, build.BuildType);
             Transform grid = build.Grids[(int)EBuildType.Building - 1].transform;
-            // Palace 2 allows the mines, stores, huts and barracks; the palace itself is not built.
+            // Palace 2 allows the mines, stores, huts and barracks; the palace and the hero throne are not built.
             Assert.Equal(new[] { "*002", "*003", "*004", "*005", "*006", "*007" }, Enumerable.Range(0, grid.childCount).Select(i => grid.GetChild(i).name).ToArray());
             Assert.Equal("GoldMine", grid.Find("*002/Item/SpriteFace").GetComponent<UISprite>().spriteName);
 

@@ -20,9 +20,9 @@ namespace Game.Tests
         private static NGController Guide { get { return GameApp.msInstance.GetNGController(); } }
 
         // A new player's town past the guide's lessons, loaded as the player starts the game.
-        private Town LoadTown()
+        private Town LoadTown(int palace = 4)
         {
-            Town town = mGame.StartToTownAtPalace(4);
+            Town town = mGame.StartToTownAtPalace(palace);
             EngineHost.Frames(2);
             return town;
         }
@@ -161,10 +161,11 @@ namespace Game.Tests
             Assert.Empty(EngineHost.Exceptions);
         }
 
+        // At palace 5 the second formation is open, and empty.
         [Fact]
-        public void InTheFormationEditorATappedBuildingShowsItsArrowsNotItsMenuAndKeepsItsPlace()
+        public void InTheFormationEditorATappedBuildingShowsItsArrowsAnEmptyFormationStocksTheTownAndClosingRestoresIt()
         {
-            Town town = LoadTown();
+            Town town = LoadTown(5);
             ((MainMenuController)Gui.GetUI(EUiPanel.MainMenu)).ButtonFormation.Click();
             Assert.True(Gui.IsEdit);
             Facility worker = Worker(town);
@@ -176,8 +177,35 @@ namespace Game.Tests
             Tap(ScreenOf(town.RowsNumber + 5, 0));
             Assert.Equal(rows, worker.LocationRows);
             Assert.Null(Gui.ChoisedFacility);
-            ((FormationController)Gui.GetUI(EUiPanel.Formation)).ButtonClose.Click();
+
+            // Every building leaves the grid into the stock, each kind and level with its icon.
+            FormationController formation = (FormationController)Gui.GetUI(EUiPanel.Formation);
+            Dictionary<int, (int, int)> inUse = town.Facilities.Values.ToDictionary(f => f.FacilityId, f => (f.LocationRows, f.LocationColumns));
+            GameObject empty = formation.FormationIcons[1].gameObject;
+            UIEventListener.Get(empty).onClick(empty);
+            Assert.Equal(town.Facilities.Count, formation.Stock.Count);
+            Assert.All(town.Facilities.Values, f => Assert.True(f.IsInClearedLocation() && !f.GameObject.activeSelf));
+            List<BuildingClass> kinds = GameApp.FormationSystem.BuildingClassList;
+            Assert.Equal(kinds.Count, formation.BuildingIcons.Count);
+            Assert.Contains(formation.BuildingIcons, i => i.SpriteIcon.spriteName == "HeroThrone");
+            FormationBuildingIcon huts = formation.BuildingIcons[kinds.FindIndex(k => k.type == EBuildingType.Worker)];
+            Assert.Equal("2", huts.LabelNumber.text);
+
+            // A hut placed from the stock is dragged to where it stood and let go.
+            UIEventListener.Get(huts.ButtonBuilding.gameObject).onClick(huts.ButtonBuilding.gameObject);
+            Facility hut = Gui.ChoisedFacility;
+            Assert.True(hut.GameObject.activeSelf);
+            TestGame.Drag(ScreenOf(Gui.ChoisedLocation.Rows, Gui.ChoisedLocation.Columns), ScreenOf(inUse[hut.FacilityId].Item1, inUse[hut.FacilityId].Item2));
+            Assert.True(Gui.IsCanMoveNow);
+            Tap(ScreenOf(town.RowsNumber + 5, 0));
+            Assert.Equal(inUse[hut.FacilityId], (hut.LocationRows, hut.LocationColumns));
+            Assert.Equal(town.Facilities.Count - 1, formation.Stock.Count);
+            Assert.Equal("1", formation.BuildingIcons.Single(i => i.SpriteIcon.spriteName == huts.SpriteIcon.spriteName).LabelNumber.text);
+
+            // Closed, the editor leaves the town as the formation in use.
+            formation.ButtonClose.Click();
             Assert.False(Gui.IsEdit);
+            Assert.All(town.Facilities.Values, f => Assert.True(f.GameObject.activeSelf && inUse[f.FacilityId] == (f.LocationRows, f.LocationColumns)));
             Assert.Empty(EngineHost.Exceptions);
         }
 
