@@ -420,7 +420,7 @@ public static partial class GameScene
         {
             return type;
         }
-        // The chat bar and the timing bars ride on the main menu, which opens them after taking the active place.
-        return value == EUiPanel.Chat || value == EUiPanel.Timing ? typeof(GuiController) : typeof(PlainPanelController);
+        // The timing bars ride on the main menu, which opens them after taking the active place.
+        return value == EUiPanel.Timing ? typeof(GuiController) : typeof(PlainPanelController);
     }
 }

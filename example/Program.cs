@@ -61,7 +61,5 @@ public static class Program
         string list = Path.Combine(Application.persistentDataPath, "ServerList.json");
         File.WriteAllText(list, "{\"servers\":[{\"serverId\":1,\"name\":\"Local\",\"serverIp\":\"127.0.0.1\",\"serverPort\":" + port + ",\"status\":3}]}");
         CommonSettings.ServerListUrl = new Uri(list).AbsoluteUri;
-        CommonSettings.IP = "127.0.0.1";
-        CommonSettings.Port = port;
     }
 }

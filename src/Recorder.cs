@@ -308,12 +308,6 @@ public class Recorder
         Record('a', string.Empty);
     }
 
-    /// <summary>b: the targets of a spring trap.</summary>
-    public void RecordSpringTargets(List<AttackTarget> targets)
-    {
-        Record('b', Ids(targets));
-    }
-
     /// <summary>c: a hero casts its skill: hero type (2 digits), its id (1 digit).</summary>
     public void Record_HeroSkill(EHeroType heroType, int instanceId)
     {
@@ -339,12 +333,6 @@ public class Recorder
         return builder.ToString();
     }
 
-    /// <summary>e: the world boss shelter is hit.</summary>
-    public void Record_MaskAnimation()
-    {
-        Record('e', string.Empty);
-    }
-
     /// <summary>f/g: the attacker's or defender's passive skills, each as hero type and skill id.</summary>
     public void Record_BuffAdd(bool isAttack, int flag, List<KeyValuePair<EHeroType, int>> skills)
     {
@@ -355,12 +343,6 @@ public class Recorder
             builder.Append(Coding.To64Coding((int)skill.Key, 2)).Append(Coding.To64Coding(skill.Value, 2));
         }
         Record(isAttack ? 'f' : 'g', builder.ToString());
-    }
-
-    /// <summary>h: a passive skill's effect on a unit, by name.</summary>
-    public void Record_BuffEffect(AttackTarget target, string effectName)
-    {
-        Record('h', Id(IdOf(target)) + SafeText(effectName));
     }
 
     /// <summary>i: a dragon attack: template, position, side, fire flag.</summary>

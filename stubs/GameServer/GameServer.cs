@@ -16,7 +16,8 @@ using SprotoType;
 /// id and a payload it remembers), a receipt (1901: pushes PayProductNotify on 1903, code 0 for
 /// the receipt of an issued, unused payload of that product, else 2), a gift code (326: 0 for a
 /// code added by AddCdkey, once, else 1), the requests that each area answers in the files beside
-/// this one (GameServer.Player.cs, .Battle.cs, .Town.cs, .Activities.cs, .Social.cs, .Keep.cs), and each other
+/// this one (GameServer.Player.cs, .Town.cs, .Battle.cs, .Training.cs, .Heroes.cs, .Events.cs,
+/// .Activities.cs, .Keep.cs, .Pay.cs, .Social.cs), and each other
 /// request that carries a session with an empty reply. Push sends a message to every connected client.
 /// </summary>
 public partial class GameServer : IDisposable
@@ -32,7 +33,6 @@ public partial class GameServer : IDisposable
 
     private readonly object mLock = new object();
     private readonly List<Client> mClients = new List<Client>();
-    private readonly Dictionary<int, Func<byte[], int, SprotoTypeBase>> mHandlers = new Dictionary<int, Func<byte[], int, SprotoTypeBase>>();
     private readonly List<int> mRequests = new List<int>();
     private readonly int mWantedPort;
     private TcpListener mListener;
@@ -180,18 +180,6 @@ public partial class GameServer : IDisposable
         foreach (Client client in clients)
         {
             client.Tcp.Close();
-        }
-    }
-
-    /// <summary>
-    /// Replaces the answer to requests under id: the handler gets the body bytes and the offset
-    /// where the body starts, and returns the reply body (null for an empty reply).
-    /// </summary>
-    public void SetHandler(int id, Func<byte[], int, SprotoTypeBase> handler)
-    {
-        lock (mLock)
-        {
-            mHandlers[id] = handler;
         }
     }
 
@@ -362,15 +350,13 @@ public partial class GameServer : IDisposable
         }
 
         int id = (int)header.type;
-        Func<byte[], int, SprotoTypeBase> custom;
         lock (mLock)
         {
             mRequests.Add(id);
-            mHandlers.TryGetValue(id, out custom);
         }
         Received(id, data, offset);
 
-        SprotoTypeBase reply = custom != null ? custom(data, offset) : Answer(id, data, offset);
+        SprotoTypeBase reply = Answer(id, data, offset);
         if (!header.HasSession)
         {
             return;
@@ -502,7 +488,6 @@ public partial class GameServer : IDisposable
             {
                 string cdkey = request.HasCdkey ? request.cdkey : string.Empty;
                 claim.code = mCdkeys.Remove(cdkey) ? 0 : 1;
-                Cdkeys.Add(cdkey);
             }
             return claim;
         }
@@ -539,11 +524,6 @@ public partial class GameServer : IDisposable
             mCdkeys.Add(cdkey);
         }
     }
-
-    /// <summary>
-    /// The gift codes received so far, in order.
-    /// </summary>
-    public readonly List<string> Cdkeys = new List<string>();
 
     private bool Accepts(string accountId, string token)
     {
