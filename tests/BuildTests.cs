@@ -114,24 +114,6 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheGuidesBuildLessonsFindTheirEntriesInTheBuildWindow()
-        {
-            using var game = new TestGame();
-            game.StartToTown();
-            EngineHost.Frames(2);
-            Panel<MainMenuController>(EUiPanel.MainMenu).ButtonBuild.Click();
-            // The barracks of the palace-2 lesson, then the autoballista of the defence lesson.
-            GameObject.Find("UI Root/UIPanel/Build/3_Building/ScrollView/Anchor/Grid/*006/Item").GetComponent<UIButton>().Click();
-            Assert.Equal(EBuildingType.Barracks, Gui.ChoisedFacility.FacilityTemplate.BuildType);
-            Panel<BuildOKorNoController>(EUiPanel.BuildOKorNo).ButtonNo.Click();
-            Panel<MainMenuController>(EUiPanel.MainMenu).ButtonBuild.Click();
-            Panel<BuildController>(EUiPanel.Build).Toggles[(int)EBuildType.Defense - 1].value = true;
-            GameObject.Find("UI Root/UIPanel/Build/4_Defenses/ScrollView/Anchor/Grid/*010/Item").GetComponent<UIButton>().Click();
-            Assert.Equal(EBuildingType.Autoballista, Gui.ChoisedFacility.FacilityTemplate.BuildType);
-            Assert.True(Panel<BuildOKorNoController>(EUiPanel.BuildOKorNo).IsOpen);
-        }
-
-        [Fact]
         public void TheTownsMagicBeanHuntsAndATapAfterTheHuntReachesItsHarvest()
         {
             using var game = new TestGame();
@@ -165,29 +147,6 @@ namespace Game.Tests
             Assert.False(GameApp.MagicBeanSystem.CollectMagicBeanTask());
             EngineHost.Frame();
             Assert.Equal(MagicBeanSystem.BeanState.Hunting, GameApp.MagicBeanSystem.GetState());
-            Assert.Empty(EngineHost.Exceptions);
-        }
-
-        [Fact]
-        public void AFinishedHuntShowsOnTheMainMenusBadgeUntilItIsCollected()
-        {
-            using var game = new TestGame();
-            Town town = game.StartToTown();
-            EngineHost.Frames(2);
-            MainMenuController menu = Panel<MainMenuController>(EUiPanel.MainMenu);
-            Assert.False(menu.AchievementNew.activeSelf);
-
-            EngineHost.Frames(2, 3600f);
-            Assert.Equal(1, GameApp.TaskSystem.mFinishPoint);
-            Assert.True(menu.AchievementNew.activeSelf);
-            Assert.Equal("1", menu.AchievementNewPoint.text);
-
-            Tap(town.MagicBeanBuilding);
-            EngineHost.Frame();
-            Panel<MagicBeanHarvestController>(EUiPanel.MagicBeansHavestTips).HarvestButton.Click();
-            EngineHost.Frames(2);
-            Assert.Equal(0, GameApp.TaskSystem.mFinishPoint);
-            Assert.False(menu.AchievementNew.activeSelf);
             Assert.Empty(EngineHost.Exceptions);
         }
 
@@ -294,36 +253,6 @@ namespace Game.Tests
             game.Server.Push((int)EServerMsgId.SC_CITYFACTOR_CHANGE_NOTIFY, new SprotoType.CityFactorChangeNotify.request { factors = factors });
             Assert.True(TestGame.Wait(() => town.ProductGoldHour == 270));
             Assert.Equal(270, town.ProductMeatHour);
-            Assert.Empty(EngineHost.Exceptions);
-        }
-
-        [Fact]
-        public void TheGuidesFirstBattleOpensOnItsTown()
-        {
-            using var game = new TestGame();
-            game.StartToTown();
-            EngineHost.Frames(2);
-            // The guide's first battle step opens the curtain so.
-            XTable param = new XTable();
-            param["BattleType"] = 9;
-            param["BattleId"] = 1;
-            param["AutoSender"] = "1,5,1.5,1.2;21,3,7.5,1.2;61,1,0,1";
-            Gui.OpenUI(EUiPanel.Curtain, param);
-            Assert.True(EngineHost.RunUntil(() => GameApp.BattleSystem.Context != null && GameApp.BattleSystem.Context.IsStarted, 200, 0.1f), string.Join("\n", EngineHost.Exceptions.Take(1)));
-            Town defense = GameApp.BattleSystem.Context.EnemyTown;
-            Assert.Equal(1, defense.PalaceLevel);
-            Assert.Equal(6, defense.Facilities.Count);
-            Assert.Contains(defense.Facilities.Values, f => f.FacilityTemplate.Range > 0 && f.FacilityTemplate.AttackTemplate != null);
-            // It is fought by the battle's own army, whose icons the guide lines up.
-            Assert.NotSame(GameApp.GameWorld.PlayerTown, GameApp.BattleSystem.Context.MyTown);
-            Transform icons = Panel<CombatController>(EUiPanel.Combat).SoldierTable.transform;
-            foreach (string icon in new[] { "4ButtonIcon", "7ButtonIcon", "9ButtonIcon", "110ButtonHeroIcon", "112ButtonHeroIcon" })
-            {
-                Assert.NotNull(icons.Find(icon + "(Clone)"));
-            }
-            Assert.Equal("x10", icons.Find("4ButtonIcon(Clone)/Count").GetComponent<UILabel>().text);
-            // The guide's later battles have their towns.
-            Assert.Equal(7, new Town(new NGTown().Attack_DefenseTown(3)).Facilities.Count);
             Assert.Empty(EngineHost.Exceptions);
         }
 

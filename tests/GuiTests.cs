@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Text.Json.Nodes;
 using SprotoType;
 using UnityEngine;
 using Xunit;
@@ -57,20 +58,21 @@ namespace Game.Tests
         [Fact]
         public void ServerErrorNoticeOpensItsWindow()
         {
-            GameScene.Load();
-            EngineHost.Frames(2);
+            mGame.StartToTown();
+            int oops = (int)EServerMsgId.LC_OOPS_NOTIFY;
 
-            Gui.OnSC_MessageError(new OopsNotify.request { otype = 1001 });
-            Assert.True(Gui.IsOpenUi(EUiPanel.WindowOneButton));
+            mGame.Server.Push(oops, new OopsNotify.request { otype = 1001 });
+            Assert.True(TestGame.Wait(() => Gui.IsOpenUi(EUiPanel.WindowOneButton)));
             Assert.Equal((int)WindowOneButtonController.Type.ChangeOccupation, Gui.GetUI(EUiPanel.WindowOneButton).Attribute.Int("Type"));
 
-            Gui.OnSC_MessageError(new OopsNotify.request { otype = 1002, code = "E7" });
-            Assert.True(Gui.GetUI(EUiPanel.ServersInfo).IsOpen);
+            mGame.Server.Push(oops, new OopsNotify.request { otype = 1002, code = "E7" });
+            Assert.True(TestGame.Wait(() => Gui.GetUI(EUiPanel.ServersInfo).IsOpen));
             Assert.Equal("E7", Gui.GetUI(EUiPanel.ServersInfo).Attribute["OopsCode"]);
 
-            Gui.OnSC_MessageError(new OopsNotify.request { otype = 3 });
-            Assert.Equal((int)WindowOneButtonController.Type.ErrorNeedStart, Gui.GetUI(EUiPanel.WindowOneButton).Attribute.Int("Type"));
+            mGame.Server.Push(oops, new OopsNotify.request { otype = 3 });
+            Assert.True(TestGame.Wait(() => Gui.GetUI(EUiPanel.WindowOneButton).Attribute.Int("Type") == (int)WindowOneButtonController.Type.ErrorNeedStart));
             Assert.False(Gui.mIsShowNetErrorView);
+            Assert.True(TestGame.Wait(() => mGame.Server.ClientCount == 0));
         }
 
         [Fact]
@@ -232,8 +234,11 @@ namespace Game.Tests
         [Fact]
         public void TappedAttackBuildingShowsItsRangeWhichFollowsItAndGoesWithTheChoice()
         {
-            Town town = LoadTown();
-            Facility cannon = town.AddBuilding(FacilityTemplate.GetTemplate(2201));
+            // The server's town has a cannon in a free room.
+            Town town = mGame.StartToTownAtPalace(4, false, d => d["town"]["layout"].AsArray().Add(JsonNode.Parse("{\"bid\":278,\"x\":1,\"y\":6,\"level\":1}")));
+            EngineHost.Frames(2);
+            Facility cannon = town.GetFacilityByID(278);
+            Assert.Equal(2201, cannon.FacilityTemplate.TemplateID);
             Tap(ScreenOf(cannon));
             Transform range = GameObject.Find("Facilityrange").transform, outer = range.Find("Facilityrange2"), inner = range.Find("Facilityrange3");
             Assert.Equal((Vector2)cannon.GameObject.transform.position + new Vector2(0f, 4f), (Vector2)range.position);

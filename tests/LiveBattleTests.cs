@@ -166,10 +166,11 @@ namespace Game.Tests
         [Fact]
         public void AHeroIsSentByATapAndCastsOnlyWhenCharged()
         {
+            // The server holds the player's Lava hero beside the first one.
             using var game = new TestGame();
-            Town town = game.StartToTown();
-            town.AddHero(MonsterTemplate.GetTemplate(1081));
-            NGController.mIsSendHero = false;
+            game.StartToTown();
+            game.Server.SetState("heroes", "[101,108]");
+            using GameServer again = game.Restart();
             EngineHost.Frames(2);
             Panel("MainMenu").GetComponent<MainMenuController>().ButtonTest.Click();
             EngineHost.Frame(0.1f);

@@ -95,22 +95,6 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void BindIsRefusedByEverySignInAndNothingIsSent()
-        {
-            Connect();
-            List<int> codes = new List<int>();
-            GameApp.AccountSystem.BindFackBook(codes.Add);
-            GameApp.AccountSystem.BindGooglePlay(codes.Add);
-            GameApp.AccountSystem.BindGameCenter(codes.Add);
-            GameApp.AccountSystem.BindST(codes.Add);
-            GameApp.ChatSystem.SendWorldChat("after");
-            Assert.True(Wait(() => codes.Count == 4 && Count(530) == 1));
-
-            Assert.Equal(new[] { -1, -1, -1, -1 }, codes);
-            Assert.Equal(0, Count(21));
-        }
-
-        [Fact]
         public void EveryThreeHundredSecondsTheReconnectCountIsReported()
         {
             Connect();

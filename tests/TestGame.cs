@@ -113,12 +113,14 @@ namespace Game.Tests
         }
 
         // A new player's town at a palace level past the guide's lessons (a fresh save at palace 3
-        // to 8 has no guide left): the server's data holds the town at that level.
-        public Town StartToTownAtPalace(int level, bool newPlayer = false)
+        // to 8 has no guide left): the server's data holds the town at that level, and what edit
+        // changes in it.
+        public Town StartToTownAtPalace(int level, bool newPlayer = false, Action<JsonNode> edit = null)
         {
             JsonNode data = JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "town.json")));
             data["town"]["castle_level"] = level;
             data["town"]["layout"].AsArray().First(b => (int)b["bid"] == 257)["level"] = level;
+            edit?.Invoke(data);
             string file = Path.Combine(Dir, "town.json");
             File.WriteAllText(file, data.ToJsonString());
             Server.Dispose();

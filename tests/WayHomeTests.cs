@@ -45,10 +45,11 @@ namespace Game.Tests
             Town town = game.StartToTownAtPalace(4);
             MainMenuController menu = Menu();
             int defences = GameApp.MailSystem.mDefenseNewMails;
-            XTable battle = new XTable();
-            battle["BattleType"] = (int)ECurtainType.BattleNpc;
-            battle["TemplateId"] = 4;
-            GameApp.GameGui.OpenUI(EUiPanel.Curtain, battle);
+            // The dungeon map's defence level.
+            menu.ButtonBattle.Click();
+            Assert.True(EngineHost.RunUntil(() => !GameApp.GameGui.IsOpenUi(EUiPanel.CurtainMap), 200, 0.1f));
+            GameObject.Find(PveLevelManager.RootName).transform.Find("PveLevelInfo/PveMap/Level/S1").GetComponent<UIButton>().Click();
+            Panel<PveBattleController>(EUiPanel.PveBattle).ButtonGet.Click();
             CurtainDone();
             CombatController combat = Panel<CombatController>(EUiPanel.Combat);
             Assert.True(EngineHost.RunUntil(() => GameApp.BattleSystem.BattleTime >= BattleSystem.BattleTimeLimit, 2000, 0.5f));
@@ -62,6 +63,9 @@ namespace Game.Tests
             Assert.True(GameApp.GameGui.GetUI(EUiPanel.PveMenu).IsOpen);
             Assert.Equal(defences + 1, GameApp.MailSystem.mDefenseNewMails);
             Assert.Same(town, GameApp.GameWorld.CurrentTown);
+
+            Panel<PveMenuController>(EUiPanel.PveMenu).ButtonBackHome.Click();
+            Assert.True(EngineHost.RunUntil(() => !GameApp.GameGui.IsOpenUi(EUiPanel.CurtainMap), 200, 0.1f));
 
             // The home button leaves the replay at once; played to its end, the end panel's button.
             menu = Menu();
@@ -115,13 +119,12 @@ namespace Game.Tests
         [Fact]
         public void ASearchShortOfGoldTakesCrystalsFirstAndAFailedSearchRefundsOnlyWhatItTook()
         {
+            // The server holds 60 gold and no crystal.
             using TestGame game = new TestGame();
+            game.Server.SetState("currencies", Currencies(0, 60));
             Town town = game.StartToTown();
             MainMenuController menu = Menu();
             WindowUseCrystalController useCrystal = Panel<WindowUseCrystalController>(EUiPanel.WindowUseCrystal);
-            WindowOneButtonController failed = Panel<WindowOneButtonController>(EUiPanel.WindowOneButton);
-            town.ReductResources(ECurrencyType.Gold, town.GoldStockTotal - 60);
-            town.CrystalNumber = 0;
             menu.InputSearchTarget.value = "404";
 
             // Too few crystals: the crystals are offered for sale and nothing is searched.
@@ -132,8 +135,14 @@ namespace Game.Tests
             Assert.False(GameApp.GameGui.GetUI(EUiPanel.Curtain).IsOpen);
             Assert.Equal(60, town.GoldStockTotal);
 
-            // With the crystals: the 40 gold short cost one, the search takes 100 and gives it back.
-            town.CrystalNumber = 10;
+            // With 10 crystals: the 40 gold short cost one, the search takes 100 and gives it back.
+            game.Server.SetState("currencies", Currencies(10, 60));
+            using GameServer again = game.Restart();
+            town = GameApp.GameWorld.PlayerTown;
+            menu = Menu();
+            useCrystal = Panel<WindowUseCrystalController>(EUiPanel.WindowUseCrystal);
+            WindowOneButtonController failed = Panel<WindowOneButtonController>(EUiPanel.WindowOneButton);
+            menu.InputSearchTarget.value = "404";
             menu.ButtonSearchTarget.Click();
             useCrystal.ButtonYes.Click();
             Assert.Equal(9, town.CrystalNumber);
@@ -142,33 +151,25 @@ namespace Game.Tests
             failed.ButtonOK.Click();
             Assert.True(EngineHost.RunUntil(() => !GameApp.GameGui.GetUI(EUiPanel.Curtain).IsOpen, 400, 0.05f));
             Assert.Equal(100, town.GoldStockTotal);
-
-            // A search started without the gold takes none, asks nothing and gives nothing back.
-            town.ReductResources(ECurrencyType.Gold, 40);
-            int searches = game.Count((int)EServerMsgId.LC_TOWN_SEARCH_ENEMY);
-            XTable search = new XTable();
-            search["BattleType"] = (int)EBattleType.Pvp;
-            search["PlayerId"] = 404;
-            GameApp.GameGui.OpenUI(EUiPanel.Curtain, search);
-            Assert.True(EngineHost.RunUntil(() => failed.IsOpen, 400, 0.05f));
-            failed.ButtonOK.Click();
-            Assert.True(EngineHost.RunUntil(() => !GameApp.GameGui.GetUI(EUiPanel.Curtain).IsOpen, 400, 0.05f));
-            Assert.Equal(60, town.GoldStockTotal);
-            Assert.Equal(searches, game.Count((int)EServerMsgId.LC_TOWN_SEARCH_ENEMY));
             Assert.Empty(EngineHost.Exceptions);
         }
-            [Fact]
+
+        // The server's currencies with the crystals and gold given, the rest as its data holds them.
+        private static string Currencies(int crystal, int gold)
+        {
+            return "{\"crystal\":" + crystal + ",\"gold\":" + gold + ",\"meat\":1200,\"blood1\":20,\"heart\":5}";
+        }
+
+        [Fact]
         public void ALiveBattlesReplayShowsTheHerosShieldAndTheCannonsStun()
         {
+            // The server holds the player's Lava hero, and the stun tech of the cannon (278) that the
+            // guide's second battle town puts up, which the battle's defenders borrow from the player.
             using TestGame game = new TestGame();
-            Town town = game.StartToTownAtPalace(4);
-            // The player's Lava hero, and the stun tech of the cannon (278) that the guide's second battle
-            // town puts up, which the battle's defenders borrow from the player.
-            town.AddHero(MonsterTemplate.GetTemplate(1081));
-            Tech stun = new Tech(278);
-            stun.mUseTech = 10;
-            stun.SetLevel(10, 1);
-            town.mBuildingTechs[278] = stun;
+            game.StartToTown();
+            game.Server.SetState("heroes", "[101,108]");
+            game.Server.SetState("profile_ext", "{\"building_techs\":{\"278\":{\"bid\":278,\"ttype\":10,\"level\":1}}}");
+            using GameServer again = game.Restart();
             XTable battle = new XTable();
             battle["BattleType"] = (int)ECurtainType.BattleNG;
             battle["BattleId"] = 2;

@@ -1,7 +1,7 @@
 // Stand-in for the game server's keeping of the player's daily and town extras: the day's quests and
 // the promotional package (in the activity load), the month cards, the level package, the city
-// factors, the purchase history and the formations (in the town message), from the "player" part of
-// town.json and then from what the client reports, kept with the player's state.
+// factors, the purchase history, the formations and the town's techs (in the town message), from
+// the "player" part of town.json and then from what the client reports, kept with the player's state.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -204,6 +204,7 @@ public partial class GameServer
             result.factors = FromJson<town.Factors>(Kept("factors"));
             result.purchase_payed = FromJson<Dictionary<long, town.Item>>(Kept("purchase_payed"));
             result.layout_ext = FromJson<town.LayoutExt>(Kept("layout_ext"));
+            result.profile_ext = FromJson<town.TownProfileExt>(Kept("profile_ext"));
         }
     }
 
