@@ -106,9 +106,8 @@ namespace Game.Tests
         public void WithNoHeartALevelIsRefusedAndTheHeartsShopOpens()
         {
             using var game = new TestGame();
-            Town town = game.StartToTownAtPalace(3);
+            game.StartToTownAtPalace(3, false, d => d["player"]["currencies"]["heart"] = 0);
             OpenDungeon();
-            town.HeartNumber = 0;
             Level(4).Click();
             PveBattleController window = Panel<PveBattleController>(EUiPanel.PveBattle);
             window.ButtonGet.Click();

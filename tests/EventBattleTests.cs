@@ -95,7 +95,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void JimFromTheEventPanelTakesItsGoldOnceStartedAndIsRefusedShortOfIt()
+        public void JimFromTheEventPanelTakesItsGoldOnceStarted()
         {
             using var game = new TestGame();
             Town town = game.StartToTownAtPalace(3);
@@ -103,19 +103,30 @@ namespace Game.Tests
             Assert.Equal("1/2", panel.LabelLevel.text);
             Assert.Equal("1,500", panel.LabelCost.text);
             int gold = town.GoldStockTotal;
-            town.ReductResources(ECurrencyType.Gold, gold - 499);
-            Assert.True(panel.ButtonStart.Click());
-            EngineHost.Frames(5);
-            Assert.Equal(499, town.GoldStockTotal);
-            Assert.False(Panel(EUiPanel.Curtain).activeSelf);
-            Assert.Equal(0, game.Count((int)EServerMsgId.JC_STARTJIMBATTLETABLE));
-
-            town.AddResources(ECurrencyType.Gold, gold - 499, false);
             Fight(panel, 3);
             Assert.True(TestGame.Wait(() => game.Count((int)EServerMsgId.JC_ENDJIMBATTLETABLE) == 1));
             Assert.Equal(gold - 500 + 1000, town.GoldStockTotal);
             Assert.Equal(2, GameApp.ActivitiesSystem.ChallengeJim.mCurrentLevel);
             Assert.True(TestGame.Wait(() => Kept(game).Contains("\"jim\":{\"level\":2,\"star\":0}")));
+            Assert.Empty(EngineHost.Exceptions);
+        }
+
+        // Jim's 500 gold or the world boss's 10 crystals short: the start sends nothing and takes
+        // nothing; short of crystals, their shop opens.
+        [Theory]
+        [InlineData("gold", 499, "ChallengeJim", EUiPanel.ActivityCastleIntrude2, (int)EServerMsgId.JC_STARTJIMBATTLETABLE)]
+        [InlineData("crystal", 9, "WorldBoss", EUiPanel.ActivityWorldBoss, (int)EServerMsgId.LC_TOWN_STARTBOSS)]
+        public void AnEventStartShortOfItsCostIsRefused(string currency, int held, string entry, EUiPanel shown, int start)
+        {
+            using var game = new TestGame();
+            Town town = game.StartToTownAtPalace(3, false, d => d["player"]["currencies"][currency] = held);
+            ActivityPanelController panel = FromEventPanel(entry, shown);
+            Assert.True(panel.ButtonStart.Click());
+            EngineHost.Frames(5);
+            Assert.Equal(held, currency == "gold" ? town.GoldStockTotal : town.CrystalNumber);
+            Assert.Equal(currency == "crystal", Panel(EUiPanel.WindowGetCrystal).activeSelf);
+            Assert.False(Panel(EUiPanel.Curtain).activeSelf);
+            Assert.Equal(0, game.Count(start));
             Assert.Empty(EngineHost.Exceptions);
         }
 
@@ -156,7 +167,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void WorldBossShowsItsHpFightsItsTownAndKeepsTheScoreAndIsRefusedShortOfCrystals()
+        public void WorldBossShowsItsHpFightsItsTownAndKeepsTheScore()
         {
             using var game = new TestGame();
             Town town = game.StartToTownAtPalace(3);
@@ -164,14 +175,6 @@ namespace Game.Tests
             Assert.True(TestGame.Wait(() => panel.LabelHp.text == "80%"));
             Assert.Equal("0", panel.LabelScore.text);
             int crystal = town.CrystalNumber;
-            town.CrystalNumber = 9;
-            Assert.True(panel.ButtonStart.Click());
-            Assert.True(Panel(EUiPanel.WindowGetCrystal).activeSelf);
-            Assert.Equal(9, town.CrystalNumber);
-            Assert.Equal(0, game.Count((int)EServerMsgId.LC_TOWN_STARTBOSS));
-            GameApp.GameGui.CloseUI(EUiPanel.WindowGetCrystal);
-
-            town.CrystalNumber = crystal;
             Fight(panel, 3);
             Assert.True(TestGame.Wait(() => game.Count((int)EServerMsgId.LC_TOWN_ENDBOSS) == 1));
             Assert.Equal(crystal - 10, town.CrystalNumber);

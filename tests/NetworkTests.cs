@@ -137,24 +137,25 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void ReceivedChatDropsMutedSendersAndMovesTheCatchUpPointOnlyForward()
+        public void ChatFromAMutedSenderIsDroppedAndTheCatchUpPointMovesOnlyForward()
         {
-            Connect();
-            List<string> shown = new List<string>();
-            GameApp.ChatSystem.ActionReceiveChat = (msgs, isNew) => shown.AddRange(msgs.Select(m => m.SenderName));
-            GameApp.ChatSystem.SetMute("Troll");
+            mGame.StartToTownAtPalace(4);
+            ChatController chat = (ChatController)GameApp.GameGui.GetUI(EUiPanel.Chat);
+            Assert.True(Wait(() => chat.Icons.Count == 2));
+            Assert.Equal("Spammer", chat.Icons[1].LabelName.text);
+            chat.Icons[1].ButtonMute.Click();
+            long last = GameApp.ChatSystem.LastReceiveTime;
 
-            mServer.Push((int)EServerMsgId.LC_CHAT_MESSAGE, new MsgNotify.request { msgs = new List<guild.MsgData> { Msg("Ann", 200), Msg("Troll", 300) } });
-            Assert.True(Wait(() => shown.Count == 1));
-            Assert.Equal("Ann", shown[0]);
-            Assert.Equal(200, GameApp.ChatSystem.LastReceiveTime);
-            Assert.Equal(200, LocalSaved.Instance.LastReceiveTime);
+            mGame.Server.Push((int)EServerMsgId.LC_CHAT_MESSAGE, new MsgNotify.request { msgs = new List<guild.MsgData> { Msg("Ann", last + 100), Msg("Spammer", last + 200) } });
+            Assert.True(Wait(() => chat.Icons.Count == 2 && chat.Icons[1].LabelName.text == "Ann"));
+            Assert.Equal(last + 100, GameApp.ChatSystem.LastReceiveTime);
+            Assert.Equal(last + 100, LocalSaved.Instance.LastReceiveTime);
 
-            mServer.Push((int)EServerMsgId.LC_CHAT_MESSAGE, new MsgNotify.request { msgs = new List<guild.MsgData> { Msg("Troll", 400) } });
-            mServer.Push((int)EServerMsgId.LC_CHAT_MESSAGE, new MsgNotify.request { msgs = new List<guild.MsgData> { Msg("Cid", 150) } });
-            Assert.True(Wait(() => shown.Count == 2));
-            Assert.Equal("Cid", shown[1]);
-            Assert.Equal(200, GameApp.ChatSystem.LastReceiveTime);
+            mGame.Server.Push((int)EServerMsgId.LC_CHAT_MESSAGE, new MsgNotify.request { msgs = new List<guild.MsgData> { Msg("Spammer", last + 400) } });
+            mGame.Server.Push((int)EServerMsgId.LC_CHAT_MESSAGE, new MsgNotify.request { msgs = new List<guild.MsgData> { Msg("Cid", last + 50) } });
+            Assert.True(Wait(() => chat.Icons.Count == 3));
+            Assert.Equal("Cid", chat.Icons[2].LabelName.text);
+            Assert.Equal(last + 100, GameApp.ChatSystem.LastReceiveTime);
         }
 
         [Fact]

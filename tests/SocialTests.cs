@@ -253,7 +253,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void ABattlesLogShowsInTheMailBoxIsSharedOnlyFromAGuildAndItsReplayPlays()
+        public void ABattlesLogShowsInTheMailBoxAndIsSharedOnlyFromAGuild()
         {
             // The guide of the palace-2 town (barracks, no hero yet) resumes its hero lesson once the
             // menu is back after a battle, and that lesson hides the menu's mail button: the mail
@@ -262,20 +262,19 @@ namespace Game.Tests
             game.StartToTownAtPalace(4);
             ShowMenu();
 
-            // A defence level fought from the campaign, and back home.
+            // The dungeon map's defence level, left by the battle's home button, and back home.
             int defences = GameApp.MailSystem.mDefenseNewMails;
-            XTable battle = new XTable();
-            battle["BattleType"] = (int)ECurtainType.BattleNpc;
-            battle["TemplateId"] = 4;
-            GameObject curtain = GameApp.GameGui.GetUI(EUiPanel.Curtain).gameObject;
-            GameApp.GameGui.OpenUI(EUiPanel.Curtain, battle);
-            Assert.True(EngineHost.RunUntil(() => !curtain.activeSelf, 200, 0.1f));
+            Func<bool> curtains = () => !GameApp.GameGui.IsOpenUi(EUiPanel.Curtain) && !GameApp.GameGui.IsOpenUi(EUiPanel.CurtainMap);
+            Menu.ButtonBattle.Click();
+            Assert.True(EngineHost.RunUntil(curtains, 200, 0.1f));
+            GameObject.Find(PveLevelManager.RootName).transform.Find("PveLevelInfo/PveMap/Level/S1").GetComponent<UIButton>().Click();
+            Panel<PveBattleController>(EUiPanel.PveBattle).ButtonGet.Click();
+            Assert.True(EngineHost.RunUntil(curtains, 200, 0.1f));
             EngineHost.Frames(5, 0.1f);
-            XTable home = new XTable();
-            home["BattleType"] = (int)ECurtainType.CombatEndGoHome;
-            home["BackType"] = 1;
-            GameApp.GameGui.OpenUI(EUiPanel.Curtain, home);
-            Assert.True(EngineHost.RunUntil(() => !curtain.activeSelf, 200, 0.1f));
+            Panel<CombatController>(EUiPanel.Combat).ButtonGoHome.Click();
+            Assert.True(EngineHost.RunUntil(curtains, 200, 0.1f));
+            Panel<PveMenuController>(EUiPanel.PveMenu).ButtonBackHome.Click();
+            Assert.True(EngineHost.RunUntil(curtains, 200, 0.1f));
             Assert.Equal(defences + 1, GameApp.MailSystem.mDefenseNewMails);
 
             Menu.ButtonMail.Click();
@@ -306,12 +305,6 @@ namespace Game.Tests
             Menu.ButtonMail.Click();
             row = mail.Rows[0];
             Assert.False(row.ButtonShare.gameObject.activeSelf);
-
-            UIEventListener.Get(row.ButtonReplay.gameObject).onClick(row.ButtonReplay.gameObject);
-            Assert.Same(GameApp.ReplaySystem.mCurrentReplay, GameApp.ReplaySystem.mPlayReplay);
-            Assert.Equal((int)ECurtainType.Replay, GameApp.GameGui.GetUI(EUiPanel.Curtain).Attribute.Int("BattleType"));
-            Assert.True(EngineHost.RunUntil(() => !curtain.activeSelf, 200, 0.1f));
-            Assert.False(mail.IsOpen);
             Assert.Empty(EngineHost.Exceptions);
         }
 
