@@ -15,14 +15,6 @@ namespace Game.Tests
             mGame.Dispose();
         }
 
-        // The player's town, loaded as a player starts the game.
-        private Town LogIn()
-        {
-            Town town = mGame.StartToTown();
-            EngineHost.Frames(3);
-            return town;
-        }
-
         // Opens a curtain of a type over the game and runs frames until it has closed again.
         private static void Curtain(ECurtainType type, int backType = 0, int templateId = 0)
         {
