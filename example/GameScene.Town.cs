@@ -40,6 +40,7 @@ public static partial class GameScene
         function.ButtonUpgrade = Button(function.gameObject, "Table/_05Upgrade");
         function.ButtonHero = Button(function.gameObject, "Table/_51Hero");
         function.ButtonStationHero = Button(function.gameObject, "Table/_52StationHero");
+        function.ButtonResearch = Button(function.gameObject, "Table/_21Research");
         foreach (string name in new[] { "_01Info", "_54ChangHero", "_91BoostCount" })
         {
             Button(function.gameObject, "Table/" + name);

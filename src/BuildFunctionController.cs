@@ -1,7 +1,8 @@
 /// <summary>
 /// The menu of the chosen building: its name and level, and its upgrade, offered in the
 /// building's window; for the magic bean, its harvest; for the player's hero throne, its heroes
-/// to field one, and the hero fielded on it; for the player's barracks, its Train view.
+/// to field one, and the hero fielded on it; for the player's barracks, its Train view; for the
+/// player's laboratory, its research.
 /// </summary>
 public class BuildFunctionController : GuiController
 {
@@ -11,6 +12,7 @@ public class BuildFunctionController : GuiController
     public UIButton ButtonHero;
     public UIButton ButtonStationHero;
     public UIButton ButtonTrain;
+    public UIButton ButtonResearch;
 
     public override void BeforeShow()
     {
@@ -23,12 +25,15 @@ public class BuildFunctionController : GuiController
         ButtonStationHero.onClick.Add(new EventDelegate(OnClickStationHero));
         ButtonTrain.onClick.Clear();
         ButtonTrain.onClick.Add(new EventDelegate(OnClickTrain));
+        ButtonResearch.onClick.Clear();
+        ButtonResearch.onClick.Add(new EventDelegate(OnClickResearch));
         Facility facility = GameApp.GameGui.ChoisedFacility;
         HeroThrone throne = facility as HeroThrone;
         bool isOwnThrone = throne != null && throne.mTown == GameApp.GameWorld.PlayerTown;
         ButtonStationHero.gameObject.SetActive(isOwnThrone);
         ButtonHero.gameObject.SetActive(isOwnThrone && throne.mStationHero != null);
         ButtonTrain.gameObject.SetActive(facility is Barracks && facility.mTown == GameApp.GameWorld.PlayerTown);
+        ButtonResearch.gameObject.SetActive(facility is Laboratory && facility.mTown == GameApp.GameWorld.PlayerTown);
         if (facility != null)
         {
             LabelName.text = Localization.Get(facility.FacilityTemplate.Names[1]);
@@ -76,5 +81,11 @@ public class BuildFunctionController : GuiController
     private void OnClickTrain()
     {
         GameApp.GameWorld.OpenBattlePrepare(EBattlePrepareType.Train, 0);
+    }
+
+    // The laboratory's techs, in the research panel (the guide's laboratory lesson taps it).
+    private void OnClickResearch()
+    {
+        GameApp.GameGui.OpenUI(EUiPanel.Research);
     }
 }

@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Text.Json.Nodes;
 using UnityEngine;
 using Xunit;
 
@@ -7,7 +8,7 @@ namespace Game.Tests
     /// <summary>
     /// Building in the loaded town as a player does it: the build window, placing with OK or No,
     /// upgrading a tapped building with a worker hut, collecting the mines, the magic bean's hunt and
-    /// harvest, and the data the town's buildings and the guide's first battle need.
+    /// harvest, the laboratory's research, and the data the town's buildings need.
     /// </summary>
     public class BuildTests
     {
@@ -294,6 +295,35 @@ namespace Game.Tests
             function.ButtonHero.Click();
             Assert.True(Gui.IsOpenUi(EUiPanel.Hero));
             Assert.Same(throne.mStationHero, Gui.GetUI(EUiPanel.Hero).ParamS);
+            Assert.Empty(EngineHost.Exceptions);
+        }
+
+        [Fact]
+        public void TheLaboratorysMenuOpensTheResearchOfTheTroopsTechsWithTheOneInUseChosen()
+        {
+            // The server's town has a laboratory in a free room; its menu's research button.
+            using var game = new TestGame();
+            Town town = game.StartToTownAtPalace(4, false, d => d["town"]["layout"].AsArray().Add(JsonNode.Parse("{\"bid\":265,\"x\":1,\"y\":6,\"level\":1}")));
+            EngineHost.Frames(2);
+            Tap(town.GetFacilityByID(265));
+            Panel<BuildFunctionController>(EUiPanel.BuildFunction).ButtonResearch.Click();
+            ResearchController research = Panel<ResearchController>(EUiPanel.Research);
+            Assert.True(research.IsOpen);
+            Assert.Equal(new[] { "MonsterIconModel(Clone)Goblin", "MonsterIconModel(Clone)Ghost" }, research.MonsterIcons.Select(i => i.name));
+            UIEventListener.Get(research.MonsterIcons[0].gameObject).onClick(research.MonsterIcons[0].gameObject);
+            Assert.False(research.Window1.activeSelf);
+
+            WeaponController weapon = research.Window2;
+            Assert.Equal(new[] { 1, 2 }, weapon.Icons.Select(i => i.mTechType));
+            Assert.Equal(new[] { true, false }, weapon.Icons.Select(i => i.ObjChosed.activeSelf));
+            Assert.False(weapon.Icons[0].LabelLevel.gameObject.activeSelf);
+
+            // The fire tech is not researched: it cannot be chosen.
+            UIEventListener.Get(weapon.Icons[1].gameObject).onClick(weapon.Icons[1].gameObject);
+            EngineHost.Frame();
+            weapon.ButtonUse.Click();
+            Assert.Equal(new[] { true, false }, weapon.Icons.Select(i => i.ObjChosed.activeSelf));
+            Assert.Equal("Tech_Goblin_Fire_Info", weapon.LocalizeTechInfo.key);
             Assert.Empty(EngineHost.Exceptions);
         }
     }

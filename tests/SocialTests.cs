@@ -399,29 +399,6 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheResearchPanelShowsATroopsTechsWithTheOneInUseChosen()
-        {
-            // The laboratory's tap opens the research panel.
-            GameApp.GameGui.OpenUI(EUiPanel.Research);
-            ResearchController research = Panel<ResearchController>(EUiPanel.Research);
-            Assert.Equal(new[] { "MonsterIconModel(Clone)Goblin", "MonsterIconModel(Clone)Ghost" }, research.MonsterIcons.Select(i => i.name));
-            UIEventListener.Get(research.MonsterIcons[0].gameObject).onClick(research.MonsterIcons[0].gameObject);
-            Assert.False(research.Window1.activeSelf);
-
-            WeaponController weapon = research.Window2;
-            Assert.Equal(new[] { 1, 2 }, weapon.Icons.Select(i => i.mTechType));
-            Assert.Equal(new[] { true, false }, weapon.Icons.Select(i => i.ObjChosed.activeSelf));
-            Assert.False(weapon.Icons[0].LabelLevel.gameObject.activeSelf);
-
-            // The fire tech is not researched: it cannot be chosen.
-            UIEventListener.Get(weapon.Icons[1].gameObject).onClick(weapon.Icons[1].gameObject);
-            EngineHost.Frame();
-            weapon.ButtonUse.Click();
-            Assert.Equal(new[] { true, false }, weapon.Icons.Select(i => i.ObjChosed.activeSelf));
-            Assert.Equal("Tech_Goblin_Fire_Info", weapon.LocalizeTechInfo.key);
-            Assert.Empty(EngineHost.Exceptions);
-        }
-        [Fact]
         public void BattleEndPushOpensTheRewardWindowAndItsClaimReachesTheServer()
         {
             mGame.Server.Push((int)EServerMsgId.GC_LORDWAR_NOTIFY, new LordWarNotify.request { state = 2, battle_id = 9, rank = 3,
