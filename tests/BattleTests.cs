@@ -83,10 +83,9 @@ namespace Game.Tests
         [Fact]
         public void EndingAReplayDuringADomainBattleOpensTheMapCurtain()
         {
+            // The server's guild war is on and tells of it.
+            WarOn(mGame.Server);
             Town town = mGame.StartToTown();
-            // The server tells of the guilds' battle begun.
-            mGame.Server.Push((int)EServerMsgId.GC_LORDWAR_NOTIFY, new SprotoType.LordWarNotify.request { state = 1, battle_id = 4,
-                guilds = Enumerable.Range(0, 4).Select(i => new SprotoType.union.WarGuild { guild_id = 61 + i, name = "G" + i, orientation = i, banner = new List<long> { 1, 2, 3, 3 } }).ToList() });
             Assert.True(TestGame.Wait(() => GameApp.GuildSystem.UnionActivityControl.CurrentActivityBattleStatus == EDomainBattleState.Combating));
             GameApp.ReplaySystem.mCurrentReplay = new Replay { ReplayInfo = ReplayText(town) };
             Curtain(ECurtainType.Replay);
@@ -99,14 +98,13 @@ namespace Game.Tests
             Assert.True(TestGame.Wait(() => GameApp.GuildSystem.UnionActivityControl.Map.activeSelf));
             Assert.False(Shown(EUiPanel.MainMenu));
             Assert.Empty(EngineHost.Exceptions);
-            WarEnds(mGame);
         }
 
-        // The server tells of the guilds' battle ended (the war's state outlives the game).
-        public static void WarEnds(TestGame game)
+        // The server's guild war under way, as the server keeps it.
+        public static void WarOn(GameServer server)
         {
-            game.Server.Push((int)EServerMsgId.GC_LORDWAR_NOTIFY, new SprotoType.LordWarNotify.request { state = 2, battle_id = 4 });
-            Assert.True(TestGame.Wait(() => GameApp.GuildSystem.UnionActivityControl.CurrentActivityBattleStatus == EDomainBattleState.End));
+            long now = System.DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+            server.SetState("guild_war", "{\"battle_id\":4,\"start\":" + now + ",\"end\":" + (now + 3600) + "}");
         }
     }
 }

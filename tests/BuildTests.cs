@@ -112,6 +112,11 @@ namespace Game.Tests
             Assert.Equal(count + 1, town.Facilities.Count);
             Assert.Equal(2, town.WorkerMaxNumber);
             Assert.Empty(EngineHost.Exceptions);
+
+            // The server keeps it: it stands there after a restart.
+            using GameServer again = game.Restart();
+            Facility built = GameApp.GameWorld.PlayerTown.GetFacilityByID(cannon.FacilityId);
+            Assert.Equal(new[] { free.Rows, free.Columns }, new[] { built.LocationRows, built.LocationColumns });
         }
 
         [Fact]
@@ -172,9 +177,17 @@ namespace Game.Tests
             Assert.Equal(0, town.ProductGoldHour);
             Assert.Single(game.Server.BuildTown().worker_dorms.Values, d => d.working_bid == mine.FacilityId);
 
-            // A second building upgrades with the other hut; a third finds none free.
+            // A second building upgrades with the other hut; a third finds none free, also after a
+            // restart, when the server sends the upgrades under way with their huts at work.
             Tap(town.Barracks[0]);
             Upgrade(function);
+            Assert.Equal(0, town.WorkerNumber);
+            Assert.True(TestGame.Wait(() => game.Count((int)EServerMsgId.LC_TOWN_UPGRADE) == 2));
+            using GameServer again = game.Restart();
+            town = GameApp.GameWorld.PlayerTown;
+            mine = GoldMine(town);
+            function = Panel<BuildFunctionController>(EUiPanel.BuildFunction);
+            Assert.Equal(new[] { EBuildingState.Upgrade, EBuildingState.Upgrade }, new[] { mine.BuildingState, town.Barracks[0].BuildingState });
             Assert.Equal(0, town.WorkerNumber);
             Tap(town.Palace);
             Upgrade(function);

@@ -91,6 +91,13 @@ namespace Game.Tests
             Assert.Equal(2, GameApp.ActivitiesSystem.CastleIntrude.mCurrentLevel);
             Assert.Equal(crystal + 10 + 5, town.CrystalNumber);
             Assert.True(TestGame.Wait(() => Kept(game).Contains("\"castle_intrude\":{\"level\":2,\"star\":0}")));
+
+            // The last level's stars are kept too, and shown after a restart.
+            Fight(FromDungeonMenu(), 5);
+            Assert.True(TestGame.Wait(() => Kept(game).Contains("\"castle_intrude\":{\"level\":2,\"star\":3}")));
+            using GameServer again = game.Restart();
+            panel = FromDungeonMenu();
+            Assert.Equal(new[] { "2/2", "3" }, new[] { panel.LabelLevel.text, panel.LabelStar.text });
             Assert.Empty(EngineHost.Exceptions);
         }
 
@@ -180,6 +187,15 @@ namespace Game.Tests
             Assert.Equal(crystal - 10, town.CrystalNumber);
             Assert.Equal(400, GameApp.ActivitiesSystem.ChallengeWorldBoss.Score);
             Assert.True(TestGame.Wait(() => Kept(game).Contains("\"boss_scores\":[400]")));
+
+            // The server took the fight's crystals: they stay spent after a restart, and so do a
+            // second fight's.
+            using GameServer again = game.Restart();
+            Assert.Equal(crystal - 10, GameApp.GameWorld.PlayerTown.CrystalNumber);
+            panel = (ActivityWorldBossController)FromEventPanel("WorldBoss", EUiPanel.ActivityWorldBoss);
+            Assert.True(TestGame.Wait(() => panel.ButtonStart.gameObject.activeSelf));
+            Fight(panel, 3);
+            Assert.True(TestGame.Wait(() => again.Currency("crystal") == crystal - 20));
             Assert.Empty(EngineHost.Exceptions);
         }
         [Fact]

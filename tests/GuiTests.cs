@@ -161,6 +161,11 @@ namespace Game.Tests
             Assert.Null(Gui.ChoisedFacility);
             Assert.False(Gui.GetUI(EUiPanel.Arrows).IsOpen);
             Assert.Empty(EngineHost.Exceptions);
+
+            // The server keeps the move: the hut stands there after a restart.
+            using GameServer again = mGame.Restart();
+            Facility kept = GameApp.GameWorld.PlayerTown.GetFacilityByID(worker.FacilityId);
+            Assert.Equal(new[] { free.Rows, free.Columns }, new[] { kept.LocationRows, kept.LocationColumns });
         }
 
         // At palace 5 the second formation is open, and empty.

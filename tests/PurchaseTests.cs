@@ -270,8 +270,9 @@ namespace Game.Tests
             // The two packs paid 260 points: the gift for 200 is reached, the one for 500 not.
             Assert.Equal(new[] { "260/200", "260/500" }, offers.Gifts.Select(g => g.label_score_now.text));
             Assert.Equal(new[] { true, false }, offers.Gifts.Select(g => g.obj_done.activeSelf));
-            // The pack's worker joins the town's two worker huts.
-            Assert.Equal(3, mServer.BuildTown().layout.Keys.Count(bid => bid % 256 == 6));
+            // The pack's worker joins the town's two worker huts, kept by the server over a restart.
+            Assert.True(Received((int)ECaslteProtoID.PT_CR_ADJUSTVP, 2));
+            Assert.Equal(3, Restart().WorkerMaxNumber);
             NoErrors();
         }
 
@@ -296,17 +297,29 @@ namespace Game.Tests
             Assert.Equal(490, town.CrystalNumber);
             int gold = town.GoldStockTotal;
             Assert.True(gold > 1500);
+            // A summon key for 100 crystals.
+            Assert.True(shop.ReturnBack());
+            menu.ButtonShield.Click();
+            shop.ShopShield.Icons.Single(i => i.name == "Goods3").GetComponent<UIButton>().Click();
+            Assert.True(Received((int)EServerMsgId.LC_SHOP_BUY, 2));
+            Assert.True(shop.ReturnBack());
+            menu.ButtonGoldAdd.Click();
             town.CrystalNumber = 9;
             shop.ShopResource.Icons[0].GetComponent<UIButton>().Click();
             Assert.True(Window(EUiPanel.WindowGetCrystal).gameObject.activeSelf);
             Assert.Equal(gold, town.GoldStockTotal);
             EngineHost.Frames(5);
-            Assert.Equal(1, mGame.Count((int)EServerMsgId.LC_SHOP_BUY));
-            Assert.Equal(490, mServer.Currency("crystal"));
+            Assert.Equal(2, mGame.Count((int)EServerMsgId.LC_SHOP_BUY));
+            Assert.Equal(390, mServer.Currency("crystal"));
 
+            // The server keeps what was bought: the summon panel shows the key after a restart.
             town = Restart();
-            Assert.Equal(490, town.CrystalNumber);
+            Assert.Equal(390, town.CrystalNumber);
             Assert.Equal(gold, town.GoldStockTotal);
+            Menu().ButtonHeroSummon.Click();
+            HeroSummonController summon = Panel<HeroSummonController>(EUiPanel.HeroSummon);
+            Assert.True(TestGame.Wait(() => summon.IsOpen));
+            Assert.Equal("1", summon.LabelKeys[0].text);
             NoErrors();
         }
 

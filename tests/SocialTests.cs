@@ -212,13 +212,17 @@ namespace Game.Tests
         [Fact]
         public void TheRankPanelShowsPlayersBossScoresAndGuildsAsTheServerRanksThemAndVisitsThem()
         {
+            // The player's world boss scores as the server keeps them.
+            mGame.Server.SetState("events", "{\"boss_scores\":[700,60]}");
+            using GameServer again = mGame.Restart();
+            ShowMenu();
             Menu.ButtonRank.Click();
             RankController rank = Panel<RankController>(EUiPanel.Rank);
             Assert.True(TestGame.Wait(() => rank.Rows.Count == 8));
             EngineHost.Frame();
             RankTop100Kid[] players = rank.Rows.Cast<RankTop100Kid>().ToArray();
             Assert.Equal(new[] { "Hal", "Ivy", "Jon", "Cal" }, players.Take(4).Select(r => r.Name.text));
-            Assert.Equal(new[] { GameApp.GameWorld.PlayerTown.NickName, "8" }, new[] { players[7].Name.text, players[7].Rank.text });
+            Assert.Equal(new[] { GameApp.GameWorld.PlayerTown.NickName, "8", "3" }, new[] { players[7].Name.text, players[7].Rank.text, players[7].Level.text });
             Assert.Equal("1800", players[0].Medal.text);
             Assert.Equal("Rank2", players[1].SpriteHonerIcon.spriteName);
             Assert.False(players[7].ButtonVisit.gameObject.activeSelf);
@@ -234,6 +238,8 @@ namespace Game.Tests
             EngineHost.Frame();
             RankBossPlayerKidInfo jon = (RankBossPlayerKidInfo)rank.Rows[0];
             Assert.Equal("Jon", jon.LabelName.text);
+            RankBossPlayerKidInfo mine = (RankBossPlayerKidInfo)rank.Rows[1];
+            Assert.Equal(new[] { GameApp.GameWorld.PlayerTown.NickName, "760" }, new[] { mine.LabelName.text, mine.LabelScore.text });
             jon.ButtonVisit.Click();
             Assert.Equal(9301, Visited("PlayerId"));
             VisitEnds();
@@ -399,57 +405,57 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void BattleEndPushOpensTheRewardWindowAndItsClaimReachesTheServer()
+        public void AGuildWarBeginsAndEndsByTheServersNoticesItsMapShowsItsTownsAndItsAwardIsCreditedOnce()
         {
-            mGame.Server.Push((int)EServerMsgId.GC_LORDWAR_NOTIFY, new LordWarNotify.request { state = 2, battle_id = 9, rank = 3,
-                rewards = new List<union.Reward> { new union.Reward { type = (int)ECurrencyType.Gold, num = 500 }, new union.Reward { type = (int)ECurrencyType.Crystal, num = 20 } } });
+            // The server's war is on: after a restart its notice opens the begin window.
+            BattleTests.WarOn(mGame.Server);
+            using GameServer again = mGame.Restart();
+            ShowMenu();
+            GuildBattleBeginController begin = Panel<GuildBattleBeginController>(EUiPanel.GuildBattleBegin);
+            Assert.True(TestGame.Wait(() => begin.gameObject.activeSelf));
+            Assert.Equal(EDomainBattleState.Combating, GameApp.GuildSystem.UnionActivityControl.CurrentActivityBattleStatus);
+            Assert.Equal(new[] { "Oak Riders", "Iron Pines", "Elm Guard", "Ash Wardens" }, new[] { begin.GuildIcon_1, begin.GuildIcon_2, begin.GuildIcon_3, begin.GuildIcon_4 }.Select(i => i.LabelGuildName.text));
+            Assert.Equal("640", begin.GuildIcon_4.LabelGuildScore.text);
 
-            // The main menu over the town shows the pending window once.
-            Assert.True(TestGame.Wait(() => GameApp.GameGui.IsOpenUi(EUiPanel.GuildBattleAward)));
-            Assert.Null(GameApp.GuildSystem.ShowBattleEndReward);
+            // Fight opens the war's map with the server's towns.
+            EngineHost.Frame();
+            begin.ButtonFight.Click();
+            Assert.True(TestGame.Wait(() => GameApp.GuildSystem.UnionActivityControl.Map != null && GameApp.GuildSystem.UnionActivityControl.Map.activeSelf));
+            Assert.Equal(new[] { "Cal", "Hal", "Raider20002", "Neighbour20003" }, GameApp.GuildSystem.GuildActivityInfo.EachTownInfoDic.Values.Select(t => t.PlayerName));
+            GameApp.GameGui.CloseUI(EUiPanel.GuildBattleHelp);
+
+            // Its end comes from the server on its clock, with the award over the main menu.
+            int crystal = (int)again.Currency("crystal");
+            again.EndEvent("guild_war");
+            Assert.True(TestGame.Wait(() => GameApp.GuildSystem.UnionActivityControl.CurrentActivityBattleStatus == EDomainBattleState.End));
+            ShowMenu();
             GuildBattleAwardController award = Panel<GuildBattleAwardController>(EUiPanel.GuildBattleAward);
+            Assert.True(TestGame.Wait(() => award.gameObject.activeSelf));
             Assert.Equal("3", award.LabelRank.text);
             Assert.Equal(new[] { "500", "20" }, award.GuildRewardList.Select(r => r.Num.text));
             Assert.Equal(ECurrencyType.Gold.ToString(), award.GuildRewardList[0].ResourceIcon.spriteName);
-            Assert.Equal(EDomainBattleState.End, GameApp.GuildSystem.UnionActivityControl.CurrentActivityBattleStatus);
-
             EngineHost.Frame();
             award.ButtonGet.Click();
-            Assert.True(Sent((int)ECaslteProtoID.PT_CS_GETLORDWARRESULT));
-        }
+            award.ButtonGet.Click();
+            Assert.True(TestGame.Wait(() => again.Requests.Count(r => r == (int)ECaslteProtoID.PT_CS_GETLORDWARRESULT) == 2));
 
-        private static union.WarGuild War(int id, int side)
-        {
-            return new union.WarGuild { guild_id = id, name = "G" + id, orientation = side, score = id * 10, banner = new List<long> { 1, 2, 3, 3 } };
-        }
-
-        [Fact]
-        public void BattleStartPushOpensTheBeginWindowWithTheFourGuilds()
-        {
-            mGame.Server.Push((int)EServerMsgId.GC_LORDWAR_NOTIFY, new LordWarNotify.request { state = 1, battle_id = 4,
-                guilds = new List<union.WarGuild> { War(61, 0), War(62, 1), War(63, 2), War(64, 3) } });
-
-            GuildBattleBeginController begin = Panel<GuildBattleBeginController>(EUiPanel.GuildBattleBegin);
-            Assert.True(TestGame.Wait(() => begin.gameObject.activeSelf));
-            Assert.Null(GameApp.GuildSystem.ShowBattleStartView);
-            Assert.Equal(EDomainBattleState.Combating, GameApp.GuildSystem.UnionActivityControl.CurrentActivityBattleStatus);
-            Assert.Equal(4, GameApp.GuildSystem.UnionActivityControl.BattleId);
-            Assert.Equal(new[] { "G61", "G62", "G63", "G64" }, new[] { begin.GuildIcon_1, begin.GuildIcon_2, begin.GuildIcon_3, begin.GuildIcon_4 }.Select(i => i.LabelGuildName.text));
-            Assert.Equal("640", begin.GuildIcon_4.LabelGuildScore.text);
-
-            EngineHost.Frame();
-            begin.ButtonFight.Click();
-            Assert.True(Sent((int)EServerMsgId.GC_LORDWAR_INFO));
-            Assert.False(begin.gameObject.activeSelf);
-            BattleTests.WarEnds(mGame);
+            // Credited once: the crystals after a restart, and no award left to claim.
+            again.Dispose();
+            using GameServer third = mGame.Restart();
+            Assert.True(TestGame.Wait(() => GameApp.GameGui.IsOpenUi(EUiPanel.Event)));
+            ShowMenu();
+            EngineHost.Frames(10);
+            Assert.Equal(crystal + 20, GameApp.GameWorld.PlayerTown.CrystalNumber);
+            Assert.False(GameApp.GameGui.IsOpenUi(EUiPanel.GuildBattleAward));
         }
 
         [Fact]
         public void BattleResultRowsOnTheGuildPageShowOneKillIconPerKill()
         {
             JoinAsLeader();
-            mGame.Server.Push((int)EServerMsgId.GC_LORDWAR_NOTIFY, new LordWarNotify.request { state = 2, battle_id = 9, rank = 1, guilds = new List<union.WarGuild> { War(301, 0) },
-                players = new List<union.WarPlayer> { new union.WarPlayer { uid = 5, name = "Eve", position = (int)EGuildPostionType.Sentry, score = 120, kill_king = 1, kill_sentry = 2 } } });
+            // The server's war has ended: its notice brings the players' results.
+            long now = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+            mGame.Server.SetState("guild_war", "{\"battle_id\":4,\"start\":" + (now - 7200) + ",\"end\":" + (now - 3600) + "}");
             Assert.True(TestGame.Wait(() => GameApp.GuildSystem.GuildActivityInfo.PlayerInfos.Count == 1));
 
             Menu.ButtonGuild.Click();
@@ -459,7 +465,7 @@ namespace Game.Tests
             Assert.Equal("Eve", row.LabelPlayerName.text);
             Assert.Equal("120", row.LabelScore.text);
             Assert.EndsWith("9879", row.name);
-            Assert.Equal("3010", main.GetComponentsInChildren<GuildBattleInfoHead>().Single(h => h.gameObject.activeSelf).LabelScore.text);
+            Assert.Equal("3010", main.GetComponentsInChildren<GuildBattleInfoHead>().Single(h => h.gameObject.activeSelf && h.LabelName.text == "Oak Riders").LabelScore.text);
             UISprite[] kills = row.SpriteKillIconModel.transform.parent.GetComponentsInChildren<UISprite>().Where(s => s.gameObject.activeSelf && s != row.CountryFlag && s != row.SpriteKillIconModel).ToArray();
             Assert.Equal(new[] { GuildPositionTemplate.GetTemplate(1).Icon, GuildPositionTemplate.GetTemplate(4).Icon, GuildPositionTemplate.GetTemplate(4).Icon }, kills.Select(s => s.spriteName));
         }

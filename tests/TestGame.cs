@@ -16,6 +16,8 @@ namespace Game.Tests
         public readonly string Dir;
         public GameServer Server { get; private set; }
         private bool mStarted;
+        // The server's data file (null: the stand-in's own).
+        private string mData;
 
         public TestGame()
         {
@@ -121,23 +123,23 @@ namespace Game.Tests
             data["town"]["castle_level"] = level;
             data["town"]["layout"].AsArray().First(b => (int)b["bid"] == 257)["level"] = level;
             edit?.Invoke(data);
-            string file = Path.Combine(Dir, "town.json");
-            File.WriteAllText(file, data.ToJsonString());
+            mData = Path.Combine(Dir, "town.json");
+            File.WriteAllText(mData, data.ToJsonString());
             Server.Dispose();
-            Server = new GameServer(0, file, Path.Combine(Dir, "server.state.json"));
+            Server = new GameServer(0, mData, Path.Combine(Dir, "server.state.json"));
             Server.Start();
             File.WriteAllText(Path.Combine(Dir, "ServerList.json"), "{\"servers\":[{\"serverId\":1,\"name\":\"Local\",\"serverIp\":\"127.0.0.1\",\"serverPort\":" + Server.Port + ",\"status\":3}]}");
             return StartToTown(newPlayer);
         }
 
-        // The game and the server started again on the same save files; the caller disposes the
-        // new server.
+        // The game and the server started again on the same data and save files; the caller
+        // disposes the new server.
         public GameServer Restart()
         {
             GameApp.Client.CloseConnectionWithoutRetry();
             Server.Stop();
             EngineHost.Reset();
-            GameServer server = new GameServer(0, null, Path.Combine(Dir, "server.state.json"));
+            GameServer server = new GameServer(0, mData, Path.Combine(Dir, "server.state.json"));
             server.Start();
             File.WriteAllText(Path.Combine(Dir, "ServerList.json"), "{\"servers\":[{\"serverId\":1,\"name\":\"Local\",\"serverIp\":\"127.0.0.1\",\"serverPort\":" + server.Port + ",\"status\":3}]}");
             StartToTown();

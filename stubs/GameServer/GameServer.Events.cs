@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text.Json;
 using System.Text.Json.Nodes;
+using MoonSharp.Interpreter;
 using Sproto;
 using SprotoType;
 
@@ -14,7 +15,8 @@ using SprotoType;
 /// town of the player's level (castle intrude with its gifts), or none once the event is over (the
 /// world boss: ok 1). An end with more stars than kept keeps them; three stars open the next level,
 /// the last level stays at three. The world boss answers its town with its id, its hp and the
-/// player's five best scores, and keeps a score sent for its town. The lord war search answers the
+/// player's five best scores, and keeps a score sent for its town; a fight's start takes its cost
+/// from the kept currencies, refused (ok 1) when short. The lord war search answers the
 /// town of the player asked for.
 /// </summary>
 public partial class GameServer
@@ -76,7 +78,7 @@ public partial class GameServer
         mAnswers[(int)EServerMsgId.LC_TOWN_STARTBOSS] = (d, o) =>
         {
             JsonElement? found = OtherTown(boss.GetProperty("town").GetInt64(), false);
-            if (!IsOn(Boss) || !found.HasValue)
+            if (!IsOn(Boss) || !found.HasValue || !PayBossFight())
             {
                 return new StartBoss.response { ok = 1 };
             }
@@ -111,11 +113,48 @@ public partial class GameServer
         };
     }
 
+    // A world boss fight costs what the config's GetWorldBossSingleBattleCost names ("id,count"
+    // pairs), taken from the kept currencies; false, taking nothing, when the player is short.
+    private bool PayBossFight()
+    {
+        Script lua = new Script();
+        lua.DoString(ConfigCell("InvokeFunctionTemplate", "FuncName", "GetWorldBossSingleBattleCost", "Content"));
+        string[] pairs = lua.Call(lua.Globals.Get("GetWorldBossSingleBattleCost")).String.Split(';', StringSplitOptions.RemoveEmptyEntries);
+        lock (mLock)
+        {
+            JsonNode currencies = mPlayer["currencies"];
+            List<KeyValuePair<string, long>> cost = new List<KeyValuePair<string, long>>();
+            foreach (string pair in pairs)
+            {
+                string[] parts = pair.Split(',');
+                string name = CurrencyName(CurrencyOf(long.Parse(parts[0])));
+                long amount = long.Parse(parts[1]);
+                if (name == null || (long)currencies[name] < amount)
+                {
+                    return false;
+                }
+                cost.Add(new KeyValuePair<string, long>(name, amount));
+            }
+            foreach (KeyValuePair<string, long> c in cost)
+            {
+                currencies[c.Key] = (long)currencies[c.Key] - c.Value;
+            }
+            SavePlayer();
+            return true;
+        }
+    }
+
     /// <summary>
-    /// The event's time is up on the server (castle_intrude, jim, hero_sam or world_boss).
+    /// The event's time is up on the server (castle_intrude, jim, hero_sam, world_boss or
+    /// guild_war).
     /// </summary>
     public void EndEvent(string name)
     {
+        if (name == War)
+        {
+            EndWar();
+            return;
+        }
         lock (mLock)
         {
             mEventEnds[name] = Now;
@@ -191,7 +230,7 @@ public partial class GameServer
                 if (star == 3 && (long)progress["level"] < Levels(name).Count)
                 {
                     progress["level"] = (long)progress["level"] + 1;
-                    progress["star"] = 0;
+                    progress["star"] = 0L;
                 }
                 SavePlayer();
             }

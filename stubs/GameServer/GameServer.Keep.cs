@@ -166,6 +166,7 @@ public partial class GameServer
                 building[2] = (long)b.Value["y"];
             }
         }
+        KeepTown();
     }
 
     // The day's quests, anew: none done, to refresh at the day's end.

@@ -11,7 +11,8 @@ using SprotoType;
 /// them once; a row's worker puts a worker hut in the town; its payment score counts toward the
 /// payment-score gifts; a month card's row starts or lengthens the card; every product's count of
 /// purchases is kept; a row of a welfare pack (1 or 2) marks the pack bought in the welfare
-/// state. A shop buy (1931) keeps the currencies it reports.
+/// state. A shop buy (1931) keeps the currencies it reports, and the summon keys of the bought
+/// ShopTemplate row join the player's keys.
 /// </summary>
 public partial class GameServer
 {
@@ -34,6 +35,21 @@ public partial class GameServer
             AddScore((long)mPlayer["payment_score"]);
         }
         mChecksums[(int)EServerMsgId.LC_SHOP_BUY] = (d, o) => Decode<ShopBuy.request>(d, o).checksum;
+        mAnswers[(int)EServerMsgId.LC_SHOP_BUY] = (d, o) =>
+        {
+            string item = ConfigCell("ShopTemplate", "TemplateID", Decode<ShopBuy.request>(d, o).template_id.ToString(), "Item");
+            string[] parts = item != null ? item.Split(',') : new string[0];
+            int kind = parts.Length == 2 ? CurrencyOf(long.Parse(parts[0])) - ECurrencyType.SummonKey_1 : -1;
+            if (kind >= 0 && kind < 3)
+            {
+                lock (mLock)
+                {
+                    SummonKeys()[kind] = (long)SummonKeys()[kind] + long.Parse(parts[1]);
+                    SavePlayer();
+                }
+            }
+            return null;
+        };
         mAnswers[(int)ECaslteProtoID.PT_CR_ADJUSTVP] = Settle;
         mAnswers[(int)EServerMsgId.LC_ORDER_QUERY] = (d, o) =>
         {
@@ -152,5 +168,6 @@ public partial class GameServer
             }
         }
         mLayout.Add(new long[] { (next + 1) * 256 + 6, 2, y, 1 });
+        KeepTown();
     }
 }

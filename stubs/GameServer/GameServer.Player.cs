@@ -17,6 +17,7 @@ public partial class GameServer
     public const int DELAY_REPORT_ID = 1011;
 
     private static readonly string[] msCurrencies = { "crystal", "gold", "meat", "blood1", "blood2", "blood3", "blood4", "spirit", "hero_piece", "heart", "activity_point" };
+    private static readonly ECurrencyType[] msCurrencyTypes = { ECurrencyType.Crystal, ECurrencyType.Gold, ECurrencyType.Meat, ECurrencyType.Blood1, ECurrencyType.Blood2, ECurrencyType.Blood3, ECurrencyType.Blood4, ECurrencyType.Spirit, ECurrencyType.HeroPiece, ECurrencyType.Heart, ECurrencyType.Activity_Point };
 
     // The player's state as saved: level, exp, vip_level, vip_point, flag_change_time,
     // currencies, replays (id to battle type and text), results and next_replay.
@@ -220,6 +221,38 @@ public partial class GameServer
             mPlayer["results"] = new JsonArray();
             mPlayer["next_replay"] = 1;
         }
+    }
+
+    // A cell of the game's config sheet (Resources/GameConfig/<sheet>.datasheet, which the server
+    // shares with the game): the column's cell of the row whose keyColumn is key, or null.
+    private static string ConfigCell(string sheet, string keyColumn, string key, string column)
+    {
+        string[] lines = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Resources", "GameConfig", sheet + ".datasheet")).Replace("\r", string.Empty).Split('\n');
+        List<string> header = new List<string>(lines[0].Split('\t'));
+        int k = header.IndexOf(keyColumn);
+        int c = header.IndexOf(column);
+        foreach (string line in lines)
+        {
+            string[] cells = line.Split('\t');
+            if (cells.Length > Math.Max(k, c) && cells[k] == key)
+            {
+                return cells[c];
+            }
+        }
+        return null;
+    }
+
+    // The currency kind of a reward's id: up to 10000 the kind itself, else the item's kind.
+    private static ECurrencyType CurrencyOf(long id)
+    {
+        return (ECurrencyType)(id <= 10000 ? id : long.Parse(ConfigCell("ClientItemTemplate", "TemplateID", id.ToString(), "CSubTypeID")));
+    }
+
+    // The name of a currency kind among the kept currencies, or null for a kind not kept there.
+    private static string CurrencyName(ECurrencyType type)
+    {
+        int i = Array.IndexOf(msCurrencyTypes, type);
+        return i < 0 ? null : msCurrencies[i];
     }
 
     private static T Decode<T>(byte[] data, int offset) where T : SprotoTypeBase, new()

@@ -9,6 +9,8 @@ using SprotoType;
 /// Guild recommend and search (by name), visit (members), join (the first member of a guild
 /// without a king leads it), the player's guild with its join requests, accepting or refusing a
 /// request, positions, and the rankings: players by medals or by world boss score, guilds by medals.
+/// The player's own rows carry the kept level, the medals of the kept battle results and the sum of
+/// the kept world boss scores.
 /// </summary>
 public partial class GameServer
 {
@@ -143,7 +145,9 @@ public partial class GameServer
                 {
                     uid = mUid,
                     name = mTownName,
-                    level = 1,
+                    level = (long)mPlayer["level"],
+                    medal = Medals(),
+                    boss_score = BossScores().Sum(b => (long)b),
                     position = kingless ? (int)EGuildPostionType.King : (int)EGuildPostionType.Commoner,
                     country = guild.Info.country,
                     last_login = DateTimeOffset.UtcNow.ToUnixTimeSeconds(),
@@ -197,11 +201,17 @@ public partial class GameServer
                     return new RankList.response { guilds = mGuilds.Select(InfoOf).OrderByDescending(g => g.medal_total).ToList() };
                 }
                 List<union.MemberInfo> players = mGuilds.SelectMany(g => g.Members).Where(m => m.uid != mUid).ToList();
-                players.Add(new union.MemberInfo { uid = mUid, name = mTownName, level = 1 });
+                players.Add(new union.MemberInfo { uid = mUid, name = mTownName, level = (long)mPlayer["level"], medal = Medals(), boss_score = BossScores().Sum(b => (long)b) });
                 // Type 4 ranks by world boss score, the others by medals.
                 return new RankList.response { players = players.OrderByDescending(m => request.type == 4 ? m.boss_score : m.medal).ToList() };
             }
         };
+    }
+
+    // The player's medals: those of the kept battle results.
+    private long Medals()
+    {
+        return mPlayer["results"].AsArray().Sum(r => (long)r["medal"]);
     }
 
     private SocialGuild GuildOf(long guildId)

@@ -1,7 +1,8 @@
-// Stand-in for the game server, the town's part: it keeps the buildings placed, moved and upgraded in the layout, with the worker huts at work, from the upgrade time in town.json ("building").
+// Stand-in for the game server, the town's part: it keeps the buildings placed, moved and upgraded in the layout, with the worker huts at work, from the upgrade time in town.json ("building"); the layout and the upgrades under way are kept with the player's state.
 using System;
 using System.Collections.Generic;
 using System.Text.Json;
+using System.Text.Json.Nodes;
 using Sproto;
 using SprotoType;
 
@@ -19,6 +20,42 @@ public partial class GameServer
         mAnswers[(int)EServerMsgId.LC_TOWN_BUILD] = AnswerBuild;
         mAnswers[(int)EServerMsgId.LC_TOWN_MOVE] = AnswerMove;
         mAnswers[(int)EServerMsgId.LC_TOWN_UPGRADE] = AnswerUpgrade;
+        // A kept town stands as the player left it.
+        if (mPlayer["layout"] != null)
+        {
+            mLayout.Clear();
+            foreach (JsonNode b in mPlayer["layout"].AsArray())
+            {
+                mLayout.Add(new long[] { (long)b[0], (long)b[1], (long)b[2], (long)b[3] });
+            }
+            foreach (KeyValuePair<string, JsonNode> upgrade in mPlayer["upgrades"].AsObject())
+            {
+                mUpgrades[long.Parse(upgrade.Key)] = new long[] { (long)upgrade.Value[0], (long)upgrade.Value[1] };
+            }
+        }
+    }
+
+    // The layout and the upgrades under way go with the player's state at its next save.
+    private void KeepTown()
+    {
+        JsonArray layout = new JsonArray();
+        foreach (long[] b in mLayout)
+        {
+            layout.Add(new JsonArray(b[0], b[1], b[2], b[3]));
+        }
+        JsonObject upgrades = new JsonObject();
+        foreach (KeyValuePair<long, long[]> upgrade in mUpgrades)
+        {
+            upgrades[upgrade.Key.ToString()] = new JsonArray(upgrade.Value[0], upgrade.Value[1]);
+        }
+        mPlayer["layout"] = layout;
+        mPlayer["upgrades"] = upgrades;
+    }
+
+    private void SaveTown()
+    {
+        KeepTown();
+        SavePlayer();
     }
 
     private long[] LayoutOf(long bid)
@@ -36,6 +73,7 @@ public partial class GameServer
             if (LayoutOf(request.bid) == null)
             {
                 mLayout.Add(new long[] { request.bid, request.x, request.y, request.level });
+                SaveTown();
             }
         }
         return null;
@@ -52,6 +90,7 @@ public partial class GameServer
             {
                 b[1] = request.x;
                 b[2] = request.y;
+                SaveTown();
             }
         }
         return null;
@@ -80,6 +119,7 @@ public partial class GameServer
             }
             long end = DateTimeOffset.UtcNow.ToUnixTimeSeconds() + mUpgradeSeconds;
             mUpgrades[request.bid] = new long[] { request.worker_bid, end };
+            SaveTown();
             response.code = 0;
             response.timestamp = end;
         }
@@ -100,6 +140,7 @@ public partial class GameServer
                     b[3]++;
                 }
                 mUpgrades.Remove(bid);
+                SaveTown();
             }
         }
     }

@@ -1,4 +1,4 @@
-// Stand-in for the game server: a loopback TCP listener speaking the client's wire format (2-byte big-endian length, sproto Package header, body), keeping one account and its town in memory from town.json beside it.
+// Stand-in for the game server: a loopback TCP listener speaking the client's wire format (2-byte big-endian length, sproto Package header, body), keeping one account and its town from town.json beside it, with the player's state file.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -12,13 +12,13 @@ using SprotoType;
 /// <summary>
 /// The plain server stand-in. It answers account creation (id 1: a uid and a new token), login
 /// (id 2 and the platform login id 6: refused unless the uid and token match the account), the
-/// town load (EServerMsgId.LC_LOAD_TOWN: the town from the data file), a pay order (1900: an order
-/// id and a payload it remembers), a receipt (1901: pushes PayProductNotify on 1903, code 0 for
-/// the receipt of an issued, unused payload of that product, else 2), a gift code (326: 0 for a
-/// code added by AddCdkey, once, else 1), the requests that each area answers in the files beside
+/// town load (EServerMsgId.LC_LOAD_TOWN: the town as the player left it, at first the data
+/// file's), a pay order (1900: an order id and a payload it remembers), a receipt (1901: pushes
+/// PayProductNotify on 1903, code 0 for the receipt of an issued, unused payload of that product,
+/// else 2), a gift code (326: 0 for a code added by AddCdkey, once, else 1), the requests that each area answers in the files beside
 /// this one (GameServer.Player.cs, .Town.cs, .Battle.cs, .Training.cs, .Heroes.cs, .Events.cs,
-/// .Activities.cs, .Keep.cs, .Pay.cs, .Social.cs), and each other
-/// request that carries a session with an empty reply. Push sends a message to every connected client.
+/// .War.cs, .Activities.cs, .Keep.cs, .Pay.cs, .Social.cs), and each other request that carries a
+/// session with an empty reply. Push sends a message to every connected client.
 /// </summary>
 public partial class GameServer : IDisposable
 {
@@ -147,12 +147,17 @@ public partial class GameServer : IDisposable
         mAcceptThread.IsBackground = true;
         mAcceptThread.Name = "GameServer accept";
         mAcceptThread.Start();
+        StartClock();
         Console.WriteLine("GameServer: listening on 127.0.0.1:" + Port);
     }
+
+    partial void StartClock();
+    partial void StopClock();
 
     public void Stop()
     {
         mRunning = false;
+        StopClock();
         if (mListener != null)
         {
             mListener.Stop();
@@ -268,6 +273,7 @@ public partial class GameServer : IDisposable
             LoadEvents(root);
             LoadTraining(root);
             LoadKept(root);
+            LoadWar(root);
         }
     }
 
@@ -281,6 +287,7 @@ public partial class GameServer : IDisposable
     partial void LoadEvents(JsonElement root);
     partial void LoadTraining(JsonElement root);
     partial void LoadKept(JsonElement root);
+    partial void LoadWar(JsonElement root);
     partial void FillKept(town.Town result);
     partial void FillPlayer(town.Town result);
     partial void Received(int id, byte[] data, int offset);
