@@ -55,7 +55,7 @@ public static partial class GameScene
         icon.AddComponent<BoxCollider>();
         icon.AddComponent<UIButton>();
         Child(icon, "Icon").AddComponent<UISprite>();
-        Child(icon, "Count").AddComponent<UILabel>();
+        Child(icon, "Value").AddComponent<UILabel>();
         return icon;
     }
 }

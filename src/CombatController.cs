@@ -3,13 +3,14 @@ using System.Collections.Generic;
 
 /// <summary>
 /// The battle panel opened when a battle starts: the defender's name, the time left and the
-/// destruction, one icon per troop kind of the attacker's army with how many are left to send
-/// (named "&lt;monster type&gt;ButtonIcon(Clone)"), one per hero ("&lt;hero type&gt;ButtonHeroIcon(Clone)",
-/// with its skill bar) and one per magic ("&lt;template&gt;ButtonMagicIcon(Clone)") while magic points
-/// are left. A tap on an icon chooses it; a tap on the field moves the birth position there and
-/// sends one of the chosen kind (or casts the chosen magic) there. A tap on a sent hero's icon
-/// casts its skill. The home button leaves the battle, settling it, through the curtain; the
-/// panel closes once the player is home.
+/// destruction, one icon per troop kind of the attacker's army with how many are left to send in
+/// its Value label (named "&lt;monster type&gt;ButtonIcon(Clone)"), one per hero
+/// ("&lt;hero type&gt;ButtonHeroIcon(Clone)", with its skill bar) and one per magic
+/// ("&lt;template&gt;ButtonMagicIcon(Clone)") while magic points are left. A tap on an icon chooses
+/// it; a tap on the field moves the birth position there and sends one of the chosen kind (or
+/// casts the chosen magic) there; the first troop kind is chosen as the battle opens. A tap on a
+/// sent hero's icon casts its skill. The home button leaves the battle, settling it, through the
+/// curtain; the panel closes once the player is home.
 /// </summary>
 public class CombatController : GuiController
 {
@@ -54,7 +55,12 @@ public class CombatController : GuiController
             {
                 if (army.CombatUnitType == ECombatUnitType.Monster)
                 {
-                    mArmyIcons[AddIcon(ButtonIcon, (int)army.MonsterTemplate.MonsterType, army.MonsterTemplate.ExtendTemplate)] = army;
+                    GameObject icon = AddIcon(ButtonIcon, (int)army.MonsterTemplate.MonsterType, army.MonsterTemplate.ExtendTemplate);
+                    mArmyIcons[icon] = army;
+                    if (mChosen == null)
+                    {
+                        mChosen = icon;
+                    }
                 }
                 else if (army.CombatUnitType == ECombatUnitType.Hero)
                 {
@@ -110,7 +116,7 @@ public class CombatController : GuiController
         LabelPercent.text = (int)battle.Context.DestoryPercent + "%";
         foreach (KeyValuePair<GameObject, CombatUnit> icon in mArmyIcons)
         {
-            icon.Key.transform.Find("Count").GetComponent<UILabel>().text = "x" + battle.LeftToDeploy(icon.Value);
+            icon.Key.transform.Find("Value").GetComponent<UILabel>().text = battle.LeftToDeploy(icon.Value).ToString();
             Monster hero = icon.Value.CombatUnitType == ECombatUnitType.Hero ? battle.DeployedHero(icon.Value) : null;
             if (hero != null)
             {
@@ -120,7 +126,7 @@ public class CombatController : GuiController
         BattleSettlement settlement = battle.Context.Settlement;
         foreach (GameObject icon in mMagicIcons.Keys)
         {
-            icon.transform.Find("Count").GetComponent<UILabel>().text = "x" + (settlement != null ? settlement.MagicPoints : 0);
+            icon.transform.Find("Value").GetComponent<UILabel>().text = (settlement != null ? settlement.MagicPoints : 0).ToString();
         }
     }
 

@@ -4,8 +4,8 @@ using UnityEngine;
 /// The window of a dungeon level tapped on the map (TemplateId): the level's name and the hearts
 /// left. The town of an attack level is asked of the server (served under the level's id) as the
 /// window opens, so the battle is fought on it. Get starts the level through the curtain, at a
-/// heart's cost; with no heart left it is refused and the hearts shop opens. Close and the black
-/// veil close the window.
+/// heart's cost; with no heart left it is refused and the hearts shop opens. While the guide runs,
+/// Get leaves an attack level to the guide's own battle. Close and the black veil close the window.
 /// </summary>
 public class PveBattleController : GuiController
 {
@@ -44,6 +44,12 @@ public class PveBattleController : GuiController
 
     void OnClickGet()
     {
+        // While the guide runs, an attack level's battle is the guide's own, which it starts.
+        if (NGController.mIsNGing && mTemplate.LevelType == LevelType.PlayerAttack)
+        {
+            GameApp.GameGui.CloseUI(EUiPanel.PveBattle);
+            return;
+        }
         if (!GameApp.GameWorld.PlayerTown.IsEnoughCurrency(ECurrencyType.Heart, 1))
         {
             XTable shop = new XTable();

@@ -67,6 +67,7 @@ public partial class Town
         CountGoldAndMeatMax();
         CountWorker();
         CountProductHour();
+        CountMaxCapacityPopulation();
         GlobalEvent.DispatchTownLayoutChanged();
         SprotoType.BuildBuilding.request request = new SprotoType.BuildBuilding.request();
         request.bid = facility.FacilityId;

@@ -71,7 +71,7 @@ namespace Game.Tests
             Assert.Equal(Enumerable.Range(1, 11), Standing().Keys.OrderBy(i => i));
 
             GameObject goblins = GameObject.Find(Table + "1ButtonIcon(Clone)");
-            Assert.Equal("x8", goblins.transform.Find("Count").GetComponent<UILabel>().text);
+            Assert.Equal("8", goblins.transform.Find("Value").GetComponent<UILabel>().text);
             Assert.NotNull(GameObject.Find(Table + "2ButtonIcon(Clone)"));
             goblins.GetComponent<UIButton>().Click();
             for (int i = 0; i < 4; i++)
@@ -79,7 +79,7 @@ namespace Game.Tests
                 TapField(new Vector3(150f + i * 10f, 150f, 0f));
             }
             Assert.Equal(4, Monster.Instances.Count);
-            Assert.Equal("x4", goblins.transform.Find("Count").GetComponent<UILabel>().text);
+            Assert.Equal("4", goblins.transform.Find("Value").GetComponent<UILabel>().text);
             Assert.True(NGController.mIsChangeBornPosition);
             Vector3 born = Monster.Instances[0].transform.position;
 
@@ -160,7 +160,7 @@ namespace Game.Tests
             Assert.Equal(11, GameApp.BattleSystem.Context.AllWightNum);
             Assert.Equal(11, GameApp.BattleSystem.Context.AliveWightNum);
             Assert.Equal(0, GameApp.BattleSystem.StarGrade);
-            Assert.Equal("x4", GameObject.Find(Table + "2ButtonIcon(Clone)").transform.Find("Count").GetComponent<UILabel>().text);
+            Assert.Equal("4", GameObject.Find(Table + "2ButtonIcon(Clone)").transform.Find("Value").GetComponent<UILabel>().text);
         }
 
         [Fact]
@@ -180,7 +180,7 @@ namespace Game.Tests
             Monster lava = Monster.Instances.Single();
             Assert.True(lava.Template.IsItHero);
             Assert.True(NGController.mIsSendHero);
-            Assert.Equal("x0", icon.transform.Find("Count").GetComponent<UILabel>().text);
+            Assert.Equal("0", icon.transform.Find("Value").GetComponent<UILabel>().text);
             Assert.NotNull(lava.GetComponent<ShieldBuff>());
 
             icon.GetComponent<UIButton>().Click();

@@ -164,7 +164,7 @@ namespace Game.Tests
         public void ALiveBattlesReplayShowsTheHerosShieldAndTheCannonsStun()
         {
             // The server holds the player's Lava hero, and the stun tech of the cannon (278) that the
-            // guide's second battle town puts up, which the battle's defenders borrow from the player.
+            // guide's third battle town puts up, which the battle's defenders borrow from the player.
             using TestGame game = new TestGame();
             game.StartToTown();
             game.Server.SetState("heroes", "[101,108]");
@@ -172,7 +172,7 @@ namespace Game.Tests
             using GameServer again = game.Restart();
             XTable battle = new XTable();
             battle["BattleType"] = (int)ECurtainType.BattleNG;
-            battle["BattleId"] = 2;
+            battle["BattleId"] = 3;
             GameApp.GameGui.OpenUI(EUiPanel.Curtain, battle);
             Assert.True(EngineHost.RunUntil(() => GameApp.BattleSystem.IsLiveBattle && !GameApp.GameGui.GetUI(EUiPanel.Curtain).IsOpen, 400, 0.05f));
 
