@@ -327,8 +327,9 @@ public partial class Town
 
     /// <summary>
     /// Builds the town from the server's message: the facilities of the layout (template id =
-    /// type * 100 + level, type = bid % 256), the rooms, the worker assignments and the techs; then
-    /// counts capacities, stocks, workers, production and population.
+    /// type * 100 + level, type = bid % 256) with the barracks' queues, the rooms, the worker
+    /// assignments and the techs; then counts capacities, stocks, workers, production and
+    /// population.
     /// </summary>
     public void LoadTownInfo(SprotoType.town.Town townInfo)
     {
@@ -391,6 +392,24 @@ public partial class Town
                     continue;
                 }
                 Facility facility = CreateFacility(bid, template, (int)profile.x, (int)profile.y);
+                // A barracks goes on with its queue: the troops in training order, the first one
+                // trained at the queue's timestamp.
+                Barracks barracks = facility as Barracks;
+                if (barracks != null && profile.training != null && profile.training.troops != null)
+                {
+                    foreach (common.Troop troop in profile.training.troops)
+                    {
+                        EMonsterType monsterType = (EMonsterType)troop.troop_type;
+                        for (int i = 0; i < troop.count; i++)
+                        {
+                            barracks.mTrainingQueue.Add(monsterType);
+                        }
+                        int count;
+                        barracks.MonstersProducting.TryGetValue(monsterType, out count);
+                        barracks.MonstersProducting[monsterType] = count + (int)troop.count;
+                    }
+                    barracks.mProduceEndTime = (int)profile.training.timestamp;
+                }
                 if (facility is MagicBeanBuilding)
                 {
                     mMagicBeanBuilding = (MagicBeanBuilding)facility;

@@ -38,7 +38,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void BarracksTrainsTheKindsItsLevelAllowsOnTheGameClockAndTheServerKeepsThem()
+        public void BarracksTrainsTheKindsItsLevelAllowsOnTheGameClockAndItsQueueGoesOnOverARestart()
         {
             using var game = new TestGame();
             Town town = game.StartToTown();
@@ -51,8 +51,6 @@ namespace Game.Tests
             Assert.Equal("25", Icon(train, 1).transform.Find("LabelCost").GetComponent<UILabel>().text);
 
             int troops = town.MonsterPopula, meat = town.MeatStockTotal;
-            DailyQuest goblins = GameApp.DailyQuestSystem.DailyQuestList[2];
-            int counted = goblins.mValue;
             for (int i = 0; i < 3; i++)
             {
                 Icon(train, 1).Click();
@@ -63,9 +61,20 @@ namespace Game.Tests
             Assert.Equal((troops + 4) + "/20", train.LabelPopulation.text);
             Assert.True(TestGame.Wait(() => game.Server.Training.Count == 4));
             Assert.Equal(meat - 125, game.Server.Currency("meat"));
-            Assert.Equal(4, new GameServer(0, null, Path.Combine(game.Dir, "server.state.json")).Training.Count);
 
-            // Three goblins and a ghost take 90 seconds.
+            // After a restart of the game and the server the barracks goes on with its queue, which
+            // counts against the town's room.
+            using GameServer server = game.Restart();
+            town = GameApp.GameWorld.PlayerTown;
+            EngineHost.Frames(2);
+            train = OpenTrain(town);
+            Assert.Equal(new[] { 3, 1 }, new[] { town.Barracks[0].MonstersProducting[EMonsterType.Goblin], town.Barracks[0].MonstersProducting[EMonsterType.Ghost] });
+            Assert.Equal(troops, town.MonsterPopula);
+            Assert.Equal((troops + 4) + "/20", train.LabelPopulation.text);
+            DailyQuest goblins = GameApp.DailyQuestSystem.DailyQuestList[2];
+            int counted = goblins.mValue;
+
+            // Three goblins and a ghost take 90 seconds of the game clock.
             EngineHost.Frames(8, 10f);
             Assert.Equal(troops + 3, town.MonsterPopula);
             EngineHost.Frames(4, 10f);
@@ -78,8 +87,8 @@ namespace Game.Tests
             EngineHost.Frames(2);
             Assert.Equal((troops + 4) + "/20", ((MainMenuController)Gui.GetUI(EUiPanel.MainMenu)).LabelTrainNumber.text);
 
-            // The server keeps them over its restart.
-            Assert.True(TestGame.Wait(() => game.Server.Training.Count == 0));
+            // Each trained troop left the server's queue, and the server keeps them over its restart.
+            Assert.True(TestGame.Wait(() => server.Training.Count == 0));
             using GameServer again = new GameServer(0, null, Path.Combine(game.Dir, "server.state.json"));
             Assert.Equal(new[] { "1,11", "2,5" }, again.Troops().Select(t => t[0] + "," + t[1]).OrderBy(s => s).ToArray());
             Assert.Empty(EngineHost.Exceptions);

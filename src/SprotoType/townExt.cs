@@ -9,11 +9,12 @@ public partial class town : Sproto.SprotoTypeBase {
     }
 
     public class BuildingProfile : Sproto.SprotoTypeBase {
-        private const int max_field_count = 5 ;
+        private const int max_field_count = 6 ;
         private long _bid;
         private long _x;
         private long _y;
         private long _level;
+        private town.TrainingProduce _training;
         public BuildingProfile() : base(max_field_count) {}
         public BuildingProfile(byte[] buffer) : base(max_field_count, buffer) {
             decode();
@@ -83,6 +84,22 @@ public partial class town : Sproto.SprotoTypeBase {
             }
         }
 
+        public town.TrainingProduce training {
+            get {
+                return _training;
+            }
+            set {
+                has_field.set_field(4, true);
+                _training = value;
+            }
+        }
+
+        public bool HasTraining {
+            get {
+                return has_field.has_field(4);
+            }
+        }
+
         protected override void decode() {
             int tag = -1;
             while (-1 != (tag = deserialize.read_tag())) {
@@ -99,6 +116,9 @@ public partial class town : Sproto.SprotoTypeBase {
                         break;}
                 case 4: {
                         level = deserialize.read_integer();
+                        break;}
+                case 5: {
+                        training = deserialize.read_obj<town.TrainingProduce>();
                         break;}
                 default: {
                         deserialize.read_unknow_data();
@@ -122,6 +142,9 @@ public partial class town : Sproto.SprotoTypeBase {
             if (has_field.has_field (3)) {
                 serialize.write_integer(level, 4);
             }
+            if (has_field.has_field (4)) {
+                serialize.write_obj(training, 5);
+            }
             return serialize.close();
         }
 
@@ -138,6 +161,9 @@ public partial class town : Sproto.SprotoTypeBase {
             }
             if (has_field.has_field (3)) {
                 ret += "level:" + level.ToString () + ";";
+            }
+            if (has_field.has_field (4)) {
+                ret += "training:" + training.ToString () + ";";
             }
             ret += "}";
              return ret;

@@ -1,7 +1,9 @@
 // Stand-in for the game server's training: the town's troops and the troops queued in its barracks, each with the second it is
-// trained, kept with the player's state as the client tells them; at the town's load, queued troops whose time is up join the troops.
+// trained, kept with the player's state as the client tells them; at the town's load, queued troops whose time is up join the troops
+// and each barracks' profile carries the rest of its queue.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Text.Json;
 using System.Text.Json.Nodes;
 using SprotoType;
@@ -51,6 +53,37 @@ public partial class GameServer
             }
             return null;
         };
+    }
+
+    // Each barracks' queue on its profile: the troops in training order, a kind's run together, and
+    // the second the first one is trained. The town's troops have taken those whose time is up.
+    partial void AddTraining(town.Town result)
+    {
+        lock (mLock)
+        {
+            List<JsonNode> queue = new List<JsonNode>(Queue());
+            foreach (JsonNode q in queue.OrderBy(q => (long)q[2]))
+            {
+                town.BuildingProfile profile;
+                if (!result.layout.TryGetValue((long)q[0], out profile))
+                {
+                    continue;
+                }
+                if (profile.training == null)
+                {
+                    profile.training = new town.TrainingProduce { troops = new List<common.Troop>(), timestamp = (long)q[2] };
+                }
+                List<common.Troop> troops = profile.training.troops;
+                if (troops.Count > 0 && troops[troops.Count - 1].troop_type == (long)q[1])
+                {
+                    troops[troops.Count - 1].count++;
+                }
+                else
+                {
+                    troops.Add(new common.Troop { troop_type = (long)q[1], count = 1 });
+                }
+            }
+        }
     }
 
     private JsonArray Queue()

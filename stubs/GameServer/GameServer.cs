@@ -238,11 +238,14 @@ public partial class GameServer : IDisposable
         FillPlayer(result);
         FillKept(result);
         AddBattleTown(result);
+        AddTraining(result);
         AddHeroes(result);
         return result;
     }
 
     partial void AddBattleTown(town.Town result);
+
+    partial void AddTraining(town.Town result);
 
     private void LoadData(string file)
     {
