@@ -174,7 +174,7 @@ public static partial class GameScene
         Button(m, "PlayerInfo/Container_TL/Exp/ButtonSetting");
         menu.MedalValue = Child(Nested(m, "PlayerInfo/Container_TL/Medal"), "MedalValue").AddComponent<UILabel>();
         Button(m, "PlayerInfo/Container_TL/ButtonScreenCapture");
-        Nested(m, "PlayerInfo/Container_TL/VIP");
+        Button(m, "PlayerInfo/Container_TL/VIP");
         Nested(m, "PlayerInfo/Container_TL/GameEntrance");
         menu.ButtonShield = Button(m, "PlayerInfo/Container_TL/Shield/Button");
         menu.FaceIcon = Nested(m, "PlayerInfo/Container_TL/FacePhoto").AddComponent<UITexture>();
@@ -229,6 +229,8 @@ public static partial class GameScene
         input.Confirm.gameObject.AddComponent<UISprite>().atlas = atlas;
 
         VIPController vip = Panel<VIPController>(panelRoot, EUiPanel.VIP);
+        // The main menu's VIP badge opens the VIP panel.
+        Nested(panelRoot, "MainMenu/PlayerInfo/Container_TL/VIP").GetComponent<UIButton>().onClick.Add(new EventDelegate(vip.Open));
         vip.VIPIconModel = Child(vip.gameObject, "VIPIconModel").AddComponent<VIPIcon>();
         vip.VIPIconModel.gameObject.AddComponent<UISprite>().atlas = atlas;
 

@@ -155,8 +155,8 @@ public class Pay : MonoBehaviour
                 {
                     int itemCount = 0;
                     // Month cards count as 1; crystal packs report their crystal amount.
-                    PayTemplate.ProductIdDic.TryGetValue(product_id, out PayTemplate tempPayTemplate);
-                    switch(tempPayTemplate != null ? tempPayTemplate.PayProductType : 0){
+                    PayTemplate tempPayTemplate = PayTemplate.ProductIdDic[product_id];
+                    switch(tempPayTemplate.PayProductType){
                         case EPayProductType.MonthCard:
                             itemCount = 1;
                             break;

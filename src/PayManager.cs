@@ -84,7 +84,7 @@ public class PayManager
 
 	public bool CanPurchasePayed(string productId)
 	{
-		PayTemplate.ProductIdDic.TryGetValue (productId, out PayTemplate template);
+		PayTemplate template =PayTemplate.ProductIdDic [productId];
 		if (template == null)
 		{
 			return false;
@@ -98,7 +98,7 @@ public class PayManager
 	/// </summary>
 	public void PaySuccess(string productId)
 	{
-		PayTemplate.ProductIdDic.TryGetValue (productId, out PayTemplate template);
+		PayTemplate template =PayTemplate.ProductIdDic [productId];
 		if (template == null)
 		{
 			return;

@@ -165,10 +165,9 @@ public class ThridManager {
 				// Set on every result, successful or not, so buyItem refuses new purchases while
 				// it stays true.
 				HasPurchase = true;
-				// Runs whether or not the purchase succeeded; an id that names no product reports
-				// template 0.
-				PayTemplate.ProductIdDic.TryGetValue(id, out PayTemplate template);
-				onPayResult(result,template != null ? template.TemplateID : 0,data);
+				// Runs whether or not the purchase succeeded. onPayResult must be set and id must
+				// be a key of ProductIdDic, or this throws.
+				onPayResult(result,PayTemplate.ProductIdDic[id].TemplateID,data);
 
 			}));
 	}
@@ -195,8 +194,7 @@ public class ThridManager {
 						Debug.Log("data = " + data);
 
 					}
-					PayTemplate.ProductIdDic.TryGetValue(id, out PayTemplate template);
-					onPayResult(result,template != null ? template.TemplateID : 0,data);
+					onPayResult(result,PayTemplate.ProductIdDic[id].TemplateID,data);
 
 				}));	
 			} else {

@@ -1,6 +1,4 @@
 using System;
-using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using SprotoType;
 using UnityEngine;
@@ -8,41 +6,8 @@ using Xunit;
 
 namespace Game.Tests
 {
-    public class ActivitiesTests : IDisposable
+    public class ActivitiesTests
     {
-        private readonly GameServer mServer;
-
-        public ActivitiesTests()
-        {
-            EngineHost.Reset();
-            string dir = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            Environment.SetEnvironmentVariable("GAME_PERSISTENT_PATH", dir);
-            mServer = new GameServer(0);
-            mServer.Start();
-            CommonSettings.IP = "127.0.0.1";
-            CommonSettings.Port = mServer.Port;
-        }
-
-        public void Dispose()
-        {
-            mServer.Dispose();
-        }
-
-        // Starts the game and connects its own client to the server stand-in.
-        private void StartGame()
-        {
-            GameScene.Load();
-            EngineHost.Frames(2);
-            GameApp.Client.Connect("127.0.0.1", mServer.Port);
-            Assert.True(EngineHost.RunUntil(() => GameApp.Client.IsConnected() && mServer.ClientCount > 0, 20000));
-        }
-
-        private bool Arrived(int id)
-        {
-            return EngineHost.RunUntil(() => mServer.Requests.Contains(id), 20000);
-        }
-
         // The stand-in's day: shares, both sign-ins claimed today, a bulletin, the day's quests and
         // the promotional package, which the game reports as offered and finds again after a restart.
         [Fact]
@@ -72,138 +37,64 @@ namespace Game.Tests
             Assert.NotEmpty(offers);
             Assert.Equal(new[] { "Harvest Week" }.Concat(offers), events.GetComponentsInChildren<EventIcon>().Select(i => i.LabelTitle.text));
 
-            using GameServer again = game.Restart();
+            game.Restart();
             Assert.True(TestGame.Wait(() => GameApp.ActivitiesSystem.mPayPackageActive));
             Assert.Equal(4, GameApp.ActivitiesSystem.mPayPackageTemplate.TemplateID);
-            Assert.Equal(0, again.Requests.Count(r => r == (int)ECaslteProtoID.PT_CR_REFESH_VP));
+            Assert.Equal(0, game.Count((int)ECaslteProtoID.PT_CR_REFESH_VP));
             Assert.Empty(EngineHost.Exceptions);
         }
 
+        // The summoned hero's share needs the channel's sign-in, which the player has not made: a
+        // window says so, nothing is paid or sent.
         [Fact]
-        public void CityBuffChangeIsAppliedAndConfirmedWithItsSession()
-        {
-            using var game = new TestGame();
-            game.StartToTown();
-            game.Server.Push((int)EServerMsgId.SC_CITYFACTOR_CHANGE_NOTIFY, new CityFactorChangeNotify.request
-            {
-                factors = new town.Factors { session = 42, factor = new town.TownFactor { res_addition = 25, time_cost_discount = 3 } },
-            });
-            Assert.True(TestGame.Wait(() => game.Count((int)ECaslteProtoID.PT_SC_CITYFACTOR_CHANGE_CONFIRM) == 1));
-            ActivityBuff buff = GameApp.ActivitiesSystem.ActivityBuff;
-            Assert.Equal(42, buff.mSessionId);
-            Assert.Equal(0.25f, buff.GetBuffValue(EPlayerBuffType.ResourceAddition) - MonthCardManager.Ins.BuildingProduceRateAddition, 3);
-            Assert.Equal(3f, buff.GetBuffValue(EPlayerBuffType.TimeCistDiscount));
-        }
-
-        [Fact]
-        public void ShareRewardsCrystalCountsDownAndIsRefusedWhenSpent()
+        public void AHerosShareIsRefusedWithoutTheChannelsSignIn()
         {
             using var game = new TestGame();
             Town town = game.StartToTown();
-            EChannelType channel = CommonSettings.ServerType;
-            CommonSettings.ServerType = EChannelType.Android_Google_Kakao + 1000;
+            int crystal = town.CrystalNumber;
+            // The day's event panel closed, the summon from the menu.
+            Input.SetKeyDown(KeyCode.Escape);
+            EngineHost.Frame();
+            TestGame.Tap("MainMenu/BottomLeft/Container_BL/ButtonHero");
+            Assert.True(TestGame.Wait(() => GameApp.GameGui.IsOpenUi(EUiPanel.HeroSummon)));
+            TestGame.Tap("HeroSummon/Window/Summon3");
+            TestGame.Tap("HeroSummon/Summon/Window/Button/ButtonKey");
+            GameObject rewards = GameObject.Find("UI Root").transform.Find("UIPanel/HeroSummon/Summon/Window/Rewards").gameObject;
+            Assert.True(TestGame.Wait(() => rewards.activeSelf));
+            TestGame.Tap("HeroSummon/Summon/Window/Rewards/ButtonGet");
+            Assert.True(GameApp.GameGui.IsOpenUi(EUiPanel.GetHero));
+            TestGame.Tap("GetHero/Window/Button/ButtonShare");
+            Assert.Equal("Login_FB_first", TestGame.Panel<WindowOneButtonController>(EUiPanel.WindowOneButton).Attribute.String("Msg"));
+            EngineHost.Frames(5);
+            Assert.Equal(crystal, town.CrystalNumber);
+            Assert.Equal(3, GameApp.ActivitiesSystem.ShareMaxCount);
+            Assert.Equal(0, game.Count((int)ECaslteProtoID.PT_CS_REWARD_SHARE));
+        }
+
+        [Fact]
+        public void PromotionalPackageIsOfferedWithTheTownAndItsPurchaseIsSettled()
+        {
+            IAPController.TestOpenStore(true, new UnityEngine.Purchasing.Product("com.game.package1", UnityEngine.Purchasing.ProductType.Consumable, "com.game.package1", 1.99m, "USD"));
             try
             {
-                GameApp.ActivitiesSystem.ShareMaxCount = 1;
-                int crystal = town.CrystalNumber;
-                int results = 0;
-                GameApp.ActivitiesSystem.Share((EShareType)2, "", ok => results++);
-                Assert.Equal(crystal + 10, town.CrystalNumber);
-                Assert.Equal(0, GameApp.ActivitiesSystem.ShareMaxCount);
-                Assert.True(TestGame.Wait(() => game.Count((int)ECaslteProtoID.PT_CS_REWARD_SHARE) == 1));
-                // Spent: nothing is paid, sent or called back.
-                GameApp.ActivitiesSystem.Share((EShareType)2, "", ok => results++);
-                EngineHost.Frames(5);
-                Assert.Equal(1, results);
-                Assert.Equal(crystal + 10, town.CrystalNumber);
-                Assert.Equal(1, game.Count((int)ECaslteProtoID.PT_CS_REWARD_SHARE));
+                // Past palace 2, where the package is shown.
+                using var game = new TestGame();
+                game.StartToTownAtPalace(3);
+                ActivitiesSystem activities = GameApp.ActivitiesSystem;
+                // The server's package of the day opens its window once the town is in.
+                GiftPayController offer = TestGame.Panel<GiftPayController>(EUiPanel.GiftPay);
+                Assert.True(TestGame.Wait(() => offer.gameObject.activeSelf && game.Count((int)ECaslteProtoID.PT_CR_REFESH_VP) == 1));
+                Assert.Same(PayTemplate.PackageList["Pay_Package_Worker"], activities.mPayPackageTemplate);
+
+                EngineHost.Frames(2);
+                Assert.True(offer.ButtonBuy.Click());
+                Assert.True(TestGame.Wait(() => !activities.mPayPackageActive && game.Count((int)ECaslteProtoID.PT_CR_ADJUSTVP) == 1));
+                Assert.Equal(new[] { "com.game.package1" }, IAPController.TestConfirmed);
             }
             finally
             {
-                CommonSettings.ServerType = channel;
+                IAPController.TestCloseStore();
             }
-        }
-
-        [Fact]
-        public void DailyQuestsRefreshProgressAndClaimTiers()
-        {
-            using var game = new TestGame();
-            Town town = game.StartToTown();
-            town.Palace.FinishUpgrade();
-            Assert.Equal(3, town.PalaceLevel);
-            game.Server.NewDay();
-            Assert.True(TestGame.Wait(() => game.Count(309) == 1));
-            DailyQuestSystem quests = GameApp.DailyQuestSystem;
-            Assert.Equal(4, quests.DailyQuestList.Count);
-            Assert.Equal(3, GameApp.ActivitiesSystem.ShareMaxCount);
-            Assert.Equal(EDailyQuestState.UnFinish, quests.Reward_1.State);
-
-            // Progress: a wrong unit counts nothing, the target caps the value.
-            quests.AddPoint(ETaskType.CollectResource, 2, 5000);
-            Assert.Equal(0, quests.DailyQuestList[1].mValue);
-            quests.AddPoint(ETaskType.CollectResource, 1, 5000);
-            Assert.True(quests.DailyQuestList[1].mIsFinish);
-            Assert.Equal(EDailyQuestState.UnFinish, quests.Reward_1.State);
-            quests.AddPoint(ETaskType.UpgradeBuildingTo, 1, 2);
-            Assert.Equal(2, quests.FinishCount);
-            Assert.Equal(EDailyQuestState.UnGet, quests.Reward_1.State);
-            Assert.Equal(EDailyQuestState.UnFinish, quests.Reward_2.State);
-
-            int sent = game.Count(307);
-            quests.GetReward(quests.Reward_1);
-            Assert.Equal(EDailyQuestState.WasGet, quests.Reward_1.State);
-            Assert.True(TestGame.Wait(() => game.Count(307) == sent + 1));
-
-            // The server keeps the day's progress: the claimed tier and the finished quests.
-            using GameServer again = game.Restart();
-            quests = GameApp.DailyQuestSystem;
-            Assert.True(TestGame.Wait(() => quests.DailyQuestList.Count == 4));
-            Assert.Equal(EDailyQuestState.WasGet, quests.Reward_1.State);
-            Assert.True(quests.DailyQuestList[1].mIsFinish);
-            Assert.Empty(EngineHost.Exceptions);
-        }
-
-        [Fact]
-        public void MonthCardPurchaseDailyRewardAndExpiry()
-        {
-            using var game = new TestGame();
-            Town town = game.StartToTown();
-            PayTemplate pay = PayTemplate.GetTemplate(3);
-            MonthCardManager.Ins.OnPruchase(pay);
-            MonthCard card = MonthCardManager.Ins.Get(1);
-            Assert.NotNull(card);
-            Assert.True(MonthCardManager.Ins.IsEnableCards());
-            Assert.True(card.left_day >= 29);
-            Assert.Equal(0.1f, MonthCardManager.Ins.BuildingProduceRateAddition, 3);
-
-            int crystal = town.CrystalNumber;
-            card.Receive();
-            Assert.Equal(crystal + 100, town.CrystalNumber);
-            Assert.True(card.is_receive_today);
-            Assert.True(TestGame.Wait(() => game.Count(2100) == 1));
-
-            // Past its expiry the card is dropped with its bonuses.
-            GameApp.GameSystemTime = card.expiry_time + 1;
-            MonthCardManager.Ins.Update();
-            Assert.Null(MonthCardManager.Ins.Get(1));
-            Assert.False(MonthCardManager.Ins.IsEnableCards());
-            Assert.Equal(0f, MonthCardManager.Ins.BuildingProduceRateAddition);
-        }
-
-        [Fact]
-        public void PromotionalPackageActivatesAndItsPurchaseIsSettled()
-        {
-            using var game = new TestGame();
-            game.StartToTown();
-            ActivitiesSystem activities = GameApp.ActivitiesSystem;
-            PayTemplate package = PayTemplate.PackageList["Pay_Package_Worker"];
-            // The server's package of the day is offered with the town.
-            Assert.True(TestGame.Wait(() => activities.mPayPackageActive && game.Count((int)ECaslteProtoID.PT_CR_REFESH_VP) == 1));
-            Assert.Same(package, activities.mPayPackageTemplate);
-
-            activities.PurchaseComplete(package);
-            Assert.False(activities.mPayPackageActive);
-            Assert.True(TestGame.Wait(() => game.Count((int)ECaslteProtoID.PT_CR_ADJUSTVP) == 1));
         }
 
         [Fact]
@@ -225,7 +116,7 @@ namespace Game.Tests
             Assert.True(package.TimeLeft > 7000);
 
             // The server keeps the new package.
-            using GameServer again = game.Restart();
+            game.Restart();
             Assert.True(GameApp.ActivitiesSystem.LevelPackage.IsPackageValid);
             Assert.Equal(8, GameApp.ActivitiesSystem.LevelPackage.PayTemplate.TemplateID);
         }

@@ -263,15 +263,10 @@ namespace Game.Tests
         {
             using var game = new TestGame();
             // The server's town has no barracks.
-            string data = Path.Combine(game.Dir, "town.json");
             JsonNode town = JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "town.json")));
             JsonArray layout = town["town"]["layout"].AsArray();
             layout.Remove(layout.First(b => (int)b["bid"] % 256 == (int)EBuildingType.Barracks));
-            File.WriteAllText(data, town.ToJsonString());
-            game.Server.Stop();
-            using GameServer server = new GameServer(0, data, Path.Combine(game.Dir, "server.state.json"));
-            server.Start();
-            File.WriteAllText(Path.Combine(game.Dir, "ServerList.json"), "{\"servers\":[{\"serverId\":1,\"name\":\"Local\",\"serverIp\":\"127.0.0.1\",\"serverPort\":" + server.Port + ",\"status\":3}]}");
+            GameServer server = game.UseTownData(town.ToJsonString());
             Town player = game.StartToTown(true);
             Assert.Empty(player.Barracks);
 

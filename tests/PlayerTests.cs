@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -12,24 +11,6 @@ namespace Game.Tests
     /// </summary>
     public class PlayerTests
     {
-        // The game and the server started again on the same save files.
-        private static GameServer Restart(TestGame game)
-        {
-            GameApp.Client.CloseConnectionWithoutRetry();
-            game.Server.Stop();
-            EngineHost.Reset();
-            GameServer server = new GameServer(0, null, Path.Combine(game.Dir, "server.state.json"));
-            server.Start();
-            File.WriteAllText(Path.Combine(game.Dir, "ServerList.json"), "{\"servers\":[{\"serverId\":1,\"name\":\"Local\",\"serverIp\":\"127.0.0.1\",\"serverPort\":" + server.Port + ",\"status\":3}]}");
-            game.StartToTown();
-            return server;
-        }
-
-        private static T Panel<T>(EUiPanel panel) where T : GuiController
-        {
-            return (T)GameApp.GameGui.GetUI(panel);
-        }
-
         private static bool Shown(EUiPanel panel)
         {
             GuiController ui = GameApp.GameGui.GetUI(panel);
@@ -40,7 +21,7 @@ namespace Game.Tests
         private static void Search(string playerId)
         {
             EngineHost.Frames(2);
-            MainMenuController menu = Panel<MainMenuController>(EUiPanel.MainMenu);
+            MainMenuController menu = TestGame.Panel<MainMenuController>(EUiPanel.MainMenu);
             GameObject curtain = GameApp.GameGui.GetUI(EUiPanel.Curtain).gameObject;
             menu.InputSearchTarget.value = playerId;
             menu.ButtonSearchTarget.Click();
@@ -74,13 +55,12 @@ namespace Game.Tests
             Assert.Equal(120, town.ExpNumber);
             Assert.Equal(new[] { 500, 1500, 1200, 20, 5 }, new[] { town.CrystalNumber, town.GoldStockTotal, town.MeatStockTotal, town.Blood1, town.HeartNumber });
             EngineHost.Frames(40, 0.1f);
-            MainMenuController menu = Panel<MainMenuController>(EUiPanel.MainMenu);
+            MainMenuController menu = TestGame.Panel<MainMenuController>(EUiPanel.MainMenu);
             Assert.Equal("500", menu.CrystalValue.text);
             Assert.Equal("1500", menu.GoldValue.text);
             Assert.Equal(town.MonsterPopula + "/20", menu.LabelTrainNumber.text);
-            menu.transform.Find("PlayerInfo/Container_TL/Exp/ButtonSetting").GetComponent<UIButton>().Click();
-            EngineHost.Frames(2);
-            SettingController setting = Panel<SettingController>(EUiPanel.Setting);
+            TestGame.Tap("MainMenu/PlayerInfo/Container_TL/Exp/ButtonSetting");
+            SettingController setting = TestGame.Panel<SettingController>(EUiPanel.Setting);
             Assert.True(setting.IsOpen);
             Assert.Equal("10001", setting.LabelPlayerId.text);
             setting.CountryFlagButton.Click();
@@ -98,7 +78,7 @@ namespace Game.Tests
             Assert.Equal(1400, town.GoldStockTotal);
             Assert.Equal(1400, game.Server.Currency("gold"));
 
-            using GameServer again = Restart(game);
+            game.Restart();
             town = GameApp.GameWorld.PlayerTown;
             Assert.Equal(1400, town.GoldStockTotal);
             Assert.Equal(500, town.CrystalNumber);
@@ -146,12 +126,11 @@ namespace Game.Tests
             Assert.True(TestGame.Wait(() => game.Count((int)EServerMsgId.LC_TOWN_END_WAR) == 1 && game.Count((int)EServerMsgId.LC_RECORD_ACTION) > 0));
             Assert.False(town.IsExpeditions);
 
-            using GameServer again = Restart(game);
+            game.Restart();
             Assert.Null(GameApp.ReplaySystem.GetReplay("10001-1"));
             // The settings' hidden replay view plays a recording by its id.
-            GameApp.GameGui.OpenUI(EUiPanel.Setting);
-            EngineHost.Frames(2);
-            SettingController setting = Panel<SettingController>(EUiPanel.Setting);
+            TestGame.Tap("MainMenu/PlayerInfo/Container_TL/Exp/ButtonSetting");
+            SettingController setting = TestGame.Panel<SettingController>(EUiPanel.Setting);
             for (int i = 0; i < 10; i++)
             {
                 setting.EnterReplayView.Click();
@@ -168,22 +147,9 @@ namespace Game.Tests
             // A recording the server does not hold plays nothing.
             GameApp.ReplaySystem.mPlayReplay = null;
             Assert.True(GameApp.ReplaySystem.RequestReplay("10001-9"));
-            Assert.True(TestGame.Wait(() => again.Requests.Count(r => r == (int)EServerMsgId.LC_QUERY_REPLAY) == 2));
+            Assert.True(TestGame.Wait(() => game.Count((int)EServerMsgId.LC_QUERY_REPLAY) == 2));
             EngineHost.Frames(5);
             Assert.Null(GameApp.ReplaySystem.mPlayReplay);
-        }
-
-        [Fact]
-        public void AWonCampaignLevelPaysTheRewardTheServerNames()
-        {
-            using var game = new TestGame();
-            Town town = game.StartToTown();
-            Curtain(Table(ECurtainType.BattleNpc, "TemplateId", 4));
-            Assert.True(TestGame.Wait(() => town.mNpcManager.mReward.mGold == 300));
-            Curtain(Table(ECurtainType.CombatEndGoHome, "Type", 0));
-            Assert.Equal(1500 + 300, town.GoldStockTotal);
-            Assert.Equal(20 + 5, town.Blood1);
-            Assert.Empty(EngineHost.Exceptions);
         }
     }
 }

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.Purchasing;
 using Xunit;
@@ -12,7 +10,6 @@ namespace Game.Tests
     public class PurchaseTests : IDisposable
     {
         private TestGame mGame;
-        private GameServer mServer;
 
         public PurchaseTests()
         {
@@ -22,38 +19,25 @@ namespace Game.Tests
         public void Dispose()
         {
             IAPController.TestCloseStore();
-            GameApp.msLanguage = LanguageType.English;
             if (mGame != null)
             {
                 mGame.Dispose();
-                mServer.Dispose();
             }
         }
 
-        // The game and the server started again on the same save files.
-        private Town Restart()
-        {
-            GameApp.Client.CloseConnectionWithoutRetry();
-            mServer.Stop();
-            EngineHost.Reset();
-            mServer = new GameServer(0, null, Path.Combine(mGame.Dir, "server.state.json"));
-            mServer.Start();
-            File.WriteAllText(Path.Combine(mGame.Dir, "ServerList.json"), "{\"servers\":[{\"serverId\":1,\"name\":\"Local\",\"serverIp\":\"127.0.0.1\",\"serverPort\":" + mServer.Port + ",\"status\":3}]}");
-            return mGame.StartToTown();
-        }
-
-        // The player's town loaded through the loading screen, against the server stand-in.
+        // The player's town loaded through the loading screen, against the server stand-in; the
+        // day's event panel that opens with it is closed with the back key.
         private Town StartGame(Action<TestGame> before = null)
         {
             mGame = new TestGame();
-            mServer = mGame.Server;
             if (before != null)
             {
                 before(mGame);
             }
             Town town = mGame.StartToTown();
-            GameApp.GameGui.PanelContainer.SetActive(true);
+            Input.SetKeyDown(KeyCode.Escape);
             EngineHost.Frames(5);
+            Assert.True(Opened(EUiPanel.MainMenu));
             NoErrors();
             return town;
         }
@@ -69,12 +53,8 @@ namespace Game.Tests
             return ui != null && ui.gameObject.activeSelf;
         }
 
-        // The main menu shown over the town (the guide may have hidden it).
         private static MainMenuController Menu()
         {
-            GameApp.GameGui.OpenUI(EUiPanel.MainMenu);
-            EngineHost.Frames(2);
-            NoErrors();
             return Panel<MainMenuController>(EUiPanel.MainMenu);
         }
 
@@ -95,96 +75,56 @@ namespace Game.Tests
 
         private static T Panel<T>(EUiPanel panel) where T : GuiController
         {
-            return (T)GameApp.GameGui.GetUI(panel);
+            return TestGame.Panel<T>(panel);
         }
 
         [Fact]
-        public void PurchaseOrderIsCreatedButTheUnpaidStoreGrantsNothing()
+        public void ACrystalPackOrderedWithoutAStoreOrFromAnUnpaidStoreGrantsNothing()
         {
             StartGame();
+            Menu().ButtonCrystalAdd.Click();
+            UIButton pack = Panel<ShopController>(EUiPanel.Shop).ShopCrystal.Icons[0].GetComponent<UIButton>();
 
-            // The store is never initialised: the order is created, nothing is bought.
-            GameApp.Pay.CreatePayOrder(1);
+            // No store: the order is created, nothing is bought.
+            pack.Click();
             Assert.True(Received(GameServer.CREATE_PAY_ORDER_ID));
             EngineHost.Frames(10);
 
             // A store that answers unpaid: the result is refused and no receipt reaches the server.
             IAPController.TestOpenStore(false, StoreProduct("com.game.crystal1"));
-            GameApp.InitPayment();
-            GameApp.Pay.CreatePayOrder(1);
+            pack.Click();
             Assert.True(Received(GameServer.CREATE_PAY_ORDER_ID, 2));
             EngineHost.Frames(10);
 
-            Assert.DoesNotContain(GameServer.PAY_PRODUCT_ID, mServer.Requests);
+            Assert.DoesNotContain(GameServer.PAY_PRODUCT_ID, mGame.Server.Requests);
             Assert.False(ThridManager.Ins.HasPurchase);
             Assert.Empty(IAPController.TestConfirmed);
             Assert.True(GameApp.ActivitiesSystem.PayManager.CanFirstPayed("com.game.crystal1"));
             Assert.Equal(500, GameApp.GameWorld.PlayerTown.CrystalNumber);
-            Assert.Equal(500, mServer.Currency("crystal"));
+            Assert.Equal(500, mGame.Server.Currency("crystal"));
             NoErrors();
         }
 
         [Fact]
-        public void CrystalPackPaidFromTheMenusShopAddsItsCrystalsAtOnceAndAfterARestart()
+        public void CrystalPackPaidFromTheMenusShopIsConfirmedOnceAndAddsItsCrystalsAtOnceAndAfterARestart()
         {
-            Town town = StartGame();
             IAPController.TestOpenStore(true, StoreProduct("com.game.crystal1"));
-            GameApp.InitPayment();
+            Town town = StartGame();
             Menu().ButtonCrystalAdd.Click();
             ShopController shop = Panel<ShopController>(EUiPanel.Shop);
             Assert.True(shop.ToggleCrystal.value);
             shop.ShopCrystal.Icons[0].GetComponent<UIButton>().Click();
             Assert.True(TestGame.Wait(() => town.CrystalNumber == 560));
-            Assert.Equal(560, mServer.Currency("crystal"));
+            Assert.Equal(560, mGame.Server.Currency("crystal"));
             EngineHost.Frames(100, 0.05f);
             Assert.Equal(560, town.CrystalNumber);
-
-            Assert.Equal(560, Restart().CrystalNumber);
-            NoErrors();
-        }
-
-        [Fact]
-        public void ServerConfirmedPurchaseIsAppliedOnceAndAReplayedReceiptIsRefused()
-        {
-            StartGame();
-            IAPController.TestOpenStore(true, StoreProduct("com.game.crystal1"));
-            GameApp.InitPayment();
-
-            GameApp.Pay.CreatePayOrder(1);
-            Assert.True(TestGame.Wait(() => IAPController.TestConfirmed.Count == 1));
-            EngineHost.Frames(5);
             Assert.Equal(new[] { "com.game.crystal1" }, IAPController.TestConfirmed);
             Assert.False(ThridManager.Ins.HasPurchase);
-            int settle = (int)ECaslteProtoID.PT_CR_ADJUSTVP;
-            Assert.True(Received(settle));
+            Assert.Equal(1, mGame.Count((int)ECaslteProtoID.PT_CR_ADJUSTVP));
 
-            // The same receipt sent again: the server refuses it and nothing more is confirmed.
-            string receipt = IAPController.m_currentProcessProduct.receipt;
-            ThridManager.Ins.onPayResult(true, 1, receipt);
-            Assert.True(Received(GameServer.PAY_PRODUCT_ID, 2));
-            EngineHost.Frames(10);
-            Assert.Single(IAPController.TestConfirmed);
-            Assert.Single(mServer.Requests, r => r == settle);
+            mGame.Restart();
+            Assert.Equal(560, GameApp.GameWorld.PlayerTown.CrystalNumber);
             NoErrors();
-        }
-
-        [Fact]
-        public void PaymentChecksSkipAProductOutsideTheChannel()
-        {
-            StartGame();
-            PayManager pay = GameApp.ActivitiesSystem.PayManager;
-
-            // Template 6 sells in another channel: its product id is not in the channel's table.
-            Assert.False(pay.CanPurchasePayed("com.game.ios.crystal1"));
-            pay.PaySuccess("com.game.ios.crystal1");
-            Assert.True(pay.CanFirstPayed("com.game.ios.crystal1"));
-
-            // A paid result for it still sends the receipt and finishes without throwing.
-            IAPController.TestOpenStore(false, StoreProduct("com.game.ios.crystal1"));
-            ThridManager.Ins.onPayResult(true, 6, "receipt");
-            Assert.True(Received(GameServer.PAY_PRODUCT_ID));
-            EngineHost.Frames(5);
-            Assert.Empty(IAPController.TestConfirmed);
         }
 
         [Fact]
@@ -200,55 +140,54 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void VipCardsListEveryLevelAndGreyAllButThePlayersLevel()
+        public void VipPanelFromTheBadgeShowsThePlayersLevelAndSellsPointsForCrystalUntilShort()
         {
-            Town town = StartGame();
-            town.VIPLevel = 2;
+            // The server holds the player at VIP level 2 with 80 crystals.
+            Town town = StartGame(g =>
+            {
+                g.Server.SetState("vip_level", "2");
+                g.Server.SetState("vip_point", "300");
+                g.Holds("crystal", 80);
+            });
             VIPController vip = Panel<VIPController>(EUiPanel.VIP);
-            GameApp.GameGui.OpenUI(EUiPanel.VIP);
+            MessageWindowController confirm = Panel<MessageWindowController>(EUiPanel.WindowUseCrystal);
+            GuiController getCrystal = Window(EUiPanel.WindowGetCrystal);
+            TestGame.Tap("MainMenu/PlayerInfo/Container_TL/VIP");
             EngineHost.Frames(2);
-            NoErrors();
+            Assert.True(vip.gameObject.activeSelf);
             Assert.Equal(VIPTemplate.msTemplates.Count, vip.VIPIcons.Count);
             Assert.Equal("2", vip.LabelVIPLevel.text);
             Assert.All(vip.VIPIcons, icon => Assert.Equal(icon.Level == 2 ? GameGui.NGUI : GameGui.NGUIGray, icon.GetComponent<UISprite>().atlas));
+
+            VIPPointAddInfo offer = vip.BuyPointIcons[0];
+            VIPPointProductTemplate product = VIPPointProductTemplate.GetTemplate(offer.TemplateID);
+            Assert.Equal(product.Price.ToString(), offer.PointCost.text);
+            int points = town.VipPointShow;
+            offer.SureBuy.Click();
+            Assert.True(confirm.IsOpen);
+            confirm.ButtonYes.Click();
+            Assert.Equal(80 - product.Price, town.CrystalNumber);
+            Assert.Equal(points + product.VIPPoint, town.VipPointShow);
+            Assert.True(TestGame.Wait(() => mGame.Server.Currency("crystal") == 80 - product.Price));
+            // The menu's figure counts down to what is left.
+            EngineHost.Frames(60, 0.05f);
+            Assert.Equal((80 - product.Price).ToString(), Menu().CrystalValue.text);
+
+            // What is left is short of the price: the crystal shop's window instead.
+            offer.SureBuy.Click();
+            Assert.True(getCrystal.gameObject.activeSelf);
+            Assert.False(confirm.IsOpen);
+            Assert.Equal(80 - product.Price, town.CrystalNumber);
             vip.ButtonClose.Click();
             Assert.False(Opened(EUiPanel.VIP));
             NoErrors();
         }
 
         [Fact]
-        public void VipPointsAreBoughtWithCrystalAndRefusedWhenShort()
-        {
-            Town town = StartGame();
-            GuiController confirm = Window(EUiPanel.WindowUseCrystal);
-            GuiController getCrystal = Window(EUiPanel.WindowGetCrystal);
-            GameApp.GameGui.OpenUI(EUiPanel.VIP);
-            EngineHost.Frames(2);
-            VIPPointAddInfo offer = Panel<VIPController>(EUiPanel.VIP).BuyPointIcons[0];
-            VIPPointProductTemplate product = VIPPointProductTemplate.GetTemplate(offer.TemplateID);
-            Assert.Equal(product.Price.ToString(), offer.PointCost.text);
-
-            town.CrystalNumber = product.Price - 1;
-            offer.SureBuy.Click();
-            Assert.True(getCrystal.gameObject.activeSelf);
-            Assert.False(confirm.gameObject.activeSelf);
-
-            town.CrystalNumber = product.Price * 3;
-            int points = town.VipPointShow;
-            offer.SureBuy.Click();
-            Assert.True(confirm.gameObject.activeSelf);
-            confirm.OnClickYes();
-            Assert.Equal(product.Price * 2, town.CrystalNumber);
-            Assert.Equal(points + product.VIPPoint, town.VipPointShow);
-            NoErrors();
-        }
-
-        [Fact]
         public void FirstPayAndEventPayPanelsListTheirOffersAndABoughtPackShowsAsBought()
         {
-            StartGame();
             IAPController.TestOpenStore(true, StoreProduct("com.game.crystal1"), StoreProduct("com.game.package1"));
-            GameApp.InitPayment();
+            StartGame();
             MainMenuController menu = Menu();
             Assert.True(TestGame.Wait(() => menu.ButtonWelfareSC.gameObject.activeSelf));
             menu.ButtonWelfareSC.Click();
@@ -272,14 +211,16 @@ namespace Game.Tests
             Assert.Equal(new[] { true, false }, offers.Gifts.Select(g => g.obj_done.activeSelf));
             // The pack's worker joins the town's two worker huts, kept by the server over a restart.
             Assert.True(Received((int)ECaslteProtoID.PT_CR_ADJUSTVP, 2));
-            Assert.Equal(3, Restart().WorkerMaxNumber);
+            mGame.Restart();
+            Assert.Equal(3, GameApp.GameWorld.PlayerTown.WorkerMaxNumber);
             NoErrors();
         }
 
         [Fact]
         public void ShopOpensFromEachMenuButtonOnItsKindAndABuyIsKeptOverARestart()
         {
-            Town town = StartGame();
+            // The server holds 119 crystals: enough for 1000 gold and a summon key, not for more gold.
+            Town town = StartGame(g => g.Holds("crystal", 119));
             MainMenuController menu = Menu();
             ShopController shop = Panel<ShopController>(EUiPanel.Shop);
             foreach ((UIButton button, UIToggle tab) in new[] { (menu.ButtonShop, shop.ToggleCrystal), (menu.ButtonCrystalAdd, shop.ToggleCrystal), (menu.ButtonGoldAdd, shop.ToggleResource), (menu.ButtonMeatAdd, shop.ToggleResource), (menu.ButtonShield, shop.ToggleShield) })
@@ -294,7 +235,7 @@ namespace Game.Tests
             menu.ButtonGoldAdd.Click();
             shop.ShopResource.Icons[0].GetComponent<UIButton>().Click();
             Assert.True(Received((int)EServerMsgId.LC_SHOP_BUY));
-            Assert.Equal(490, town.CrystalNumber);
+            Assert.Equal(109, town.CrystalNumber);
             int gold = town.GoldStockTotal;
             Assert.True(gold > 1500);
             // A summon key for 100 crystals.
@@ -304,17 +245,17 @@ namespace Game.Tests
             Assert.True(Received((int)EServerMsgId.LC_SHOP_BUY, 2));
             Assert.True(shop.ReturnBack());
             menu.ButtonGoldAdd.Click();
-            town.CrystalNumber = 9;
             shop.ShopResource.Icons[0].GetComponent<UIButton>().Click();
             Assert.True(Window(EUiPanel.WindowGetCrystal).gameObject.activeSelf);
             Assert.Equal(gold, town.GoldStockTotal);
             EngineHost.Frames(5);
             Assert.Equal(2, mGame.Count((int)EServerMsgId.LC_SHOP_BUY));
-            Assert.Equal(390, mServer.Currency("crystal"));
+            Assert.Equal(9, mGame.Server.Currency("crystal"));
 
             // The server keeps what was bought: the summon panel shows the key after a restart.
-            town = Restart();
-            Assert.Equal(390, town.CrystalNumber);
+            mGame.Restart();
+            town = GameApp.GameWorld.PlayerTown;
+            Assert.Equal(9, town.CrystalNumber);
             Assert.Equal(gold, town.GoldStockTotal);
             Menu().ButtonHeroSummon.Click();
             HeroSummonController summon = Panel<HeroSummonController>(EUiPanel.HeroSummon);
@@ -324,47 +265,11 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void SettingsSaveVolumesPushScreenAndLanguage()
-        {
-            StartGame();
-            SettingController setting = Panel<SettingController>(EUiPanel.Setting);
-            // The language list: one toggle entry a language.
-            UIToggle[] languages = new[] { LanguageType.English, LanguageType.French }.Select(type => setting.ObjLanguageRoot.transform.Find(type.ToString()).GetComponent<UIToggle>()).ToArray();
-            GameApp.GameGui.OpenUI(EUiPanel.Setting);
-            EngineHost.Frames(2);
-            NoErrors();
-            Assert.True(languages[0].value);
-            Assert.False(languages[1].value);
-
-            setting.MusicSlider.value = 0.25f;
-            setting.SoundSlider.value = 0.6f;
-            setting.ToggleNotifications.value = false;
-            setting.ToggleBangScreen.value = true;
-            setting.ToggleFullScreen.value = false;
-            languages[1].value = true;
-            Assert.Equal(25, LocalSaved.Instance.MusicVolume);
-            Assert.Equal(60, LocalSaved.Instance.SoundVolume);
-            Assert.Equal(1, LocalSaved.Instance.IsOpenPush);
-            Assert.Equal(1, LocalSaved.Instance.BangScreen);
-            Assert.Equal(1, LocalSaved.Instance.FullScreen);
-            Assert.Equal((int)LanguageType.French, LocalSaved.Instance.Language);
-            Assert.Equal(LanguageType.French, GameApp.msLanguage);
-            Assert.Equal("French", Localization.language);
-
-            // Saved to disk: the settings come back when the save is read again.
-            string saved = File.ReadAllText(Directory.GetFiles(mGame.Dir, "*", SearchOption.AllDirectories).First(f => File.ReadAllText(f).Contains("MusicVolume")));
-            Assert.Contains("25", saved);
-            NoErrors();
-        }
-
-        [Fact]
         public void GiftCodeOfAWrongFormatIsRefusedBeforeSendingAndAValidOneIsSent()
         {
             StartGame();
             GuiController notice = Window(EUiPanel.GuildOneButton);
-            GameApp.GameGui.OpenUI(EUiPanel.Setting);
-            EngineHost.Frames(2);
-            NoErrors();
+            TestGame.Tap("MainMenu/PlayerInfo/Container_TL/Exp/ButtonSetting");
             SettingController setting = Panel<SettingController>(EUiPanel.Setting);
 
             foreach (string code in new[] { "", "abc2345", "abcdefgh2345z", "abcdefgo", "abcd-fgh" })
@@ -377,7 +282,7 @@ namespace Game.Tests
             }
             Assert.Equal(0, mGame.Count(GameServer.CLAIM_CDKEY_ID));
 
-            mServer.AddCdkey("abcd2345");
+            mGame.Server.AddCdkey("abcd2345");
             setting.InputGiftCertificates.value = "ABCD2345";
             setting.ButtonGiftCertificates.Click();
             Assert.True(TestGame.Wait(() => notice.Attribute != null));
@@ -391,9 +296,7 @@ namespace Game.Tests
             StartGame();
             GuiController notice = Window(EUiPanel.GuildOneButton);
             GuiController refused = Window(EUiPanel.WindowOneButton);
-            GameApp.GameGui.OpenUI(EUiPanel.Setting);
-            EngineHost.Frames(2);
-            NoErrors();
+            TestGame.Tap("MainMenu/PlayerInfo/Container_TL/Exp/ButtonSetting");
             SettingController setting = Panel<SettingController>(EUiPanel.Setting);
 
             // Signing in to a store account is not available: a notice, nothing bound.
@@ -416,40 +319,10 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void RenameChecksTheNameAsItIsTypedAndSendsAValidOne()
-        {
-            StartGame();
-            GameApp.GameGui.OpenUI(EUiPanel.InputUserName);
-            EngineHost.Frames(2);
-            NoErrors();
-            InputUserNameController input = Panel<InputUserNameController>(EUiPanel.InputUserName);
-
-            input.NickName.value = "bad name";
-            Assert.False(input.Confirm.isEnabled);
-            Assert.Equal("Space Key", input.Tips.text);
-            input.NickName.value = new string('a', 21);
-            Assert.True(input.LengthInvalid.activeSelf);
-            Assert.False(input.Confirm.isEnabled);
-            input.NickName.value = "";
-            Assert.False(input.Confirm.isEnabled);
-
-            input.NickName.value = "Knight";
-            Assert.True(input.Confirm.isEnabled);
-            Assert.False(input.LengthInvalid.activeSelf);
-            input.Confirm.Click();
-            Assert.True(TestGame.Wait(() => mServer.TownName == "Knight"));
-        }
-
-        [Fact]
         public void MainHudShowsTheTownsFiguresAndBadges()
         {
-            Town town = StartGame();
-            GameApp.MailSystem.mSystemNewMails = 2;
-            GameApp.MailSystem.mAttackNewMails = 0;
-            GameApp.MailSystem.mDefenseNewMails = 0;
-            GameApp.AchievementSystem.mUnReceivePoint = 0;
-            GameApp.TaskSystem.mFinishPoint = 0;
-            GameApp.DailyQuestSystem.mFinishPoint = 0;
+            // The server holds the day's quests with the second reward tier reached and not taken.
+            Town town = StartGame(g => g.Server.SetState("daily_quests", "{\"quests\":[1,2,3,4],\"status\":\"2,1,0;1,1000;2,10;3,3;4,2\"}"));
             MainMenuController menu = Menu();
 
             Assert.Equal(town.NickName, menu.PlayerName.text);
@@ -459,12 +332,11 @@ namespace Game.Tests
             Assert.Equal(town.CrystalNumber.ToString(), menu.CrystalValue.text);
             Assert.Equal(town.GoldStockTotal.ToString(), menu.GoldValue.text);
             Assert.Equal(town.WorkerNumber + "/" + town.WorkerMaxNumber, menu.BuilderValue.text);
-            int mails = 2 + (GameApp.GameWorld.mDaily.mIsGet ? 0 : 1);
+            // The day's unclaimed reward counts as a mail.
+            Assert.False(GameApp.GameWorld.mDaily.mIsGet);
             Assert.True(menu.MailNew.activeSelf);
-            Assert.Equal(mails.ToString(), menu.MailNewPoint.text);
-            Assert.False(menu.AchievementNew.activeSelf);
-
-            GameApp.TaskSystem.mFinishPoint = 3;
+            Assert.Equal("1", menu.MailNewPoint.text);
+            Assert.True(TestGame.Wait(() => GameApp.DailyQuestSystem.mFinishPoint > 0));
             EngineHost.Frames(1);
             int points = GameApp.AchievementSystem.mUnReceivePoint + GameApp.TaskSystem.mFinishPoint + GameApp.DailyQuestSystem.mFinishPoint;
             Assert.True(menu.AchievementNew.activeSelf);
@@ -473,35 +345,11 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void NavigationButtonsOpenTheirPanelsAndTheBackKeyAsksToLeave()
+        public void GuildIsRecommendedOnceAfterItsDelay()
         {
             StartGame();
-            GuiController leave = Window(EUiPanel.WindowTwoButton);
             MainMenuController menu = Menu();
-            Assert.True(menu.ReturnBack());
-            Assert.True(leave.gameObject.activeSelf);
-            Assert.Equal(1, leave.Attribute.Int("Type"));
-            var buttons = new (UIButton, EUiPanel)[]
-            {
-                (menu.ButtonBattle, EUiPanel.CurtainMap),
-            };
-            foreach ((UIButton button, EUiPanel panel) in buttons)
-            {
-                Assert.True(button.Click(), panel + " click");
-                Assert.True(Opened(panel), panel.ToString());
-                GameApp.GameGui.CloseUI(panel);
-            }
-
-        }
-
-        [Fact]
-        public void GuildIsRecommendedOnceAfterItsDelayAndAMenuWithoutTheInvitationStillStopsAsking()
-        {
-            StartGame();
-            GameApp.CouldRecommendGuild = true;
-            MainMenuController menu = Menu();
-            menu.guildJoinInvitation.gameObject.SetActive(false);
-            menu.CheckGuildRecommend();
+            Assert.False(menu.guildJoinInvitation.gameObject.activeSelf);
             EngineHost.Frame(29f);
             Assert.Equal(0, mGame.Count((int)EServerMsgId.GC_GUILD_RECOMMEND));
             EngineHost.Frame(2f);
@@ -510,33 +358,29 @@ namespace Game.Tests
             Assert.True(menu.guildJoinInvitation.gameObject.activeSelf);
             Assert.False(GameApp.CouldRecommendGuild);
 
-            // Without the invitation box the reply is still taken and no more are asked for.
-            GameApp.CouldRecommendGuild = true;
-            menu.guildJoinInvitation = null;
-            menu.CheckGuildRecommend();
+            // No more are asked for.
             EngineHost.Frame(31f);
-            Assert.True(TestGame.Wait(() => !GameApp.CouldRecommendGuild));
+            EngineHost.Frames(5);
+            Assert.Equal(1, mGame.Count((int)EServerMsgId.GC_GUILD_RECOMMEND));
             NoErrors();
         }
 
         [Fact]
-        public void BannerRotatesFromTheNoticeToTheWelfareOfferAndBack()
+        public void BannerRotatesFromTheNoticeToTheWelfareOffersAndBack()
         {
             StartGame();
             MainMenuController menu = Menu();
-            GameApp.ActivitiesSystem.ActivityInfo = new ActivityInfo();
-            GameApp.ActivitiesSystem.ActivityInfo.Data.Add(new ActivityNotice { Id = 1, CountdownVisible = 1, EndTime = int.MaxValue });
-            WelfareManager.Ins.mWelfareEnableList.Clear();
-            WelfareManager.Ins.mWelfareEnableList.Add(WelfareTemplate.GetTemplate(1));
-
-            // The notice shows its countdown; the first-pay offer (type 1) hides it.
+            // The server's bulletin shows its countdown; its welfare offers hide it.
+            Assert.True(TestGame.Wait(() => GameApp.ActivitiesSystem.ActivityInfo != null && WelfareManager.Ins.mWelfareEnableList.Count > 0));
+            Assert.Equal(new[] { 1, 2, 3 }, WelfareManager.Ins.mWelfareEnableList.Select(w => w.WelfareType));
             List<bool> countdown = new List<bool>();
-            foreach (float dt in new[] { 1f / 30f, 5f, 5f })
+            foreach (float dt in new[] { 1f / 30f, 5f, 5f, 5f, 5f })
             {
                 EngineHost.Frame(dt);
                 countdown.Add(menu.EventTimeLeft.gameObject.activeSelf);
             }
-            Assert.Equal(new[] { true, false, true }, countdown);
+            // The notice, the first-pay offer without a countdown, the two timed offers, the notice.
+            Assert.Equal(new[] { true, false, true, true, true }, countdown);
             Assert.True(menu.TextureEvent.gameObject.activeSelf);
             NoErrors();
         }

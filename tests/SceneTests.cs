@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -22,9 +21,6 @@ namespace Game.Tests
         public void Dispose()
         {
             mGame.Dispose();
-            // The guide's saved step and its camera lock go back to a new process's.
-            typeof(LocalSaved).GetField("mInstance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-            NGController.CanMoveCamera = true;
         }
 
         private static GameGui Gui { get { return GameApp.GameGui; } }
@@ -179,23 +175,42 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void PaidRenameIsSentOnlyOnceItsWindowIsConfirmed()
+        public void RenameChecksTheTypedNameSendsTheFirstFreeAndAsksBeforeThePaidSecond()
         {
             Town town = mGame.StartToTown();
-            town.CrystalNumber = 500;
-            InputUserNameController input = (InputUserNameController)Gui.GetUI(EUiPanel.InputUserName);
-            Gui.OpenUI(EUiPanel.InputUserName);
+            TestGame.Tap("MainMenu/PlayerInfo/Container_TL/Exp/ButtonSetting");
+            SettingController setting = TestGame.Panel<SettingController>(EUiPanel.Setting);
+            InputUserNameController input = TestGame.Panel<InputUserNameController>(EUiPanel.InputUserName);
+            Assert.True(setting.ButtonRename.Click());
             EngineHost.Frames(2);
+            Assert.True(input.IsOpen);
+
+            // A name with a space, too long a name or none at all cannot be confirmed.
+            input.NickName.value = "bad name";
+            Assert.False(input.Confirm.isEnabled);
+            Assert.Equal("Space Key", input.Tips.text);
+            input.NickName.value = new string('a', 21);
+            Assert.True(input.LengthInvalid.activeSelf);
+            Assert.False(input.Confirm.isEnabled);
+            input.NickName.value = "";
+            Assert.False(input.Confirm.isEnabled);
+
             input.NickName.value = "Knight";
+            Assert.True(input.Confirm.isEnabled);
+            Assert.False(input.LengthInvalid.activeSelf);
             input.Confirm.Click();
             Assert.True(TestGame.Wait(() => GameApp.AccountSystem.ChangeNameNum == 1));
+            Assert.Equal("Knight", mGame.Server.TownName);
+            Assert.Equal(500, town.CrystalNumber);
 
             // The second name costs crystal: a window asks first, and No sends nothing.
-            Gui.OpenUI(EUiPanel.InputUserName);
+            Assert.False(setting.IsOpen);
+            TestGame.Tap("MainMenu/PlayerInfo/Container_TL/Exp/ButtonSetting");
+            Assert.True(setting.ButtonRename.Click());
             EngineHost.Frames(2);
             input.NickName.value = "Baron";
             input.Confirm.Click();
-            MessageWindowController window = (MessageWindowController)Gui.GetUI(EUiPanel.WindowUseResources);
+            MessageWindowController window = TestGame.Panel<MessageWindowController>(EUiPanel.WindowUseResources);
             Assert.True(window.IsOpen);
             Assert.Equal("DragonUI_Rename_UseCrystal", window.Text);
             Assert.Equal(EUiPanel.WindowUseResources, Gui.ActiveUIPanel);
@@ -216,9 +231,8 @@ namespace Game.Tests
         public void BackKeyGoesBackFromTheActivePanel()
         {
             Town town = mGame.StartToTown();
-            Gui.OpenUI(EUiPanel.Setting);
-            EngineHost.Frames(2);
-            SettingController setting = (SettingController)Gui.GetUI(EUiPanel.Setting);
+            TestGame.Tap("MainMenu/PlayerInfo/Container_TL/Exp/ButtonSetting");
+            SettingController setting = TestGame.Panel<SettingController>(EUiPanel.Setting);
             Assert.Equal(town.NickName, setting.LabelPlayerName.text);
             Assert.Equal(town.PlayerId.ToString(), setting.LabelPlayerId.text);
             Assert.True(setting.BattleFxButton.GetComponent<UIToggle>().value);
@@ -234,26 +248,6 @@ namespace Game.Tests
             Input.SetKeyDown(KeyCode.Escape);
             EngineHost.Frame();
             Assert.True(Gui.GetUI(EUiPanel.Builder).IsOpen);
-            NoErrors();
-        }
-
-        [Fact]
-        public void VipPointsBoughtInTheirWindowCountTheHudCrystalDown()
-        {
-            Town town = mGame.StartToTown();
-            town.CrystalNumber = 1000;
-            Gui.OpenUI(EUiPanel.MainMenu);
-            Gui.OpenUI(EUiPanel.VIP);
-            EngineHost.Frames(2);
-            VIPPointAddInfo offer = ((VIPController)Gui.GetUI(EUiPanel.VIP)).BuyPointIcons[0];
-            int price = VIPPointProductTemplate.GetTemplate(offer.TemplateID).Price;
-            offer.SureBuy.Click();
-            ((MessageWindowController)Gui.GetUI(EUiPanel.WindowUseCrystal)).ButtonYes.Click();
-            Assert.Equal(1000 - price, town.CrystalNumber);
-
-            EngineHost.Frames(60, 0.05f);
-            MainMenuController menu = (MainMenuController)Gui.GetUI(EUiPanel.MainMenu);
-            Assert.Equal((1000 - price).ToString(), menu.CrystalValue.text);
             NoErrors();
         }
     }

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using SprotoType;
 using UnityEngine;
+using UnityEngine.Purchasing;
 using Xunit;
 
 namespace Game.Tests
@@ -11,46 +12,17 @@ namespace Game.Tests
     {
         private readonly TestGame mGame = new TestGame();
 
-        public SignInChatTests()
-        {
-            // A new player's save: no chat seen yet.
-            LocalSaved.Instance.LastReceiveTime = 0;
-        }
-
         public void Dispose()
         {
+            IAPController.TestCloseStore();
             mGame.Dispose();
-            GameApp.msLanguage = LanguageType.English;
-            LocalSaved.Instance.Language = 0;
-        }
-
-        private static T Panel<T>(EUiPanel panel) where T : GuiController
-        {
-            return (T)GameApp.GameGui.GetUI(panel);
-        }
-
-        // The game started again in the same place: the statics of the process start over as a new
-        // process's would.
-        private void Restart(Action beforeStart = null)
-        {
-            EngineHost.Reset();
-            if (beforeStart != null)
-            {
-                beforeStart();
-            }
-            GameApp.msLanguage = LanguageType.English;
-            LocalSaved.Instance.Language = 0;
-            LocalSaved.Instance.MusicVolume = 60;
-            LocalSaved.Instance.SoundVolume = 100;
-            mGame.Start();
-            Assert.True(TestGame.Wait(() => GameApp.GameWorld.PlayerTown != null && GameApp.GameWorld.PlayerTown.mIsInitOver));
         }
 
         [Fact]
         public void SignInPanelsOpenAsTheServersDayTurnsAndEachDayIsClaimedOnce()
         {
             Town town = mGame.StartToTown();
-            DailyCheckIn7Controller seven = Panel<DailyCheckIn7Controller>(EUiPanel.DailyCheckIn7);
+            DailyCheckIn7Controller seven = TestGame.Panel<DailyCheckIn7Controller>(EUiPanel.DailyCheckIn7);
             // Day 1 of both was claimed today: nothing opens.
             Assert.True(TestGame.Wait(() => GameApp.SignSystem.SignInfoDic.Count == SignSystem.SignDays));
             Assert.False(GameApp.SignSystem.CanSign);
@@ -78,64 +50,85 @@ namespace Game.Tests
             Assert.True(TestGame.Wait(() => mGame.Server.Sign7Days == 3));
             Assert.True(seven.ReturnBack());
 
-            // On the next start the calendar opens on its due day 2, which pays once.
-            Restart();
-            DailyCheckInController calendar = Panel<DailyCheckInController>(EUiPanel.DailyCheckIn);
+            // On the next start of the game, with the server up, the calendar opens on its due day
+            // 2, which pays once. The server holds the second month card, last paid yesterday; the
+            // store pays.
+            long now = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+            mGame.Server.SetState("month_cards", "{\"2\":{\"type\":2,\"expiry_time\":" + (now + 20 * 86400) + ",\"reward_time\":" + (now - 86400) + "}}");
+            IAPController.TestOpenStore(true, new Product("com.game.monthcard1", ProductType.Consumable, "com.game.monthcard1", 4.99m, "USD"));
+            mGame.Restart(true);
+            DailyCheckInController calendar = TestGame.Panel<DailyCheckInController>(EUiPanel.DailyCheckIn);
             Assert.True(TestGame.Wait(() => calendar.gameObject.activeInHierarchy));
             EngineHost.Frame();
             town = GameApp.GameWorld.PlayerTown;
             Assert.Equal(SignSystem.SignDays, calendar.DailyRewardInfoList.Count);
-            Assert.False(Panel<DailyCheckIn7Controller>(EUiPanel.DailyCheckIn7).gameObject.activeSelf);
+            Assert.False(TestGame.Panel<DailyCheckIn7Controller>(EUiPanel.DailyCheckIn7).gameObject.activeSelf);
             // Day 2 pays meat.
             int meat = town.MeatStockTotal;
             Assert.True(calendar.ButtonGet.Click());
             Assert.False(calendar.ButtonGet.Click());
-            // The calendar's subscriber button shows the month cards, each on sale.
-            Assert.True(calendar.ActivityVipButton.Click());
-            MonthCardsController cards = Panel<MonthCardsController>(EUiPanel.MonthCards);
-            Assert.True(cards.gameObject.activeInHierarchy);
-            Assert.Equal(new[] { true, true }, cards.ButtonBuy.Select(b => b.gameObject.activeSelf));
-            Assert.Equal(new[] { false, false }, cards.ButtonReceive.Select(b => b.gameObject.activeSelf));
             Assert.True(TestGame.Wait(() => mGame.Server.SignDays == 2));
             Assert.Equal(meat + GameApp.SignSystem.SignInfoDic[2].NumberOrHeroTID, town.MeatStockTotal);
             Assert.Equal(IconState.Geted, GameApp.SignSystem.SignInfoDic[2].State);
+
+            // The calendar's subscriber button shows the month cards: the first on sale, the
+            // second's reward due.
+            Assert.True(calendar.ActivityVipButton.Click());
+            EngineHost.Frames(2);
+            MonthCardsController cards = TestGame.Panel<MonthCardsController>(EUiPanel.MonthCards);
+            Assert.True(cards.gameObject.activeInHierarchy);
+            Assert.Equal(new[] { true, false }, cards.ButtonBuy.Select(b => b.gameObject.activeSelf));
+            Assert.Equal(new[] { false, true }, cards.ButtonReceive.Select(b => b.gameObject.activeSelf));
+            // The first one bought lasts 30 days; its first reward is due tomorrow.
+            cards.ButtonBuy[0].Click();
+            Assert.True(TestGame.Wait(() => MonthCardManager.Ins.Get(1) != null));
+            Assert.True(MonthCardManager.Ins.Get(1).left_day >= 29);
+            Assert.Equal(new[] { false, false }, cards.ButtonBuy.Select(b => b.gameObject.activeSelf));
+            Assert.Equal(new[] { false, true }, cards.ButtonReceive.Select(b => b.gameObject.activeSelf));
+            // The second's reward pays once.
+            crystal = town.CrystalNumber;
+            int blood = town.Blood1;
+            Assert.True(cards.ButtonReceive[1].Click());
+            Assert.Equal(crystal + 200, town.CrystalNumber);
+            Assert.Equal(blood + 50, town.Blood1);
+            Assert.False(cards.ButtonReceive[1].gameObject.activeSelf);
+            Assert.True(TestGame.Wait(() => mGame.Count(GameServer.MONTH_CARD_REWARD_ID) == 1));
         }
 
         [Fact]
-        public void VolumesAndLanguageComeBackAfterARestartAndTheMusicFollowsTheSlider()
+        public void SettingsChosenInTheirPanelComeBackAfterARestartAndTheMusicFollowsTheSlider()
         {
             mGame.StartToTown();
-            SettingController setting = Panel<SettingController>(EUiPanel.Setting);
-            GameApp.GameGui.OpenUI(EUiPanel.Setting);
-            EngineHost.Frames(2);
+            TestGame.Tap("MainMenu/PlayerInfo/Container_TL/Exp/ButtonSetting");
+            SettingController setting = TestGame.Panel<SettingController>(EUiPanel.Setting);
+            // The language list: one toggle entry a language.
+            Func<LanguageType, UIToggle> language = type => setting.ObjLanguageRoot.transform.Find(type.ToString()).GetComponent<UIToggle>();
+            Assert.True(language(LanguageType.English).value);
+            Assert.False(language(LanguageType.French).value);
             AudioSource music = GameApp.msInstance.GetComponents<AudioSource>().Single(s => s.isPlaying && s.loop);
             setting.MusicSlider.value = 0.25f;
             setting.SoundSlider.value = 0.5f;
+            setting.ToggleNotifications.value = false;
+            setting.ToggleBangScreen.value = true;
+            setting.ToggleFullScreen.value = false;
+            language(LanguageType.French).value = true;
             Assert.Equal(0.25f, music.volume, 3);
-            // The language chosen in an earlier session, saved with the settings of every server.
-            LocalSaved.Instance.Language = (int)LanguageType.French;
-            LocalSaved.Instance.SaveServerList();
-
-            // The localization data holds French.
-            Restart(() => Localization.Set("French", new Dictionary<string, string> { { "Setting", "Réglages" } }));
-            Assert.Equal(25, LocalSaved.Instance.MusicVolume);
-            Assert.Equal(50, LocalSaved.Instance.SoundVolume);
             Assert.Equal(LanguageType.French, GameApp.msLanguage);
-            Assert.Equal("Réglages", Localization.Get("Setting"));
-            Assert.Equal(0.25f, GameApp.msInstance.GetComponents<AudioSource>().Single(s => s.isPlaying && s.loop).volume, 3);
-        }
+            Assert.Equal("French", Localization.language);
 
-        // A town at palace 4, where the guide shows the chat bar.
-        private Town StartToTownAtPalace4()
-        {
-            return mGame.StartToTownAtPalace(4);
+            mGame.Restart();
+            Assert.Equal(new[] { 25, 50, 1, 1, 1 }, new[] { LocalSaved.Instance.MusicVolume, LocalSaved.Instance.SoundVolume, LocalSaved.Instance.IsOpenPush, LocalSaved.Instance.BangScreen, LocalSaved.Instance.FullScreen });
+            Assert.Equal(LanguageType.French, GameApp.msLanguage);
+            Assert.Equal("French", Localization.language);
+            Assert.Equal(0.25f, GameApp.msInstance.GetComponents<AudioSource>().Single(s => s.isPlaying && s.loop).volume, 3);
         }
 
         [Fact]
         public void ChatBarShowsTheChannelSendsTypedTextAndHidesAMutedSender()
         {
-            StartToTownAtPalace4();
-            ChatController chat = Panel<ChatController>(EUiPanel.Chat);
+            // A town at palace 4, where the guide shows the chat bar.
+            mGame.StartToTownAtPalace(4);
+            ChatController chat = TestGame.Panel<ChatController>(EUiPanel.Chat);
             // Opened with the main menu, it caught up with what was said before.
             Assert.True(TestGame.Wait(() => chat.Icons.Count == 2));
             Assert.Equal(new[] { "Mira", "Spammer" }, chat.Icons.Select(i => i.LabelName.text));

@@ -16,17 +16,22 @@ namespace Game.Tests
         public readonly string Dir;
         public GameServer Server { get; private set; }
         private bool mStarted;
-        // The server's data file (null: the stand-in's own).
-        private string mData;
+        private string mDataFile;
 
         public TestGame()
         {
-            EngineHost.Reset();
             Dir = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(Dir);
             Environment.SetEnvironmentVariable("GAME_PERSISTENT_PATH", Dir);
-            // A new install in a new process: the game's singletons start empty and the guide's
-            // flags and locks start as the class declares them.
+            NewProcess();
+            StartServer();
+        }
+
+        // A new process: the engine starts over, the game's singletons start empty and the guide's
+        // flags and locks start as the class declares them.
+        public static void NewProcess()
+        {
+            EngineHost.Reset();
             System.Reflection.BindingFlags statics = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static;
             foreach ((Type type, string field) in new[] { (typeof(LocalSaved), "mInstance"), (typeof(WelfareManager), "_ins"), (typeof(MonthCardManager), "_Ins"), (typeof(UnionActivityControl), "msInstance"), (typeof(PveLevelManager), "msInstances") })
             {
@@ -34,14 +39,51 @@ namespace Game.Tests
             }
             NGController.mIsNGing = NGController.mIsLoadOver = NGController.IsLoadNodesOver = false;
             NGController.mIsChangeBornPosition = NGController.mIsSendHero = NGController.mIsSendMagic = false;
-            NGController.mIsCanClick = NGController.CanMoveCamera = true;
-            typeof(NGController).GetField("mCanRay", statics).SetValue(null, true);
+            NGController.mIsCanClick = NGController.CanMoveCamera = NGController.CanRay = true;
             NGController.mLayerDisabled.Clear();
-            Server = new GameServer(0, null, Path.Combine(Dir, "server.state.json"));
+            GameApp.msLanguage = LanguageType.English;
+            GameApp.CouldRecommendGuild = true;
+        }
+
+        // The server started on its data file and the state file of this install, listed in the
+        // server list the loading screen reads.
+        private void StartServer()
+        {
+            Server = new GameServer(0, mDataFile, Path.Combine(Dir, "server.state.json"));
             Server.Start();
             string list = Path.Combine(Dir, "ServerList.json");
             File.WriteAllText(list, "{\"servers\":[{\"serverId\":1,\"name\":\"Local\",\"serverIp\":\"127.0.0.1\",\"serverPort\":" + Server.Port + ",\"status\":3}]}");
             CommonSettings.ServerListUrl = new Uri(list).AbsoluteUri;
+        }
+
+        // The server started again on this data file (town.json's text), before the game starts.
+        public GameServer UseTownData(string json)
+        {
+            mDataFile = Path.Combine(Dir, "town.json");
+            File.WriteAllText(mDataFile, json);
+            Server.Dispose();
+            StartServer();
+            return Server;
+        }
+
+        // The server holds this amount of a currency for the player (before the start).
+        public void Holds(string currency, long amount)
+        {
+            JsonNode all = JsonNode.Parse(Server.State("currencies"));
+            all[currency] = amount;
+            Server.SetState("currencies", all.ToJsonString());
+        }
+
+        public static T Panel<T>(EUiPanel panel) where T : GuiController
+        {
+            return (T)GameApp.GameGui.GetUI(panel);
+        }
+
+        // Taps a button laid out under the UI root's panels; the frames after it start what it opened.
+        public static void Tap(string path)
+        {
+            Assert.True(GameObject.Find("UI Root").transform.Find("UIPanel/" + path).GetComponent<UIButton>().Click(), path);
+            EngineHost.Frames(2);
         }
 
         public void Dispose()
@@ -123,27 +165,26 @@ namespace Game.Tests
             data["town"]["castle_level"] = level;
             data["town"]["layout"].AsArray().First(b => (int)b["bid"] == 257)["level"] = level;
             edit?.Invoke(data);
-            mData = Path.Combine(Dir, "town.json");
-            File.WriteAllText(mData, data.ToJsonString());
-            Server.Dispose();
-            Server = new GameServer(0, mData, Path.Combine(Dir, "server.state.json"));
-            Server.Start();
-            File.WriteAllText(Path.Combine(Dir, "ServerList.json"), "{\"servers\":[{\"serverId\":1,\"name\":\"Local\",\"serverIp\":\"127.0.0.1\",\"serverPort\":" + Server.Port + ",\"status\":3}]}");
+            UseTownData(data.ToJsonString());
             return StartToTown(newPlayer);
         }
 
-        // The game and the server started again on the same data and save files; the caller
-        // disposes the new server.
-        public GameServer Restart()
+        // The game closed and started again as a new process on the same save files; the server
+        // goes down with it and starts again on its saved state, unless it stays up.
+        public GameServer Restart(bool serverStaysUp = false)
         {
             GameApp.Client.CloseConnectionWithoutRetry();
-            Server.Stop();
-            EngineHost.Reset();
-            GameServer server = new GameServer(0, mData, Path.Combine(Dir, "server.state.json"));
-            server.Start();
-            File.WriteAllText(Path.Combine(Dir, "ServerList.json"), "{\"servers\":[{\"serverId\":1,\"name\":\"Local\",\"serverIp\":\"127.0.0.1\",\"serverPort\":" + server.Port + ",\"status\":3}]}");
+            if (!serverStaysUp)
+            {
+                Server.Stop();
+            }
+            NewProcess();
+            if (!serverStaysUp)
+            {
+                StartServer();
+            }
             StartToTown();
-            return server;
+            return Server;
         }
 
         // The game without its loading screen, connected to the server stand-in.

@@ -99,12 +99,7 @@ namespace Game.Tests
         {
             using var game = new TestGame();
             // The server holds a town with room for one more troop and 30 meat.
-            string data = Path.Combine(game.Dir, "town.json");
-            File.WriteAllText(data, File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "town.json")).Replace("\"meat\": 1200", "\"meat\": 30").Replace("\"count\": 8", "\"count\": 15").Replace("\"summon_keys\"", "\"heroes\": [101], \"summon_keys\""));
-            game.Server.Stop();
-            using GameServer server = new GameServer(0, data, Path.Combine(game.Dir, "server.state.json"));
-            server.Start();
-            File.WriteAllText(Path.Combine(game.Dir, "ServerList.json"), "{\"servers\":[{\"serverId\":1,\"name\":\"Local\",\"serverIp\":\"127.0.0.1\",\"serverPort\":" + server.Port + ",\"status\":3}]}");
+            game.UseTownData(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "town.json")).Replace("\"meat\": 1200", "\"meat\": 30").Replace("\"count\": 8", "\"count\": 15").Replace("\"summon_keys\"", "\"heroes\": [101], \"summon_keys\""));
             Town town = game.StartToTown();
             EngineHost.Frames(2);
             TrainController train = OpenTrain(town);
