@@ -268,7 +268,7 @@ namespace Game.Tests
         public void GiftCodeOfAWrongFormatIsRefusedBeforeSendingAndAValidOneIsSent()
         {
             StartGame();
-            GuiController notice = Window(EUiPanel.GuildOneButton);
+            WindowOneButtonController notice = Panel<WindowOneButtonController>(EUiPanel.GuildOneButton);
             TestGame.Tap("MainMenu/PlayerInfo/Container_TL/Exp/ButtonSetting");
             SettingController setting = Panel<SettingController>(EUiPanel.Setting);
 
@@ -277,15 +277,17 @@ namespace Game.Tests
                 setting.InputGiftCertificates.value = code;
                 setting.ButtonGiftCertificates.Click();
                 EngineHost.Frames(70);
+                Assert.True(notice.IsOpen);
                 Assert.Equal("GiftCodeRet1", notice.Attribute.String("Key"));
-                notice.Attribute = null;
+                Assert.True(notice.ButtonOK.Click());
+                Assert.False(notice.IsOpen);
             }
             Assert.Equal(0, mGame.Count(GameServer.CLAIM_CDKEY_ID));
 
             mGame.Server.AddCdkey("abcd2345");
             setting.InputGiftCertificates.value = "ABCD2345";
             setting.ButtonGiftCertificates.Click();
-            Assert.True(TestGame.Wait(() => notice.Attribute != null));
+            Assert.True(TestGame.Wait(() => notice.IsOpen));
             Assert.Equal("GiftCodeRet0", notice.Attribute.String("Key"));
             Assert.Equal(1, mGame.Count(GameServer.CLAIM_CDKEY_ID));
         }
