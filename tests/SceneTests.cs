@@ -146,17 +146,13 @@ namespace Game.Tests
         [Fact]
         public void DailyQuestTierPaysOnceOnlyWhenReached()
         {
-            Town town = mGame.StartToTownAtPalace(3);
             // The day's quests as the server holds them: all four done, the first tier taken, the
             // second reached, the third not.
-            mGame.Server.Push((int)EServerMsgId.SC_DAILY_TASK_NOTIFY, new SprotoType.DailyTaskNotify.request
-            {
-                tid = 9, share = 3,
-                daily_quests = new SprotoType.stat.DailyQuests { refresh_time = 100, quests = new System.Collections.Generic.List<long> { 1, 2, 3, 4 }, status = "2,1,0;1,1000;2,10;3,3;4,2" },
-                continue_sign = new SprotoType.stat.ContinueSign { refresh_time = GameApp.GameSystemTime },
-            });
-            Assert.True(TestGame.Wait(() => mGame.Count(309) == 1));
-            ((MainMenuController)Gui.GetUI(EUiPanel.MainMenu)).ButtonAchievement.Click();
+            Town town = mGame.StartToTownAtPalace(3, false, d => d["player"]["daily_quests"]["status"] = "2,1,0;1,1000;2,10;3,3;4,2");
+            // Once the day's activities are in, the achievements from the menu.
+            Assert.True(TestGame.Wait(() => WelfareManager.Ins.load_over && GameApp.DailyQuestSystem.Reward_2 != null && GameApp.DailyQuestSystem.Reward_2.State == EDailyQuestState.UnGet));
+            EngineHost.Frames(5);
+            TestGame.Tap("MainMenu/ButtonAchievement");
             Transform groups = GameObject.Find("UI Root/UIPanel/Achievement/Window/Mission/SubPanel/Table").transform;
             Func<int, UIButton> get = tier => groups.Find("QuestGroup(Clone)0" + tier + "/Table/Rewards/ButtonGet").GetComponent<UIButton>();
             int crystal = town.CrystalNumber;
