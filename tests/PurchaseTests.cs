@@ -25,8 +25,7 @@ namespace Game.Tests
             }
         }
 
-        // The player's town loaded through the loading screen, against the server stand-in; the
-        // day's event panel that opens with it is closed with the back key.
+        // The player's town loaded through the loading screen, against the server stand-in.
         private Town StartGame(Action<TestGame> before = null)
         {
             mGame = new TestGame();
@@ -35,11 +34,18 @@ namespace Game.Tests
                 before(mGame);
             }
             Town town = mGame.StartToTown();
+            CloseTheDaysEvents();
+            NoErrors();
+            return town;
+        }
+
+        // The day's event panel, which opens with the town, closed with the back key.
+        private static void CloseTheDaysEvents()
+        {
+            Assert.True(TestGame.Wait(() => GameApp.GameGui.IsOpenUi(EUiPanel.Event)));
             Input.SetKeyDown(KeyCode.Escape);
             EngineHost.Frames(5);
             Assert.True(Opened(EUiPanel.MainMenu));
-            NoErrors();
-            return town;
         }
 
         private static void NoErrors()
@@ -257,7 +263,8 @@ namespace Game.Tests
             town = GameApp.GameWorld.PlayerTown;
             Assert.Equal(9, town.CrystalNumber);
             Assert.Equal(gold, town.GoldStockTotal);
-            Menu().ButtonHeroSummon.Click();
+            CloseTheDaysEvents();
+            Assert.True(Menu().ButtonHeroSummon.Click());
             HeroSummonController summon = Panel<HeroSummonController>(EUiPanel.HeroSummon);
             Assert.True(TestGame.Wait(() => summon.IsOpen));
             Assert.Equal("1", summon.LabelKeys[0].text);
