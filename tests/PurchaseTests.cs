@@ -61,7 +61,7 @@ namespace Game.Tests
 
         private static MainMenuController Menu()
         {
-            return Panel<MainMenuController>(EUiPanel.MainMenu);
+            return TestGame.Panel<MainMenuController>(EUiPanel.MainMenu);
         }
 
         private static GuiController Window(EUiPanel panel)
@@ -79,17 +79,12 @@ namespace Game.Tests
             return new Product(id, ProductType.Consumable, id, 0.99m, "USD");
         }
 
-        private static T Panel<T>(EUiPanel panel) where T : GuiController
-        {
-            return TestGame.Panel<T>(panel);
-        }
-
         [Fact]
         public void ACrystalPackOrderedWithoutAStoreOrFromAnUnpaidStoreGrantsNothing()
         {
             StartGame();
             Menu().ButtonCrystalAdd.Click();
-            UIButton pack = Panel<ShopController>(EUiPanel.Shop).ShopCrystal.Icons[0].GetComponent<UIButton>();
+            UIButton pack = TestGame.Panel<ShopController>(EUiPanel.Shop).ShopCrystal.Icons[0].GetComponent<UIButton>();
 
             // No store: the order is created, nothing is bought.
             pack.Click();
@@ -117,7 +112,7 @@ namespace Game.Tests
             IAPController.TestOpenStore(true, StoreProduct("com.game.crystal1"));
             Town town = StartGame();
             Menu().ButtonCrystalAdd.Click();
-            ShopController shop = Panel<ShopController>(EUiPanel.Shop);
+            ShopController shop = TestGame.Panel<ShopController>(EUiPanel.Shop);
             Assert.True(shop.ToggleCrystal.value);
             shop.ShopCrystal.Icons[0].GetComponent<UIButton>().Click();
             Assert.True(TestGame.Wait(() => town.CrystalNumber == 560));
@@ -155,8 +150,8 @@ namespace Game.Tests
                 g.Server.SetState("vip_point", "300");
                 g.Holds("crystal", 80);
             });
-            VIPController vip = Panel<VIPController>(EUiPanel.VIP);
-            MessageWindowController confirm = Panel<MessageWindowController>(EUiPanel.WindowUseCrystal);
+            VIPController vip = TestGame.Panel<VIPController>(EUiPanel.VIP);
+            MessageWindowController confirm = TestGame.Panel<MessageWindowController>(EUiPanel.WindowUseCrystal);
             GuiController getCrystal = Window(EUiPanel.WindowGetCrystal);
             TestGame.Tap("MainMenu/PlayerInfo/Container_TL/VIP");
             EngineHost.Frames(2);
@@ -198,13 +193,13 @@ namespace Game.Tests
             Assert.True(TestGame.Wait(() => menu.ButtonWelfareSC.gameObject.activeSelf));
             menu.ButtonWelfareSC.Click();
             EngineHost.Frame();
-            FirstPayController first = Panel<FirstPayController>(EUiPanel.FirstPay);
+            FirstPayController first = TestGame.Panel<FirstPayController>(EUiPanel.FirstPay);
             Assert.Equal(new[] { "60", "330" }, first.Icons.Select(i => i.label_number.text));
             first.Icons[0].button_buy.Click();
             Assert.True(TestGame.Wait(() => !first.gameObject.activeSelf && !menu.ButtonWelfareSC.gameObject.activeSelf));
 
             // The day's packs: the bought one is sold out when the window opens again.
-            EventPayController offers = Panel<EventPayController>(EUiPanel.EventPay);
+            EventPayController offers = TestGame.Panel<EventPayController>(EUiPanel.EventPay);
             menu.ButtonEventPay.Click();
             EngineHost.Frame();
             Assert.Equal(new[] { true, true }, offers.Items.Select(i => i.button_buy.gameObject.activeSelf));
@@ -228,7 +223,7 @@ namespace Game.Tests
             // The server holds 119 crystals: enough for 1000 gold and a summon key, not for more gold.
             Town town = StartGame(g => g.Holds("crystal", 119));
             MainMenuController menu = Menu();
-            ShopController shop = Panel<ShopController>(EUiPanel.Shop);
+            ShopController shop = TestGame.Panel<ShopController>(EUiPanel.Shop);
             foreach ((UIButton button, UIToggle tab) in new[] { (menu.ButtonShop, shop.ToggleCrystal), (menu.ButtonCrystalAdd, shop.ToggleCrystal), (menu.ButtonGoldAdd, shop.ToggleResource), (menu.ButtonMeatAdd, shop.ToggleResource), (menu.ButtonShield, shop.ToggleShield) })
             {
                 Assert.True(button.Click());
@@ -265,7 +260,7 @@ namespace Game.Tests
             Assert.Equal(gold, town.GoldStockTotal);
             CloseTheDaysEvents();
             Assert.True(Menu().ButtonHeroSummon.Click());
-            HeroSummonController summon = Panel<HeroSummonController>(EUiPanel.HeroSummon);
+            HeroSummonController summon = TestGame.Panel<HeroSummonController>(EUiPanel.HeroSummon);
             Assert.True(TestGame.Wait(() => summon.IsOpen));
             Assert.Equal("1", summon.LabelKeys[0].text);
             NoErrors();
@@ -275,9 +270,9 @@ namespace Game.Tests
         public void GiftCodeOfAWrongFormatIsRefusedBeforeSendingAndAValidOneIsSent()
         {
             StartGame();
-            WindowOneButtonController notice = Panel<WindowOneButtonController>(EUiPanel.GuildOneButton);
+            WindowOneButtonController notice = TestGame.Panel<WindowOneButtonController>(EUiPanel.GuildOneButton);
             TestGame.Tap("MainMenu/PlayerInfo/Container_TL/Exp/ButtonSetting");
-            SettingController setting = Panel<SettingController>(EUiPanel.Setting);
+            SettingController setting = TestGame.Panel<SettingController>(EUiPanel.Setting);
 
             foreach (string code in new[] { "", "abc2345", "abcdefgh2345z", "abcdefgo", "abcd-fgh" })
             {
@@ -306,7 +301,7 @@ namespace Game.Tests
             GuiController notice = Window(EUiPanel.GuildOneButton);
             GuiController refused = Window(EUiPanel.WindowOneButton);
             TestGame.Tap("MainMenu/PlayerInfo/Container_TL/Exp/ButtonSetting");
-            SettingController setting = Panel<SettingController>(EUiPanel.Setting);
+            SettingController setting = TestGame.Panel<SettingController>(EUiPanel.Setting);
 
             // Signing in to a store account is not available: a notice, nothing bound.
             setting.ButtonGPGSLogin.Click();
