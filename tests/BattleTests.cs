@@ -84,7 +84,7 @@ namespace Game.Tests
         public void EndingAReplayDuringADomainBattleOpensTheMapCurtain()
         {
             // The server's guild war is on and tells of it.
-            WarOn(mGame.Server);
+            mGame.WarOn();
             Town town = mGame.StartToTown();
             Assert.True(TestGame.Wait(() => GameApp.GuildSystem.UnionActivityControl.CurrentActivityBattleStatus == EDomainBattleState.Combating));
             GameApp.ReplaySystem.mCurrentReplay = new Replay { ReplayInfo = ReplayText(town) };
@@ -98,13 +98,6 @@ namespace Game.Tests
             Assert.True(TestGame.Wait(() => GameApp.GuildSystem.UnionActivityControl.Map.activeSelf));
             Assert.False(Shown(EUiPanel.MainMenu));
             Assert.Empty(EngineHost.Exceptions);
-        }
-
-        // The server's guild war under way, as the server keeps it.
-        public static void WarOn(GameServer server)
-        {
-            long now = System.DateTimeOffset.UtcNow.ToUnixTimeSeconds();
-            server.SetState("guild_war", "{\"battle_id\":4,\"start\":" + now + ",\"end\":" + (now + 3600) + "}");
         }
     }
 }

@@ -2,6 +2,7 @@ using System.Linq;
 using System.Text.Json.Nodes;
 using UnityEngine;
 using Xunit;
+using static Game.Tests.TestGame;
 
 namespace Game.Tests
 {
@@ -23,11 +24,6 @@ namespace Game.Tests
         {
             Vector3 at = ScreenOf(f.LocationRows, f.LocationColumns);
             TestGame.Drag(at, at);
-        }
-
-        private static T Panel<T>(EUiPanel panel) where T : GuiController
-        {
-            return (T)Gui.GetUI(panel);
         }
 
         private static Mine GoldMine(Town town)

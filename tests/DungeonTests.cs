@@ -2,16 +2,12 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static Game.Tests.TestGame;
 
 namespace Game.Tests
 {
     public class DungeonTests
     {
-        private static T Panel<T>(EUiPanel panel) where T : GuiController
-        {
-            return (T)GameApp.GameGui.GetUI(panel);
-        }
-
         private static UIButton Level(int n)
         {
             return GameObject.Find(PveLevelManager.RootName).transform.Find("PveLevelInfo/PveMap/Level/S" + n).GetComponent<UIButton>();

@@ -4,6 +4,7 @@ using System.Linq;
 using SprotoType;
 using UnityEngine;
 using Xunit;
+using static Game.Tests.TestGame;
 
 namespace Game.Tests
 {
@@ -35,11 +36,6 @@ namespace Game.Tests
         }
 
         private static MainMenuController Menu { get { return Panel<MainMenuController>(EUiPanel.MainMenu); } }
-
-        private static T Panel<T>(EUiPanel panel) where T : GuiController
-        {
-            return (T)GameApp.GameGui.GetUI(panel);
-        }
 
         private bool Sent(int id)
         {
@@ -408,7 +404,7 @@ namespace Game.Tests
         public void AGuildWarBeginsAndEndsByTheServersNoticesItsMapShowsItsTownsAndItsAwardIsCreditedOnce()
         {
             // The server's war is on: after a restart its notice opens the begin window.
-            BattleTests.WarOn(mGame.Server);
+            mGame.WarOn();
             using GameServer again = mGame.Restart();
             ShowMenu();
             GuildBattleBeginController begin = Panel<GuildBattleBeginController>(EUiPanel.GuildBattleBegin);

@@ -74,6 +74,13 @@ namespace Game.Tests
             Server.SetState("currencies", all.ToJsonString());
         }
 
+        // The server's guild war under way, as the server keeps it.
+        public void WarOn()
+        {
+            long now = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+            Server.SetState("guild_war", "{\"battle_id\":4,\"start\":" + now + ",\"end\":" + (now + 3600) + "}");
+        }
+
         public static T Panel<T>(EUiPanel panel) where T : GuiController
         {
             return (T)GameApp.GameGui.GetUI(panel);

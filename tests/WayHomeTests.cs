@@ -1,6 +1,7 @@
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static Game.Tests.TestGame;
 
 namespace Game.Tests
 {
@@ -11,11 +12,6 @@ namespace Game.Tests
     /// </summary>
     public class WayHomeTests
     {
-        private static T Panel<T>(EUiPanel panel) where T : GuiController
-        {
-            return (T)GameApp.GameGui.GetUI(panel);
-        }
-
         // The curtain that a tap opened plays out.
         private static void CurtainDone()
         {
@@ -121,7 +117,8 @@ namespace Game.Tests
         {
             // The server holds 60 gold and no crystal.
             using TestGame game = new TestGame();
-            game.Server.SetState("currencies", Currencies(0, 60));
+            game.Holds("crystal", 0);
+            game.Holds("gold", 60);
             Town town = game.StartToTown();
             MainMenuController menu = Menu();
             WindowUseCrystalController useCrystal = Panel<WindowUseCrystalController>(EUiPanel.WindowUseCrystal);
@@ -136,7 +133,7 @@ namespace Game.Tests
             Assert.Equal(60, town.GoldStockTotal);
 
             // With 10 crystals: the 40 gold short cost one, the search takes 100 and gives it back.
-            game.Server.SetState("currencies", Currencies(10, 60));
+            game.Holds("crystal", 10);
             using GameServer again = game.Restart();
             town = GameApp.GameWorld.PlayerTown;
             menu = Menu();
@@ -152,12 +149,6 @@ namespace Game.Tests
             Assert.True(EngineHost.RunUntil(() => !GameApp.GameGui.GetUI(EUiPanel.Curtain).IsOpen, 400, 0.05f));
             Assert.Equal(100, town.GoldStockTotal);
             Assert.Empty(EngineHost.Exceptions);
-        }
-
-        // The server's currencies with the crystals and gold given, the rest as its data holds them.
-        private static string Currencies(int crystal, int gold)
-        {
-            return "{\"crystal\":" + crystal + ",\"gold\":" + gold + ",\"meat\":1200,\"blood1\":20,\"heart\":5}";
         }
 
         [Fact]
