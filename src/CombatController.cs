@@ -179,9 +179,15 @@ public class CombatController : GuiController
             GameApp.BattleSystem.Context.VoluntarilyQuit = true;
             GameApp.BattleSystem.EndBattle();
         }
+        Leave(ECurtainType.CombatEndGoHome);
+    }
+
+    // The battle panel closes under the curtain, which goes back where the battle came from.
+    public static void Leave(ECurtainType curtain)
+    {
         EBattleType type = GameApp.BattleSystem.Context.Settlement != null ? GameApp.BattleSystem.Context.Settlement.BattleType : EBattleType.None;
         XTable table = new XTable();
-        table["BattleType"] = (int)ECurtainType.CombatEndGoHome;
+        table["BattleType"] = (int)curtain;
         table["BackType"] = type == EBattleType.NpcAttack || type == EBattleType.NpcDefense ? 2 : 1;
         GameApp.GameGui.CloseUI(EUiPanel.Combat);
         GameApp.GameGui.OpenUI(EUiPanel.Curtain, table);

@@ -74,12 +74,7 @@ public class CombatEndController : GuiController
     // The battle just fought plays again from its recording, and goes back where the battle came from.
     void OnclickReplay()
     {
-        EBattleType type = GameApp.BattleSystem.Context.Settlement != null ? GameApp.BattleSystem.Context.Settlement.BattleType : EBattleType.None;
-        XTable table = new XTable();
-        table["BattleType"] = (int)ECurtainType.ReplayNow;
-        table["BackType"] = type == EBattleType.NpcAttack || type == EBattleType.NpcDefense ? 2 : 1;
-        GameApp.GameGui.CloseUI(EUiPanel.Combat);
-        GameApp.GameGui.OpenUI(EUiPanel.Curtain, table);
+        CombatController.Leave(ECurtainType.ReplayNow);
     }
 
     // Sharing goes to guild chat, so a player with no guild gets a tip instead.
