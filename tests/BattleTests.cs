@@ -43,35 +43,12 @@ namespace Game.Tests
             return recorder.GetRecord();
         }
 
+        // No button of the game opens a battle's way home without its results (CombatGoHome), nor
+        // ends a replay back to the guild war's map (BackType 3): these curtains are opened by hand.
         [Fact]
-        public void ReplayCurtainsPlayAndEndTheReplayAndABrokenOneReturnsHome()
+        public void TheCombatGoHomeCurtainTakesABattleBackToTheMainMenu()
         {
             Town town = mGame.StartToTown();
-            GameApp.ReplaySystem.mCurrentReplay = new Replay { ReplayInfo = ReplayText(town) };
-
-            Curtain(ECurtainType.Replay);
-            Assert.True(GameApp.BattleSystem.Player.IsRunning);
-            Assert.True(town.IsExpeditions);
-            Curtain(ECurtainType.ReplayEndNow, 1);
-            Assert.False(GameApp.BattleSystem.Player.IsRunning);
-            Assert.Same(town, GameApp.GameWorld.CurrentTown);
-            Assert.True(Shown(EUiPanel.MainMenu));
-
-            GameApp.BattleSystem.EnterBattle(town, town, new BattleSettlement(EBattleType.NpcDefense), null);
-            Curtain(ECurtainType.ReplayNow);
-            Assert.Equal(EBattleType.Replay, GameApp.BattleSystem.Context.Settlement.BattleType);
-            Assert.True(GameApp.BattleSystem.Player.IsRunning);
-            Assert.Same(GameApp.ReplaySystem.mCurrentReplay, GameApp.ReplaySystem.mPlayReplay);
-            Curtain(ECurtainType.ReplayEnd, 1);
-            Assert.False(GameApp.BattleSystem.Player.IsRunning);
-            Assert.Null(town.BattleSettlement);
-
-            GameApp.ReplaySystem.mCurrentReplay = new Replay { ReplayInfo = "broken" };
-            Curtain(ECurtainType.Replay);
-            Assert.False(GameApp.BattleSystem.Player.IsRunning);
-            Assert.True(Shown(EUiPanel.WindowOneButton));
-            Assert.Same(town, GameApp.GameWorld.CurrentTown);
-
             GameApp.BattleSystem.EnterBattle(town, null, new BattleSettlement(EBattleType.NpcDefense), null);
             GameApp.GameGui.CloseUI(EUiPanel.MainMenu);
             Curtain(ECurtainType.CombatGoHome, 1);

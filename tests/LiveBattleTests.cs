@@ -23,15 +23,6 @@ namespace Game.Tests
             Assert.True(EngineHost.RunUntil(() => !curtain.activeSelf, 300, 0.1f), string.Join("\n", EngineHost.Exceptions.Take(1)));
         }
 
-        private static void Curtain(ECurtainType type, int backType)
-        {
-            XTable table = new XTable();
-            table["BattleType"] = (int)type;
-            table["BackType"] = backType;
-            GameApp.GameGui.OpenUI(EUiPanel.Curtain, table);
-            CurtainPasses();
-        }
-
         // A player's tap on the battle field at a world position.
         private static void TapField(Vector3 world)
         {
@@ -52,7 +43,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TestBattleDeploysByTapsRazesTheCopySettlesLeavesNothingAndReplaysTheSame()
+        public void TestBattleDeploysByTapsRazesTheCopySettlesAndItsReplayPlaysTheSameAndGoesHomeLeavingNothing()
         {
             using var game = new TestGame();
             Town town = game.StartToTown();
@@ -91,26 +82,26 @@ namespace Game.Tests
             Assert.All(Standing().Values, Assert.False);
             Assert.All(home.GetComponentsInChildren<AttackTarget>(true), t => Assert.Equal(t.HealthMax, t.Health));
 
-            Panel("Combat").GetComponent<CombatController>().ButtonGoHome.Click();
+            // The results' replay plays the same battle to its end, and the end panel's button goes home.
+            Assert.True(Panel("CombatEnd").activeSelf);
+            Panel("CombatEnd").GetComponent<CombatEndController>().ButtonReplay.Click();
             CurtainPasses();
-            EngineHost.Frame(0.1f);
-            Assert.Same(town, GameApp.GameWorld.CurrentTown);
-            Assert.True(home.activeInHierarchy);
-            Assert.True(enemy.mTownObject == null);
-            Assert.Empty(Monster.Instances);
-            Assert.All(BattleUnit.Instances, u => Assert.True(u.transform.IsChildOf(home.transform)));
-            string replay = GameApp.ReplaySystem.mCurrentReplay.ReplayInfo;
-            Assert.Same(settlement.LoadReplay(), GameApp.ReplaySystem.mCurrentReplay);
-
-            Curtain(ECurtainType.Replay, 0);
+            Assert.Same(settlement.LoadReplay(), GameApp.ReplaySystem.mPlayReplay);
             Assert.True(EngineHost.RunUntil(() => !GameApp.BattleSystem.Player.IsRunning, 3000, 0.1f), string.Join("\n", EngineHost.Exceptions.Take(1)));
             Assert.Equal(4, Monster.Instances.Count);
             Assert.All(Standing().Values, Assert.False);
             Assert.Equal(3, GameApp.BattleSystem.StarGrade);
-            Curtain(ECurtainType.ReplayEnd, 1);
             EngineHost.Frame(0.1f);
-            Assert.Empty(Monster.Instances);
+            Panel("ReplayEnd").GetComponent<ReplayEndController>().ButtonGoHome.Click();
+            CurtainPasses();
+            EngineHost.Frame(0.1f);
             Assert.Same(town, GameApp.GameWorld.CurrentTown);
+            Assert.Null(town.BattleSettlement);
+            Assert.True(Panel("MainMenu").activeSelf);
+            Assert.True(home.activeInHierarchy);
+            Assert.True(enemy.mTownObject == null);
+            Assert.Empty(Monster.Instances);
+            Assert.All(BattleUnit.Instances, u => Assert.True(u.transform.IsChildOf(home.transform)));
             Assert.Empty(EngineHost.Exceptions);
         }
 

@@ -1,4 +1,6 @@
+using System.Collections.Generic;
 using System.Linq;
+using System.Text.Json.Nodes;
 using UnityEngine;
 using Xunit;
 using static Game.Tests.TestGame;
@@ -20,9 +22,9 @@ namespace Game.Tests
             Assert.True(EngineHost.RunUntil(() => !curtain.activeSelf, 400, 0.1f));
         }
 
+        // The main menu the start shows, a frame on.
         private static MainMenuController Menu()
         {
-            GameApp.GameGui.OpenUI(EUiPanel.MainMenu);
             EngineHost.Frame();
             return Panel<MainMenuController>(EUiPanel.MainMenu);
         }
@@ -89,6 +91,24 @@ namespace Game.Tests
                 Assert.False(replay.IsOpen || end.IsOpen);
                 Home(town, menu);
             }
+
+            // The server holds the recording damaged: after a restart the row's replay shows its error at home.
+            JsonNode replays = JsonNode.Parse(game.Server.State("replays"));
+            foreach (KeyValuePair<string, JsonNode> kept in replays.AsObject())
+            {
+                kept.Value["replay"] = "broken";
+            }
+            game.Server.SetState("replays", replays.ToJsonString());
+            using GameServer again = game.Restart();
+            menu = Menu();
+            menu.ButtonMail.Click();
+            FriendWarLog broken = (FriendWarLog)Panel<MailController>(EUiPanel.Mail).Rows[0];
+            UIEventListener.Get(broken.ButtonReplay.gameObject).onClick(broken.ButtonReplay.gameObject);
+            Assert.True(TestGame.Wait(() => GameApp.GameGui.IsOpenUi(EUiPanel.Curtain)));
+            CurtainDone();
+            Assert.True(GameApp.GameGui.IsOpenUi(EUiPanel.WindowOneButton));
+            Assert.False(replay.IsOpen || GameApp.BattleSystem.Player.IsRunning);
+            Home(GameApp.GameWorld.PlayerTown, menu);
         }
 
         [Fact]
@@ -175,14 +195,10 @@ namespace Game.Tests
             lava.GetComponent<UIButton>().Click();
             Assert.NotNull(Monster.Instances.Single().GetComponent<HeroAttackLava>());
             Assert.True(EngineHost.RunUntil(() => Monster.Instances.Single().GetComponent<LifeTimeBuff>() != null, 400, 0.05f));
-            EngineHost.Frames(40, 0.05f);
-            Panel<CombatController>(EUiPanel.Combat).ButtonGoHome.Click();
-            CurtainDone();
-
-            XTable replay = new XTable();
-            replay["BattleType"] = (int)ECurtainType.Replay;
-            replay["BackType"] = 1;
-            GameApp.GameGui.OpenUI(EUiPanel.Curtain, replay);
+            // Played to its end, the battle is replayed from its results.
+            CombatEndController results = Panel<CombatEndController>(EUiPanel.CombatEnd);
+            Assert.True(EngineHost.RunUntil(() => results.IsOpen, 2000, 0.5f));
+            results.ButtonReplay.Click();
             CurtainDone();
             Assert.True(EngineHost.RunUntil(() => Monster.Instances.Count == 1 && Monster.Instances[0].GetComponent<ShieldBuff>().EffectShield.activeSelf, 400, 0.05f));
             Assert.True(EngineHost.RunUntil(() => Monster.Instances[0].GetComponent<LifeTimeBuff>() != null, 400, 0.05f));
