@@ -174,18 +174,28 @@ namespace Game.Tests
         [Fact]
         public void ALiveBattlesReplayShowsTheHerosShieldAndTheCannonsStun()
         {
-            // The server holds the player's Lava hero, and the stun tech of the cannon (278) that the
-            // guide's third battle town puts up, which the battle's defenders borrow from the player.
+            // The server holds the player's Lava hero, a magic room, and the stun tech of the cannon
+            // (278) that the guide's third battle town puts up, which the battle's defenders borrow
+            // from the player.
             using TestGame game = new TestGame();
-            game.StartToTown();
+            game.StartToTownAtPalace(4, false, d => d["town"]["layout"].AsArray().Add(JsonNode.Parse("{\"bid\":264,\"x\":2,\"y\":0,\"level\":1}")));
             game.Server.SetState("heroes", "[101,108]");
             game.Server.SetState("profile_ext", "{\"building_techs\":{\"278\":{\"bid\":278,\"ttype\":10,\"level\":1}}}");
             using GameServer again = game.Restart();
-            XTable battle = new XTable();
-            battle["BattleType"] = (int)ECurtainType.BattleNG;
-            battle["BattleId"] = 3;
-            GameApp.GameGui.OpenUI(EUiPanel.Curtain, battle);
-            Assert.True(EngineHost.RunUntil(() => GameApp.BattleSystem.IsLiveBattle && !GameApp.GameGui.GetUI(EUiPanel.Curtain).IsOpen, 400, 0.05f));
+            Town town = GameApp.GameWorld.PlayerTown;
+
+            // The first tap on the magic room starts its lesson, whose talks lead into the guide's
+            // third battle; the battle goes on while the lesson waits for a spell.
+            Facility room = town.Facilities.Values.First(f => f.FacilityTemplate.BuildType == EBuildingType.MagicRoom);
+            Vector3 tap = Camera.main.WorldToScreenPoint(new Vector3(room.LocationColumns * GridManager.Width + 1f, room.LocationRows * GridManager.Height + 1f, 0f));
+            TestGame.Drag(tap, tap);
+            Transform story = GameObject.Find("UI Root").transform.Find("UIPanel/Story");
+            Assert.True(EngineHost.RunUntil(() =>
+            {
+                new[] { "NPCtalk", "NPCtalk2", "NPCtalk3" }.Select(n => story.Find(n + "/Black").GetComponent<UIButton>()).FirstOrDefault(b => b.gameObject.activeInHierarchy)?.Click();
+                return GameApp.BattleSystem.IsLiveBattle && !GameApp.BattleSystem.Paused && NGController.mIsCanClick && !GameApp.GameGui.IsOpenUi(EUiPanel.Curtain);
+            }, 3000, 0.1f));
+            Assert.Equal(EBattleType.NGAttack, GameApp.BattleSystem.Context.Settlement.BattleType);
 
             const string table = "UI Root/UIPanel/Combat/BottomRight/Soldier/01Table/";
             GameObject lava = GameObject.Find(table + "108ButtonHeroIcon(Clone)");
