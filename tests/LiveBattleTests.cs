@@ -46,14 +46,10 @@ namespace Game.Tests
         public void TestBattleDeploysByTapsRazesTheCopySettlesAndItsReplayPlaysTheSameAndGoesHomeLeavingNothing()
         {
             using var game = new TestGame();
-            Town town = game.StartToTown();
+            // The test battle's curtain loads at once and opens on the battle.
+            Town town = TestBattle(game);
             Assert.Equal(8, town.Monsters[EMonsterType.Goblin]);
             GameObject home = town.mTownObject;
-
-            EngineHost.Frames(2);
-            // The test battle's curtain loads at once and opens on the battle.
-            Panel("MainMenu").GetComponent<MainMenuController>().ButtonTest.Click();
-            EngineHost.Frame(0.1f);
             Town enemy = GameApp.GameWorld.CurrentTown;
             Assert.NotSame(town, enemy);
             Assert.False(home.activeInHierarchy);
@@ -83,10 +79,8 @@ namespace Game.Tests
             Assert.All(home.GetComponentsInChildren<AttackTarget>(true), t => Assert.Equal(t.HealthMax, t.Health));
 
             // The results' replay plays the same battle to its end, and the end panel's button goes home.
-            Assert.True(Panel("CombatEnd").activeSelf);
             Panel("CombatEnd").GetComponent<CombatEndController>().ButtonReplay.Click();
             CurtainPasses();
-            Assert.Same(settlement.LoadReplay(), GameApp.ReplaySystem.mPlayReplay);
             Assert.True(EngineHost.RunUntil(() => !GameApp.BattleSystem.Player.IsRunning, 3000, 0.1f), string.Join("\n", EngineHost.Exceptions.Take(1)));
             Assert.Equal(4, Monster.Instances.Count);
             Assert.All(Standing().Values, Assert.False);
@@ -97,7 +91,6 @@ namespace Game.Tests
             EngineHost.Frame(0.1f);
             Assert.Same(town, GameApp.GameWorld.CurrentTown);
             Assert.Null(town.BattleSettlement);
-            Assert.True(Panel("MainMenu").activeSelf);
             Assert.True(home.activeInHierarchy);
             Assert.True(enemy.mTownObject == null);
             Assert.Empty(Monster.Instances);

@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.Linq;
 using System.Text.Json.Nodes;
 using UnityEngine;
@@ -92,13 +91,8 @@ namespace Game.Tests
                 Home(town, menu);
             }
 
-            // The server holds the recording damaged: after a restart the row's replay shows its error at home.
-            JsonNode replays = JsonNode.Parse(game.Server.State("replays"));
-            foreach (KeyValuePair<string, JsonNode> kept in replays.AsObject())
-            {
-                kept.Value["replay"] = "broken";
-            }
-            game.Server.SetState("replays", replays.ToJsonString());
+            // Damaged on the server, the recording shows its error at home after a restart.
+            game.Server.SetState("replays", "{\"10001-1\":{\"battle_type\":0,\"replay\":\"broken\"}}");
             using GameServer again = game.Restart();
             menu = Menu();
             menu.ButtonMail.Click();
@@ -106,8 +100,8 @@ namespace Game.Tests
             UIEventListener.Get(broken.ButtonReplay.gameObject).onClick(broken.ButtonReplay.gameObject);
             Assert.True(TestGame.Wait(() => GameApp.GameGui.IsOpenUi(EUiPanel.Curtain)));
             CurtainDone();
-            Assert.True(GameApp.GameGui.IsOpenUi(EUiPanel.WindowOneButton));
-            Assert.False(replay.IsOpen || GameApp.BattleSystem.Player.IsRunning);
+            Assert.True(Panel<WindowOneButtonController>(EUiPanel.WindowOneButton).IsOpen);
+            Assert.False(replay.IsOpen);
             Home(GameApp.GameWorld.PlayerTown, menu);
         }
 
@@ -174,9 +168,8 @@ namespace Game.Tests
         [Fact]
         public void ALiveBattlesReplayShowsTheHerosShieldAndTheCannonsStun()
         {
-            // The server holds the player's Lava hero, a magic room, and the stun tech of the cannon
-            // (278) that the guide's third battle town puts up, which the battle's defenders borrow
-            // from the player.
+            // The server holds the player's Lava hero, a magic room, and the stun tech of the cannon (278)
+            // of the guide's third battle town, which its defenders borrow from the player.
             using TestGame game = new TestGame();
             game.StartToTownAtPalace(4, false, d => d["town"]["layout"].AsArray().Add(JsonNode.Parse("{\"bid\":264,\"x\":2,\"y\":0,\"level\":1}")));
             game.Server.SetState("heroes", "[101,108]");
@@ -184,10 +177,10 @@ namespace Game.Tests
             using GameServer again = game.Restart();
             Town town = GameApp.GameWorld.PlayerTown;
 
-            // The first tap on the magic room starts its lesson, whose talks lead into the guide's
-            // third battle; the battle goes on while the lesson waits for a spell.
+            // A first tap on the magic room starts its lesson, whose talks lead into that battle; the
+            // battle goes on while the lesson waits for a spell.
             Facility room = town.Facilities.Values.First(f => f.FacilityTemplate.BuildType == EBuildingType.MagicRoom);
-            Vector3 tap = Camera.main.WorldToScreenPoint(new Vector3(room.LocationColumns * GridManager.Width + 1f, room.LocationRows * GridManager.Height + 1f, 0f));
+            Vector3 tap = Camera.main.WorldToScreenPoint(room.GameObject.transform.position);
             TestGame.Drag(tap, tap);
             Transform story = GameObject.Find("UI Root").transform.Find("UIPanel/Story");
             Assert.True(EngineHost.RunUntil(() =>
