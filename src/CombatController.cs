@@ -182,13 +182,14 @@ public class CombatController : GuiController
         Leave(ECurtainType.CombatEndGoHome);
     }
 
-    // The battle panel closes under the curtain, which goes back where the battle came from.
+    // The battle panel closes under the curtain, which goes back where the battle came from: the
+    // dungeon's menu, the guild war's map or the main menu.
     public static void Leave(ECurtainType curtain)
     {
         EBattleType type = GameApp.BattleSystem.Context.Settlement != null ? GameApp.BattleSystem.Context.Settlement.BattleType : EBattleType.None;
         XTable table = new XTable();
         table["BattleType"] = (int)curtain;
-        table["BackType"] = type == EBattleType.NpcAttack || type == EBattleType.NpcDefense ? 2 : 1;
+        table["BackType"] = type == EBattleType.NpcAttack || type == EBattleType.NpcDefense ? 2 : type == EBattleType.DomainBattle ? 3 : 1;
         GameApp.GameGui.CloseUI(EUiPanel.Combat);
         GameApp.GameGui.OpenUI(EUiPanel.Curtain, table);
     }
