@@ -167,6 +167,7 @@ public static partial class GameScene
         Nested(m, "ButtonAchievement/Container_T/TextNoTask");
 
         menu.BuilderValue = Child(Nested(m, "PlayerInfo/Container_TL/Builder"), "BuilderValue").AddComponent<UILabel>();
+        Button(m, "PlayerInfo/Container_TL/Builder").onClick.Add(new EventDelegate(menu, "OnClickBuilder"));
         menu.ExpValue = Figure(Nested(m, "PlayerInfo/Container_TL/Exp"), "ExpValue", true);
         menu.ExpSlider = menu.ExpValue.transform.parent.GetComponent<UISlider>();
         menu.PlayerName = Nested(m, "PlayerInfo/Container_TL/Exp/PlayerName").AddComponent<UILabel>();

@@ -291,18 +291,21 @@ namespace Game.Tests
         {
             // The palace-2 town's rule hides the chat's guild bar and leaves the dungeon menu's
             // multiplayer; the palace-4 town's leaves both.
+            // The chat comes with the main menu; the menu's battle button opens the dungeon menu.
             mGame.StartToTown();
             Func<string, GameObject> find = path => GameObject.Find("UI Root/UIPanel").transform.Find(path).gameObject;
-            Gui.OpenUI(EUiPanel.Chat);
-            Gui.OpenUI(EUiPanel.PveMenu);
             EngineHost.Frames(20);
+            Assert.True(find("Chat").activeSelf);
             Assert.False(find("Chat/Anchor/Background/Bar").activeSelf);
+            TestGame.Panel<MainMenuController>(EUiPanel.MainMenu).ButtonBattle.Click();
+            Assert.True(EngineHost.RunUntil(() => Gui.IsOpenUi(EUiPanel.PveMenu) && !Gui.IsOpenUi(EUiPanel.CurtainMap), 200, 0.1f));
+            EngineHost.Frames(20);
             Assert.True(find("PveMenu/Multiplayer").activeSelf);
 
             using TestGame later = new TestGame();
             later.StartToTownAtPalace(4);
-            Gui.OpenUI(EUiPanel.Chat);
             EngineHost.Frames(20);
+            Assert.True(find("Chat").activeSelf);
             Assert.True(find("Chat/Anchor/Background/Bar").activeSelf);
         }
     }

@@ -240,7 +240,7 @@ namespace Game.Tests
             Assert.False(Gui.IsOpenUi(EUiPanel.Setting));
 
             // A panel without a way back stays open.
-            Gui.OpenUI(EUiPanel.Builder);
+            TestGame.Tap("MainMenu/PlayerInfo/Container_TL/Builder");
             Input.SetKeyDown(KeyCode.Escape);
             EngineHost.Frame();
             Assert.True(Gui.GetUI(EUiPanel.Builder).IsOpen);
