@@ -19,7 +19,7 @@ namespace Game.Tests
         public SocialTests()
         {
             mGame.StartToTown();
-            ShowMenu();
+            MenuIsBack();
         }
 
         public void Dispose()
@@ -27,10 +27,9 @@ namespace Game.Tests
             mGame.Dispose();
         }
 
-        // The main menu over the town (the guide may have hidden it).
-        private static void ShowMenu()
+        // The main menu is back over the town a frame later.
+        private static void MenuIsBack()
         {
-            GameApp.GameGui.OpenUI(EUiPanel.MainMenu);
             EngineHost.Frame();
             Assert.True(Menu.IsOpen);
         }
@@ -202,7 +201,7 @@ namespace Game.Tests
         {
             GameObject curtain = GameApp.GameGui.GetUI(EUiPanel.Curtain).gameObject;
             Assert.True(EngineHost.RunUntil(() => !curtain.activeSelf, 200, 0.1f));
-            ShowMenu();
+            MenuIsBack();
         }
 
         [Fact]
@@ -211,7 +210,7 @@ namespace Game.Tests
             // The player's world boss scores as the server keeps them.
             mGame.Server.SetState("events", "{\"boss_scores\":[700,60]}");
             using GameServer again = mGame.Restart();
-            ShowMenu();
+            MenuIsBack();
             Menu.ButtonRank.Click();
             RankController rank = Panel<RankController>(EUiPanel.Rank);
             Assert.True(TestGame.Wait(() => rank.Rows.Count == 8));
@@ -262,7 +261,7 @@ namespace Game.Tests
             // box is played in a new player's palace-4 town, which has no guide left.
             using TestGame game = new TestGame();
             game.StartToTownAtPalace(4);
-            ShowMenu();
+            MenuIsBack();
 
             // The dungeon map's defence level, left by the battle's home button, and back home.
             int defences = GameApp.MailSystem.mDefenseNewMails;
@@ -292,7 +291,7 @@ namespace Game.Tests
             UIEventListener.Get(row.ButtonShare.gameObject).onClick(row.ButtonShare.gameObject);
             Assert.Equal(Localization.Get("ShareReplayFailed"), Message());
             GameApp.GameGui.CloseUI(EUiPanel.Mail);
-            ShowMenu();
+            MenuIsBack();
             JoinAsLeader();
             Menu.ButtonMail.Click();
             row = mail.Rows[0];
@@ -303,7 +302,7 @@ namespace Game.Tests
             Assert.False(row.ButtonShare.gameObject.activeSelf);
             // A shared log offers no share when the mail box is opened again.
             GameApp.GameGui.CloseUI(EUiPanel.Mail);
-            ShowMenu();
+            MenuIsBack();
             Menu.ButtonMail.Click();
             row = mail.Rows[0];
             Assert.False(row.ButtonShare.gameObject.activeSelf);
@@ -406,7 +405,7 @@ namespace Game.Tests
             // The server's war is on: after a restart its notice opens the begin window.
             mGame.WarOn();
             using GameServer again = mGame.Restart();
-            ShowMenu();
+            MenuIsBack();
             GuildBattleBeginController begin = Panel<GuildBattleBeginController>(EUiPanel.GuildBattleBegin);
             Assert.True(TestGame.Wait(() => begin.gameObject.activeSelf));
             Assert.Equal(EDomainBattleState.Combating, GameApp.GuildSystem.UnionActivityControl.CurrentActivityBattleStatus);
@@ -424,7 +423,7 @@ namespace Game.Tests
             int crystal = (int)again.Currency("crystal");
             again.EndEvent("guild_war");
             Assert.True(TestGame.Wait(() => GameApp.GuildSystem.UnionActivityControl.CurrentActivityBattleStatus == EDomainBattleState.End));
-            ShowMenu();
+            MenuIsBack();
             GuildBattleAwardController award = Panel<GuildBattleAwardController>(EUiPanel.GuildBattleAward);
             Assert.True(TestGame.Wait(() => award.gameObject.activeSelf));
             Assert.Equal("3", award.LabelRank.text);
@@ -439,7 +438,7 @@ namespace Game.Tests
             again.Dispose();
             using GameServer third = mGame.Restart();
             Assert.True(TestGame.Wait(() => GameApp.GameGui.IsOpenUi(EUiPanel.Event)));
-            ShowMenu();
+            MenuIsBack();
             EngineHost.Frames(10);
             Assert.Equal(crystal + 20, GameApp.GameWorld.PlayerTown.CrystalNumber);
             Assert.False(GameApp.GameGui.IsOpenUi(EUiPanel.GuildBattleAward));
