@@ -29,20 +29,10 @@ namespace Game.Tests
             Assert.True(EngineHost.RunUntil(() => !curtain.activeSelf || Shown(EUiPanel.WindowOneButton), 400, 0.05f));
         }
 
-        private static void Curtain(XTable table)
+        private static void CurtainCloses()
         {
             GameObject curtain = GameApp.GameGui.GetUI(EUiPanel.Curtain).gameObject;
-            GameApp.GameGui.OpenUI(EUiPanel.Curtain, table);
             Assert.True(EngineHost.RunUntil(() => !curtain.activeSelf, 400, 0.05f));
-        }
-
-        private static XTable Table(ECurtainType type, string key, int value)
-        {
-            XTable table = new XTable();
-            table["BattleType"] = (int)type;
-            table["BackType"] = 1;
-            table[key] = value;
-            return table;
         }
 
         [Fact]
@@ -94,18 +84,21 @@ namespace Game.Tests
             Search("404");
             Assert.True(Shown(EUiPanel.WindowOneButton));
             Assert.Equal(1400, town.GoldStockTotal);
-            GameApp.GameGui.GetUI(EUiPanel.WindowOneButton).OnClickYes();
+            TestGame.Panel<WindowOneButtonController>(EUiPanel.WindowOneButton).ButtonOK.Click();
             Assert.True(EngineHost.RunUntil(() => !Shown(EUiPanel.Curtain), 400, 0.05f));
             Assert.Equal(1500, town.GoldStockTotal);
             Assert.Same(town, GameApp.GameWorld.CurrentTown);
 
-            Curtain(Table(ECurtainType.Visit, "VisitType", 1));
-            Assert.Same(town, GameApp.GameWorld.CurrentTown);
-            XTable visit = Table(ECurtainType.Visit, "VisitType", (int)EVisitType.CheckFriend);
-            visit["PlayerId"] = 20003;
-            Curtain(visit);
-            Assert.Equal("Neighbour20003", GameApp.GameWorld.CurrentTown.NickName);
-            Assert.Equal(20003, GameApp.GameWorld.CurrentTown.PlayerId);
+            // The rank panel's visit shows the ranked player's town.
+            EngineHost.Frame();
+            TestGame.Panel<MainMenuController>(EUiPanel.MainMenu).ButtonRank.Click();
+            RankController rank = TestGame.Panel<RankController>(EUiPanel.Rank);
+            Assert.True(TestGame.Wait(() => rank.Rows.Count > 0));
+            EngineHost.Frame();
+            ((RankTop100Kid)rank.Rows[0]).ButtonVisit.Click();
+            CurtainCloses();
+            Assert.Equal("Hal", GameApp.GameWorld.CurrentTown.NickName);
+            Assert.Equal(9201, GameApp.GameWorld.CurrentTown.PlayerId);
             Assert.True(Shown(EUiPanel.Visit));
             Assert.Empty(EngineHost.Exceptions);
         }
@@ -118,7 +111,8 @@ namespace Game.Tests
             Search("20003");
             Assert.Equal(20003, GameApp.GameWorld.mEnemyTown.PlayerId);
             EngineHost.Frames(10, 0.1f);
-            Curtain(Table(ECurtainType.CombatEndGoHome, "Type", 0));
+            TestGame.Panel<CombatController>(EUiPanel.Combat).ButtonGoHome.Click();
+            CurtainCloses();
             Replay replay = GameApp.ReplaySystem.mCurrentReplay;
             Assert.True(TestGame.Wait(() => game.Server.Results.Count == 1 && replay.ReplayId == "10001-1"));
             Assert.Contains("\"uid\":20003", game.Server.Results[0]);
@@ -137,19 +131,18 @@ namespace Game.Tests
             }
             EngineHost.Frames(2);
             Assert.True(setting.ReplayView.activeSelf);
+            // A recording the server does not hold plays nothing.
+            setting.ReplayId.text = "10001-9";
+            setting.ClickPlay.Click();
+            Assert.True(TestGame.Wait(() => game.Count((int)EServerMsgId.LC_QUERY_REPLAY) == 1));
+            EngineHost.Frames(5);
+            Assert.Null(GameApp.ReplaySystem.mPlayReplay);
             setting.ReplayId.text = "10001-1";
             setting.ClickPlay.Click();
             Assert.True(TestGame.Wait(() => GameApp.ReplaySystem.mPlayReplay != null));
             Assert.Equal(replay.ReplayInfo, GameApp.ReplaySystem.mPlayReplay.ReplayInfo);
             Assert.Equal(EBattleType.Online, GameApp.ReplaySystem.mPlayReplay.mBattleType);
             Assert.Equal((int)ECurtainType.Replay, GameApp.GameGui.GetUI(EUiPanel.Curtain).Attribute.Int("BattleType"));
-
-            // A recording the server does not hold plays nothing.
-            GameApp.ReplaySystem.mPlayReplay = null;
-            Assert.True(GameApp.ReplaySystem.RequestReplay("10001-9"));
-            Assert.True(TestGame.Wait(() => game.Count((int)EServerMsgId.LC_QUERY_REPLAY) == 2));
-            EngineHost.Frames(5);
-            Assert.Null(GameApp.ReplaySystem.mPlayReplay);
         }
     }
 }
