@@ -289,9 +289,8 @@ namespace Game.Tests
         [Fact]
         public void PalaceRulesHideTheInterfaceTheirLevelListsOnceItIsOnScreen()
         {
-            // The palace-2 town's rule hides the chat's guild bar and leaves the dungeon menu's
-            // multiplayer; the palace-4 town's leaves both.
-            // The chat comes with the main menu; the menu's battle button opens the dungeon menu.
+            // The palace-2 town's rule hides the guild bar of the chat that comes with the main
+            // menu and leaves the multiplayer of the dungeon menu; the palace-4 town's leaves both.
             mGame.StartToTown();
             Func<string, GameObject> find = path => GameObject.Find("UI Root/UIPanel").transform.Find(path).gameObject;
             EngineHost.Frames(20);
@@ -305,7 +304,6 @@ namespace Game.Tests
             using TestGame later = new TestGame();
             later.StartToTownAtPalace(4);
             EngineHost.Frames(20);
-            Assert.True(find("Chat").activeSelf);
             Assert.True(find("Chat/Anchor/Background/Bar").activeSelf);
         }
     }

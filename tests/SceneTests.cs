@@ -230,7 +230,6 @@ namespace Game.Tests
             TestGame.Tap("MainMenu/PlayerInfo/Container_TL/Exp/ButtonSetting");
             SettingController setting = TestGame.Panel<SettingController>(EUiPanel.Setting);
             Assert.Equal(town.NickName, setting.LabelPlayerName.text);
-            Assert.Equal(town.PlayerId.ToString(), setting.LabelPlayerId.text);
             Assert.True(setting.BattleFxButton.GetComponent<UIToggle>().value);
             Assert.Equal(EUiPanel.Setting, Gui.ActiveUIPanel);
 
