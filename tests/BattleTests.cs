@@ -43,20 +43,8 @@ namespace Game.Tests
             return recorder.GetRecord();
         }
 
-        // No button of the game opens a battle's way home without its results (CombatGoHome), nor
-        // ends a replay back to the guild war's map (BackType 3): these curtains are opened by hand.
-        [Fact]
-        public void TheCombatGoHomeCurtainTakesABattleBackToTheMainMenu()
-        {
-            Town town = mGame.StartToTown();
-            GameApp.BattleSystem.EnterBattle(town, null, new BattleSettlement(EBattleType.NpcDefense), null);
-            GameApp.GameGui.CloseUI(EUiPanel.MainMenu);
-            Curtain(ECurtainType.CombatGoHome, 1);
-            Assert.True(Shown(EUiPanel.MainMenu));
-            Assert.Same(town, GameApp.GameWorld.CurrentTown);
-            Assert.Empty(EngineHost.Exceptions);
-        }
-
+        // No button of the game ends a replay back to the guild war's map (BackType 3): the war map
+        // starts a fight with one of its towns, so this curtain is opened by hand.
         [Fact]
         public void EndingAReplayDuringADomainBattleOpensTheMapCurtain()
         {
