@@ -2,8 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// The battle panel's parts: the home button, the defender's name, time and destruction, the
-/// icon table the guide finds by path, and the icons it is filled with; the results' texts and
-/// buttons.
+/// icon and magic tables the guide finds by path, and the icons they are filled with; the results'
+/// texts and buttons.
 /// </summary>
 public static partial class GameScene
 {
@@ -23,6 +23,7 @@ public static partial class GameScene
         GameObject bottomRight = Child(panel, "BottomRight");
         combat.SoldierTable = Child(Child(bottomRight, "Soldier"), "01Table").AddComponent<UITable>();
         Child(bottomRight, "ButtoCombatPlus").AddComponent<UIButton>();
+        combat.MagicTable = Child(Child(Child(panel, "BottomLeft"), "Magic"), "01Table").AddComponent<UITable>();
 
         GameObject prefabs = Child(panel, "Prefabs");
         prefabs.SetActive(false);
@@ -31,7 +32,7 @@ public static partial class GameScene
         GameObject skill = Child(combat.ButtonHeroIcon, "SkillProgressBar");
         skill.AddComponent<UISlider>();
         skill.AddComponent<BoxCollider>();
-        combat.ButtonMagicIcon = CombatIcon(prefabs, "ButtonMagicIcon");
+        combat.MagicIcon = CombatIcon(prefabs, "MagicIcon");
         // The results' texts and buttons; the guide locks and points at the home button.
         CombatEndController end = panelRoot.transform.Find("CombatEnd").GetComponent<CombatEndController>();
         end.TextGet = Child(end.gameObject, "TextGet").AddComponent<UILabel>();

@@ -5,8 +5,8 @@ using System.Collections.Generic;
 /// The battle panel opened when a battle starts: the defender's name, the time left and the
 /// destruction, one icon per troop kind of the attacker's army with how many are left to send in
 /// its Value label (named "&lt;monster type&gt;ButtonIcon(Clone)"), one per hero
-/// ("&lt;hero type&gt;ButtonHeroIcon(Clone)", with its skill bar) and one per magic
-/// ("&lt;template&gt;ButtonMagicIcon(Clone)") while magic points are left. A tap on an icon chooses
+/// ("&lt;hero type&gt;ButtonHeroIcon(Clone)", with its skill bar), and in the magic table one per
+/// magic ("&lt;template&gt;MagicIcon(Clone)") while magic points are left. A tap on an icon chooses
 /// it; a tap on the field moves the birth position there and sends one of the chosen kind (or
 /// casts the chosen magic) there; the first troop kind is chosen as the battle opens. A tap on a
 /// sent hero's icon casts its skill. The home button leaves the battle, settling it, through the
@@ -19,10 +19,11 @@ public class CombatController : GuiController
     public UILabel LabelTime;
     public UILabel LabelPercent;
     public UITable SoldierTable;
-    /// <summary>The icons the table is filled with: troops, heroes (with a SkillProgressBar) and magic.</summary>
+    public UITable MagicTable;
+    /// <summary>The icons the tables are filled with: troops, heroes (with a SkillProgressBar) and magic.</summary>
     public GameObject ButtonIcon;
     public GameObject ButtonHeroIcon;
-    public GameObject ButtonMagicIcon;
+    public GameObject MagicIcon;
 
     Dictionary<GameObject, CombatUnit> mArmyIcons = new Dictionary<GameObject, CombatUnit>();
     Dictionary<GameObject, MagicTemplate> mMagicIcons = new Dictionary<GameObject, MagicTemplate>();
@@ -36,12 +37,15 @@ public class CombatController : GuiController
     public override void BeforeShow()
     {
         GameApp.GameGui.OpenedUI(gameObject);
-        // The last battle's icons leave the table at once, so their names find the new ones.
-        for (int i = SoldierTable.transform.childCount - 1; i >= 0; i--)
+        // The last battle's icons leave the tables at once, so their names find the new ones.
+        foreach (UITable table in new UITable[] { SoldierTable, MagicTable })
         {
-            Transform icon = SoldierTable.transform.GetChild(i);
-            icon.parent = null;
-            Destroy(icon.gameObject);
+            for (int i = table.transform.childCount - 1; i >= 0; i--)
+            {
+                Transform icon = table.transform.GetChild(i);
+                icon.parent = null;
+                Destroy(icon.gameObject);
+            }
         }
         mArmyIcons.Clear();
         mMagicIcons.Clear();
@@ -55,7 +59,7 @@ public class CombatController : GuiController
             {
                 if (army.CombatUnitType == ECombatUnitType.Monster)
                 {
-                    GameObject icon = AddIcon(ButtonIcon, (int)army.MonsterTemplate.MonsterType, army.MonsterTemplate.ExtendTemplate);
+                    GameObject icon = AddIcon(SoldierTable, ButtonIcon, (int)army.MonsterTemplate.MonsterType, army.MonsterTemplate.ExtendTemplate);
                     mArmyIcons[icon] = army;
                     if (mChosen == null)
                     {
@@ -64,7 +68,7 @@ public class CombatController : GuiController
                 }
                 else if (army.CombatUnitType == ECombatUnitType.Hero)
                 {
-                    mArmyIcons[AddIcon(ButtonHeroIcon, (int)army.MonsterTemplate.HeroType, army.MonsterTemplate.ExtendTemplate)] = army;
+                    mArmyIcons[AddIcon(SoldierTable, ButtonHeroIcon, (int)army.MonsterTemplate.HeroType, army.MonsterTemplate.ExtendTemplate)] = army;
                 }
             }
         }
@@ -75,13 +79,14 @@ public class CombatController : GuiController
             {
                 if (magic.Level == 1)
                 {
-                    GameObject icon = AddIcon(ButtonMagicIcon, magic.TemplateID, null);
+                    GameObject icon = AddIcon(MagicTable, MagicIcon, magic.TemplateID, null);
                     icon.transform.Find("Icon").GetComponent<UISprite>().spriteName = magic.Face;
                     mMagicIcons[icon] = magic;
                 }
             }
         }
         SoldierTable.Reposition();
+        MagicTable.Reposition();
     }
 
     public override void BeforeHidden()
@@ -89,9 +94,9 @@ public class CombatController : GuiController
         GameApp.GameGui.ClosedUI(gameObject);
     }
 
-    GameObject AddIcon(GameObject prefab, int id, MonsterExtendTemplate extend)
+    GameObject AddIcon(UITable table, GameObject prefab, int id, MonsterExtendTemplate extend)
     {
-        GameObject icon = NGUITools.AddChild(SoldierTable.gameObject, prefab);
+        GameObject icon = NGUITools.AddChild(table.gameObject, prefab);
         icon.name = id + prefab.name + "(Clone)";
         icon.SetActive(true);
         if (extend != null)

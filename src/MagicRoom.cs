@@ -1,5 +1,6 @@
 /// <summary>
-/// The magic room (type 8): it holds the town's magic points, up to FacilityTemplate.Product.
+/// The magic room (type 8): it holds the town's magic points, up to FacilityTemplate.Product, full
+/// as the town loads.
 /// PointRecoverTime is the game-clock second the next point comes back, 0 when none is due.
 /// </summary>
 public class MagicRoom : Building
@@ -11,6 +12,7 @@ public class MagicRoom : Building
     public MagicRoom(Town town, int facilityId, FacilityTemplate facilityTemplate, int rows, int columns)
         : base(town, facilityId, facilityTemplate, rows, columns)
     {
+        mPointNumber = PointMaxNumber;
     }
 
     public int PointNumber

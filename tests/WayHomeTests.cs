@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using System.Text.Json.Nodes;
 using UnityEngine;
@@ -8,8 +9,8 @@ namespace Game.Tests
 {
     /// <summary>
     /// The ways back to the player's town: from a defence level, a replay and a visit, each by its
-    /// panel's home button; the search that pays its shortfall in crystals; and what a live
-    /// battle's replay shows of it.
+    /// panel's home button; the search that pays its shortfall in crystals; and the magic room's
+    /// lesson with what its live battle's replay shows of it.
     /// </summary>
     public class WayHomeTests
     {
@@ -168,29 +169,46 @@ namespace Game.Tests
         [Fact]
         public void ALiveBattlesReplayShowsTheHerosShieldAndTheCannonsStun()
         {
-            // The server holds the player's Lava hero, a magic room, and the stun tech of the cannon (278)
-            // of the guide's third battle town, which its defenders borrow from the player.
+            // The server holds the player's heroes MK2 and Lava, a magic room, and the stun tech of the
+            // cannon (278) of the guide's third battle town, which its defenders borrow from the player.
             using TestGame game = new TestGame();
             game.StartToTownAtPalace(4, false, d => d["town"]["layout"].AsArray().Add(JsonNode.Parse("{\"bid\":264,\"x\":2,\"y\":0,\"level\":1}")));
-            game.Server.SetState("heroes", "[101,108]");
+            game.Server.SetState("heroes", "[101,103,108]");
             game.Server.SetState("profile_ext", "{\"building_techs\":{\"278\":{\"bid\":278,\"ttype\":10,\"level\":1}}}");
             using GameServer again = game.Restart();
             Town town = GameApp.GameWorld.PlayerTown;
 
-            // A first tap on the magic room starts its lesson, whose talks lead into that battle; the
-            // battle goes on while the lesson waits for a spell.
+            // A first tap on the magic room starts its lesson, whose talks lead into that battle.
             Facility room = town.Facilities.Values.First(f => f.FacilityTemplate.BuildType == EBuildingType.MagicRoom);
             Vector3 tap = Camera.main.WorldToScreenPoint(room.GameObject.transform.position);
             TestGame.Drag(tap, tap);
             Transform story = GameObject.Find("UI Root").transform.Find("UIPanel/Story");
-            Assert.True(EngineHost.RunUntil(() =>
+            Func<bool, bool> talks = done =>
             {
                 new[] { "NPCtalk", "NPCtalk2", "NPCtalk3" }.Select(n => story.Find(n + "/Black").GetComponent<UIButton>()).FirstOrDefault(b => b.gameObject.activeInHierarchy)?.Click();
-                return GameApp.BattleSystem.IsLiveBattle && !GameApp.BattleSystem.Paused && NGController.mIsCanClick && !GameApp.GameGui.IsOpenUi(EUiPanel.Curtain);
-            }, 3000, 0.1f));
+                return done;
+            };
+            GameObject arrows = story.parent.Find("HelpArrows").gameObject;
+            Assert.True(EngineHost.RunUntil(() => talks(arrows.activeSelf), 3000, 0.1f));
             Assert.Equal(EBattleType.NGAttack, GameApp.BattleSystem.Context.Settlement.BattleType);
-
+            // The lesson casts its spell: the magic icon at the arrow, then the field at the point
+            // over the magic stand; its talks lead to the hero's icon, and it ends.
+            Transform point = story.parent.Find("HelpPoint/Hard");
+            UIButton magic = GameObject.Find("UI Root/UIPanel/Combat/BottomLeft/Magic/01Table/1MagicIcon(Clone)").GetComponent<UIButton>();
+            Assert.True(EngineHost.RunUntil(() => { magic.Click(); return point.gameObject.activeInHierarchy; }, 400, 0.05f));
+            Vector3 spot = GameGui.GameUICamera.WorldToScreenPoint(point.position);
+            TestGame.Drag(spot, spot);
+            Assert.Equal(0, GameApp.BattleSystem.Context.Settlement.MagicPoints);
             const string table = "UI Root/UIPanel/Combat/BottomRight/Soldier/01Table/";
+            UIButton mk2 = GameObject.Find(table.TrimEnd('/')).transform.Find("103ButtonHeroIcon(Clone)").GetComponent<UIButton>();
+            Assert.True(EngineHost.RunUntil(() =>
+            {
+                if (arrows.activeSelf)
+                {
+                    mk2.Click();
+                }
+                return talks(!NGController.mIsNGing);
+            }, 3000, 0.1f));
             GameObject lava = GameObject.Find(table + "108ButtonHeroIcon(Clone)");
             lava.GetComponent<UIButton>().Click();
             Vector3 at = Camera.main.WorldToScreenPoint(GameApp.GameWorld.CurrentTown.Facilities[278].GameObject.transform.position);
