@@ -14,6 +14,7 @@ public class CombatEndController : GuiController
     public UILabel TextGet;
     public UILabel TextTroops;
     public UILabel TextMyhero;
+    bool mShared;
 
     void Awake()
     {
@@ -25,10 +26,20 @@ public class CombatEndController : GuiController
     public override void BeforeShow()
     {
         GameApp.GameGui.OpenedUI(gameObject);
-        ButtonShare.gameObject.SetActive(true);
+        mShared = false;
+        ButtonShare.gameObject.SetActive(false);
         // The army is read before the settlement clears it.
         ShowResults();
         GameApp.BattleSystem.ConfirmBattleResult();
+    }
+
+    // Share shows once the server has named the recording's id.
+    void Update()
+    {
+        if (!mShared)
+        {
+            ButtonShare.gameObject.SetActive(GameApp.ReplaySystem.IsSaved(GameApp.ReplaySystem.mCurrentReplay));
+        }
     }
 
     public override void BeforeHidden()
@@ -40,6 +51,7 @@ public class CombatEndController : GuiController
     {
         BattleContext context = GameApp.BattleSystem.Context;
         BattleSettlement settlement = context.Settlement;
+        TextGet.text = string.Empty;
         if (settlement != null)
         {
             TextGet.text = string.Format("Stars {0}/3  Destroyed {1}%\nGold +{2}  Meat +{3}  Medals +{4}", settlement.StarGrade,
@@ -83,6 +95,7 @@ public class CombatEndController : GuiController
         if (GameApp.GameWorld.PlayerTown.GuildId != 0)
         {
             GameApp.ChatSystem.SendGuildChat(EMessageType.Share, string.Empty, new string[] { GameApp.ReplaySystem.mCurrentReplay.ReplayId });
+            mShared = true;
             ButtonShare.gameObject.SetActive(false);
         }
         else

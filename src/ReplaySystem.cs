@@ -120,6 +120,12 @@ public class ReplaySystem : KernelSystem
         GameApp.SendToServer(request, (int)EServerMsgId.LC_SAVE_REPLAY);
     }
 
+    /// <summary>True once the server has named the recording's id.</summary>
+    public bool IsSaved(Replay replay)
+    {
+        return replay != null && !mWaitReplays.Contains(replay);
+    }
+
     /// <summary>The waiting recording is kept under the id the server names.</summary>
     public void OnSC_SaveReplay(Sproto.SprotoTypeBase msg)
     {

@@ -340,7 +340,9 @@ namespace Game.Tests
             Assert.Equal("Goblin  sent 5  lost " + (8 - GameApp.GameWorld.PlayerTown.Monsters.GetValueOrDefault(EMonsterType.Goblin)), results.TextTroops.text);
             Assert.StartsWith("Duke  ", results.TextMyhero.text);
 
-            Assert.True(TestGame.Wait(() => settlement.LoadReplay().ReplayId == "10001-1"));
+            // Share shows once the server has named the recording.
+            Assert.True(TestGame.Wait(() => results.ButtonShare.gameObject.activeSelf));
+            Assert.Equal("10001-1", settlement.LoadReplay().ReplayId);
             int said = mGame.Server.Chat.Count;
             results.ButtonShare.Click();
             Assert.True(TestGame.Wait(() => mGame.Server.Chat.Count > said));

@@ -8,8 +8,8 @@ using System.Threading;
 using SprotoType;
 
 /// <summary>
-/// The war starts start_in seconds and ends end_in seconds after the server first ran. On its
-/// clock the server pushes GC_LORDWAR_NOTIFY to the clients: state 1 with the guilds when the war
+/// The war starts start_in seconds and ends end_in seconds after the player's state first holds
+/// it. On its clock the server pushes GC_LORDWAR_NOTIFY to the clients: state 1 with the guilds when the war
 /// starts, state 2 with the rank, the rewards and the players' results when it ends; a client that
 /// loads its activities hears of the war going on, or of the ended war while its rewards are
 /// unclaimed. GC_LORDWAR_INFO (1708) answers the war's state, guilds and towns (errcode 1 before
