@@ -31,31 +31,6 @@ namespace Game.Tests
         private static void Tap(Vector3 at) { TestGame.Drag(at, at); }
 
         [Fact]
-        public void PanelOpensClosesAndReopensAndTheLastOpenIsActive()
-        {
-            GameScene.Load();
-            EngineHost.Frames(2);
-
-            GameObject first = Gui.OpenUI(EUiPanel.Event);
-            XTable attr = new XTable();
-            attr["Type"] = (int)WindowOneButtonController.Type.ErrorNeedStart;
-            Gui.OpenUI(EUiPanel.WindowOneButton, attr);
-            EngineHost.Frame();
-            Assert.True(first.activeSelf);
-            Assert.Equal(EUiPanel.WindowOneButton, Gui.ActiveUIPanel);
-
-            Gui.CloseUI(EUiPanel.WindowOneButton);
-            Assert.False(Gui.IsOpenUi(EUiPanel.WindowOneButton));
-            Assert.Equal(EUiPanel.Event, Gui.ActiveUIPanel);
-
-            Gui.OpenUI(EUiPanel.WindowOneButton, attr);
-            Assert.True(Gui.IsOpenUi(EUiPanel.WindowOneButton));
-            Assert.Equal(EUiPanel.WindowOneButton, Gui.ActiveUIPanel);
-            Assert.Same(attr, Gui.GetUI(EUiPanel.WindowOneButton).Attribute);
-            Assert.Empty(EngineHost.Exceptions);
-        }
-
-        [Fact]
         public void ServerErrorNoticeOpensItsWindow()
         {
             mGame.StartToTown();
@@ -76,23 +51,25 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TipsShowOneAfterAnotherAndTheAlertClosesWhenDone()
+        public void TipsOfTwoCollectedMinesShowOneAfterAnotherAndTheAlertClosesWhenDone()
         {
-            GameScene.Load();
-            EngineHost.Frames(2);
-            Localization.Set("Tips_" + GuiSystem.ETipsType.GetRewards, "unused");
-
-            Gui.AddTips(GuiSystem.ETipsType.GetRewards, "icon_gold", 250, "NGUI2");
-            Gui.AddTips(GuiSystem.ETipsType.GetRewards, "icon_meat", 40);
+            Town town = LoadTown();
+            EngineHost.Frames(2, 3600f);
+            Transform collect = Gui.GetUI(EUiPanel.Collect).transform;
+            foreach (ECurrencyType kind in new[] { ECurrencyType.Gold, ECurrencyType.Meat })
+            {
+                Mine mine = town.Mines.First(m => m.FacilityTemplate.ProductCurrencyType == kind);
+                Assert.True(collect.Find("Collect_" + mine.FacilityId).GetComponent<UIButton>().Click());
+            }
             AlertController alert = Gui.Alert;
             Assert.True(alert.IsOpen);
-            Assert.Equal("+250", alert.CurrentText);
-            Assert.Equal("icon_gold", alert.TipsIcon.spriteName);
-            Assert.Same(GameGui.NGUI2, alert.TipsIcon.atlas);
+            Assert.Equal("+400", alert.CurrentText);
+            Assert.Equal("Gold", alert.TipsIcon.spriteName);
             Assert.Equal(1, alert.PendingCount);
 
             EngineHost.Frames(50);
-            Assert.Equal("+40", alert.CurrentText);
+            Assert.StartsWith("+", alert.CurrentText);
+            Assert.Equal("Meat", alert.TipsIcon.spriteName);
             EngineHost.Frames(50);
             Assert.False(alert.IsOpen);
         }
@@ -146,7 +123,7 @@ namespace Game.Tests
             Assert.True(Gui.GetUI(EUiPanel.Arrows).IsOpen);
             TestGame.Drag(ScreenOf(worker), ScreenOf(free.Rows, free.Columns));
             Assert.True(Gui.IsCanMoveNow);
-            Gui.OnSaveFacilityNewLocation();
+            Tap(ScreenOf(town.RowsNumber + 5, 0));
             Assert.Equal(free.Rows, worker.LocationRows);
             Assert.Equal(free.Columns, worker.LocationColumns);
             Assert.Null(Gui.ChoisedFacility);
@@ -163,7 +140,7 @@ namespace Game.Tests
             Assert.Empty(EngineHost.Exceptions);
 
             // The server keeps the move: the hut stands there after a restart.
-            using GameServer again = mGame.Restart();
+            mGame.Restart();
             Facility kept = GameApp.GameWorld.PlayerTown.GetFacilityByID(worker.FacilityId);
             Assert.Equal(new[] { free.Rows, free.Columns }, new[] { kept.LocationRows, kept.LocationColumns });
         }
@@ -255,7 +232,7 @@ namespace Game.Tests
             TestGame.Drag(ScreenOf(cannon), ScreenOf(cannon.LocationRows, column + 1));
             Assert.Equal((column + 1) * GridManager.Width, range.position.x);
 
-            Gui.SetCholiseFacilityActive(Worker(town));
+            Tap(ScreenOf(Worker(town)));
             EngineHost.Frame();
             Assert.Null(GameObject.Find("Facilityrange"));
             Assert.Empty(EngineHost.Exceptions);

@@ -64,11 +64,6 @@ namespace Game.Tests
             return TestGame.Panel<MainMenuController>(EUiPanel.MainMenu);
         }
 
-        private static GuiController Window(EUiPanel panel)
-        {
-            return GameApp.GameGui.GetUI(panel);
-        }
-
         private bool Received(int id, int count = 1)
         {
             return TestGame.Wait(() => mGame.Count(id) >= count);
@@ -152,7 +147,7 @@ namespace Game.Tests
             });
             VIPController vip = TestGame.Panel<VIPController>(EUiPanel.VIP);
             MessageWindowController confirm = TestGame.Panel<MessageWindowController>(EUiPanel.WindowUseCrystal);
-            GuiController getCrystal = Window(EUiPanel.WindowGetCrystal);
+            GuiController getCrystal = TestGame.Panel<GuiController>(EUiPanel.WindowGetCrystal);
             TestGame.Tap("MainMenu/PlayerInfo/Container_TL/VIP");
             EngineHost.Frames(2);
             Assert.True(vip.gameObject.activeSelf);
@@ -229,7 +224,9 @@ namespace Game.Tests
                 Assert.True(button.Click());
                 Assert.True(shop.gameObject.activeSelf);
                 Assert.True(tab.value);
-                Assert.True(shop.ReturnBack());
+                Input.SetKeyDown(KeyCode.Escape);
+                EngineHost.Frame();
+                Assert.False(shop.gameObject.activeSelf);
             }
 
             // 1000 gold for 10 crystals, then one short of the price: refused, nothing sent.
@@ -240,14 +237,16 @@ namespace Game.Tests
             int gold = town.GoldStockTotal;
             Assert.True(gold > 1500);
             // A summon key for 100 crystals.
-            Assert.True(shop.ReturnBack());
+            Input.SetKeyDown(KeyCode.Escape);
+            EngineHost.Frame();
             menu.ButtonShield.Click();
             shop.ShopShield.Icons.Single(i => i.name == "Goods3").GetComponent<UIButton>().Click();
             Assert.True(Received((int)EServerMsgId.LC_SHOP_BUY, 2));
-            Assert.True(shop.ReturnBack());
+            Input.SetKeyDown(KeyCode.Escape);
+            EngineHost.Frame();
             menu.ButtonGoldAdd.Click();
             shop.ShopResource.Icons[0].GetComponent<UIButton>().Click();
-            Assert.True(Window(EUiPanel.WindowGetCrystal).gameObject.activeSelf);
+            Assert.True(TestGame.Panel<GuiController>(EUiPanel.WindowGetCrystal).gameObject.activeSelf);
             Assert.Equal(gold, town.GoldStockTotal);
             EngineHost.Frames(5);
             Assert.Equal(2, mGame.Count((int)EServerMsgId.LC_SHOP_BUY));
@@ -269,7 +268,8 @@ namespace Game.Tests
         [Fact]
         public void GiftCodeOfAWrongFormatIsRefusedBeforeSendingAndAValidOneIsSent()
         {
-            StartGame();
+            // The server holds a gift code.
+            StartGame(g => g.Server.AddCdkey("abcd2345"));
             WindowOneButtonController notice = TestGame.Panel<WindowOneButtonController>(EUiPanel.GuildOneButton);
             TestGame.Tap("MainMenu/PlayerInfo/Container_TL/Exp/ButtonSetting");
             SettingController setting = TestGame.Panel<SettingController>(EUiPanel.Setting);
@@ -286,7 +286,6 @@ namespace Game.Tests
             }
             Assert.Equal(0, mGame.Count(GameServer.CLAIM_CDKEY_ID));
 
-            mGame.Server.AddCdkey("abcd2345");
             setting.InputGiftCertificates.value = "ABCD2345";
             setting.ButtonGiftCertificates.Click();
             Assert.True(TestGame.Wait(() => notice.IsOpen));
@@ -298,8 +297,8 @@ namespace Game.Tests
         public void CountryFlagIsChosenOnceAndAccountBindingIsRefused()
         {
             StartGame();
-            GuiController notice = Window(EUiPanel.GuildOneButton);
-            GuiController refused = Window(EUiPanel.WindowOneButton);
+            GuiController notice = TestGame.Panel<GuiController>(EUiPanel.GuildOneButton);
+            GuiController refused = TestGame.Panel<GuiController>(EUiPanel.WindowOneButton);
             TestGame.Tap("MainMenu/PlayerInfo/Container_TL/Exp/ButtonSetting");
             SettingController setting = TestGame.Panel<SettingController>(EUiPanel.Setting);
 

@@ -41,14 +41,16 @@ namespace Game.Tests
             Assert.Equal(crystal + 20, town.CrystalNumber);
             Assert.True(seven.Sign7InfoList[1].AlreadyGet.activeSelf);
             Assert.False(seven.ButtonGet.gameObject.activeSelf);
-            // Its back closes it; the next day it opens again with its button for day 3.
-            Assert.True(seven.ReturnBack());
+            // The back key closes it; the next day it opens again with its button for day 3.
+            Input.SetKeyDown(KeyCode.Escape);
+            EngineHost.Frame();
             Assert.False(seven.gameObject.activeSelf);
             mGame.Server.NewDay();
             Assert.True(TestGame.Wait(() => seven.gameObject.activeSelf));
             Assert.True(seven.ButtonGet.Click());
             Assert.True(TestGame.Wait(() => mGame.Server.Sign7Days == 3));
-            Assert.True(seven.ReturnBack());
+            Input.SetKeyDown(KeyCode.Escape);
+            EngineHost.Frame();
 
             // On the next start of the game, with the server up, the calendar opens on its due day
             // 2, which pays once. The server holds the second month card, last paid yesterday; the
@@ -154,19 +156,26 @@ namespace Game.Tests
             EngineHost.Frames(5);
             Assert.Equal(2, mGame.Count(GameServer.SPEAK_ID));
 
-            // Muting a sender takes their rows out and keeps their next messages out.
+            // Muting a sender takes their rows out and keeps their next messages out, and the
+            // catch-up point follows only the messages kept, and only forward.
             chat.Icons[1].ButtonMute.Click();
             Assert.Equal(new[] { "Mira", "Guest10001", "Guest10001" }, chat.Icons.Select(i => i.LabelName.text));
+            long last = GameApp.ChatSystem.LastReceiveTime;
             mGame.Server.Push((int)EServerMsgId.LC_CHAT_MESSAGE, new MsgNotify.request
             {
                 msgs = new List<guild.MsgData>
                 {
-                    new guild.MsgData { type = 1, uid = 10003, name = "Spammer", msg = "More crystals", timestamp = DateTimeOffset.UtcNow.ToUnixTimeSeconds() },
-                    new guild.MsgData { type = 2, uid = 10002, name = "Mira", op = 1, op_data = "r7", timestamp = DateTimeOffset.UtcNow.ToUnixTimeSeconds() },
+                    new guild.MsgData { type = 2, uid = 10002, name = "Mira", op = 1, op_data = "r7", timestamp = last + 100 },
+                    new guild.MsgData { type = 1, uid = 10003, name = "Spammer", msg = "More crystals", timestamp = last + 200 },
                 },
             });
             Assert.True(TestGame.Wait(() => chat.Icons.Count == 4));
             Assert.Equal("Mira", chat.Icons[3].LabelName.text);
+            Assert.Equal(last + 100, GameApp.ChatSystem.LastReceiveTime);
+            Assert.Equal(last + 100, LocalSaved.Instance.LastReceiveTime);
+            mGame.Server.Push((int)EServerMsgId.LC_CHAT_MESSAGE, new MsgNotify.request { msgs = new List<guild.MsgData> { new guild.MsgData { type = 1, uid = 10002, name = "Mira", msg = "Late", timestamp = last + 50 } } });
+            Assert.True(TestGame.Wait(() => chat.Icons.Count == 5));
+            Assert.Equal(last + 100, GameApp.ChatSystem.LastReceiveTime);
             // A shared battle offers its replay.
             Assert.True(chat.Icons[3].ButtonReplay.gameObject.activeSelf);
             Assert.False(chat.Icons[0].ButtonReplay.gameObject.activeSelf);

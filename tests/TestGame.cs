@@ -127,14 +127,14 @@ namespace Game.Tests
         }
 
         // The loading screen lists the server, Start connects, and when the automatic login finds
-        // no account the account picker shows.
+        // no account the account picker shows (a locked account's notice instead).
         public LoadingController Start()
         {
             GameScene.Load();
             LoadingController loading = GameObject.Find("UI Root/Loading").GetComponent<LoadingController>();
             Assert.True(Wait(() => loading.m_obj_server.activeSelf));
             loading.m_button_start.Click();
-            Assert.True(Wait(() => loading == null || loading.ObjLoginSelf.activeSelf));
+            Assert.True(Wait(() => loading == null || loading.ObjLoginSelf.activeSelf || GameApp.GameGui.IsOpenUi(EUiPanel.AccountLock)));
             return loading;
         }
 
@@ -192,18 +192,6 @@ namespace Game.Tests
             }
             StartToTown();
             return Server;
-        }
-
-        // The game without its loading screen, connected to the server stand-in.
-        public void Connect()
-        {
-            GameScene.Load();
-            UnityEngine.Object.Destroy(GameObject.Find("UI Root/Loading"));
-            EngineHost.Frame();
-            CommonSettings.IP = "127.0.0.1";
-            CommonSettings.Port = Server.Port;
-            GameApp.msInstance.ConnectServer();
-            Assert.True(Wait(() => GameApp.Client.IsConnected() && Server.ClientCount == 1));
         }
     }
 }
