@@ -285,6 +285,11 @@ namespace Game.Tests
                 Assert.False(notice.IsOpen);
             }
             Assert.Equal(0, mGame.Count(GameServer.CLAIM_CDKEY_ID));
+            // With the notice closed the back key goes to the settings beneath it; they open again.
+            Input.SetKeyDown(KeyCode.Escape);
+            EngineHost.Frame();
+            Assert.False(setting.IsOpen);
+            TestGame.Tap("MainMenu/PlayerInfo/Container_TL/Exp/ButtonSetting");
 
             setting.InputGiftCertificates.value = "ABCD2345";
             setting.ButtonGiftCertificates.Click();
