@@ -108,8 +108,16 @@ namespace Game.Tests
             Assert.True(package.IsPackageValid);
             Assert.Equal(3, package.PayTemplate.TemplateID);
 
-            // The level 3 package of this channel.
-            town.Palace.StartUpgrade(GameApp.GameSystemTime);
+            // The level 3 package of this channel, with the palace's upgrade from its menu, done on
+            // the game clock.
+            Input.SetKeyDown(KeyCode.Escape);
+            EngineHost.Frames(2);
+            Vector3 at = Camera.main.WorldToScreenPoint(new Vector3(town.Palace.LocationColumns * GridManager.Width + 1f, town.Palace.LocationRows * GridManager.Height + 1f, 0f));
+            TestGame.Drag(at, at);
+            Assert.True(TestGame.Panel<BuildFunctionController>(EUiPanel.BuildFunction).ButtonUpgrade.Click());
+            Assert.True(TestGame.Panel<BuildingInfoController>(EUiPanel.BuildingInfo).ButtonNow.Click());
+            Assert.True(TestGame.Wait(() => town.Palace.BuildingState == EBuildingState.Upgrade));
+            EngineHost.Frames(2, 700f);
             Assert.True(TestGame.Wait(() => game.Count((int)EServerMsgId.LC_REFRESH_LEVEL_VP) == 1));
             Assert.Equal(3, town.PalaceLevel);
             Assert.Equal(8, package.PayTemplate.TemplateID);

@@ -33,27 +33,39 @@ namespace Game.Tests
             return GameObject.Find("UI Root/UIPanel").transform.Find(panel.ToString()).gameObject.activeSelf;
         }
 
-        private static string ReplayText(Town town)
-        {
-            Recorder recorder = new Recorder();
-            recorder.Start();
-            recorder.Record_EnterBattle(EBattleType.Replay, BattleSystem.TownTable(town));
-            recorder.Update(0.5f);
-            recorder.Record_CreateMonster(0, false, 1, 100, 11, 40, BattleUnitSide.SideB, false, false, 0, 0);
-            return recorder.GetRecord();
-        }
-
         // No button of the game ends a replay back to the guild war's map (BackType 3): the war map
         // starts a fight with one of its towns, so this curtain is opened by hand.
         [Fact]
         public void EndingAReplayDuringADomainBattleOpensTheMapCurtain()
         {
-            // The server's guild war is on and tells of it.
+            // The server's guild war is on and tells of it; a battle from the menu's search is left
+            // by its home button and its recording played from the mail box.
             mGame.WarOn();
-            Town town = mGame.StartToTown();
+            mGame.StartToTown();
             Assert.True(TestGame.Wait(() => GameApp.GuildSystem.UnionActivityControl.CurrentActivityBattleStatus == EDomainBattleState.Combating));
-            GameApp.ReplaySystem.mCurrentReplay = new Replay { ReplayInfo = ReplayText(town) };
-            Curtain(ECurtainType.Replay);
+            // The day's event panel and the war's begin window closed by the back key.
+            Assert.True(TestGame.Wait(() => Shown(EUiPanel.GuildBattleBegin)));
+            for (int i = 0; i < 2; i++)
+            {
+                Input.SetKeyDown(KeyCode.Escape);
+                EngineHost.Frames(2);
+            }
+            Assert.False(Shown(EUiPanel.Event) || Shown(EUiPanel.GuildBattleBegin));
+            GameObject curtain = GameObject.Find("UI Root/UIPanel").transform.Find("Curtain").gameObject;
+            MainMenuController menu = TestGame.Panel<MainMenuController>(EUiPanel.MainMenu);
+            menu.InputSearchTarget.value = "20003";
+            Assert.True(menu.ButtonSearchTarget.Click());
+            Assert.True(curtain.activeSelf);
+            Assert.True(EngineHost.RunUntil(() => !curtain.activeSelf, 400, 0.05f));
+            Assert.True(TestGame.Panel<CombatController>(EUiPanel.Combat).ButtonGoHome.Click());
+            Assert.True(EngineHost.RunUntil(() => !curtain.activeSelf, 400, 0.05f));
+            Assert.True(TestGame.Wait(() => mGame.Server.Results.Count == 1));
+            EngineHost.Frame();
+            Assert.True(menu.ButtonMail.Click());
+            FriendWarLog row = (FriendWarLog)TestGame.Panel<MailController>(EUiPanel.Mail).Rows[0];
+            UIEventListener.Get(row.ButtonReplay.gameObject).onClick(row.ButtonReplay.gameObject);
+            Assert.True(EngineHost.RunUntil(() => !curtain.activeSelf, 400, 0.05f));
+            Assert.True(TestGame.Panel<ReplayController>(EUiPanel.Replay).IsOpen);
             GameObject curtainMap = GameObject.Find("UI Root/UIPanel").transform.Find("CurtainMap").gameObject;
 
             Curtain(ECurtainType.ReplayEnd, 3);

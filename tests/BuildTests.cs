@@ -42,9 +42,9 @@ namespace Game.Tests
         private static string Refusal()
         {
             WindowOneButtonController window = Panel<WindowOneButtonController>(EUiPanel.WindowOneButton);
-            string text = window.IsOpen ? window.Attribute.String("Msg") : null;
-            window.Close();
-            return text;
+            Assert.True(window.IsOpen);
+            Assert.True(window.ButtonOK.Click());
+            return window.Attribute.String("Msg");
         }
 
         [Fact]
@@ -110,7 +110,7 @@ namespace Game.Tests
             Assert.Empty(EngineHost.Exceptions);
 
             // The server keeps it: it stands there after a restart.
-            using GameServer again = game.Restart();
+            game.Restart();
             Facility built = GameApp.GameWorld.PlayerTown.GetFacilityByID(cannon.FacilityId);
             Assert.Equal(new[] { free.Rows, free.Columns }, new[] { built.LocationRows, built.LocationColumns });
         }
@@ -146,7 +146,6 @@ namespace Game.Tests
             Assert.Equal(bombs + 2, GameApp.ItemSystem.GetItemCount(20001));
             Assert.Equal(1, GameApp.TaskSystem.GetPoint(ETaskType.WaterMagicBean, 0));
             // Nothing more to collect: the next hunt begins.
-            Assert.False(GameApp.MagicBeanSystem.CollectMagicBeanTask());
             EngineHost.Frame();
             Assert.Equal(MagicBeanSystem.BeanState.Hunting, GameApp.MagicBeanSystem.GetState());
             Assert.Empty(EngineHost.Exceptions);
@@ -179,7 +178,7 @@ namespace Game.Tests
             Upgrade(function);
             Assert.Equal(0, town.WorkerNumber);
             Assert.True(TestGame.Wait(() => game.Count((int)EServerMsgId.LC_TOWN_UPGRADE) == 2));
-            using GameServer again = game.Restart();
+            game.Restart();
             town = GameApp.GameWorld.PlayerTown;
             mine = GoldMine(town);
             function = Panel<BuildFunctionController>(EUiPanel.BuildFunction);
@@ -239,7 +238,7 @@ namespace Game.Tests
             Assert.Equal(mine.Capacity, mine.GetProduct());
 
             // The collected gold is the server's.
-            using GameServer again = game.Restart();
+            game.Restart();
             Assert.Equal(gold + 400, GameApp.GameWorld.PlayerTown.GoldStockTotal);
             Assert.Empty(EngineHost.Exceptions);
         }

@@ -2,6 +2,7 @@ using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static Game.Tests.TestGame;
 
 namespace Game.Tests
 {
@@ -11,38 +12,28 @@ namespace Game.Tests
     /// </summary>
     public class EventBattleTests
     {
-        private static GameObject Panel(EUiPanel panel)
-        {
-            return GameObject.Find("UI Root/UIPanel").transform.Find(panel.ToString()).gameObject;
-        }
-
-        private static T Panel<T>(EUiPanel panel)
-        {
-            return Panel(panel).GetComponent<T>();
-        }
-
         // The dungeon menu's castle rush, reached by the main menu's battle button.
         private static ActivityPanelController FromDungeonMenu()
         {
             EngineHost.Frames(3);
             Assert.True(Panel<MainMenuController>(EUiPanel.MainMenu).ButtonBattle.Click());
-            Assert.True(EngineHost.RunUntil(() => Panel(EUiPanel.PveMenu).activeSelf && !Panel(EUiPanel.CurtainMap).activeSelf, 300, 0.1f));
-            Assert.True(Panel(EUiPanel.PveMenu).transform.Find("Multiplayer/CastleIntrude/CastleRush").GetComponent<UIButton>().Click());
+            Assert.True(EngineHost.RunUntil(() => Panel<GuiController>(EUiPanel.PveMenu).IsOpen && !Panel<GuiController>(EUiPanel.CurtainMap).IsOpen, 300, 0.1f));
+            Assert.True(Panel<GuiController>(EUiPanel.PveMenu).transform.Find("Multiplayer/CastleIntrude/CastleRush").GetComponent<UIButton>().Click());
             return Opened(EUiPanel.ActivityCastleIntrude);
         }
 
         // An entry of the event panel, which the day's bulletins open with the town.
         private static ActivityPanelController FromEventPanel(string entry, EUiPanel panel)
         {
-            Assert.True(TestGame.Wait(() => Panel(EUiPanel.Event).activeSelf));
-            Assert.True(Panel(EUiPanel.Event).transform.Find("Activities/" + entry).GetComponent<UIButton>().Click());
+            Assert.True(TestGame.Wait(() => Panel<GuiController>(EUiPanel.Event).IsOpen));
+            Assert.True(Panel<GuiController>(EUiPanel.Event).transform.Find("Activities/" + entry).GetComponent<UIButton>().Click());
             return Opened(panel);
         }
 
         private static ActivityPanelController Opened(EUiPanel panel)
         {
             EngineHost.Frame();
-            Assert.True(Panel(panel).activeSelf);
+            Assert.True(Panel<GuiController>(panel).IsOpen);
             return Panel<ActivityPanelController>(panel);
         }
 
@@ -51,7 +42,7 @@ namespace Game.Tests
         private static void Fight(ActivityPanelController panel, int buildings)
         {
             Assert.True(panel.ButtonStart.Click());
-            Assert.True(TestGame.Wait(() => !Panel(EUiPanel.Curtain).activeSelf));
+            Assert.True(TestGame.Wait(() => !Panel<GuiController>(EUiPanel.Curtain).IsOpen));
             Town enemy = GameApp.GameWorld.mEnemyTown;
             Assert.Same(enemy, GameApp.GameWorld.CurrentTown);
             Assert.Equal(buildings, enemy.Facilities.Count);
@@ -67,8 +58,8 @@ namespace Game.Tests
             }
             Assert.True(EngineHost.RunUntil(() => !GameApp.BattleSystem.IsLiveBattle, 3000, 0.1f), string.Join("\n", EngineHost.Exceptions.Take(1)));
             Assert.Equal(3, GameApp.BattleSystem.Context.Settlement.StarGrade);
-            Panel<CombatController>(EUiPanel.Combat).ButtonGoHome.Click();
-            Assert.True(TestGame.Wait(() => GameApp.GameWorld.CurrentTown == GameApp.GameWorld.PlayerTown && !Panel(EUiPanel.Curtain).activeSelf));
+            Tap("CombatEnd/Botton/ButtonGoHome");
+            Assert.True(TestGame.Wait(() => GameApp.GameWorld.CurrentTown == GameApp.GameWorld.PlayerTown && !Panel<GuiController>(EUiPanel.Curtain).IsOpen));
         }
 
         // The player's progress in the events as the stand-in keeps it.
@@ -95,7 +86,7 @@ namespace Game.Tests
             // The last level's stars are kept too, and shown after a restart.
             Fight(FromDungeonMenu(), 5);
             Assert.True(TestGame.Wait(() => Kept(game).Contains("\"castle_intrude\":{\"level\":2,\"star\":3}")));
-            using GameServer again = game.Restart();
+            game.Restart();
             panel = FromDungeonMenu();
             Assert.Equal(new[] { "2/2", "3" }, new[] { panel.LabelLevel.text, panel.LabelStar.text });
             Assert.Empty(EngineHost.Exceptions);
@@ -131,8 +122,8 @@ namespace Game.Tests
             Assert.True(panel.ButtonStart.Click());
             EngineHost.Frames(5);
             Assert.Equal(held, currency == "gold" ? town.GoldStockTotal : town.CrystalNumber);
-            Assert.Equal(currency == "crystal", Panel(EUiPanel.WindowGetCrystal).activeSelf);
-            Assert.False(Panel(EUiPanel.Curtain).activeSelf);
+            Assert.Equal(currency == "crystal", Panel<GuiController>(EUiPanel.WindowGetCrystal).IsOpen);
+            Assert.False(Panel<GuiController>(EUiPanel.Curtain).IsOpen);
             Assert.Equal(0, game.Count(start));
             Assert.Empty(EngineHost.Exceptions);
         }
@@ -150,7 +141,7 @@ namespace Game.Tests
             // The event ends on the server as the player taps the start.
             game.Server.EndEvent(name);
             Assert.True(panel.ButtonStart.Click());
-            Assert.True(TestGame.Wait(() => !Panel(EUiPanel.Curtain).activeSelf));
+            Assert.True(TestGame.Wait(() => !Panel<GuiController>(EUiPanel.Curtain).IsOpen));
             Assert.Equal(held, new[] { town.GoldStockTotal, town.CrystalNumber, town.HeartNumber });
             Assert.Same(town, GameApp.GameWorld.CurrentTown);
             Assert.Null(GameApp.GameWorld.mEnemyTown);
@@ -190,7 +181,7 @@ namespace Game.Tests
 
             // The server took the fight's crystals: they stay spent after a restart, and so do a
             // second fight's.
-            using GameServer again = game.Restart();
+            GameServer again = game.Restart();
             Assert.Equal(crystal - 10, GameApp.GameWorld.PlayerTown.CrystalNumber);
             panel = (ActivityWorldBossController)FromEventPanel("WorldBoss", EUiPanel.ActivityWorldBoss);
             Assert.True(TestGame.Wait(() => panel.ButtonStart.gameObject.activeSelf));
@@ -210,7 +201,7 @@ namespace Game.Tests
                 table["WarId"] = 1;
                 table["PlayerId"] = uid;
                 GameApp.GameGui.OpenUI(EUiPanel.Curtain, table);
-                Assert.True(TestGame.Wait(() => game.Count((int)EServerMsgId.GC_LORDWAR_SEARCH) == (uid == 7 ? 1 : 2) && !Panel(EUiPanel.Curtain).activeSelf));
+                Assert.True(TestGame.Wait(() => game.Count((int)EServerMsgId.GC_LORDWAR_SEARCH) == (uid == 7 ? 1 : 2) && !Panel<GuiController>(EUiPanel.Curtain).IsOpen));
             }
             Assert.Equal("Raider20002", GameApp.GameWorld.CurrentTown.NickName);
             Assert.Equal(EBattleType.DomainBattle, GameApp.BattleSystem.Context.Settlement.BattleType);

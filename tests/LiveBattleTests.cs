@@ -154,7 +154,7 @@ namespace Game.Tests
             using var game = new TestGame();
             game.StartToTown();
             game.Server.SetState("heroes", "[101,108]");
-            using GameServer again = game.Restart();
+            game.Restart();
             EngineHost.Frames(2);
             Panel("MainMenu").GetComponent<MainMenuController>().ButtonTest.Click();
             EngineHost.Frame(0.1f);

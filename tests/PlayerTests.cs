@@ -58,7 +58,9 @@ namespace Game.Tests
             setting.TableContryList.transform.Find("GB").GetComponent<UIToggle>().value = true;
             Assert.True(setting.ComfireButton.Click());
             Assert.True(TestGame.Wait(() => game.Count(GameServer.UPDATE_COUNTRY_ID) == 1));
-            GameApp.GameGui.CloseUI(EUiPanel.Setting);
+            Input.SetKeyDown(KeyCode.Escape);
+            EngineHost.Frame();
+            Assert.False(setting.IsOpen);
 
             Search("0");
             Assert.True(GameApp.BattleSystem.Context.IsStarted);

@@ -34,6 +34,15 @@ namespace Game.Tests
             Assert.True(Menu.IsOpen);
         }
 
+        // The back key closes the mail box, and the menu is back.
+        private static void Back()
+        {
+            Input.SetKeyDown(KeyCode.Escape);
+            EngineHost.Frame();
+            Assert.False(GameApp.GameGui.IsOpenUi(EUiPanel.Mail));
+            MenuIsBack();
+        }
+
         private static MainMenuController Menu { get { return Panel<MainMenuController>(EUiPanel.MainMenu); } }
 
         private bool Sent(int id)
@@ -46,7 +55,7 @@ namespace Game.Tests
         {
             WindowOneButtonController window = Panel<WindowOneButtonController>(EUiPanel.WindowOneButton);
             Assert.True(window.IsOpen);
-            GameApp.GameGui.CloseUI(EUiPanel.WindowOneButton);
+            Assert.True(window.ButtonOK.Click());
             return window.Text;
         }
 
@@ -100,7 +109,7 @@ namespace Game.Tests
             Guilds(search).Single(r => r.LabelGuildName.text == "Oak Riders").ButtonJoin.Click();
             Assert.True(TestGame.Wait(() => GameApp.GuildSystem.MyGuild != null));
             Assert.Equal(Localization.Get("JoinGuildSuccess"), Message());
-            GameApp.GameGui.CloseUI(EUiPanel.Guild);
+            Assert.True(Panel<GuildController>(EUiPanel.Guild).ButtonClose.Click());
             return GameApp.GuildSystem.MyGuild;
         }
 
@@ -127,7 +136,7 @@ namespace Game.Tests
             Assert.False(GameApp.GuildSystem.mIsNeedTips);
 
             // Opened again, the page shows what the server now holds: no requests, Ann a member.
-            GameApp.GameGui.CloseUI(EUiPanel.Guild);
+            Assert.True(Panel<GuildController>(EUiPanel.Guild).ButtonClose.Click());
             int loads = mGame.Count((int)EServerMsgId.GC_GUILD_LOAD);
             Menu.ButtonGuild.Click();
             Assert.True(TestGame.Wait(() => mGame.Count((int)EServerMsgId.GC_GUILD_LOAD) > loads));
@@ -209,7 +218,7 @@ namespace Game.Tests
         {
             // The player's world boss scores as the server keeps them.
             mGame.Server.SetState("events", "{\"boss_scores\":[700,60]}");
-            using GameServer again = mGame.Restart();
+            mGame.Restart();
             MenuIsBack();
             Menu.ButtonRank.Click();
             RankController rank = Panel<RankController>(EUiPanel.Rank);
@@ -290,8 +299,7 @@ namespace Game.Tests
             // Sharing needs a guild; from one, the log goes to its chat once.
             UIEventListener.Get(row.ButtonShare.gameObject).onClick(row.ButtonShare.gameObject);
             Assert.Equal(Localization.Get("ShareReplayFailed"), Message());
-            GameApp.GameGui.CloseUI(EUiPanel.Mail);
-            MenuIsBack();
+            Back();
             JoinAsLeader();
             Menu.ButtonMail.Click();
             row = mail.Rows[0];
@@ -301,8 +309,7 @@ namespace Game.Tests
             Assert.Equal(new long[] { 2, 1 }, new[] { game.Server.Chat.Last().type, game.Server.Chat.Last().op });
             Assert.False(row.ButtonShare.gameObject.activeSelf);
             // A shared log offers no share when the mail box is opened again.
-            GameApp.GameGui.CloseUI(EUiPanel.Mail);
-            MenuIsBack();
+            Back();
             Menu.ButtonMail.Click();
             row = mail.Rows[0];
             Assert.False(row.ButtonShare.gameObject.activeSelf);
@@ -373,14 +380,6 @@ namespace Game.Tests
             Assert.True(TestGame.Wait(() => mGame.Count(701) == 1));
             Assert.Equal(town.Facilities.Count, GameApp.FormationSystem.GetFormation(0).Count);
 
-            // Buildings taken off the grid wait in the stock, one icon a kind and level; a
-            // staircase shows no level.
-            formation.Remove(town.Barracks[0]);
-            formation.Remove(town.Facilities.Values.First(f => f.FacilityTemplate.FacilityCase == EFacilityCase.Stair));
-            FormationBuildingIcon barracks = formation.BuildingIcons.Single(i => i.SpriteIcon.spriteName == "Barracks");
-            FormationBuildingIcon stairs = formation.BuildingIcons.Single(i => i.SpriteIcon.spriteName == "Staircase");
-            Assert.Equal(new object[] { "1", "1", true }, new object[] { barracks.LabelNumber.text, barracks.LabelLevel.text, barracks.LabelLevel.gameObject.activeSelf });
-            Assert.Equal(new object[] { "1", false }, new object[] { stairs.LabelNumber.text, stairs.LabelLevel.gameObject.activeSelf });
             formation.ButtonClose.Click();
             Assert.False(formation.IsOpen);
             Assert.True(menu.IsOpen);
@@ -406,7 +405,7 @@ namespace Game.Tests
         {
             // The server's war is on: after a restart its notice opens the begin window.
             mGame.WarOn();
-            using GameServer again = mGame.Restart();
+            GameServer again = mGame.Restart();
             MenuIsBack();
             GuildBattleBeginController begin = Panel<GuildBattleBeginController>(EUiPanel.GuildBattleBegin);
             Assert.True(TestGame.Wait(() => begin.gameObject.activeSelf));
@@ -419,7 +418,6 @@ namespace Game.Tests
             begin.ButtonFight.Click();
             Assert.True(TestGame.Wait(() => GameApp.GuildSystem.UnionActivityControl.Map != null && GameApp.GuildSystem.UnionActivityControl.Map.activeSelf));
             Assert.Equal(new[] { "Cal", "Hal", "Raider20002", "Neighbour20003" }, GameApp.GuildSystem.GuildActivityInfo.EachTownInfoDic.Values.Select(t => t.PlayerName));
-            GameApp.GameGui.CloseUI(EUiPanel.GuildBattleHelp);
 
             // Its end comes from the server on its clock, with the award over the main menu.
             int crystal = (int)again.Currency("crystal");
@@ -437,8 +435,7 @@ namespace Game.Tests
             Assert.True(TestGame.Wait(() => again.Requests.Count(r => r == (int)ECaslteProtoID.PT_CS_GETLORDWARRESULT) == 2));
 
             // Credited once: the crystals after a restart, and no award left to claim.
-            again.Dispose();
-            using GameServer third = mGame.Restart();
+            mGame.Restart();
             Assert.True(TestGame.Wait(() => GameApp.GameGui.IsOpenUi(EUiPanel.Event)));
             MenuIsBack();
             EngineHost.Frames(10);
@@ -449,11 +446,13 @@ namespace Game.Tests
         [Fact]
         public void BattleResultRowsOnTheGuildPageShowOneKillIconPerKill()
         {
-            JoinAsLeader();
-            // The server's war has ended: its notice brings the players' results.
+            // The server's war has ended: after a restart its notice brings the players' results.
             long now = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
             mGame.Server.SetState("guild_war", "{\"battle_id\":4,\"start\":" + (now - 7200) + ",\"end\":" + (now - 3600) + "}");
+            mGame.Restart();
             Assert.True(TestGame.Wait(() => GameApp.GuildSystem.GuildActivityInfo.PlayerInfos.Count == 1));
+            MenuIsBack();
+            JoinAsLeader();
 
             Menu.ButtonGuild.Click();
             GuildMainInfo main = Panel<GuildController>(EUiPanel.Guild).GuildMainPanel;

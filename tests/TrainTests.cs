@@ -64,7 +64,7 @@ namespace Game.Tests
 
             // After a restart of the game and the server the barracks goes on with its queue, which
             // counts against the town's room.
-            using GameServer server = game.Restart();
+            GameServer server = game.Restart();
             town = GameApp.GameWorld.PlayerTown;
             EngineHost.Frames(2);
             train = OpenTrain(town);
@@ -83,7 +83,7 @@ namespace Game.Tests
             // The day's goblin training quest counts the three goblins, up to its target.
             Assert.Equal(Math.Min(counted + 3, goblins.mTemplate.TargetNumber), goblins.mValue);
             Assert.Equal("1,11;2,5", LocalSaved.Instance.TrainingMonster);
-            Gui.CloseUI(EUiPanel.BattlePrepare);
+            Assert.True(((BattlePrepareController)Gui.GetUI(EUiPanel.BattlePrepare)).ButtonClose.Click());
             EngineHost.Frames(2);
             Assert.Equal((troops + 4) + "/20", ((MainMenuController)Gui.GetUI(EUiPanel.MainMenu)).LabelTrainNumber.text);
 
@@ -110,7 +110,7 @@ namespace Game.Tests
             Assert.Equal("Train_Refusal_Cost", window.Attribute.String("Msg"));
             Assert.Equal(30, town.MeatStockTotal);
             Assert.Empty(barracks.MonstersProducting);
-            window.Close();
+            Assert.True(window.ButtonOK.Click());
 
             Icon(train, 1).Click();
             Assert.Equal(5, town.MeatStockTotal);

@@ -94,7 +94,7 @@ namespace Game.Tests
 
             // Damaged on the server, the recording shows its error at home after a restart.
             game.Server.SetState("replays", "{\"10001-1\":{\"battle_type\":0,\"replay\":\"broken\"}}");
-            using GameServer again = game.Restart();
+            game.Restart();
             menu = Menu();
             menu.ButtonMail.Click();
             FriendWarLog broken = (FriendWarLog)Panel<MailController>(EUiPanel.Mail).Rows[0];
@@ -149,7 +149,7 @@ namespace Game.Tests
 
             // With 10 crystals: the 40 gold short cost one, the search takes 100 and gives it back.
             game.Holds("crystal", 10);
-            using GameServer again = game.Restart();
+            game.Restart();
             town = GameApp.GameWorld.PlayerTown;
             menu = Menu();
             useCrystal = Panel<WindowUseCrystalController>(EUiPanel.WindowUseCrystal);
@@ -175,7 +175,7 @@ namespace Game.Tests
             game.StartToTownAtPalace(4, false, d => d["town"]["layout"].AsArray().Add(JsonNode.Parse("{\"bid\":264,\"x\":2,\"y\":0,\"level\":1}")));
             game.Server.SetState("heroes", "[101,103,108]");
             game.Server.SetState("profile_ext", "{\"building_techs\":{\"278\":{\"bid\":278,\"ttype\":10,\"level\":1}}}");
-            using GameServer again = game.Restart();
+            game.Restart();
             Town town = GameApp.GameWorld.PlayerTown;
 
             // A first tap on the magic room starts its lesson, whose talks lead into that battle.
