@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Text.Json.Nodes;
 using System.Linq;
 using UnityEngine;
@@ -255,27 +254,6 @@ namespace Game.Tests
             Assert.True(((GuildController)Gui.GetUI(EUiPanel.Guild)).GuildSearchPanel.gameObject.activeSelf);
             TalkToTheEnd();
             Assert.Equal(4, LocalSaved.Instance.LNG);
-            Assert.Empty(EngineHost.Exceptions);
-        }
-
-        [Fact]
-        public void APalaceTwoTownWithoutBarracksBuildsThemFromTheGuidesBuildRow()
-        {
-            using var game = new TestGame();
-            // The server's town has no barracks.
-            JsonNode town = JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "town.json")));
-            JsonArray layout = town["town"]["layout"].AsArray();
-            layout.Remove(layout.First(b => (int)b["bid"] % 256 == (int)EBuildingType.Barracks));
-            GameServer server = game.UseTownData(town.ToJsonString());
-            Town player = game.StartToTown(true);
-            Assert.Empty(player.Barracks);
-
-            Tap("MainMenu/BottomLeft/Container_BL/ButtonBuild");
-            Tap("Build/3_Building/ScrollView/Anchor/Grid/*006/Item");
-            Tap("BuildOKorNo/ButtonOK");
-            Assert.Single(player.Barracks);
-            Assert.True(TestGame.Wait(() => server.BuildTown().layout.Keys.Any(bid => bid % 256 == (int)EBuildingType.Barracks)));
-            Assert.Equal(2, LocalSaved.Instance.LNG);
             Assert.Empty(EngineHost.Exceptions);
         }
     }

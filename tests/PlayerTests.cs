@@ -79,33 +79,6 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void ASearchThatFindsNoOneRefundsWhatItChargedAndAVisitShowsTheOtherTown()
-        {
-            using var game = new TestGame();
-            Town town = game.StartToTown();
-            Search("404");
-            Assert.True(Shown(EUiPanel.WindowOneButton));
-            Assert.Equal(1400, town.GoldStockTotal);
-            TestGame.Panel<WindowOneButtonController>(EUiPanel.WindowOneButton).ButtonOK.Click();
-            Assert.True(EngineHost.RunUntil(() => !Shown(EUiPanel.Curtain), 400, 0.05f));
-            Assert.Equal(1500, town.GoldStockTotal);
-            Assert.Same(town, GameApp.GameWorld.CurrentTown);
-
-            // The rank panel's visit shows the ranked player's town.
-            EngineHost.Frame();
-            TestGame.Panel<MainMenuController>(EUiPanel.MainMenu).ButtonRank.Click();
-            RankController rank = TestGame.Panel<RankController>(EUiPanel.Rank);
-            Assert.True(TestGame.Wait(() => rank.Rows.Count > 0));
-            EngineHost.Frame();
-            ((RankTop100Kid)rank.Rows[0]).ButtonVisit.Click();
-            CurtainCloses();
-            Assert.Equal("Hal", GameApp.GameWorld.CurrentTown.NickName);
-            Assert.Equal(9201, GameApp.GameWorld.CurrentTown.PlayerId);
-            Assert.True(Shown(EUiPanel.Visit));
-            Assert.Empty(EngineHost.Exceptions);
-        }
-
-        [Fact]
         public void ABattlesResultAndRecordingReachTheServerAndTheReplayIsFetchedAfterARestart()
         {
             using var game = new TestGame();

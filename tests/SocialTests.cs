@@ -9,7 +9,7 @@ using static Game.Tests.TestGame;
 namespace Game.Tests
 {
     /// <summary>
-    /// Guilds and their wars, rankings, mail, formations and the NPC tools, driven from the main
+    /// Guilds and their wars, rankings, formations and the NPC tools, driven from the main
     /// menu over the loaded town against the server stand-in's guilds.
     /// </summary>
     public class SocialTests : IDisposable
@@ -32,15 +32,6 @@ namespace Game.Tests
         {
             EngineHost.Frame();
             Assert.True(Menu.IsOpen);
-        }
-
-        // The back key closes the mail box, and the menu is back.
-        private static void Back()
-        {
-            Input.SetKeyDown(KeyCode.Escape);
-            EngineHost.Frame();
-            Assert.False(GameApp.GameGui.IsOpenUi(EUiPanel.Mail));
-            MenuIsBack();
         }
 
         private static MainMenuController Menu { get { return Panel<MainMenuController>(EUiPanel.MainMenu); } }
@@ -260,60 +251,6 @@ namespace Game.Tests
             Assert.True(TestGame.Wait(() => GameApp.GameGui.IsOpenUi(EUiPanel.GuildMembers)));
             Assert.Equal("Jon", Panel<GuildMembersController>(EUiPanel.GuildMembers).Icons.Single().LabelName.text);
             Assert.False(GameApp.GameGui.IsOpenUi(EUiPanel.BoxColliderWaitting));
-        }
-
-        [Fact]
-        public void ABattlesLogShowsInTheMailBoxAndIsSharedOnlyFromAGuild()
-        {
-            // The guide of the palace-2 town (barracks, no hero yet) resumes its hero lesson once the
-            // menu is back after a battle, and that lesson hides the menu's mail button: the mail
-            // box is played in a new player's palace-4 town, which has no guide left.
-            using TestGame game = new TestGame();
-            game.StartToTownAtPalace(4);
-            MenuIsBack();
-
-            // The dungeon map's defence level, left by the battle's home button, and back home.
-            int defences = GameApp.MailSystem.mDefenseNewMails;
-            Func<bool> curtains = () => !GameApp.GameGui.IsOpenUi(EUiPanel.Curtain) && !GameApp.GameGui.IsOpenUi(EUiPanel.CurtainMap);
-            Menu.ButtonBattle.Click();
-            Assert.True(EngineHost.RunUntil(curtains, 200, 0.1f));
-            GameObject.Find(PveLevelManager.RootName).transform.Find("PveLevelInfo/PveMap/Level/S1").GetComponent<UIButton>().Click();
-            Panel<PveBattleController>(EUiPanel.PveBattle).ButtonGet.Click();
-            Assert.True(EngineHost.RunUntil(curtains, 200, 0.1f));
-            EngineHost.Frames(5, 0.1f);
-            Panel<CombatController>(EUiPanel.Combat).ButtonGoHome.Click();
-            Assert.True(EngineHost.RunUntil(curtains, 200, 0.1f));
-            Panel<PveMenuController>(EUiPanel.PveMenu).ButtonBackHome.Click();
-            Assert.True(EngineHost.RunUntil(curtains, 200, 0.1f));
-            Assert.Equal(defences + 1, GameApp.MailSystem.mDefenseNewMails);
-
-            Menu.ButtonMail.Click();
-            MailController mail = Panel<MailController>(EUiPanel.Mail);
-            Assert.True(mail.IsOpen);
-            Assert.Equal(GameApp.MailSystem.mMailLogs.Count, mail.Rows.Count);
-            FriendWarLog row = mail.Rows[0];
-            Assert.True(row.DefenseVictory.activeSelf || row.DefenseLost.activeSelf);
-            Assert.False(mail.NoMail.activeSelf);
-            Assert.Equal(0, GameApp.MailSystem.mDefenseNewMails);
-
-            // Sharing needs a guild; from one, the log goes to its chat once.
-            UIEventListener.Get(row.ButtonShare.gameObject).onClick(row.ButtonShare.gameObject);
-            Assert.Equal(Localization.Get("ShareReplayFailed"), Message());
-            Back();
-            JoinAsLeader();
-            Menu.ButtonMail.Click();
-            row = mail.Rows[0];
-            int said = game.Server.Chat.Count;
-            UIEventListener.Get(row.ButtonShare.gameObject).onClick(row.ButtonShare.gameObject);
-            Assert.True(TestGame.Wait(() => game.Count(GameServer.SPEAK_ID) == 1 && game.Server.Chat.Count > said));
-            Assert.Equal(new long[] { 2, 1 }, new[] { game.Server.Chat.Last().type, game.Server.Chat.Last().op });
-            Assert.False(row.ButtonShare.gameObject.activeSelf);
-            // A shared log offers no share when the mail box is opened again.
-            Back();
-            Menu.ButtonMail.Click();
-            row = mail.Rows[0];
-            Assert.False(row.ButtonShare.gameObject.activeSelf);
-            Assert.Empty(EngineHost.Exceptions);
         }
 
         // A battle with the town the menu's search finds, played out by taps: the results show its

@@ -8,8 +8,8 @@ using static Game.Tests.TestGame;
 namespace Game.Tests
 {
     /// <summary>
-    /// The ways back to the player's town: from a defence level, a replay and a visit, each by its
-    /// panel's home button; the search that pays its shortfall in crystals; and the magic room's
+    /// The ways back to the player's town: from a defence level (its log shared from the mail
+    /// box), a replay and a visit, each by its panel's home button; the search that pays its shortfall in crystals; and the magic room's
     /// lesson with what its live battle's replay shows of it.
     /// </summary>
     public class WayHomeTests
@@ -27,6 +27,14 @@ namespace Game.Tests
         {
             EngineHost.Frame();
             return Panel<MainMenuController>(EUiPanel.MainMenu);
+        }
+
+        // The back key closes the panel.
+        private static void Back(GuiController panel)
+        {
+            Input.SetKeyDown(KeyCode.Escape);
+            EngineHost.Frame();
+            Assert.False(panel.IsOpen);
         }
 
         private static void Home(Town town, MainMenuController menu)
@@ -65,8 +73,44 @@ namespace Game.Tests
             Panel<PveMenuController>(EUiPanel.PveMenu).ButtonBackHome.Click();
             Assert.True(EngineHost.RunUntil(() => !GameApp.GameGui.IsOpenUi(EUiPanel.CurtainMap), 200, 0.1f));
 
-            // The home button leaves the replay at once; played to its end, the end panel's button.
+            // The mail box lists the defence's log; sharing it needs a guild, from which it goes to
+            // the guild's chat once, and the box opened again offers no share.
             menu = Menu();
+            menu.ButtonMail.Click();
+            MailController mail = Panel<MailController>(EUiPanel.Mail);
+            FriendWarLog log = mail.Rows[0];
+            Assert.Equal(GameApp.MailSystem.mMailLogs.Count, mail.Rows.Count);
+            Assert.True(log.DefenseVictory.activeSelf || log.DefenseLost.activeSelf);
+            Assert.False(mail.NoMail.activeSelf);
+            Assert.Equal(0, GameApp.MailSystem.mDefenseNewMails);
+            WindowOneButtonController message = Panel<WindowOneButtonController>(EUiPanel.WindowOneButton);
+            UIEventListener.Get(log.ButtonShare.gameObject).onClick(log.ButtonShare.gameObject);
+            Assert.Equal(Localization.Get("ShareReplayFailed"), message.Text);
+            Assert.True(message.ButtonOK.Click());
+            Back(mail);
+            menu.ButtonGuild.Click();
+            GuildController guild = Panel<GuildController>(EUiPanel.Guild);
+            guild.ButtonJoin.Click();
+            Func<GuildSearchIcon> oak = () => guild.GuildSearchPanel.GetComponentsInChildren<GuildSearchIcon>().FirstOrDefault(r => r.gameObject.activeSelf && r.LabelGuildName.text == "Oak Riders");
+            Assert.True(TestGame.Wait(() => oak() != null));
+            EngineHost.Frame();
+            oak().ButtonJoin.Click();
+            Assert.True(TestGame.Wait(() => GameApp.GuildSystem.MyGuild != null));
+            Assert.True(message.ButtonOK.Click());
+            Assert.True(guild.ButtonClose.Click());
+            Assert.True(menu.ButtonMail.Click());
+            log = mail.Rows[0];
+            int said = game.Server.Chat.Count;
+            UIEventListener.Get(log.ButtonShare.gameObject).onClick(log.ButtonShare.gameObject);
+            Assert.True(TestGame.Wait(() => game.Count(GameServer.SPEAK_ID) == 1 && game.Server.Chat.Count > said));
+            Assert.Equal(new long[] { 2, 1 }, new[] { game.Server.Chat.Last().type, game.Server.Chat.Last().op });
+            Assert.False(log.ButtonShare.gameObject.activeSelf);
+            Back(mail);
+            menu.ButtonMail.Click();
+            Assert.False(mail.Rows[0].ButtonShare.gameObject.activeSelf);
+            Back(mail);
+
+            // The home button leaves the replay at once; played to its end, the end panel's button.
             ReplayController replay = Panel<ReplayController>(EUiPanel.Replay);
             ReplayEndController end = Panel<ReplayEndController>(EUiPanel.ReplayEnd);
             for (int i = 0; i < 2; i++)
@@ -121,6 +165,7 @@ namespace Game.Tests
             VisitController visit = Panel<VisitController>(EUiPanel.Visit);
             Assert.True(visit.IsOpen);
             Assert.Equal("Hal", GameApp.GameWorld.CurrentTown.NickName);
+            Assert.Equal(9201, GameApp.GameWorld.CurrentTown.PlayerId);
             visit.ButtonGoHome.Click();
             CurtainDone();
             Assert.False(visit.IsOpen);
@@ -163,6 +208,7 @@ namespace Game.Tests
             failed.ButtonOK.Click();
             Assert.True(EngineHost.RunUntil(() => !GameApp.GameGui.GetUI(EUiPanel.Curtain).IsOpen, 400, 0.05f));
             Assert.Equal(100, town.GoldStockTotal);
+            Assert.Same(town, GameApp.GameWorld.CurrentTown);
             Assert.Empty(EngineHost.Exceptions);
         }
 
