@@ -347,6 +347,7 @@ public partial class Town
             VIPLevel = (int)townInfo.profile.vip_level;
             VipPointShow = (int)townInfo.profile.vip_point;
             FlagChangeTime = (int)townInfo.profile.flag_change_time;
+            GuildId = (int)townInfo.profile.guild_id;
         }
         if (townInfo.training != null && townInfo.training.troops != null)
         {

@@ -383,13 +383,16 @@ namespace Game.Tests
         [Fact]
         public void BattleResultRowsOnTheGuildPageShowOneKillIconPerKill()
         {
-            // The server's war has ended: after a restart its notice brings the players' results.
+            // The server's war has ended: after a restart its notice brings the players' results, and
+            // the player is still in the guild joined before it.
+            JoinAsLeader();
             long now = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
             mGame.Server.SetState("guild_war", "{\"battle_id\":4,\"start\":" + (now - 7200) + ",\"end\":" + (now - 3600) + "}");
             mGame.Restart();
             Assert.True(TestGame.Wait(() => GameApp.GuildSystem.GuildActivityInfo.PlayerInfos.Count == 1));
             MenuIsBack();
-            JoinAsLeader();
+            Assert.True(TestGame.Wait(() => GameApp.GuildSystem.MyGuild != null));
+            Assert.Equal(EGuildPostionType.King, GameApp.GuildSystem.MyGuild.MyMemberInfo.PositionType);
 
             Menu.ButtonGuild.Click();
             GuildMainInfo main = Panel<GuildController>(EUiPanel.Guild).GuildMainPanel;

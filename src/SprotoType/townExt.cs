@@ -1689,7 +1689,7 @@ public partial class town : Sproto.SprotoTypeBase {
     }
 
     public class TownProfile : Sproto.SprotoTypeBase {
-        private const int max_field_count = 10 ;
+        private const int max_field_count = 11 ;
         private string _name;
         private long _castle_level;
         private long _castle_style;
@@ -1699,6 +1699,7 @@ public partial class town : Sproto.SprotoTypeBase {
         private long _vip_level;
         private long _vip_point;
         private long _flag_change_time;
+        private long _guild_id;
         public TownProfile() : base(max_field_count) {}
         public TownProfile(byte[] buffer) : base(max_field_count, buffer) {
             decode();
@@ -1848,6 +1849,22 @@ public partial class town : Sproto.SprotoTypeBase {
             }
         }
 
+        public long guild_id {
+            get {
+                return _guild_id;
+            }
+            set {
+                has_field.set_field(9, true);
+                _guild_id = value;
+            }
+        }
+
+        public bool HasGuild_id {
+            get {
+                return has_field.has_field(9);
+            }
+        }
+
         protected override void decode() {
             int tag = -1;
             while (-1 != (tag = deserialize.read_tag())) {
@@ -1879,6 +1896,9 @@ public partial class town : Sproto.SprotoTypeBase {
                         break;}
                 case 9: {
                         flag_change_time = deserialize.read_integer();
+                        break;}
+                case 10: {
+                        guild_id = deserialize.read_integer();
                         break;}
                 default: {
                         deserialize.read_unknow_data();
@@ -1917,6 +1937,9 @@ public partial class town : Sproto.SprotoTypeBase {
             if (has_field.has_field (8)) {
                 serialize.write_integer(flag_change_time, 9);
             }
+            if (has_field.has_field (9)) {
+                serialize.write_integer(guild_id, 10);
+            }
             return serialize.close();
         }
 
@@ -1948,6 +1971,9 @@ public partial class town : Sproto.SprotoTypeBase {
             }
             if (has_field.has_field (8)) {
                 ret += "flag_change_time:" + flag_change_time.ToString () + ";";
+            }
+            if (has_field.has_field (9)) {
+                ret += "guild_id:" + guild_id.ToString () + ";";
             }
             ret += "}";
              return ret;

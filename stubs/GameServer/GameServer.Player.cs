@@ -20,7 +20,7 @@ public partial class GameServer
     private static readonly ECurrencyType[] msCurrencyTypes = { ECurrencyType.Crystal, ECurrencyType.Gold, ECurrencyType.Meat, ECurrencyType.Blood1, ECurrencyType.Blood2, ECurrencyType.Blood3, ECurrencyType.Blood4, ECurrencyType.Spirit, ECurrencyType.HeroPiece, ECurrencyType.Heart, ECurrencyType.Activity_Point };
 
     // The player's state as saved: level, exp, vip_level, vip_point, flag_change_time,
-    // currencies, replays (id to battle type and text), results and next_replay.
+    // the guild joined, currencies, replays (id to battle type and text), results and next_replay.
     private JsonObject mPlayer;
     private string mPlayerData;
     private readonly List<JsonElement> mOtherTowns = new List<JsonElement>();
@@ -377,6 +377,7 @@ public partial class GameServer
             result.profile.vip_level = (long)mPlayer["vip_level"];
             result.profile.vip_point = (long)mPlayer["vip_point"];
             result.profile.flag_change_time = (long)mPlayer["flag_change_time"];
+            result.profile.guild_id = mGuildId;
             result.checksum = Checksum(mPlayer["currencies"]);
         }
     }

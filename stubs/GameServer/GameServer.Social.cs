@@ -1,8 +1,9 @@
-// Stand-in for the game server's guilds and rankings: the guilds of town.json's "social" part, kept in memory with their members and join requests.
+// Stand-in for the game server's guilds and rankings: the guilds of town.json's "social" part, kept in memory with their members and join requests; the guild the player joined is kept with the player's state and named in the town message.
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.Json;
+using System.Text.Json.Nodes;
 using SprotoType;
 
 /// <summary>
@@ -80,6 +81,14 @@ public partial class GameServer
             }
             mGuilds.Add(guild);
         }
+        // The guild the player joined, as kept with the player's state.
+        JsonNode kept = mPlayer["guild"];
+        SocialGuild mine = kept != null ? GuildOf((long)kept["guild_id"]) : null;
+        if (mine != null)
+        {
+            mine.Members.Add(PlayerMember(mine, (long)kept["position"]));
+            mGuildId = mine.Info.guild_id;
+        }
 
         mAnswers[(int)EServerMsgId.GC_GUILD_RECOMMEND] = (data, offset) =>
         {
@@ -131,7 +140,7 @@ public partial class GameServer
             lock (mLock)
             {
                 SocialGuild guild = GuildOf(request.guild_id);
-                // The town message names no guild: a client that forgot its guild joins it again.
+                // A player joining its own guild again gets it back.
                 if (guild != null && mGuildId == guild.Info.guild_id)
                 {
                     return new GuildJoin.response { errcode = 0, guild = InfoOf(guild), members = guild.Members };
@@ -141,18 +150,11 @@ public partial class GameServer
                     return new GuildJoin.response { errcode = 1 };
                 }
                 bool kingless = guild.Members.All(m => m.position != (int)EGuildPostionType.King);
-                guild.Members.Add(new union.MemberInfo
-                {
-                    uid = mUid,
-                    name = mTownName,
-                    level = (long)mPlayer["level"],
-                    medal = Medals(),
-                    boss_score = BossScores().Sum(b => (long)b),
-                    position = kingless ? (int)EGuildPostionType.King : (int)EGuildPostionType.Commoner,
-                    country = guild.Info.country,
-                    last_login = DateTimeOffset.UtcNow.ToUnixTimeSeconds(),
-                });
+                union.MemberInfo me = PlayerMember(guild, kingless ? (int)EGuildPostionType.King : (int)EGuildPostionType.Commoner);
+                guild.Members.Add(me);
                 mGuildId = guild.Info.guild_id;
+                mPlayer["guild"] = new JsonObject { ["guild_id"] = mGuildId, ["position"] = me.position };
+                SavePlayer();
                 return new GuildJoin.response { errcode = 0, guild = InfoOf(guild), members = guild.Members };
             }
         };
@@ -212,6 +214,22 @@ public partial class GameServer
     private long Medals()
     {
         return mPlayer["results"].AsArray().Sum(r => (long)r["medal"]);
+    }
+
+    // The player's own row in a guild.
+    private union.MemberInfo PlayerMember(SocialGuild guild, long position)
+    {
+        return new union.MemberInfo
+        {
+            uid = mUid,
+            name = mTownName,
+            level = (long)mPlayer["level"],
+            medal = Medals(),
+            boss_score = BossScores().Sum(b => (long)b),
+            position = position,
+            country = guild.Info.country,
+            last_login = DateTimeOffset.UtcNow.ToUnixTimeSeconds(),
+        };
     }
 
     private SocialGuild GuildOf(long guildId)
