@@ -2,7 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// The guild panel's window: the no-guild page with Join and Create, the close button, the black
-/// veil and the help, and the search page's two tabs, toggles of one group that switch its pages.
+/// veil and the help, and the search page's two tabs, toggles of one group that switch its pages;
+/// the guild war's help window with its close button.
 /// </summary>
 public static partial class GameScene
 {
@@ -24,6 +25,10 @@ public static partial class GameScene
         UIToggledObjects pages = search.ToggleSearch.gameObject.AddComponent<UIToggledObjects>();
         pages.activate.Add(search.ObjSearch);
         pages.deactivate.Add(search.ObjRecommend);
+
+        // The guild war's help, shown on the first entry to its map, closes by its button.
+        GuiController help = Panel<GuiController>(panelRoot, EUiPanel.GuildBattleHelp);
+        Button(help.gameObject, "ButtonClose").onClick.Add(new EventDelegate(help.Close));
     }
 
     // A tab of the guild search: a toggle of its group, tapped through its collider.

@@ -355,6 +355,10 @@ namespace Game.Tests
             begin.ButtonFight.Click();
             Assert.True(TestGame.Wait(() => GameApp.GuildSystem.UnionActivityControl.Map != null && GameApp.GuildSystem.UnionActivityControl.Map.activeSelf));
             Assert.Equal(new[] { "Cal", "Hal", "Raider20002", "Neighbour20003" }, GameApp.GuildSystem.GuildActivityInfo.EachTownInfoDic.Values.Select(t => t.PlayerName));
+            // The help shown on the first entry closes by its button.
+            Assert.True(GameApp.GameGui.IsOpenUi(EUiPanel.GuildBattleHelp));
+            TestGame.Tap("GuildBattleHelp/ButtonClose");
+            Assert.False(GameApp.GameGui.IsOpenUi(EUiPanel.GuildBattleHelp));
 
             // Its end comes from the server on its clock, with the award over the main menu.
             int crystal = (int)again.Currency("crystal");
