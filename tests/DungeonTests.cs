@@ -50,18 +50,7 @@ namespace Game.Tests
             Assert.Equal(4, town.HeartNumber);
             Assert.True(TestGame.Wait(() => game.Server.Currency("heart") == 4));
             // Three goblins and the hero are sent; played out, the results show what the battle won and cost.
-            foreach ((string icon, int sent) in new[] { ("1ButtonIcon(Clone)", 3), ("101ButtonHeroIcon(Clone)", 1) })
-            {
-                GameObject.Find("UI Root/UIPanel/Combat/BottomRight/Soldier/01Table/" + icon).GetComponent<UIButton>().Click();
-                for (int i = 0; i < sent; i++)
-                {
-                    Vector3 at = Camera.main.WorldToScreenPoint(new Vector3(100f + i * 5f, 200f, 0f));
-                    TestGame.Drag(at, at);
-                }
-            }
-            Assert.True(EngineHost.RunUntil(() => !GameApp.BattleSystem.IsLiveBattle, 3000, 0.1f));
-            CombatEndController results = Panel<CombatEndController>(EUiPanel.CombatEnd);
-            Assert.True(results.IsOpen);
+            CombatEndController results = TestGame.PlayOut(3);
             BattleSettlement settlement = GameApp.BattleSystem.Context.Settlement;
             Assert.Equal(string.Format("Stars {0}/3  Destroyed {1}%\nGold +{2}  Meat +{3}  Medals +{4}", settlement.StarGrade,
                 (int)(settlement.BattleCompleteness * 100f), settlement.AcquireGold, settlement.AcquireMeat, settlement.AttackMedal), results.TextGet.text);

@@ -264,18 +264,7 @@ namespace Game.Tests
             Menu.ButtonSearchTarget.Click();
             Assert.True(EngineHost.RunUntil(() => !curtain.activeSelf, 400, 0.05f));
             Assert.Equal(20003, GameApp.GameWorld.mEnemyTown.PlayerId);
-            foreach ((string icon, int sent) in new[] { ("1ButtonIcon(Clone)", 5), ("101ButtonHeroIcon(Clone)", 1) })
-            {
-                GameObject.Find("UI Root/UIPanel/Combat/BottomRight/Soldier/01Table/" + icon).GetComponent<UIButton>().Click();
-                for (int i = 0; i < sent; i++)
-                {
-                    Vector3 at = Camera.main.WorldToScreenPoint(new Vector3(100f + i * 5f, 200f, 0f));
-                    TestGame.Drag(at, at);
-                }
-            }
-            Assert.True(EngineHost.RunUntil(() => !GameApp.BattleSystem.IsLiveBattle, 3000, 0.1f));
-            CombatEndController results = Panel<CombatEndController>(EUiPanel.CombatEnd);
-            Assert.True(results.IsOpen);
+            CombatEndController results = TestGame.PlayOut(5);
             BattleSettlement settlement = GameApp.BattleSystem.Context.Settlement;
             Assert.Equal(EBattleType.Online, settlement.BattleType);
             Assert.True(settlement.AcquireGold > 0);

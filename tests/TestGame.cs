@@ -121,6 +121,25 @@ namespace Game.Tests
             EngineHost.Frame();
         }
 
+        // Goblins and then the hero are sent on the battle field by taps on their icons and the
+        // field; the battle plays out and its results window opens.
+        public static CombatEndController PlayOut(int goblins)
+        {
+            foreach ((string icon, int sent) in new[] { ("1ButtonIcon(Clone)", goblins), ("101ButtonHeroIcon(Clone)", 1) })
+            {
+                GameObject.Find("UI Root/UIPanel/Combat/BottomRight/Soldier/01Table/" + icon).GetComponent<UIButton>().Click();
+                for (int i = 0; i < sent; i++)
+                {
+                    Vector3 at = Camera.main.WorldToScreenPoint(new Vector3(100f + i * 5f, 200f, 0f));
+                    Drag(at, at);
+                }
+            }
+            Assert.True(EngineHost.RunUntil(() => !GameApp.BattleSystem.IsLiveBattle, 3000, 0.1f));
+            CombatEndController results = Panel<CombatEndController>(EUiPanel.CombatEnd);
+            Assert.True(results.IsOpen);
+            return results;
+        }
+
         public int Count(int id)
         {
             return Server.Requests.Count(r => r == id);
