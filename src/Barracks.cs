@@ -35,4 +35,16 @@ public class Barracks : Building
             return end;
         }
     }
+
+    /// <summary>Troops of a kind join the end of the queue.</summary>
+    public void Queue(EMonsterType type, int count)
+    {
+        for (int i = 0; i < count; i++)
+        {
+            mTrainingQueue.Add(type);
+        }
+        int queued;
+        MonstersProducting.TryGetValue(type, out queued);
+        MonstersProducting[type] = queued + count;
+    }
 }

@@ -400,14 +400,7 @@ public partial class Town
                 {
                     foreach (common.Troop troop in profile.training.troops)
                     {
-                        EMonsterType monsterType = (EMonsterType)troop.troop_type;
-                        for (int i = 0; i < troop.count; i++)
-                        {
-                            barracks.mTrainingQueue.Add(monsterType);
-                        }
-                        int count;
-                        barracks.MonstersProducting.TryGetValue(monsterType, out count);
-                        barracks.MonstersProducting[monsterType] = count + (int)troop.count;
+                        barracks.Queue((EMonsterType)troop.troop_type, (int)troop.count);
                     }
                     barracks.mProduceEndTime = (int)profile.training.timestamp;
                 }

@@ -85,10 +85,7 @@ public partial class Town
         {
             barracks.mProduceEndTime = end;
         }
-        barracks.mTrainingQueue.Add(template.MonsterType);
-        int count;
-        barracks.MonstersProducting.TryGetValue(template.MonsterType, out count);
-        barracks.MonstersProducting[template.MonsterType] = count + 1;
+        barracks.Queue(template.MonsterType, 1);
 
         SendTraining(barracks, new Dictionary<EMonsterType, int> { { template.MonsterType, 1 } }, end, false);
         return ETrainRefusal.None;
