@@ -28,9 +28,24 @@ public class CombatEndController : GuiController
         GameApp.GameGui.OpenedUI(gameObject);
         mShared = false;
         ButtonShare.gameObject.SetActive(false);
-        // The army is read before the settlement clears it.
+        // The army is read before the settlement clears it, and what the battle paid is what
+        // the settlement adds to the player's town.
         ShowResults();
+        Town town = GameApp.BattleSystem.Context.MyTown;
+        int[] before = Holds(town);
         GameApp.BattleSystem.ConfirmBattleResult();
+        BattleSettlement settlement = GameApp.BattleSystem.Context.Settlement;
+        int[] after = Holds(town);
+        if (settlement != null)
+        {
+            TextGet.text = string.Format("Stars {0}/3  Destroyed {1}%\nGold +{2}  Meat +{3}  Crystal +{4}  Medals +{5}", settlement.StarGrade,
+                (int)(settlement.BattleCompleteness * 100f), after[0] - before[0], after[1] - before[1], after[2] - before[2], after[3] - before[3]);
+        }
+    }
+
+    static int[] Holds(Town town)
+    {
+        return town == null ? new int[4] : new int[] { town.GoldStockTotal, town.MeatStockTotal, town.CrystalNumber, town.Medal };
     }
 
     // Share shows once the server has named the recording's id.
@@ -50,13 +65,7 @@ public class CombatEndController : GuiController
     void ShowResults()
     {
         BattleContext context = GameApp.BattleSystem.Context;
-        BattleSettlement settlement = context.Settlement;
         TextGet.text = string.Empty;
-        if (settlement != null)
-        {
-            TextGet.text = string.Format("Stars {0}/3  Destroyed {1}%\nGold +{2}  Meat +{3}  Medals +{4}", settlement.StarGrade,
-                (int)(settlement.BattleCompleteness * 100f), settlement.AcquireGold, settlement.AcquireMeat, settlement.AttackMedal);
-        }
         StringBuilder troops = new StringBuilder();
         StringBuilder heroes = new StringBuilder();
         if (context.MyTown != null)

@@ -233,7 +233,7 @@ public class MainMenuController : GuiController
         }
 
         ButtonGuildisDoing.onClick.Add(new EventDelegate(OnclickInGuildBattle));
-        ButtonGuildisDoing.gameObject.SetActive(false);
+        ButtonGuildisDoing.gameObject.SetActive(GameApp.GuildSystem.UnionActivityControl.CurrentActivityBattleStatus == EDomainBattleState.Combating);
 		ObjBattlePrepareTips.SetActive (false);
 
         if(null != guildJoinInvitation)

@@ -53,6 +53,8 @@ namespace Game.Tests
             Assert.False(Shown(EUiPanel.Event) || Shown(EUiPanel.GuildBattleBegin));
             GameObject curtain = GameObject.Find("UI Root/UIPanel").transform.Find("Curtain").gameObject;
             MainMenuController menu = TestGame.Panel<MainMenuController>(EUiPanel.MainMenu);
+            // The menu's war button still leads to the war.
+            Assert.True(menu.ButtonGuildisDoing.gameObject.activeSelf);
             menu.InputSearchTarget.value = "20003";
             Assert.True(menu.ButtonSearchTarget.Click());
             Assert.True(curtain.activeSelf);

@@ -52,8 +52,8 @@ namespace Game.Tests
             // Three goblins and the hero are sent; played out, the results show what the battle won and cost.
             CombatEndController results = TestGame.PlayOut(3);
             BattleSettlement settlement = GameApp.BattleSystem.Context.Settlement;
-            Assert.Equal(string.Format("Stars {0}/3  Destroyed {1}%\nGold +{2}  Meat +{3}  Medals +{4}", settlement.StarGrade,
-                (int)(settlement.BattleCompleteness * 100f), settlement.AcquireGold, settlement.AcquireMeat, settlement.AttackMedal), results.TextGet.text);
+            // The level's reward from the server, not the camp's stores.
+            Assert.Equal("Stars 3/3  Destroyed 100%\nGold +250  Meat +100  Crystal +0  Medals +0", results.TextGet.text);
             Assert.Equal("Goblin  sent 3  lost " + (8 - town.Monsters.GetValueOrDefault(EMonsterType.Goblin)), results.TextTroops.text);
             Assert.StartsWith("Duke  ", results.TextMyhero.text);
             // Its replay plays the battle and goes back to the dungeon's menu.

@@ -138,13 +138,15 @@ namespace Game.Tests
         [Fact]
         public void VipPanelFromTheBadgeShowsThePlayersLevelAndSellsPointsForCrystalUntilShort()
         {
-            // The server holds the player at VIP level 2 with 80 crystals.
-            Town town = StartGame(g =>
+            // The server holds the player at VIP level 2 with 80 crystals; the badge shows from palace 3.
+            mGame = new TestGame();
+            Town town = mGame.StartToTownAtPalace(3, false, d =>
             {
-                g.Server.SetState("vip_level", "2");
-                g.Server.SetState("vip_point", "300");
-                g.Holds("crystal", 80);
+                d["player"]["vip_level"] = 2;
+                d["player"]["vip_point"] = 300;
+                d["player"]["currencies"]["crystal"] = 80;
             });
+            CloseTheDaysEvents();
             VIPController vip = TestGame.Panel<VIPController>(EUiPanel.VIP);
             MessageWindowController confirm = TestGame.Panel<MessageWindowController>(EUiPanel.WindowUseCrystal);
             GuiController getCrystal = TestGame.Panel<GuiController>(EUiPanel.WindowGetCrystal);

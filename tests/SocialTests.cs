@@ -264,12 +264,14 @@ namespace Game.Tests
             Menu.ButtonSearchTarget.Click();
             Assert.True(EngineHost.RunUntil(() => !curtain.activeSelf, 400, 0.05f));
             Assert.Equal(20003, GameApp.GameWorld.mEnemyTown.PlayerId);
+            Town mine = GameApp.GameWorld.PlayerTown;
+            int gold = mine.GoldStockTotal, meat = mine.MeatStockTotal;
             CombatEndController results = TestGame.PlayOut(5);
             BattleSettlement settlement = GameApp.BattleSystem.Context.Settlement;
             Assert.Equal(EBattleType.Online, settlement.BattleType);
-            Assert.True(settlement.AcquireGold > 0);
-            Assert.Equal(string.Format("Stars {0}/3  Destroyed {1}%\nGold +{2}  Meat +{3}  Medals +{4}", settlement.StarGrade,
-                (int)(settlement.BattleCompleteness * 100f), settlement.AcquireGold, settlement.AcquireMeat, settlement.AttackMedal), results.TextGet.text);
+            Assert.True(mine.GoldStockTotal > gold);
+            Assert.Equal(string.Format("Stars {0}/3  Destroyed {1}%\nGold +{2}  Meat +{3}  Crystal +0  Medals +{4}", settlement.StarGrade,
+                (int)(settlement.BattleCompleteness * 100f), mine.GoldStockTotal - gold, mine.MeatStockTotal - meat, settlement.AttackMedal), results.TextGet.text);
             Assert.Equal("Goblin  sent 5  lost " + (8 - GameApp.GameWorld.PlayerTown.Monsters.GetValueOrDefault(EMonsterType.Goblin)), results.TextTroops.text);
             Assert.StartsWith("Duke  ", results.TextMyhero.text);
 

@@ -62,6 +62,7 @@ namespace Game.Tests
             EngineHost.Frames(2);
             CombatEndController results = Panel<CombatEndController>(EUiPanel.CombatEnd);
             Assert.True(results.IsOpen);
+            Assert.Contains("Gold +200  Meat +0", results.TextGet.text);
             results.ButtonGoHome.Click();
             CurtainDone();
             Assert.False(results.IsOpen);
