@@ -95,6 +95,12 @@ public static partial class GameScene
             GameObject shelter = new GameObject("Shelter");
             Clips(shelter, "Hurt");
             Resources.Provide("Facilities/Movingcastle/Prefabs/Shelter", shelter);
+            // The town's VIP building takes taps on its layer and plays its clips.
+            GameObject vip = new GameObject("Vipbuilding");
+            vip.layer = LayerMask.NameToLayer("VIP");
+            vip.AddComponent<BoxCollider>().size = new Vector3(GridManager.Width * 2, GridManager.Height * 2, 1f);
+            Clips(vip, "Hurt", "Stand");
+            Resources.Provide("Facilities/Vipbuilding/Prefabs/Vipbuilding", vip);
 
             // The parts of each area's panels, laid out beside this file.
             LayoutBattle(panelRoot);

@@ -267,6 +267,7 @@ public class GameWorld : KernelSystem
             town.MagicBeanBuilding.CreateGameObject(town.mTownObject.transform);
             town.MagicBeanBuilding.FillRoomId();
         }
+        town.CreateVIPGameObject();
         SetCurrentTown(town);
         GameApp.FormationSystem.Init(town, townInfo);
         return town;

@@ -912,18 +912,18 @@ public partial class Town
         return true;
     }
 
+    /// <summary>
+    /// The VIP building: it stands beside the player's town from its load, under the town's object,
+    /// and a tap on it opens the month cards.
+    /// </summary>
     public void CreateVIPGameObject()
     {
-        if (mVIPGameObject == null)
+        if (mVIPGameObject == null && mTownObject != null)
         {
-            mVIPGameObject = new GameObject("VIP");
-            mVIPGameObject.AddComponent<Animation>();
-            if (mTownObject != null)
-            {
-                mVIPGameObject.transform.parent = mTownObject.transform;
-            }
+            mVIPGameObject = GameApp.InstantiatePrefab("Facilities/Vipbuilding/Prefabs/Vipbuilding");
+            mVIPGameObject.transform.parent = mTownObject.transform;
+            mVIPGameObject.transform.position = GridManager.RoomPosition(0, -2);
         }
-        mVIPGameObject.SetActive(ActiveTimeLeft > 0);
     }
 
     public void UpdateKakaoInviteTaskState(int level)

@@ -257,6 +257,10 @@ namespace Game.Tests
             EngineHost.Frames(2, 3600f);
             Assert.False(MonthCardManager.Ins.IsEnableCards());
             Assert.Equal(200, town.ProductGoldHour);
+            // A tap on the town's VIP building offers the month cards again.
+            Vector3 vip = Camera.main.WorldToScreenPoint(GameObject.Find("GameApp/Town/Vipbuilding").transform.position);
+            TestGame.Drag(vip, vip);
+            Assert.True(Panel<MonthCardsController>(EUiPanel.MonthCards).IsOpen);
 
             SprotoType.town.Factors factors = new SprotoType.town.Factors { session = 1, factor = new SprotoType.town.TownFactor { res_addition = 35 } };
             game.Server.Push((int)EServerMsgId.SC_CITYFACTOR_CHANGE_NOTIFY, new SprotoType.CityFactorChangeNotify.request { factors = factors });
