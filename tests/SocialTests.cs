@@ -302,6 +302,13 @@ namespace Game.Tests
             Assert.Equal(new[] { false, true }, formation.FormationIcons.Take(2).Select(i => i.LocalizeUnlockTips.gameObject.activeSelf));
             Assert.Equal("Formation_Condition", formation.FormationIcons[1].LocalizeUnlockTips.key);
 
+            // The gold mine is tapped, dragged from 0,2 to 1,6 and let go.
+            Func<int, int, Vector3> at = (r, c) => Camera.main.WorldToScreenPoint(new Vector3(c * GridManager.Width + 1f, r * GridManager.Height + 1f, 0f));
+            EngineHost.Frames(20);
+            foreach ((Vector3 from, Vector3 to) in new[] { (at(0, 2), at(0, 2)), (at(0, 2), at(1, 6)), (at(town.RowsNumber + 5, 0), at(town.RowsNumber + 5, 0)) })
+            {
+                TestGame.Drag(from, to);
+            }
             formation.ButtonUse.Click();
             Assert.True(TestGame.Wait(() => mGame.Count(703) == 1));
             formation.ButtonSave.Click();
@@ -312,6 +319,11 @@ namespace Game.Tests
             Assert.False(formation.IsOpen);
             Assert.True(menu.IsOpen);
             Assert.Empty(EngineHost.Exceptions);
+
+            // The server keeps the formation in use: after a restart the mine stands there.
+            mGame.Restart();
+            Facility mine = GameApp.GameWorld.PlayerTown.GetFacilityByID(258);
+            Assert.Equal((1, 6), (mine.LocationRows, mine.LocationColumns));
         }
 
         // The NPC tools list the troops the town arrives with, each with its count.

@@ -266,9 +266,10 @@ public partial class GameServer
         JsonObject fields = new JsonObject();
         foreach (PropertyInfo property in value.GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly))
         {
-            if (property.PropertyType != typeof(bool))
+            object field = property.GetValue(value);
+            if (property.PropertyType != typeof(bool) && field != null)
             {
-                fields[property.Name] = ToJson(property.GetValue(value));
+                fields[property.Name] = ToJson(field);
             }
         }
         return fields;
