@@ -45,9 +45,10 @@ namespace Game.Tests
         }
 
         // The summoned hero's share needs the channel's sign-in, which the player has not made: a
-        // window says so, nothing is paid or sent.
+        // window says so, nothing is paid or sent. On a channel that shares at once, the day's
+        // three shares pay their crystal and stay spent after a restart, until the server's new day.
         [Fact]
-        public void AHerosShareIsRefusedWithoutTheChannelsSignIn()
+        public void AHerosShareIsRefusedWithoutTheChannelsSignInAndTheDaysSharesStaySpent()
         {
             using var game = new TestGame();
             Town town = game.StartToTown();
@@ -69,6 +70,15 @@ namespace Game.Tests
             Assert.Equal(crystal, town.CrystalNumber);
             Assert.Equal(3, GameApp.ActivitiesSystem.ShareMaxCount);
             Assert.Equal(0, game.Count((int)ECaslteProtoID.PT_CS_REWARD_SHARE));
+
+            CommonSettings.ServerType = EChannelType.PC;
+            Enumerable.Range(0, 3).ToList().ForEach(i => TestGame.Tap("GetHero/Window/Button/ButtonShare"));
+            Assert.True(TestGame.Wait(() => game.Count((int)ECaslteProtoID.PT_CS_REWARD_SHARE) == 3));
+            game.Restart();
+            Assert.True(TestGame.Wait(() => GameApp.ActivitiesSystem.ActivityInfo != null));
+            Assert.Equal((0, crystal + 30), (GameApp.ActivitiesSystem.ShareMaxCount, GameApp.GameWorld.PlayerTown.CrystalNumber));
+            game.Server.NewDay();
+            Assert.True(TestGame.Wait(() => GameApp.ActivitiesSystem.ShareMaxCount == 3));
         }
 
         [Fact]

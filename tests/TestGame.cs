@@ -42,6 +42,7 @@ namespace Game.Tests
             NGController.mIsCanClick = NGController.CanMoveCamera = NGController.CanRay = true;
             NGController.mLayerDisabled.Clear();
             GameApp.msLanguage = LanguageType.English;
+            CommonSettings.ServerType = EChannelType.Self_Android;
             GameApp.CouldRecommendGuild = true;
         }
 

@@ -1,13 +1,15 @@
-// Stand-in for the game server's activities and chat: the daily state (shares, the 30-day and 7-day sign-ins), bulletins, activity progress, welfare and the chat channels, kept in memory from the "activities" part of town.json.
+// Stand-in for the game server's activities and chat: the daily state (shares, the 30-day and 7-day sign-ins), bulletins, activity progress, welfare and the chat channels, kept in memory from the "activities" part of town.json; the shares left of the day are kept with the player's state.
 using System;
 using System.Collections.Generic;
 using System.Text.Json;
+using System.Text.Json.Nodes;
 using Sproto;
 using SprotoType;
 
 /// <summary>
-/// The activities part of the stand-in. The activity load answers the share counts and the sign-in
-/// state: the 30-day days claimed and whether today's is, and the 7-day state only while today's
+/// The activities part of the stand-in. The activity load answers the shares left of the day (the
+/// data file's allowance each day, less each share's reward, 1541, and a PVP share's from the PVP
+/// count too) and the sign-in state: the 30-day days claimed and whether today's is, and the 7-day state only while today's
 /// day can still be claimed. A 30-day claim (304) and a 7-day claim (308) count once a day. The
 /// bulletins, activity progress and welfare come from the data file. A chat message (530) is
 /// kept and pushed to every client; the catch-up (531) answers the kept messages after its time.
@@ -58,8 +60,8 @@ public partial class GameServer
         {
             mDayOffset++;
             reset.tid = Today;
-            reset.share = mShare;
-            reset.pvp_share = mPvpShare;
+            reset.share = (long)SharesLeft()[0];
+            reset.pvp_share = (long)SharesLeft()[1];
             reset.continue_sign = ContinueSign();
             reset.daily_quests = NewDayQuests();
         }
@@ -204,6 +206,18 @@ public partial class GameServer
             }
             return null;
         };
+        mAnswers[(int)ECaslteProtoID.PT_CS_REWARD_SHARE] = (body, offset) =>
+        {
+            bool pvp = Decode<Share.request>(body, offset).share_type == (long)EShareType.PVPBattle;
+            lock (mLock)
+            {
+                JsonArray left = SharesLeft();
+                left[0] = Math.Max(0, (long)left[0] - 1);
+                left[1] = Math.Max(0, (long)left[1] - (pvp ? 1 : 0));
+                SavePlayer();
+            }
+            return null;
+        };
         mAnswers[SPEAK_ID] = Say;
         mAnswers[LOAD_DELAYED_MSG_ID] = (body, offset) =>
         {
@@ -223,14 +237,24 @@ public partial class GameServer
         LoadActivity.response load = new LoadActivity.response();
         lock (mLock)
         {
-            load.share = mShare;
-            load.pvp_share = mPvpShare;
+            load.share = (long)SharesLeft()[0];
+            load.pvp_share = (long)SharesLeft()[1];
             load.sign_days = mSignDays;
             load.sign_today = mSignedDay == Today ? 1 : 0;
             load.continue_sign = ContinueSign();
             FillActivity(load);
         }
         return load;
+    }
+
+    // The shares left of today, all and PVP; a new day starts with the day's allowance.
+    private JsonArray SharesLeft()
+    {
+        if (mPlayer["shares"] == null || (long)mPlayer["shares"][2] != Today)
+        {
+            mPlayer["shares"] = new JsonArray(mShare, mPvpShare, Today);
+        }
+        return mPlayer["shares"].AsArray();
     }
 
     // The 7-day state goes out while today's day is still to claim, else none.
