@@ -221,6 +221,10 @@ namespace Game.Tests
             Assert.True(TestGame.Wait(() => town.NickName == "Baron"));
             Assert.Equal(400, town.CrystalNumber);
             NoErrors();
+
+            // The server keeps the name over its restart.
+            mGame.Restart();
+            Assert.Equal("Baron", GameApp.GameWorld.PlayerTown.NickName);
         }
 
         [Fact]

@@ -1,4 +1,4 @@
-// Stand-in for the game server, the town's part: it keeps the buildings placed, moved and upgraded in the layout, with the worker huts at work, from the upgrade time in town.json ("building"); the layout and the upgrades under way are kept with the player's state.
+// Stand-in for the game server, the town's part: it keeps the buildings placed, moved and upgraded in the layout, with the worker huts at work, from the upgrade time in town.json ("building"); the layout, the upgrades under way and the town's name are kept with the player's state.
 using System;
 using System.Collections.Generic;
 using System.Text.Json;
@@ -20,7 +20,8 @@ public partial class GameServer
         mAnswers[(int)EServerMsgId.LC_TOWN_BUILD] = AnswerBuild;
         mAnswers[(int)EServerMsgId.LC_TOWN_MOVE] = AnswerMove;
         mAnswers[(int)EServerMsgId.LC_TOWN_UPGRADE] = AnswerUpgrade;
-        // A kept town stands as the player left it.
+        // A kept town stands as the player left it, under the name the player gave it.
+        mTownName = (string)mPlayer["name"] ?? mTownName;
         if (mPlayer["layout"] != null)
         {
             mLayout.Clear();

@@ -446,6 +446,8 @@ public partial class GameServer : IDisposable
                 if (request.HasName && request.name.Length > 0)
                 {
                     mTownName = request.name;
+                    mPlayer["name"] = mTownName;
+                    SavePlayer();
                 }
             }
             rename.code = 0;
