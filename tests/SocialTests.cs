@@ -343,7 +343,12 @@ namespace Game.Tests
         [Fact]
         public void AGuildWarBeginsAndEndsByTheServersNoticesItsMapShowsItsTownsAndItsAwardIsCreditedOnce()
         {
-            // The server's war is on: after a restart its notice opens the begin window.
+            // The server's war is on: a player in no guild hears nothing of it after a restart; one
+            // in Iron Pines, its guild second by score, gets its notice and the begin window.
+            mGame.WarOn(0);
+            mGame.Restart();
+            Assert.True(TestGame.Wait(() => GameApp.GameGui.IsOpenUi(EUiPanel.Event)));
+            Assert.NotEqual(EDomainBattleState.Combating, GameApp.GuildSystem.UnionActivityControl.CurrentActivityBattleStatus);
             mGame.WarOn();
             GameServer again = mGame.Restart();
             MenuIsBack();
@@ -370,7 +375,7 @@ namespace Game.Tests
             MenuIsBack();
             GuildBattleAwardController award = Panel<GuildBattleAwardController>(EUiPanel.GuildBattleAward);
             Assert.True(TestGame.Wait(() => award.gameObject.activeSelf));
-            Assert.Equal("3", award.LabelRank.text);
+            Assert.Equal("2", award.LabelRank.text);
             Assert.Equal(new[] { "500", "20" }, award.GuildRewardList.Select(r => r.Num.text));
             Assert.Equal(ECurrencyType.Gold.ToString(), award.GuildRewardList[0].ResourceIcon.spriteName);
             EngineHost.Frame();

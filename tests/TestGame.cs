@@ -75,10 +75,12 @@ namespace Game.Tests
             Server.SetState("currencies", all.ToJsonString());
         }
 
-        // The server's guild war under way, as the server keeps it.
-        public void WarOn()
+        // The server's guild war under way, as the server keeps it, with the player in one of its
+        // guilds (0: in none).
+        public void WarOn(long guild = 302)
         {
             long now = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+            Server.SetState("guild", guild == 0 ? "null" : "{\"guild_id\":" + guild + ",\"position\":3}");
             Server.SetState("guild_war", "{\"battle_id\":4,\"start\":" + now + ",\"end\":" + (now + 3600) + "}");
         }
 

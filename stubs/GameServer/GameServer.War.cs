@@ -1,4 +1,4 @@
-// Stand-in for the game server's guild war: the war of town.json's "guild_war" part (its battle id, the four guilds, the towns on its map, the player's rank and rewards, the players' results), with its times and whether its rewards were claimed kept with the player's state.
+// Stand-in for the game server's guild war: the war of town.json's "guild_war" part (its battle id, the four guilds, the towns on its map, the rewards, the players' results), with its times and whether its rewards were claimed kept with the player's state.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -8,13 +8,15 @@ using System.Threading;
 using SprotoType;
 
 /// <summary>
-/// The war starts start_in seconds and ends end_in seconds after the player's state first holds
-/// it. On its clock the server pushes GC_LORDWAR_NOTIFY to the clients: state 1 with the guilds when the war
-/// starts, state 2 with the rank, the rewards and the players' results when it ends; a client that
-/// loads its activities hears of the war going on, or of the ended war while its rewards are
-/// unclaimed. GC_LORDWAR_INFO (1708) answers the war's state, guilds and towns (errcode 1 before
-/// it or for another battle); the award claim (PT_CS_GETLORDWARRESULT, 1740) adds the rewards to
-/// the kept currencies once, after the end.
+/// The war starts start_in seconds and ends end_in seconds after the player's state first holds it.
+/// It is only for a player whose kept guild is one of its guilds (others get no notice, errcode 1
+/// and no award); the rank is that guild's place by score. On its clock the server pushes
+/// GC_LORDWAR_NOTIFY to the clients: state 1 with the guilds when the war starts, state 2 with the
+/// rank, the rewards and the players' results when it ends; a client that loads its activities
+/// hears of the war going on, or of the ended war while its rewards are unclaimed. GC_LORDWAR_INFO
+/// (1708) answers the war's state, guilds and towns (errcode 1 before it or for another battle);
+/// the award claim (PT_CS_GETLORDWARRESULT, 1740) adds the rewards to the kept currencies once,
+/// after the end.
 /// </summary>
 public partial class GameServer
 {
@@ -37,7 +39,7 @@ public partial class GameServer
         mAnswers[(int)EServerMsgId.LC_LOAD_ACTIVITY] = (d, o) =>
         {
             int phase = WarPhase();
-            if (phase == 1 || (phase == 2 && !Claimed()))
+            if (WarRank() > 0 && (phase == 1 || (phase == 2 && !Claimed())))
             {
                 Push((int)EServerMsgId.GC_LORDWAR_NOTIFY, WarNotice(phase));
             }
@@ -46,7 +48,7 @@ public partial class GameServer
         mAnswers[(int)EServerMsgId.GC_LORDWAR_INFO] = (d, o) =>
         {
             int phase = WarPhase();
-            if (phase == 0 || Decode<LordWarInfo.request>(d, o).battle_id != mWar.GetProperty("battle_id").GetInt64())
+            if (phase == 0 || WarRank() == 0 || Decode<LordWarInfo.request>(d, o).battle_id != mWar.GetProperty("battle_id").GetInt64())
             {
                 return new LordWarInfo.response { errcode = 1 };
             }
@@ -67,7 +69,7 @@ public partial class GameServer
         {
             lock (mLock)
             {
-                if (WarPhase() == 2 && !Claimed())
+                if (WarPhase() == 2 && !Claimed() && WarRank() > 0)
                 {
                     foreach (JsonElement reward in mWar.GetProperty("rewards").EnumerateArray())
                     {
@@ -111,7 +113,7 @@ public partial class GameServer
             }
             mWarPhase = phase;
         }
-        if (phase > 0)
+        if (phase > 0 && WarRank() > 0)
         {
             Push((int)EServerMsgId.GC_LORDWAR_NOTIFY, WarNotice(phase));
         }
@@ -162,6 +164,19 @@ public partial class GameServer
         }
     }
 
+    // The place by score of the player's guild, as kept with the player's state, among the war's
+    // guilds; 0 for a player in none of them.
+    private long WarRank()
+    {
+        lock (mLock)
+        {
+            JsonNode kept = mPlayer["guild"];
+            List<union.WarGuild> guilds = WarGuilds();
+            union.WarGuild mine = kept == null ? null : guilds.FirstOrDefault(g => g.guild_id == (long)kept["guild_id"]);
+            return mine == null ? 0 : 1 + guilds.Count(g => g.score > mine.score);
+        }
+    }
+
     private List<union.WarGuild> WarGuilds()
     {
         return mWar.GetProperty("guilds").EnumerateArray().Select(g => new union.WarGuild
@@ -177,7 +192,7 @@ public partial class GameServer
         LordWarNotify.request notice = new LordWarNotify.request { state = phase, battle_id = mWar.GetProperty("battle_id").GetInt64(), guilds = WarGuilds() };
         if (phase == 2)
         {
-            notice.rank = mWar.GetProperty("rank").GetInt64();
+            notice.rank = WarRank();
             notice.rewards = mWar.GetProperty("rewards").EnumerateArray().Select(r => new union.Reward { type = r.GetProperty("type").GetInt64(), num = r.GetProperty("num").GetInt64() }).ToList();
             notice.players = mWar.GetProperty("players").EnumerateArray().Select(p => new union.WarPlayer
             {
