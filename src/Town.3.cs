@@ -348,6 +348,7 @@ public partial class Town
             VipPointShow = (int)townInfo.profile.vip_point;
             FlagChangeTime = (int)townInfo.profile.flag_change_time;
             GuildId = (int)townInfo.profile.guild_id;
+            Medal = (int)townInfo.profile.medal;
         }
         if (townInfo.training != null && townInfo.training.troops != null)
         {

@@ -167,7 +167,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void AGuildThatAsksMoreMedalsRefusesThePlayerAndShowsItsMembersOnAVisit()
+        public void AGuildThatAsksMoreMedalsRefusesThePlayerUntilTheServerHoldsThemAndShowsItsMembersOnAVisit()
         {
             GuildSearchInfo search = OpenGuildSearch();
             Assert.True(TestGame.Wait(() => Guilds(search).Length == 3));
@@ -184,6 +184,17 @@ namespace Game.Tests
             Assert.Equal("Iron Pines", members.LabelGuildName.text);
             Assert.Equal(new[] { "Hal", "Ivy" }, members.Icons.Select(i => i.LabelName.text));
             Assert.False(members.Icons[0].ButtonFunction.gameObject.activeSelf);
+
+            // Once the server holds 600 medals for the player, the town loads them and the guild takes it.
+            mGame.Server.SetState("results", "[{\"medal\":600}]");
+            mGame.Restart(true);
+            MenuIsBack();
+            Assert.Equal("600", Menu.MedalValue.text);
+            search = OpenGuildSearch();
+            Assert.True(TestGame.Wait(() => Guilds(search).Length == 3));
+            EngineHost.Frame();
+            Guilds(search).Single(r => r.LabelGuildName.text == "Iron Pines").ButtonJoin.Click();
+            Assert.True(TestGame.Wait(() => GameApp.GuildSystem.MyGuild != null));
         }
 
         // The player a visit opened the curtain for.
@@ -283,6 +294,14 @@ namespace Game.Tests
             Assert.True(TestGame.Wait(() => mGame.Server.Chat.Count > said));
             Assert.Equal("10001-1", mGame.Server.Chat.Last().op_data);
             Assert.False(results.ButtonShare.gameObject.activeSelf);
+
+            // The town's medals are won: home, and after a load, the player's row in its guild has them.
+            Assert.True(settlement.AttackMedal > 0);
+            Tap("CombatEnd/Botton/ButtonGoHome");
+            Assert.True(TestGame.Wait(() => GameApp.GameWorld.CurrentTown == GameApp.GameWorld.PlayerTown && !Panel<GuiController>(EUiPanel.Curtain).IsOpen));
+            mGame.Restart(true);
+            Assert.True(TestGame.Wait(() => GameApp.GuildSystem.MyGuild != null));
+            Assert.Equal(settlement.AttackMedal, GameApp.GuildSystem.MyGuild.MyMemberInfo.Medal);
             Assert.Empty(EngineHost.Exceptions);
         }
 

@@ -1689,7 +1689,7 @@ public partial class town : Sproto.SprotoTypeBase {
     }
 
     public class TownProfile : Sproto.SprotoTypeBase {
-        private const int max_field_count = 11 ;
+        private const int max_field_count = 12 ;
         private string _name;
         private long _castle_level;
         private long _castle_style;
@@ -1700,6 +1700,7 @@ public partial class town : Sproto.SprotoTypeBase {
         private long _vip_point;
         private long _flag_change_time;
         private long _guild_id;
+        private long _medal;
         public TownProfile() : base(max_field_count) {}
         public TownProfile(byte[] buffer) : base(max_field_count, buffer) {
             decode();
@@ -1865,6 +1866,22 @@ public partial class town : Sproto.SprotoTypeBase {
             }
         }
 
+        public long medal {
+            get {
+                return _medal;
+            }
+            set {
+                has_field.set_field(10, true);
+                _medal = value;
+            }
+        }
+
+        public bool HasMedal {
+            get {
+                return has_field.has_field(10);
+            }
+        }
+
         protected override void decode() {
             int tag = -1;
             while (-1 != (tag = deserialize.read_tag())) {
@@ -1899,6 +1916,9 @@ public partial class town : Sproto.SprotoTypeBase {
                         break;}
                 case 10: {
                         guild_id = deserialize.read_integer();
+                        break;}
+                case 11: {
+                        medal = deserialize.read_integer();
                         break;}
                 default: {
                         deserialize.read_unknow_data();
@@ -1940,6 +1960,9 @@ public partial class town : Sproto.SprotoTypeBase {
             if (has_field.has_field (9)) {
                 serialize.write_integer(guild_id, 10);
             }
+            if (has_field.has_field (10)) {
+                serialize.write_integer(medal, 11);
+            }
             return serialize.close();
         }
 
@@ -1974,6 +1997,9 @@ public partial class town : Sproto.SprotoTypeBase {
             }
             if (has_field.has_field (9)) {
                 ret += "guild_id:" + guild_id.ToString () + ";";
+            }
+            if (has_field.has_field (10)) {
+                ret += "medal:" + medal.ToString () + ";";
             }
             ret += "}";
              return ret;

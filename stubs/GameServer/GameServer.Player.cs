@@ -421,6 +421,7 @@ public partial class GameServer
         result.profile.level = data.GetProperty("level").GetInt64();
         result.profile.castle_level = data.GetProperty("castle_level").GetInt64();
         result.profile.castle_style = data.GetProperty("castle_style").GetInt64();
+        result.profile.medal = data.TryGetProperty("medal", out JsonElement medal) ? medal.GetInt64() : 0;
         result.profile.castle_theme = new town.TownTheme();
         result.layout = new Dictionary<long, town.BuildingProfile>();
         foreach (JsonElement b in data.GetProperty("layout").EnumerateArray())

@@ -114,7 +114,7 @@ public partial class GameServer
             lock (mLock)
             {
                 SocialGuild guild = GuildOf(request.guild_id);
-                return guild == null ? new GuildMembers.response { errcode = 1 } : new GuildMembers.response { errcode = 0, guild = InfoOf(guild), members = guild.Members };
+                return guild == null ? new GuildMembers.response { errcode = 1 } : new GuildMembers.response { errcode = 0, guild = InfoOf(guild), members = MembersOf(guild) };
             }
         };
         mAnswers[(int)EServerMsgId.GC_GUILD_LOAD] = (data, offset) =>
@@ -130,7 +130,7 @@ public partial class GameServer
                 }
                 // Only the king and riders see the join requests.
                 bool leads = MyPosition(guild) == (int)EGuildPostionType.King || MyPosition(guild) == (int)EGuildPostionType.Rider;
-                return new GuildLoad.response { errcode = 0, guild = InfoOf(guild), members = guild.Members, applies = leads ? guild.Applies : new List<union.ApplyInfo>() };
+                return new GuildLoad.response { errcode = 0, guild = InfoOf(guild), members = MembersOf(guild), applies = leads ? guild.Applies : new List<union.ApplyInfo>() };
             }
         };
         mAnswers[(int)EServerMsgId.GC_GUILD_JOIN] = (data, offset) =>
@@ -143,7 +143,7 @@ public partial class GameServer
                 // A player joining its own guild again gets it back.
                 if (guild != null && mGuildId == guild.Info.guild_id)
                 {
-                    return new GuildJoin.response { errcode = 0, guild = InfoOf(guild), members = guild.Members };
+                    return new GuildJoin.response { errcode = 0, guild = InfoOf(guild), members = MembersOf(guild) };
                 }
                 if (guild == null || mGuildId != 0 || guild.Members.Count >= guild.Info.member_max || guild.Info.invite_type == (int)EGuildInviteType.Close)
                 {
@@ -155,7 +155,7 @@ public partial class GameServer
                 mGuildId = guild.Info.guild_id;
                 mPlayer["guild"] = new JsonObject { ["guild_id"] = mGuildId, ["position"] = me.position };
                 SavePlayer();
-                return new GuildJoin.response { errcode = 0, guild = InfoOf(guild), members = guild.Members };
+                return new GuildJoin.response { errcode = 0, guild = InfoOf(guild), members = MembersOf(guild) };
             }
         };
         mAnswers[(int)EServerMsgId.GC_GUILD_APPLY_HANDLE] = (data, offset) =>
@@ -232,6 +232,12 @@ public partial class GameServer
         };
     }
 
+    // The guild's members as an answer shows them: the player's own row built from what is kept.
+    private List<union.MemberInfo> MembersOf(SocialGuild guild)
+    {
+        return guild.Members.Select(m => m.uid == mUid ? PlayerMember(guild, m.position) : m).ToList();
+    }
+
     private SocialGuild GuildOf(long guildId)
     {
         return mGuilds.FirstOrDefault(g => g.Info.guild_id == guildId);
@@ -261,14 +267,14 @@ public partial class GameServer
     }
 
     // The profile as lists show it: member count and medal total follow the members.
-    private static union.GuildInfo InfoOf(SocialGuild guild)
+    private union.GuildInfo InfoOf(SocialGuild guild)
     {
         union.GuildInfo i = guild.Info;
         return new union.GuildInfo
         {
             guild_id = i.guild_id, name = i.name, description = i.description, banner = i.banner, member_count = guild.Members.Count,
             member_max = i.member_max, country = i.country, invite_type = i.invite_type, medal_min = i.medal_min,
-            medal_total = guild.Members.Sum(m => m.medal), level = i.level,
+            medal_total = MembersOf(guild).Sum(m => m.medal), level = i.level,
         };
     }
 }

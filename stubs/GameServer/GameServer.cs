@@ -222,6 +222,7 @@ public partial class GameServer : IDisposable
             profile.name = mTownName;
             profile.castle_level = mCastleLevel;
             profile.castle_style = mCastleStyle;
+            profile.medal = Medals();
             profile.castle_theme = new town.TownTheme();
             foreach (long[] b in mLayout)
             {
