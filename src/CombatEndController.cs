@@ -36,11 +36,8 @@ public class CombatEndController : GuiController
         GameApp.BattleSystem.ConfirmBattleResult();
         BattleSettlement settlement = GameApp.BattleSystem.Context.Settlement;
         int[] after = Holds(town);
-        if (settlement != null)
-        {
-            TextGet.text = string.Format("Stars {0}/3  Destroyed {1}%\nGold +{2}  Meat +{3}  Crystal +{4}  Medals +{5}", settlement.StarGrade,
-                (int)(settlement.BattleCompleteness * 100f), after[0] - before[0], after[1] - before[1], after[2] - before[2], after[3] - before[3]);
-        }
+        TextGet.text = settlement == null ? string.Empty : string.Format("Stars {0}/3  Destroyed {1}%\nGold +{2}  Meat +{3}  Crystal +{4}  Medals +{5}", settlement.StarGrade,
+            (int)(settlement.BattleCompleteness * 100f), after[0] - before[0], after[1] - before[1], after[2] - before[2], after[3] - before[3]);
     }
 
     static int[] Holds(Town town)
@@ -65,7 +62,6 @@ public class CombatEndController : GuiController
     void ShowResults()
     {
         BattleContext context = GameApp.BattleSystem.Context;
-        TextGet.text = string.Empty;
         StringBuilder troops = new StringBuilder();
         StringBuilder heroes = new StringBuilder();
         if (context.MyTown != null)

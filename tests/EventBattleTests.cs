@@ -58,8 +58,7 @@ namespace Game.Tests
             }
             Assert.True(EngineHost.RunUntil(() => !GameApp.BattleSystem.IsLiveBattle, 3000, 0.1f), string.Join("\n", EngineHost.Exceptions.Take(1)));
             Assert.Equal(3, GameApp.BattleSystem.Context.Settlement.StarGrade);
-            Tap("CombatEnd/Botton/ButtonGoHome");
-            Assert.True(TestGame.Wait(() => GameApp.GameWorld.CurrentTown == GameApp.GameWorld.PlayerTown && !Panel<GuiController>(EUiPanel.Curtain).IsOpen));
+            TestGame.HomeFromResults();
         }
 
         // The player's progress in the events as the stand-in keeps it.

@@ -297,8 +297,7 @@ namespace Game.Tests
 
             // The town's medals are won: home, and after a load, the player's row in its guild has them.
             Assert.True(settlement.AttackMedal > 0);
-            Tap("CombatEnd/Botton/ButtonGoHome");
-            Assert.True(TestGame.Wait(() => GameApp.GameWorld.CurrentTown == GameApp.GameWorld.PlayerTown && !Panel<GuiController>(EUiPanel.Curtain).IsOpen));
+            TestGame.HomeFromResults();
             mGame.Restart(true);
             Assert.True(TestGame.Wait(() => GameApp.GuildSystem.MyGuild != null));
             Assert.Equal(settlement.AttackMedal, GameApp.GuildSystem.MyGuild.MyMemberInfo.Medal);

@@ -143,6 +143,13 @@ namespace Game.Tests
             return results;
         }
 
+        // The results' home button takes the player home through the curtain.
+        public static void HomeFromResults()
+        {
+            Tap("CombatEnd/Botton/ButtonGoHome");
+            Assert.True(Wait(() => GameApp.GameWorld.CurrentTown == GameApp.GameWorld.PlayerTown && !Panel<GuiController>(EUiPanel.Curtain).IsOpen));
+        }
+
         public int Count(int id)
         {
             return Server.Requests.Count(r => r == id);

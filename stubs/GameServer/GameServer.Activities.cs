@@ -60,8 +60,9 @@ public partial class GameServer
         {
             mDayOffset++;
             reset.tid = Today;
-            reset.share = (long)SharesLeft()[0];
-            reset.pvp_share = (long)SharesLeft()[1];
+            JsonArray left = SharesLeft();
+            reset.share = (long)left[0];
+            reset.pvp_share = (long)left[1];
             reset.continue_sign = ContinueSign();
             reset.daily_quests = NewDayQuests();
         }
@@ -237,8 +238,9 @@ public partial class GameServer
         LoadActivity.response load = new LoadActivity.response();
         lock (mLock)
         {
-            load.share = (long)SharesLeft()[0];
-            load.pvp_share = (long)SharesLeft()[1];
+            JsonArray left = SharesLeft();
+            load.share = (long)left[0];
+            load.pvp_share = (long)left[1];
             load.sign_days = mSignDays;
             load.sign_today = mSignedDay == Today ? 1 : 0;
             load.continue_sign = ContinueSign();
