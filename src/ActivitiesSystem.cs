@@ -505,7 +505,7 @@ public class ActivitiesSystem : KernelSystem
             string[] packageIds = packages.Split(',');
             foreach (string packageId in packageIds)
             {
-                if (packageId.Length > 0)
+                if (packageId.Length > 0 && PayTemplate.PackageList.ContainsKey(packageId))
                 {
                     PayTemplate template = PayTemplate.PackageList[packageId];
                     if (CheckPackageActive(template))
