@@ -30,6 +30,10 @@ public class DailyCheckIn7Controller : GuiController
         {
             ButtonGet.gameObject.SetActive(false);
         }
+        else if (GameApp.SignSystem.ProcessGetID7Day < 7)
+        {
+            ButtonGet.gameObject.SetActive(true);
+        }
 
     }
 
