@@ -205,8 +205,8 @@ public class DailyCheckInController : GuiController
                 ButtonGet.gameObject.SetActive(false);
                 TimeSlider.SetActive(true);
 
-                // For day 30 (% 30 == 0) this is false, so states are not updated and the
-                // countdown is not reset here.
+                // For day 30 (% 30 == 0) this is false, so states are not updated here and the
+                // countdown is reset in the block below.
                 if (GameApp.SignSystem.ProcessID % 30 >= 1 && GameApp.SignSystem.ProcessID % 30 <= 30)
                 {
                     GameApp.SignSystem.CountDownTime = GameApp.SignSystem.NextSignTime;
@@ -220,6 +220,7 @@ public class DailyCheckInController : GuiController
                 // ProcessID, e.g. 60.
                 if (GameApp.SignSystem.ProcessID % 30 == 0)
                 {
+                    GameApp.SignSystem.CountDownTime = GameApp.SignSystem.NextSignTime;
                     GameApp.SignSystem.InitSignInfo(GameApp.SignSystem.ProcessID , GameApp.GameSystemTime, GameApp.GameWorld.PlayerTown.PalaceLevel);
                 }
                 GameApp.SignSystem.ProcessID++;

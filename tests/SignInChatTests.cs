@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Text.Json.Nodes;
 using SprotoType;
 using UnityEngine;
 using UnityEngine.Purchasing;
@@ -95,6 +96,21 @@ namespace Game.Tests
             Assert.Equal(blood + 50, town.Blood1);
             Assert.False(cards.ButtonReceive[1].gameObject.activeSelf);
             Assert.True(TestGame.Wait(() => mGame.Count(GameServer.MONTH_CARD_REWARD_ID) == 1));
+        }
+
+        [Fact]
+        public void TheLastDayOfALaterMonthPaysOnceAndTheCalendarWaitsForTheNextDay()
+        {
+            // The server holds 59 days signed and none today: day 60 is day 30 of the second month.
+            Town town = mGame.StartToTownAtPalace(2, edit: d => d["activities"]["sign"] = JsonNode.Parse("{\"days\":59,\"today\":false}"));
+            DailyCheckInController calendar = TestGame.Panel<DailyCheckInController>(EUiPanel.DailyCheckIn);
+            Assert.True(TestGame.Wait(() => calendar.gameObject.activeInHierarchy));
+            EngineHost.Frame();
+            int crystal = town.CrystalNumber;
+            Assert.True(calendar.ButtonGet.Click());
+            Assert.True(TestGame.Wait(() => mGame.Server.SignDays == 60));
+            Assert.Equal(crystal + 150, town.CrystalNumber);
+            Assert.InRange(GameApp.SignSystem.CountDownTime, 1, 24 * 60 * 60);
         }
 
         [Fact]
