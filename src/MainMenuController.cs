@@ -798,10 +798,11 @@ public class MainMenuController : GuiController
         // again.
         GameApp.CouldRecommendGuild = false;
 
-        if(null != guildJoinInvitation)
+        if(null == guildJoinInvitation)
         {
-            guildJoinInvitation.gameObject.SetActive(true);
+            return;
         }
+        guildJoinInvitation.gameObject.SetActive(true);
 
         // Only the first suggested guild is offered. One of several localized message texts is
         // picked at random and filled with the guild name.
