@@ -190,6 +190,11 @@ public partial class NGController : MonoBehaviour
                             {
                                 mIsClick = 2;
                             }
+                            if (mIsClick == 1 && mGameObject == null)
+                            {
+                                mIsClick = 0;
+                                return;
+                            }
                             // While still waiting, the ButtonFinishNow step also completes without
                             // a matching click once town population reaches 10. Below 10 it keeps
                             // waiting. For example, 9 holds and 10 passes.
