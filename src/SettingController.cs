@@ -616,8 +616,8 @@ public class SettingController : GuiController
         }
         LocalSaved.Instance.SaveServerList();
         // Reapplies the saved resolution. The fullscreen flag passed is true only when FullScreen
-        // is 1, which is when the toggle is off.
-        Screen.SetResolution(LocalSaved.Instance.ScreenWidth, LocalSaved.Instance.ScreenHeight, LocalSaved.Instance.FullScreen == 1 ? true : false);
+        // is 0, which is when the toggle is on.
+        Screen.SetResolution(LocalSaved.Instance.ScreenWidth, LocalSaved.Instance.ScreenHeight, LocalSaved.Instance.FullScreen == 0 ? true : false);
     }
 
     #region GiftCertificates

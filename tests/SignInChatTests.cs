@@ -128,7 +128,10 @@ namespace Game.Tests
             setting.SoundSlider.value = 0.5f;
             setting.ToggleNotifications.value = false;
             setting.ToggleBangScreen.value = true;
+            setting.ToggleFullScreen.value = true;
+            Assert.True(Screen.fullScreen);
             setting.ToggleFullScreen.value = false;
+            Assert.False(Screen.fullScreen);
             language(LanguageType.French).value = true;
             Assert.Equal(0.25f, music.volume, 3);
             Assert.Equal(LanguageType.French, GameApp.msLanguage);
