@@ -28,13 +28,13 @@ public partial class Town
 			// already had.
 			if (this.BattleSettlement.StarGrade == 3)
 			{
-				double num = (double)GameApp.InvokeFunction(EClientConfig_FuncName.HeroGetExp.ToString(), new object[]
+				double heroExp = (double)GameApp.InvokeFunction(EClientConfig_FuncName.HeroGetExp.ToString(), new object[]
 				{
 					GameApp.GameWorld.PlayerTown.PalaceLevel,
 					GameApp.GameWorld.CurrentTown.PalaceLevel,
 					this.BattleSettlement.StarGrade
 				});
-				this.BattleSettlement.AttackHeroExp = (int)num;
+				this.BattleSettlement.AttackHeroExp = (int)heroExp;
 			}
 		}
 		// This runs after the block above, so world boss battles always grant heroes zero
@@ -53,36 +53,36 @@ public partial class Town
 		if (this.BattleSettlement.BattleType == EBattleType.Online)
 		{
 			this.mIsMonsterChanged = true;
-			foreach (CombatUnit current in this.ExpeditionsArmy)
+			foreach (CombatUnit unit in this.ExpeditionsArmy)
 			{
-				switch (current.CombatUnitType)
+				switch (unit.CombatUnitType)
 				{
 				case ECombatUnitType.Monster:
-					if (this.Monsters.ContainsKey(current.MonsterTemplate.MonsterType))
+					if (this.Monsters.ContainsKey(unit.MonsterTemplate.MonsterType))
 					{
-						this.Monsters[current.MonsterTemplate.MonsterType] -= current.GetRealDeathCount();
+						this.Monsters[unit.MonsterTemplate.MonsterType] -= unit.GetRealDeathCount();
 						// A troop type whose count falls to zero or below is removed instead of
 						// being kept at zero or a negative count.
-						if (this.Monsters[current.MonsterTemplate.MonsterType] <= 0)
+						if (this.Monsters[unit.MonsterTemplate.MonsterType] <= 0)
 						{
-							this.Monsters.Remove(current.MonsterTemplate.MonsterType);
+							this.Monsters.Remove(unit.MonsterTemplate.MonsterType);
 						}
 					}
 					break;
 				case ECombatUnitType.Hero:
-					if (this.Heroes.ContainsKey(current.MonsterTemplate.HeroType))
+					if (this.Heroes.ContainsKey(unit.MonsterTemplate.HeroType))
 					{
-						Hero hero = this.Heroes[current.MonsterTemplate.HeroType];
-						float heroExpUpPercent = BufferManager.GetInstance().GetHeroExpUpPercent(current.MonsterTemplate.HeroType, true);
+						Hero hero = this.Heroes[unit.MonsterTemplate.HeroType];
+						float heroExpUpPercent = BufferManager.GetInstance().GetHeroExpUpPercent(unit.MonsterTemplate.HeroType, true);
 						// The base experience is scaled by one plus the hero buff plus the
 						// activity buff, then truncated. For example, 100 × (1 + 0.2 + 0.1) gives
 						// 130. The amount AddExp returns is what gets recorded for display.
-						int num2 = hero.AddExp((int)((float)this.BattleSettlement.AttackHeroExp * (1f + heroExpUpPercent + GameApp.ActivitiesSystem.ActivityBuff.GetBuffValue(EPlayerBuffType.HeroExpBuff))));
-						this.BattleSettlement.AttackHeroExpDic.Add(current.MonsterTemplate.HeroType, num2);
+						int gainedExp = hero.AddExp((int)(this.BattleSettlement.AttackHeroExp * (1f + heroExpUpPercent + GameApp.ActivitiesSystem.ActivityBuff.GetBuffValue(EPlayerBuffType.HeroExpBuff))));
+						this.BattleSettlement.AttackHeroExpDic.Add(unit.MonsterTemplate.HeroType, gainedExp);
 						// Health is deducted by the hero's remaining battle health point value,
 						// after experience is granted.
-						hero.DeductHp(current.HeroHealthPoint);
-						GameAnalyticsSDK.GameAnalytics.NewDesignEvent(string.Format("s{0:00}:hero_use:{1}", LocalSaved.Instance.ServerId, current.MonsterTemplate.HeroType.ToString()));
+						hero.DeductHp(unit.HeroHealthPoint);
+						GameAnalyticsSDK.GameAnalytics.NewDesignEvent(string.Format("s{0:00}:hero_use:{1}", LocalSaved.Instance.ServerId, unit.MonsterTemplate.HeroType.ToString()));
 					}
 					break;
 				}
@@ -118,9 +118,9 @@ public partial class Town
 			}
 			if (this.BattleSettlement.mLootItems.Count > 0)
 			{
-				foreach (int current3 in this.BattleSettlement.mLootItems.Keys)
+				foreach (int itemId in this.BattleSettlement.mLootItems.Keys)
 				{
-					GameApp.ItemSystem.AddItem(current3, this.BattleSettlement.mLootItems[current3], true);
+					GameApp.ItemSystem.AddItem(itemId, this.BattleSettlement.mLootItems[itemId], true);
 				}
 			}
 			this.Medal += this.BattleSettlement.AttackMedal;
@@ -187,7 +187,7 @@ public partial class Town
 			// This is read before UpdateProcess changes progress. The recorded 1 or 2 therefore
 			// reflects the level's state before this battle: 1 if IsFistPassCurrentLevel returned
 			// true, otherwise 2.
-			int num3 = this.mNpcManager.IsFistPassCurrentLevel() ? 1 : 2;
+			int passState = this.mNpcManager.IsFistPassCurrentLevel() ? 1 : 2;
 			if (!this.BattleSettlement.IsQuit)
 			{
 				this.mNpcManager.UpdateProcess(this.BattleSettlement.StarGrade);
@@ -200,7 +200,7 @@ public partial class Town
 				{
 					this.mNpcManager.mCurrentLevel.TemplateID,
 					this.BattleSettlement.StarGrade,
-					num3,
+					passState,
 					this.mNpcManager.mReward.mBoold_1,
 					this.mNpcManager.mReward.mBoold_2,
 					this.mNpcManager.mReward.mBoold_3
@@ -215,31 +215,31 @@ public partial class Town
 			this.BattleSettlement.SaveNpcAttackWarLog(this.mNpcManager);
 			this.mIsMonsterChanged = true;
 			GameApp.GameWorld.SaveTrainingMonster();
-			foreach (CombatUnit current4 in this.ExpeditionsArmy)
+			foreach (CombatUnit unit in this.ExpeditionsArmy)
 			{
-				switch (current4.CombatUnitType)
+				switch (unit.CombatUnitType)
 				{
 				case ECombatUnitType.Monster:
-					if (this.Monsters.ContainsKey(current4.MonsterTemplate.MonsterType))
+					if (this.Monsters.ContainsKey(unit.MonsterTemplate.MonsterType))
 					{
-						this.Monsters[current4.MonsterTemplate.MonsterType] -= current4.GetRealDeathCount();
-						if (this.Monsters[current4.MonsterTemplate.MonsterType] <= 0)
+						this.Monsters[unit.MonsterTemplate.MonsterType] -= unit.GetRealDeathCount();
+						if (this.Monsters[unit.MonsterTemplate.MonsterType] <= 0)
 						{
-							this.Monsters.Remove(current4.MonsterTemplate.MonsterType);
+							this.Monsters.Remove(unit.MonsterTemplate.MonsterType);
 						}
 					}
 					break;
 				case ECombatUnitType.Hero:
-					if (this.Heroes.ContainsKey(current4.MonsterTemplate.HeroType))
+					if (this.Heroes.ContainsKey(unit.MonsterTemplate.HeroType))
 					{
-						Hero hero2 = this.Heroes[current4.MonsterTemplate.HeroType];
+						Hero hero = this.Heroes[unit.MonsterTemplate.HeroType];
 						if (this.mNpcManager.mReward.mHeroExp > 0)
 						{
-							float heroExpUpPercent2 = BufferManager.GetInstance().GetHeroExpUpPercent(current4.MonsterTemplate.HeroType, true);
-							int num4 = hero2.AddExp((int)((float)this.mNpcManager.mReward.mHeroExp * (1f + heroExpUpPercent2 + GameApp.ActivitiesSystem.ActivityBuff.GetBuffValue(EPlayerBuffType.HeroExpBuff))));
-							this.BattleSettlement.AttackHeroExpDic.Add(hero2.mMonsterTemplate.HeroType, num4);
+							float heroExpUpPercent = BufferManager.GetInstance().GetHeroExpUpPercent(unit.MonsterTemplate.HeroType, true);
+							int gainedExp = hero.AddExp((int)(this.mNpcManager.mReward.mHeroExp * (1f + heroExpUpPercent + GameApp.ActivitiesSystem.ActivityBuff.GetBuffValue(EPlayerBuffType.HeroExpBuff))));
+							this.BattleSettlement.AttackHeroExpDic.Add(hero.mMonsterTemplate.HeroType, gainedExp);
 						}
-						hero2.DeductHp(current4.HeroHealthPoint);
+						hero.DeductHp(unit.HeroHealthPoint);
 					}
 					break;
 				}
@@ -255,7 +255,7 @@ public partial class Town
 			{
 				GameApp.msInstance.gameObject.GetComponent<NGController>().mIsBattleDefenseEnd = true;
 			}
-			int num5 = this.mNpcManager.IsFistPassCurrentLevel() ? 1 : 2;
+			int passState = this.mNpcManager.IsFistPassCurrentLevel() ? 1 : 2;
 			if (!this.BattleSettlement.IsQuit)
 			{
 				this.mNpcManager.UpdateProcess(this.BattleSettlement.StarGrade);
@@ -264,20 +264,20 @@ public partial class Town
 				this.AddNpcResource(this.mNpcManager.mReward, "pve_defense_level");
 			}
 			// Defense only updates heroes. Defending troops are not deducted from Monsters here.
-			foreach (CombatUnit current5 in this.DefenseArmy)
+			foreach (CombatUnit unit in this.DefenseArmy)
 			{
-				if (current5.CombatUnitType == ECombatUnitType.Hero && this.Heroes.ContainsKey(current5.MonsterTemplate.HeroType))
+				if (unit.CombatUnitType == ECombatUnitType.Hero && this.Heroes.ContainsKey(unit.MonsterTemplate.HeroType))
 				{
-					Hero hero3 = this.Heroes[current5.MonsterTemplate.HeroType];
+					Hero hero = this.Heroes[unit.MonsterTemplate.HeroType];
 					if (this.mNpcManager.mReward.mHeroExp > 0)
 					{
 						// The false argument asks for the hero's experience bonus as a defender,
 						// not as an attacker.
-						float heroExpUpPercent3 = BufferManager.GetInstance().GetHeroExpUpPercent(current5.MonsterTemplate.HeroType, false);
-						int num6 = hero3.AddExp((int)((float)this.mNpcManager.mReward.mHeroExp * (1f + heroExpUpPercent3 + GameApp.ActivitiesSystem.ActivityBuff.GetBuffValue(EPlayerBuffType.HeroExpBuff))));
-						this.BattleSettlement.AttackHeroExpDic.Add(hero3.mMonsterTemplate.HeroType, num6);
+						float heroExpUpPercent = BufferManager.GetInstance().GetHeroExpUpPercent(unit.MonsterTemplate.HeroType, false);
+						int gainedExp = hero.AddExp((int)(this.mNpcManager.mReward.mHeroExp * (1f + heroExpUpPercent + GameApp.ActivitiesSystem.ActivityBuff.GetBuffValue(EPlayerBuffType.HeroExpBuff))));
+						this.BattleSettlement.AttackHeroExpDic.Add(hero.mMonsterTemplate.HeroType, gainedExp);
 					}
-					hero3.DeductHp(current5.HeroHealthPoint);
+					hero.DeductHp(unit.HeroHealthPoint);
 				}
 			}
 			this.BattleSettlement.SaveNpcDefenseWarLog(this.mNpcManager, this.DefenseArmy);
@@ -286,7 +286,7 @@ public partial class Town
 			{
 				this.mNpcManager.mCurrentLevel.TemplateID,
 				this.BattleSettlement.StarGrade,
-				num5,
+				passState,
 				this.mNpcManager.mReward.mBoold_1,
 				this.mNpcManager.mReward.mBoold_2,
 				this.mNpcManager.mReward.mBoold_3
@@ -308,28 +308,28 @@ public partial class Town
 		{
 			this.mIsMonsterChanged = true;
 			GameApp.GameWorld.SaveTrainingMonster();
-			foreach (CombatUnit current6 in this.ExpeditionsArmy)
+			foreach (CombatUnit unit in this.ExpeditionsArmy)
 			{
-				switch (current6.CombatUnitType)
+				switch (unit.CombatUnitType)
 				{
 				case ECombatUnitType.Monster:
-					if (this.Monsters.ContainsKey(current6.MonsterTemplate.MonsterType))
+					if (this.Monsters.ContainsKey(unit.MonsterTemplate.MonsterType))
 					{
-						this.Monsters[current6.MonsterTemplate.MonsterType] -= current6.GetRealDeathCount();
-						if (this.Monsters[current6.MonsterTemplate.MonsterType] <= 0)
+						this.Monsters[unit.MonsterTemplate.MonsterType] -= unit.GetRealDeathCount();
+						if (this.Monsters[unit.MonsterTemplate.MonsterType] <= 0)
 						{
-							this.Monsters.Remove(current6.MonsterTemplate.MonsterType);
+							this.Monsters.Remove(unit.MonsterTemplate.MonsterType);
 						}
 					}
 					break;
 				case ECombatUnitType.Hero:
-					if (this.Heroes.ContainsKey(current6.MonsterTemplate.HeroType))
+					if (this.Heroes.ContainsKey(unit.MonsterTemplate.HeroType))
 					{
-						Hero hero4 = this.Heroes[current6.MonsterTemplate.HeroType];
-						float heroExpUpPercent4 = BufferManager.GetInstance().GetHeroExpUpPercent(current6.MonsterTemplate.HeroType, true);
-						int num7 = hero4.AddExp((int)((float)this.BattleSettlement.AttackHeroExp * (1f + heroExpUpPercent4 + GameApp.ActivitiesSystem.ActivityBuff.GetBuffValue(EPlayerBuffType.HeroExpBuff))));
-						this.BattleSettlement.AttackHeroExpDic.Add(current6.MonsterTemplate.HeroType, num7);
-						hero4.DeductHp(current6.HeroHealthPoint);
+						Hero hero = this.Heroes[unit.MonsterTemplate.HeroType];
+						float heroExpUpPercent = BufferManager.GetInstance().GetHeroExpUpPercent(unit.MonsterTemplate.HeroType, true);
+						int gainedExp = hero.AddExp((int)(this.BattleSettlement.AttackHeroExp * (1f + heroExpUpPercent + GameApp.ActivitiesSystem.ActivityBuff.GetBuffValue(EPlayerBuffType.HeroExpBuff))));
+						this.BattleSettlement.AttackHeroExpDic.Add(unit.MonsterTemplate.HeroType, gainedExp);
+						hero.DeductHp(unit.HeroHealthPoint);
 					}
 					break;
 				}
@@ -358,28 +358,28 @@ public partial class Town
 		{
 			this.mIsMonsterChanged = true;
 			GameApp.GameWorld.SaveTrainingMonster();
-			foreach (CombatUnit current7 in this.ExpeditionsArmy)
+			foreach (CombatUnit unit in this.ExpeditionsArmy)
 			{
-				switch (current7.CombatUnitType)
+				switch (unit.CombatUnitType)
 				{
 				case ECombatUnitType.Monster:
-					if (this.Monsters.ContainsKey(current7.MonsterTemplate.MonsterType))
+					if (this.Monsters.ContainsKey(unit.MonsterTemplate.MonsterType))
 					{
-						this.Monsters[current7.MonsterTemplate.MonsterType] -= current7.GetRealDeathCount();
-						if (this.Monsters[current7.MonsterTemplate.MonsterType] <= 0)
+						this.Monsters[unit.MonsterTemplate.MonsterType] -= unit.GetRealDeathCount();
+						if (this.Monsters[unit.MonsterTemplate.MonsterType] <= 0)
 						{
-							this.Monsters.Remove(current7.MonsterTemplate.MonsterType);
+							this.Monsters.Remove(unit.MonsterTemplate.MonsterType);
 						}
 					}
 					break;
 				case ECombatUnitType.Hero:
-					if (this.Heroes.ContainsKey(current7.MonsterTemplate.HeroType))
+					if (this.Heroes.ContainsKey(unit.MonsterTemplate.HeroType))
 					{
-						Hero hero5 = this.Heroes[current7.MonsterTemplate.HeroType];
-						float heroExpUpPercent5 = BufferManager.GetInstance().GetHeroExpUpPercent(current7.MonsterTemplate.HeroType, true);
-						int num8 = hero5.AddExp((int)((float)this.BattleSettlement.AttackHeroExp * (1f + heroExpUpPercent5 + GameApp.ActivitiesSystem.ActivityBuff.GetBuffValue(EPlayerBuffType.HeroExpBuff))));
-						this.BattleSettlement.AttackHeroExpDic.Add(current7.MonsterTemplate.HeroType, num8);
-						hero5.DeductHp(current7.HeroHealthPoint);
+						Hero hero = this.Heroes[unit.MonsterTemplate.HeroType];
+						float heroExpUpPercent = BufferManager.GetInstance().GetHeroExpUpPercent(unit.MonsterTemplate.HeroType, true);
+						int gainedExp = hero.AddExp((int)(this.BattleSettlement.AttackHeroExp * (1f + heroExpUpPercent + GameApp.ActivitiesSystem.ActivityBuff.GetBuffValue(EPlayerBuffType.HeroExpBuff))));
+						this.BattleSettlement.AttackHeroExpDic.Add(unit.MonsterTemplate.HeroType, gainedExp);
+						hero.DeductHp(unit.HeroHealthPoint);
 					}
 					break;
 				}
@@ -399,28 +399,28 @@ public partial class Town
 		{
 			this.mIsMonsterChanged = true;
 			GameApp.GameWorld.SaveTrainingMonster();
-			foreach (CombatUnit current8 in this.ExpeditionsArmy)
+			foreach (CombatUnit unit in this.ExpeditionsArmy)
 			{
-				switch (current8.CombatUnitType)
+				switch (unit.CombatUnitType)
 				{
 				case ECombatUnitType.Monster:
-					if (this.Monsters.ContainsKey(current8.MonsterTemplate.MonsterType))
+					if (this.Monsters.ContainsKey(unit.MonsterTemplate.MonsterType))
 					{
-						this.Monsters[current8.MonsterTemplate.MonsterType] -= current8.GetRealDeathCount();
-						if (this.Monsters[current8.MonsterTemplate.MonsterType] <= 0)
+						this.Monsters[unit.MonsterTemplate.MonsterType] -= unit.GetRealDeathCount();
+						if (this.Monsters[unit.MonsterTemplate.MonsterType] <= 0)
 						{
-							this.Monsters.Remove(current8.MonsterTemplate.MonsterType);
+							this.Monsters.Remove(unit.MonsterTemplate.MonsterType);
 						}
 					}
 					break;
 				case ECombatUnitType.Hero:
-					if (this.Heroes.ContainsKey(current8.MonsterTemplate.HeroType))
+					if (this.Heroes.ContainsKey(unit.MonsterTemplate.HeroType))
 					{
-						Hero hero6 = this.Heroes[current8.MonsterTemplate.HeroType];
-						float heroExpUpPercent6 = BufferManager.GetInstance().GetHeroExpUpPercent(current8.MonsterTemplate.HeroType, true);
-						int num9 = hero6.AddExp((int)((float)this.BattleSettlement.AttackHeroExp * (1f + heroExpUpPercent6 + GameApp.ActivitiesSystem.ActivityBuff.GetBuffValue(EPlayerBuffType.HeroExpBuff))));
-						this.BattleSettlement.AttackHeroExpDic.Add(current8.MonsterTemplate.HeroType, num9);
-						hero6.DeductHp(current8.HeroHealthPoint);
+						Hero hero = this.Heroes[unit.MonsterTemplate.HeroType];
+						float heroExpUpPercent = BufferManager.GetInstance().GetHeroExpUpPercent(unit.MonsterTemplate.HeroType, true);
+						int gainedExp = hero.AddExp((int)(this.BattleSettlement.AttackHeroExp * (1f + heroExpUpPercent + GameApp.ActivitiesSystem.ActivityBuff.GetBuffValue(EPlayerBuffType.HeroExpBuff))));
+						this.BattleSettlement.AttackHeroExpDic.Add(unit.MonsterTemplate.HeroType, gainedExp);
+						hero.DeductHp(unit.HeroHealthPoint);
 					}
 					break;
 				}
@@ -436,32 +436,26 @@ public partial class Town
 			int totalScore = challengeWorldBoss.TotalScore;
 			challengeWorldBoss.SendEndBoss(worldBossScore);
 			challengeWorldBoss.AddBossScore(worldBossScore);
-			int totalScore2 = challengeWorldBoss.TotalScore;
+			int newTotalScore = challengeWorldBoss.TotalScore;
 			// The config string is comma separated. Its second field is the number of score reward
 			// tiers, numbered from 1.
-			string text = (string)GameApp.InvokeFunction(EClientConfig_FuncName.GetScoreNum.ToString(), new object[0]);
-			int num10 = int.Parse(text.Split(new char[]
+			string scoreNum = (string)GameApp.InvokeFunction(EClientConfig_FuncName.GetScoreNum.ToString());
+			int tierCount = int.Parse(scoreNum.Split(',')[1]);
+			for (int i = 1; i <= tierCount; i++)
 			{
-				','
-			})[1]);
-			for (int i = 1; i <= num10; i++)
-			{
-				string text2 = (string)GameApp.InvokeFunction(EClientConfig_FuncName.GetSingleScoreReward.ToString(), new object[]
+				string tierReward = (string)GameApp.InvokeFunction(EClientConfig_FuncName.GetSingleScoreReward.ToString(), new object[]
 				{
 					i
 				});
-				string[] array = text2.Split(new char[]
-				{
-					';'
-				});
-				int num11 = 0;
+				string[] fields = tierReward.Split(';');
+				int threshold = 0;
 				// The first semicolon field of each tier is its score threshold, and tiers whose
 				// threshold does not parse are skipped. An event fires only for thresholds crossed
 				// now. For example, with a threshold of 1000, moving from 900 to 1200 fires one
 				// event, but moving from 1200 to 1500 fires none.
-				if (int.TryParse(array[0], out num11) && totalScore < num11 && totalScore2 >= num11)
+				if (int.TryParse(fields[0], out threshold) && totalScore < threshold && newTotalScore >= threshold)
 				{
-					GameAnalyticsSDK.GameAnalytics.NewDesignEvent(string.Format("s{0:00}:boss_war:{1:0000}", LocalSaved.Instance.ServerId, num11));
+					GameAnalyticsSDK.GameAnalytics.NewDesignEvent(string.Format("s{0:00}:boss_war:{1:0000}", LocalSaved.Instance.ServerId, threshold));
 				}
 			}
 		}
@@ -470,22 +464,21 @@ public partial class Town
 			GameApp.ActivitiesSystem.SamHeroTreasure.UpdateLevel(this.BattleSettlement.StarGrade);
 			this.mIsMonsterChanged = true;
 			GameApp.GameWorld.SaveTrainingMonster();
-			foreach (CombatUnit current9 in this.ExpeditionsArmy)
+			foreach (CombatUnit unit in this.ExpeditionsArmy)
 			{
 				// Only heroes are settled in this mode, so troop counts in Monsters are left
 				// unchanged.
-				ECombatUnitType cUnitType6 = current9.CombatUnitType;
-				if (cUnitType6 == ECombatUnitType.Hero)
+				if (unit.CombatUnitType == ECombatUnitType.Hero)
 				{
-					if (this.Heroes.ContainsKey(current9.MonsterTemplate.HeroType))
+					if (this.Heroes.ContainsKey(unit.MonsterTemplate.HeroType))
 					{
-						Hero hero7 = this.Heroes[current9.MonsterTemplate.HeroType];
-						float heroExpUpPercent7 = BufferManager.GetInstance().GetHeroExpUpPercent(current9.MonsterTemplate.HeroType, true);
+						Hero hero = this.Heroes[unit.MonsterTemplate.HeroType];
+						float heroExpUpPercent = BufferManager.GetInstance().GetHeroExpUpPercent(unit.MonsterTemplate.HeroType, true);
 						// Hero experience in this mode comes from the activity reward, not from
 						// the settlement.
-						int num12 = hero7.AddExp((int)((float)GameApp.ActivitiesSystem.SamHeroTreasure.mReward.mHeroExp * (1f + heroExpUpPercent7 + GameApp.ActivitiesSystem.ActivityBuff.GetBuffValue(EPlayerBuffType.HeroExpBuff))));
-						this.BattleSettlement.AttackHeroExpDic.Add(current9.MonsterTemplate.HeroType, num12);
-						hero7.DeductHp(current9.HeroHealthPoint);
+						int gainedExp = hero.AddExp((int)(GameApp.ActivitiesSystem.SamHeroTreasure.mReward.mHeroExp * (1f + heroExpUpPercent + GameApp.ActivitiesSystem.ActivityBuff.GetBuffValue(EPlayerBuffType.HeroExpBuff))));
+						this.BattleSettlement.AttackHeroExpDic.Add(unit.MonsterTemplate.HeroType, gainedExp);
+						hero.DeductHp(unit.HeroHealthPoint);
 					}
 				}
 			}
@@ -503,28 +496,28 @@ public partial class Town
 		{
 			this.mIsMonsterChanged = true;
 			GameApp.GameWorld.SaveTrainingMonster();
-			foreach (CombatUnit current10 in this.ExpeditionsArmy)
+			foreach (CombatUnit unit in this.ExpeditionsArmy)
 			{
-				switch (current10.CombatUnitType)
+				switch (unit.CombatUnitType)
 				{
 				case ECombatUnitType.Monster:
-					if (this.Monsters.ContainsKey(current10.MonsterTemplate.MonsterType))
+					if (this.Monsters.ContainsKey(unit.MonsterTemplate.MonsterType))
 					{
-						this.Monsters[current10.MonsterTemplate.MonsterType] -= current10.GetRealDeathCount();
-						if (this.Monsters[current10.MonsterTemplate.MonsterType] <= 0)
+						this.Monsters[unit.MonsterTemplate.MonsterType] -= unit.GetRealDeathCount();
+						if (this.Monsters[unit.MonsterTemplate.MonsterType] <= 0)
 						{
-							this.Monsters.Remove(current10.MonsterTemplate.MonsterType);
+							this.Monsters.Remove(unit.MonsterTemplate.MonsterType);
 						}
 					}
 					break;
 				case ECombatUnitType.Hero:
-					if (this.Heroes.ContainsKey(current10.MonsterTemplate.HeroType))
+					if (this.Heroes.ContainsKey(unit.MonsterTemplate.HeroType))
 					{
-						Hero hero8 = this.Heroes[current10.MonsterTemplate.HeroType];
-						float heroExpUpPercent8 = BufferManager.GetInstance().GetHeroExpUpPercent(current10.MonsterTemplate.HeroType, true);
-						int num13 = hero8.AddExp((int)((float)this.BattleSettlement.AttackHeroExp * (1f + heroExpUpPercent8 + GameApp.ActivitiesSystem.ActivityBuff.GetBuffValue(EPlayerBuffType.HeroExpBuff))));
-						this.BattleSettlement.AttackHeroExpDic.Add(current10.MonsterTemplate.HeroType, num13);
-						hero8.DeductHp(current10.HeroHealthPoint);
+						Hero hero = this.Heroes[unit.MonsterTemplate.HeroType];
+						float heroExpUpPercent = BufferManager.GetInstance().GetHeroExpUpPercent(unit.MonsterTemplate.HeroType, true);
+						int gainedExp = hero.AddExp((int)(this.BattleSettlement.AttackHeroExp * (1f + heroExpUpPercent + GameApp.ActivitiesSystem.ActivityBuff.GetBuffValue(EPlayerBuffType.HeroExpBuff))));
+						this.BattleSettlement.AttackHeroExpDic.Add(unit.MonsterTemplate.HeroType, gainedExp);
+						hero.DeductHp(unit.HeroHealthPoint);
 					}
 					break;
 				}
@@ -533,14 +526,14 @@ public partial class Town
 			// stars. The values are written back into the settlement before it is saved below.
 			if (this.BattleSettlement.StarGrade == 3)
 			{
-				double num14 = (double)GameApp.InvokeFunction(EClientConfig_FuncName.GuildWarGetBlood.ToString(), new object[]
+				double blood = (double)GameApp.InvokeFunction(EClientConfig_FuncName.GuildWarGetBlood.ToString(), new object[]
 				{
 					1,
 					this.BattleSettlement.StarGrade,
 					GameApp.GameWorld.PlayerTown.PalaceLevel,
 					GameApp.GameWorld.CurrentTown.PalaceLevel
 				});
-				this.BattleSettlement.AttackBlood1 = (int)num14;
+				this.BattleSettlement.AttackBlood1 = (int)blood;
 				if (this.BattleSettlement.AttackBlood1 > 0)
 				{
 					GameApp.GameWorld.AddRecordAction(ERecordAction.BEHAVIOUR_LORDWARBATTLEWIN, new int[]
@@ -551,13 +544,13 @@ public partial class Town
 				}
 				if (GameApp.ActivitiesSystem.ActivityBuff.mIsDropActivityPoint)
 				{
-					double num15 = (double)GameApp.InvokeFunction(EClientConfig_FuncName.PVPGetActivityPoint.ToString(), new object[]
+					double activityPoint = (double)GameApp.InvokeFunction(EClientConfig_FuncName.PVPGetActivityPoint.ToString(), new object[]
 					{
 						this.BattleSettlement.StarGrade,
 						GameApp.GameWorld.PlayerTown.PalaceLevel,
 						GameApp.GameWorld.CurrentTown.PalaceLevel
 					});
-					this.BattleSettlement.AttackActivityPoint = (int)num15;
+					this.BattleSettlement.AttackActivityPoint = (int)activityPoint;
 					if (this.BattleSettlement.AttackActivityPoint > 0)
 					{
 						this.AddResources(ECurrencyType.Activity_Point, this.BattleSettlement.AttackActivityPoint, true, "domain_battle");
@@ -585,20 +578,20 @@ public partial class Town
 					// This town is marked with status 1 before the count below, so it never counts
 					// as remaining.
 					GameApp.GuildSystem.GuildActivityInfo.EachTownInfoDic[GameApp.GuildSystem.UnionActivityControl.CurrentSelectProcessId].AttackStatus = 1;
-					int num16 = 0;
+					int remaining = 0;
 					// Towns with a nonzero OrientationId and status 0 or 2 still count as
 					// remaining. KillThemAll is granted when none remain.
-					foreach (EachTownInfo current11 in GameApp.GuildSystem.GuildActivityInfo.EachTownInfoDic.Values)
+					foreach (EachTownInfo townInfo in GameApp.GuildSystem.GuildActivityInfo.EachTownInfoDic.Values)
 					{
-						if (current11.OrientationId != 0)
+						if (townInfo.OrientationId != 0)
 						{
-							if (current11.AttackStatus == 0 || current11.AttackStatus == 2)
+							if (townInfo.AttackStatus == 0 || townInfo.AttackStatus == 2)
 							{
-								num16++;
+								remaining++;
 							}
 						}
 					}
-					if (num16 == 0)
+					if (remaining == 0)
 					{
 						GameApp.AchievementSystem.AddPoint(EAchievementType.KillThemAll, 1, false);
 					}
