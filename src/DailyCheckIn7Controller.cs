@@ -30,7 +30,7 @@ public class DailyCheckIn7Controller : GuiController
         {
             ButtonGet.gameObject.SetActive(false);
         }
-        else if (GameApp.SignSystem.ProcessGetID7Day < 7)
+        else if (GameApp.SignSystem.ProcessGetID7Day < SignSystem.Sign7Days)
         {
             ButtonGet.gameObject.SetActive(true);
         }
@@ -100,7 +100,7 @@ public class DailyCheckIn7Controller : GuiController
         }
 
         // Seven claims finish the streak and sign-in is disabled.
-        if (GameApp.SignSystem.ProcessGetID7Day == 7)
+        if (GameApp.SignSystem.ProcessGetID7Day == SignSystem.Sign7Days)
         {
             GameApp.SignSystem.CanSign7Day = false;
         }
@@ -254,7 +254,7 @@ public class DailyCheckIn7Controller : GuiController
         }
 
         // Once all seven are claimed, the countdown and the claim button stay hidden.
-        if (GameApp.SignSystem.ProcessGetID7Day >= 7)
+        if (GameApp.SignSystem.ProcessGetID7Day >= SignSystem.Sign7Days)
         {
             TimeCountDown.transform.parent.gameObject.SetActive(false);
             ButtonGet.gameObject.SetActive(false);

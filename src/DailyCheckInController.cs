@@ -119,7 +119,7 @@ public class DailyCheckInController : GuiController
     {
         if ((int)GameApp.SignSystem.CountDownTime <= 0)
         {
-            if (GameApp.SignSystem.ProcessID <= 30)
+            if (GameApp.SignSystem.ProcessID <= SignSystem.SignDays)
             {
                 // A ResourceType above 10000 is treated as an item id and anything lower as a
                 // currency. The same split is used below.
@@ -140,11 +140,11 @@ public class DailyCheckInController : GuiController
                 TimeSlider.SetActive(true);
 
                 // Marks today as claimed and the next day as claimable. Day 30 has no next day.
-                if (GameApp.SignSystem.ProcessID >= 1 && GameApp.SignSystem.ProcessID <= 30)
+                if (GameApp.SignSystem.ProcessID >= 1 && GameApp.SignSystem.ProcessID <= SignSystem.SignDays)
                 {
                     GameApp.SignSystem.CountDownTime = GameApp.SignSystem.NextSignTime;
                     GameApp.SignSystem.SignInfoDic[GameApp.SignSystem.ProcessID].State = IconState.Geted;
-                    if (GameApp.SignSystem.ProcessID != 30)
+                    if (GameApp.SignSystem.ProcessID != SignSystem.SignDays)
                     {
                         GameApp.SignSystem.SignInfoDic[GameApp.SignSystem.ProcessID + 1].State = IconState.GetAble;
                     }
@@ -162,22 +162,22 @@ public class DailyCheckInController : GuiController
             {
                 // Later cycles map ProcessID onto day keys 1 to 30. Example: 47 gives day 17 and
                 // 60 gives day 30.
-                if (GameApp.SignSystem.ProcessID % 30 == 0)
+                if (GameApp.SignSystem.ProcessID % SignSystem.SignDays == 0)
                 {
-                    if (GameApp.SignSystem.SignInfoDic[30].ResourceType > 10000)
+                    if (GameApp.SignSystem.SignInfoDic[SignSystem.SignDays].ResourceType > 10000)
                     {
-                        GameApp.ItemSystem.AddItem(GameApp.SignSystem.SignInfoDic[30].ResourceType, GameApp.SignSystem.SignInfoDic[30].NumberOrHeroTID, true);
+                        GameApp.ItemSystem.AddItem(GameApp.SignSystem.SignInfoDic[SignSystem.SignDays].ResourceType, GameApp.SignSystem.SignInfoDic[SignSystem.SignDays].NumberOrHeroTID, true);
                     }
                     else
                     {
-                        GameApp.GameWorld.PlayerTown.AddResources((ECurrencyType)GameApp.SignSystem.SignInfoDic[30].ResourceType, GameApp.SignSystem.SignInfoDic[30].NumberOrHeroTID, true, "daily_30");
+                        GameApp.GameWorld.PlayerTown.AddResources((ECurrencyType)GameApp.SignSystem.SignInfoDic[SignSystem.SignDays].ResourceType, GameApp.SignSystem.SignInfoDic[SignSystem.SignDays].NumberOrHeroTID, true, "daily_30");
                     }
                 }
-                else if (GameApp.SignSystem.ProcessID % 30 == 1)
+                else if (GameApp.SignSystem.ProcessID % SignSystem.SignDays == 1)
                 {
-                    if (GameApp.SignSystem.SignInfoDic[GameApp.SignSystem.ProcessID % 30].ResourceType > 10000)
+                    if (GameApp.SignSystem.SignInfoDic[GameApp.SignSystem.ProcessID % SignSystem.SignDays].ResourceType > 10000)
                     {
-                        GameApp.ItemSystem.AddItem(GameApp.SignSystem.SignInfoDic[GameApp.SignSystem.ProcessID % 30].ResourceType, GameApp.SignSystem.SignInfoDic[GameApp.SignSystem.ProcessID % 30].NumberOrHeroTID, true);
+                        GameApp.ItemSystem.AddItem(GameApp.SignSystem.SignInfoDic[GameApp.SignSystem.ProcessID % SignSystem.SignDays].ResourceType, GameApp.SignSystem.SignInfoDic[GameApp.SignSystem.ProcessID % SignSystem.SignDays].NumberOrHeroTID, true);
                     }
                     else
                     {
@@ -189,13 +189,13 @@ public class DailyCheckInController : GuiController
                 }
                 else
                 {
-                    if (GameApp.SignSystem.SignInfoDic[GameApp.SignSystem.ProcessID % 30].ResourceType > 10000)
+                    if (GameApp.SignSystem.SignInfoDic[GameApp.SignSystem.ProcessID % SignSystem.SignDays].ResourceType > 10000)
                     {
-                        GameApp.ItemSystem.AddItem(GameApp.SignSystem.SignInfoDic[GameApp.SignSystem.ProcessID % 30].ResourceType, GameApp.SignSystem.SignInfoDic[GameApp.SignSystem.ProcessID % 30].NumberOrHeroTID, true);
+                        GameApp.ItemSystem.AddItem(GameApp.SignSystem.SignInfoDic[GameApp.SignSystem.ProcessID % SignSystem.SignDays].ResourceType, GameApp.SignSystem.SignInfoDic[GameApp.SignSystem.ProcessID % SignSystem.SignDays].NumberOrHeroTID, true);
                     }
                     else
                     {
-                        GameApp.GameWorld.PlayerTown.AddResources((ECurrencyType)GameApp.SignSystem.SignInfoDic[GameApp.SignSystem.ProcessID % 30].ResourceType, GameApp.SignSystem.SignInfoDic[GameApp.SignSystem.ProcessID % 30].NumberOrHeroTID, true, "daily_30");
+                        GameApp.GameWorld.PlayerTown.AddResources((ECurrencyType)GameApp.SignSystem.SignInfoDic[GameApp.SignSystem.ProcessID % SignSystem.SignDays].ResourceType, GameApp.SignSystem.SignInfoDic[GameApp.SignSystem.ProcessID % SignSystem.SignDays].NumberOrHeroTID, true, "daily_30");
                     }
                 }
                 GameApp.SendToServer(new DailySign.request()
@@ -207,18 +207,18 @@ public class DailyCheckInController : GuiController
 
                 // For day 30 (% 30 == 0) this is false, so states are not updated here and the
                 // countdown is reset in the block below.
-                if (GameApp.SignSystem.ProcessID % 30 >= 1 && GameApp.SignSystem.ProcessID % 30 <= 30)
+                if (GameApp.SignSystem.ProcessID % SignSystem.SignDays >= 1 && GameApp.SignSystem.ProcessID % SignSystem.SignDays <= SignSystem.SignDays)
                 {
                     GameApp.SignSystem.CountDownTime = GameApp.SignSystem.NextSignTime;
-                    GameApp.SignSystem.SignInfoDic[GameApp.SignSystem.ProcessID % 30].State = IconState.Geted;
-                    if (GameApp.SignSystem.ProcessID % 30 != 30)
+                    GameApp.SignSystem.SignInfoDic[GameApp.SignSystem.ProcessID % SignSystem.SignDays].State = IconState.Geted;
+                    if (GameApp.SignSystem.ProcessID % SignSystem.SignDays != SignSystem.SignDays)
                     {
-                        GameApp.SignSystem.SignInfoDic[GameApp.SignSystem.ProcessID % 30 + 1].State = IconState.GetAble;
+                        GameApp.SignSystem.SignInfoDic[GameApp.SignSystem.ProcessID % SignSystem.SignDays + 1].State = IconState.GetAble;
                     }
                 }
                 // After claiming day 30 of a later cycle, the calendar is reinitialised with that
                 // ProcessID, e.g. 60.
-                if (GameApp.SignSystem.ProcessID % 30 == 0)
+                if (GameApp.SignSystem.ProcessID % SignSystem.SignDays == 0)
                 {
                     GameApp.SignSystem.CountDownTime = GameApp.SignSystem.NextSignTime;
                     GameApp.SignSystem.InitSignInfo(GameApp.SignSystem.ProcessID , GameApp.GameSystemTime, GameApp.GameWorld.PlayerTown.PalaceLevel);
@@ -257,23 +257,23 @@ public class DailyCheckInController : GuiController
     /// </summary>
     public void InitShowRewardInfo()
     {
-        if (GameApp.SignSystem.ProcessID > 30)
+        if (GameApp.SignSystem.ProcessID > SignSystem.SignDays)
         {
-            if (GameApp.SignSystem.ProcessID % 30 <= 30)
+            if (GameApp.SignSystem.ProcessID % SignSystem.SignDays <= SignSystem.SignDays)
             {
                 SignInfo NewInfo;
 
-                if (GameApp.SignSystem.ProcessID % 30 == 0)
+                if (GameApp.SignSystem.ProcessID % SignSystem.SignDays == 0)
                 {
-                    NewInfo = GameApp.SignSystem.SignInfoDic[30];
+                    NewInfo = GameApp.SignSystem.SignInfoDic[SignSystem.SignDays];
                 }
-                else if (GameApp.SignSystem.ProcessID % 30 == 1)
+                else if (GameApp.SignSystem.ProcessID % SignSystem.SignDays == 1)
                 {
                     NewInfo = GameApp.SignSystem.SignInfoDic[1];
                 }
                 else
                 {
-                    NewInfo = GameApp.SignSystem.SignInfoDic[GameApp.SignSystem.ProcessID % 30];
+                    NewInfo = GameApp.SignSystem.SignInfoDic[GameApp.SignSystem.ProcessID % SignSystem.SignDays];
                 }
 
                 // ImageAtlas holds an atlas id as text. int.Parse throws if it is not a number.
@@ -326,7 +326,7 @@ public class DailyCheckInController : GuiController
             }
 
         }
-        else if (GameApp.SignSystem.ProcessID <= 30)
+        else if (GameApp.SignSystem.ProcessID <= SignSystem.SignDays)
         {
             SignInfo NewInfo = GameApp.SignSystem.SignInfoDic[GameApp.SignSystem.ProcessID];
             ShowPicture.atlas = GameGui.GetAtlas(int.Parse(NewInfo.Template.ImageAtlas));
@@ -379,23 +379,23 @@ public class DailyCheckInController : GuiController
     public void UpdateAllShowInfo()
     {
 
-        if (GameApp.SignSystem.ProcessID > 30)
+        if (GameApp.SignSystem.ProcessID > SignSystem.SignDays)
         {
-            if (GameApp.SignSystem.ProcessID % 30 <= 30)
+            if (GameApp.SignSystem.ProcessID % SignSystem.SignDays <= SignSystem.SignDays)
             {
                 SignInfo NewInfo;
 
-                if (GameApp.SignSystem.ProcessID % 30 == 0)
+                if (GameApp.SignSystem.ProcessID % SignSystem.SignDays == 0)
                 {
-                    NewInfo = GameApp.SignSystem.SignInfoDic[30];
+                    NewInfo = GameApp.SignSystem.SignInfoDic[SignSystem.SignDays];
                 }
-                else if (GameApp.SignSystem.ProcessID % 30 == 1)
+                else if (GameApp.SignSystem.ProcessID % SignSystem.SignDays == 1)
                 {
                     NewInfo = GameApp.SignSystem.SignInfoDic[1];
                 }
                 else
                 {
-                    NewInfo = GameApp.SignSystem.SignInfoDic[GameApp.SignSystem.ProcessID % 30];
+                    NewInfo = GameApp.SignSystem.SignInfoDic[GameApp.SignSystem.ProcessID % SignSystem.SignDays];
                 }
 
                 ShowPicture.atlas = GameGui.GetAtlas(int.Parse(NewInfo.Template.ImageAtlas));
@@ -421,7 +421,7 @@ public class DailyCheckInController : GuiController
             }
 
         }
-        else if (GameApp.SignSystem.ProcessID <= 30)
+        else if (GameApp.SignSystem.ProcessID <= SignSystem.SignDays)
         {
             SignInfo NewInfo = GameApp.SignSystem.SignInfoDic[GameApp.SignSystem.ProcessID];
             ShowPicture.atlas = GameGui.GetAtlas(int.Parse(NewInfo.Template.ImageAtlas));
