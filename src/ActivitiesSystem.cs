@@ -109,7 +109,7 @@ public class ActivitiesSystem : KernelSystem
             return;
         }
 
-        SocialShareTemplate tmp = SocialShareTemplate.GetTemplate((int)shareType);
+        SocialShareTemplate template = SocialShareTemplate.GetTemplate((int)shareType);
 
         //自研通道 分享到 facebook
         if (CommonSettings.ServerType == EChannelType.Self_Android || CommonSettings.ServerType == EChannelType.Self_Ios)
@@ -123,15 +123,15 @@ public class ActivitiesSystem : KernelSystem
                 return;
             }
 
-            string title = Localization.Get(tmp.TitleKey);
-            string des = Localization.Get(tmp.ContentKey);
+            string title = Localization.Get(template.TitleKey);
+            string des = Localization.Get(template.ContentKey);
             // args fill the placeholders of the localized content, and typeId fills the {0}
             // placeholder in the image URL.
             des = new System.Text.StringBuilder().AppendFormat(des, args).ToString();
 
             string caption = Localization.Get("Caption");
 
-            string imageUrl = CommonSettings.ShareImgUrl + tmp.Photo;
+            string imageUrl = CommonSettings.ShareImgUrl + template.Photo;
             imageUrl = new System.Text.StringBuilder().AppendFormat(imageUrl, typeId).ToString();
             // The reward is granted only on a confirmed Facebook result. The callback receives the
             // result either way.
@@ -139,7 +139,7 @@ public class ActivitiesSystem : KernelSystem
             {
                 if (result)
                 {
-                    OnShareSuccess(shareType, tmp);
+                    OnShareSuccess(shareType, template);
                 }
                 if (action != null)
                 {
@@ -149,15 +149,15 @@ public class ActivitiesSystem : KernelSystem
         }
         else if (CommonSettings.ServerType == EChannelType.WXHZ_Android || CommonSettings.ServerType == EChannelType.DTYX_Android)
         {
-            string title = Localization.Get(tmp.TitleKey);
-            string des = Localization.Get(tmp.ContentKey);
+            string title = Localization.Get(template.TitleKey);
+            string des = Localization.Get(template.ContentKey);
             // On this branch neither OnShareSuccess nor the callback runs.
             ThridManager.Ins.shareToFriend(title, string.Format(des, args));
         }
         else
         {
             // Channels without a share integration count the share as successful immediately.
-            OnShareSuccess(shareType, tmp);
+            OnShareSuccess(shareType, template);
             if (action != null)
             {
                 action(true);
@@ -201,7 +201,7 @@ public class ActivitiesSystem : KernelSystem
             List<SprotoType.common.GiftReward> gifts = new List<SprotoType.common.GiftReward>();     //礼包奖励物品
             SprotoType.common.GiftReward rs = new SprotoType.common.GiftReward();        //水晶奖励
             rs.type = 2;
-            rs.amount = (int)template.Crystal;
+            rs.amount = template.Crystal;
 
             gifts.Add(rs);
 
@@ -795,8 +795,8 @@ public class ActivitiesSystem : KernelSystem
                     Debug.LogError("Invalid target args with id 4");
                     return;
                 }
-                string str3 = Localization.Get("SummonName" + args[2]);
-                targets = GetAppendStringWithFormat(id, args[0], args[1], str3);
+                string summonName = Localization.Get("SummonName" + args[2]);
+                targets = GetAppendStringWithFormat(id, args[0], args[1], summonName);
                 break;
             case 5:
                 if (args.Count < 2)
@@ -820,14 +820,14 @@ public class ActivitiesSystem : KernelSystem
                     Debug.LogError("Invalid target args with id 7");
                     return;
                 }
-                EGuildTechType type3 = (EGuildTechType)(int)args[2];
-                if (!GuildTechTemplate.TechDic.ContainsKey(type3))
+                EGuildTechType techType = (EGuildTechType)(int)args[2];
+                if (!GuildTechTemplate.TechDic.ContainsKey(techType))
                 {
                     Debug.LogError("Can NOT find tech with type:" + args[2]);
                     return;
                 }
-                string str4 = Localization.Get(GuildTechTemplate.TechDic[type3][0].Name);
-                targets = GetAppendStringWithFormat(id, args[0], args[1], str4);
+                string techName = Localization.Get(GuildTechTemplate.TechDic[techType][0].Name);
+                targets = GetAppendStringWithFormat(id, args[0], args[1], techName);
                 break;
             case 8:
                 if (args.Count < 2)
@@ -861,11 +861,10 @@ public class ActivitiesSystem : KernelSystem
                 }
                 // args[2] is a level template id whose formatted level name fills the third
                 // placeholder, and args[3] fills the fourth.
-                int type4 = (int)args[2];
-                LevelTemplate template4 = LevelTemplate.GetTemplate(type4);
-                string nested11 = string.Format(Localization.Get(LevelTemplate.LevelNameKey(template4.Levels[0])), template4.Levels[1]);
-                long value4 = args[3];
-                targets = GetAppendStringWithFormat(id, args[0], args[1], nested11, value4);
+                int levelTemplateId = (int)args[2];
+                LevelTemplate levelTemplate = LevelTemplate.GetTemplate(levelTemplateId);
+                string levelName = string.Format(Localization.Get(LevelTemplate.LevelNameKey(levelTemplate.Levels[0])), levelTemplate.Levels[1]);
+                targets = GetAppendStringWithFormat(id, args[0], args[1], levelName, args[3]);
                 break;
             case 12:
                 if (args.Count < 3)
@@ -889,19 +888,19 @@ public class ActivitiesSystem : KernelSystem
                     Debug.LogError("Invalid target args with id 14");
                     return;
                 }
-                int type5 = (int)args[2];
+                int monsterType = (int)args[2];
                 // If no monster template has this type, the name key stays empty.
                 string nameKey = string.Empty;
-                foreach (KeyValuePair<int, MonsterExtendTemplate> pair5 in MonsterExtendTemplate.msTemplates)
+                foreach (KeyValuePair<int, MonsterExtendTemplate> pair in MonsterExtendTemplate.msTemplates)
                 {
-                    if (pair5.Value.Type == type5)
+                    if (pair.Value.Type == monsterType)
                     {
-                        nameKey = pair5.Value.NameKey;
+                        nameKey = pair.Value.NameKey;
                         break;
                     }
                 }
-                string nested14 = Localization.Get(nameKey);
-                targets = GetAppendStringWithFormat(id, args[0], args[1], nested14);
+                string monsterName = Localization.Get(nameKey);
+                targets = GetAppendStringWithFormat(id, args[0], args[1], monsterName);
                 break;
             case 15:
                 if (args.Count < 2)
