@@ -98,12 +98,12 @@ public class AccountSystem : KernelSystem
         {
             mStayOnlineTime = STAY_ONLINE_TIME;
             var req = new SprotoType.DelayReport.request();
-            var list = new List<SprotoType.debug.DelayInfo>();
+            var delays = new List<SprotoType.debug.DelayInfo>();
             var delayInfo = new SprotoType.debug.DelayInfo();
             delayInfo.dtype = 3; // 3:TCP reconnect total
             delayInfo.dvalue = NetConnection.ReconnectTotal;
-            list.Add(delayInfo);
-            req.delays = list;
+            delays.Add(delayInfo);
+            req.delays = delays;
             GameApp.SendToServer(req, 1011);
         }
     }
@@ -172,19 +172,18 @@ public class AccountSystem : KernelSystem
             return;
         }
 
-        XTable xtable1 = new XTable();
-        xtable1["Keys"] = "DragonUI_Rename_UseCrystal";
-        xtable1["Type"] = (int) costType;
-        xtable1["Number"] = renameCost.Cost;
-        GameApp.GameGui.OpenUI(EUiPanel.WindowUseResources, xtable1, () => { SendChangeName(newName); });
+        XTable useResourcesArgs = new XTable();
+        useResourcesArgs["Keys"] = "DragonUI_Rename_UseCrystal";
+        useResourcesArgs["Type"] = (int) costType;
+        useResourcesArgs["Number"] = renameCost.Cost;
+        GameApp.GameGui.OpenUI(EUiPanel.WindowUseResources, useResourcesArgs, () => { SendChangeName(newName); });
     }
 
     public RenameCost GetChangeNameCost()
     {
         var dataResult =
             (XTable) GameApp.InvokeFunction(EClientConfig_FuncName.ChangeNameCosts.ToString(), ChangeNameNum);
-        var result = dataResult.ToObject<RenameCost>();
-        return result;
+        return dataResult.ToObject<RenameCost>();
     }
 
     public class RenameCost
@@ -293,8 +292,8 @@ public class AccountSystem : KernelSystem
                 mainEnd = mainBegin + 99;
             }
 
-            bool flag = DateTime.TryParse(LocalSaved.Instance.Birthday, out var date);
-            if (!flag)
+            bool hasBirthday = DateTime.TryParse(LocalSaved.Instance.Birthday, out var date);
+            if (!hasBirthday)
             {
                 date = DateTime.Now;
                 LocalSaved.Instance.Birthday = date.ToShortDateString();
