@@ -101,23 +101,23 @@ public class BattlePlayer
         battle = arrString[0];
 	    // The Base64 text is decoded, LZF-decompressed and read as UTF-8, in that order. Invalid
 	    // Base64 is refused like the other bad texts.
-	    byte[] result2;
+	    byte[] decompressed;
 	    try
 	    {
-	        var result3 = Convert.FromBase64String(battle);
-	        result2 = CLZF2.Decompress(result3);
+	        var compressed = Convert.FromBase64String(battle);
+	        decompressed = CLZF2.Decompress(compressed);
 	    }
 	    catch (FormatException)
 	    {
 	        return false;
 	    }
-		string str = System.Text.Encoding.UTF8.GetString(result2, 0, result2.Length);
+		string replayText = System.Text.Encoding.UTF8.GetString(decompressed, 0, decompressed.Length);
 
         //修改不利于传输的字符
         battle = string.Empty;
         // The decompressed text uses short substitutes that must be expanded before the '^' split
         // below. Otherwise keyframe boundaries and repeated timestamps would be wrong.
-        battle = RecoveData(str);
+        battle = RecoveData(replayText);
         
         mIsRunning = true;
         mTimer = 0;
@@ -267,8 +267,7 @@ public class BattlePlayer
 		BattleUnit tempBattleUnit = null;
 		mActors.TryGetValue(instanceId, out tempBattleUnit);
 		if (tempBattleUnit == null) return null;
-		T t = tempBattleUnit.GetComponent<T>();
-		return t;
+		return tempBattleUnit.GetComponent<T>();
 	}
 
 
@@ -910,8 +909,7 @@ public class BattlePlayer
     void Play_Damage(string keyframe)
     {
         int classTargetInstanceId = Coding.To10Coding(keyframe.Substring(4, 2));
-        string temp = keyframe.Substring(6, keyframe.Length - 6);
-        float damage = Coding.To10Coding(temp);
+        float damage = Coding.To10Coding(keyframe.Substring(6, keyframe.Length - 6));
         AttackTarget attackTarget = this.SelectActor<AttackTarget>(classTargetInstanceId);
         if (attackTarget != null)
         {
@@ -1227,8 +1225,8 @@ public class BattlePlayer
         AttackTarget target = SelectActor<AttackTarget>(Hero);
         // The flag follows the 2-character id, from [6..]. Only a decoded value of exactly 1 shows
         // the shield.
-        bool flag =(Coding.To10Coding(keyframe.Substring(6, keyframe.Length - 6)) == 1)?true:false;
-        if (flag)
+        bool showShield =(Coding.To10Coding(keyframe.Substring(6, keyframe.Length - 6)) == 1)?true:false;
+        if (showShield)
         {
             if (target != null && target.GetComponent<ShieldBuff>() != null)
             {

@@ -100,12 +100,12 @@ public class CastleIntrude
 
         Town town = new Town();
 
-        var temp = ExpeditionaryRewardTemplate.GetTemplate(mCurrentLevel);
+        var template = ExpeditionaryRewardTemplate.GetTemplate(mCurrentLevel);
         // Style and name come from the local template for mCurrentLevel, so mCurrentLevel must
         // match the level the server started.
-        param.town.profile.castle_style = temp.CastleStyle;
+        param.town.profile.castle_style = template.CastleStyle;
 
-        string cs_name_text = Localization.Get(temp.CastleName);
+        string cs_name_text = Localization.Get(template.CastleName);
         StringBuilder cs_buider = new StringBuilder();
         // The template text is a format string; the enemy's own name fills {0}.
         param.town.profile.name = cs_buider.AppendFormat(cs_name_text,param.town.profile.name).ToString();
@@ -144,12 +144,12 @@ public class CastleIntrude
         // Replaying at or below the stars already held gives nothing.
         if (nowStar <= beforeStar) { return; }
 
-        var temp = ExpeditionaryRewardTemplate.GetTemplate(mCurrentLevel);
+        var template = ExpeditionaryRewardTemplate.GetTemplate(mCurrentLevel);
 
         // Rewards star numbers beforeStar+1 to nowStar; going from 1 to 3 pays star 2 and star 3.
         for (var i = beforeStar; i < nowStar; i++)
         {
-            mReward.AddReward(temp.GetReward(i + 1));
+            mReward.AddReward(template.GetReward(i + 1));
 
             // 增加石头
             if (2 == i)

@@ -83,10 +83,10 @@ public class ChallengeJim
         Town town = new Town();
 
         // Uses the local mCurrentLevel; it must match the level the server started.
-        var temp = JimTreasureTemplate.GetTemplate(mCurrentLevel);
-        param.town.profile.castle_style = temp.CastleStyle;
+        var template = JimTreasureTemplate.GetTemplate(mCurrentLevel);
+        param.town.profile.castle_style = template.CastleStyle;
 
-        string cs_name_text = Localization.Get(temp.CastleName);
+        string cs_name_text = Localization.Get(template.CastleName);
         StringBuilder cs_buider = new StringBuilder();
         // The localized name is a format string; the enemy's own name fills {0}.
         param.town.profile.name = cs_buider.AppendFormat(cs_name_text, param.town.profile.name).ToString();
@@ -123,9 +123,9 @@ public class ChallengeJim
     /// </summary>
     public bool IsLocked()
     {
-        var temp = JimTreasureTemplate.GetTemplate(mCurrentLevel);
+        var template = JimTreasureTemplate.GetTemplate(mCurrentLevel);
         // Locked while the palace is below the level the template asks for.
-        return GameApp.GameWorld.PlayerTown.PalaceLevel < temp.PalaceLevel;
+        return GameApp.GameWorld.PlayerTown.PalaceLevel < template.PalaceLevel;
     }
 
     /// <summary>
@@ -133,9 +133,9 @@ public class ChallengeJim
     /// </summary>
     public bool IsEnoughCost()
     {
-        var temp = JimTreasureTemplate.GetTemplate(mCurrentLevel);
+        var template = JimTreasureTemplate.GetTemplate(mCurrentLevel);
         // Check this before Challenge, because ReductCost removes resources without checking.
-        return GameApp.GameWorld.PlayerTown.IsEnoughCurrency(temp.GetCost());
+        return GameApp.GameWorld.PlayerTown.IsEnoughCurrency(template.GetCost());
     }
 
     /// <summary>
@@ -143,8 +143,8 @@ public class ChallengeJim
     /// </summary>
     public void ReductCost()
     {
-        var temp = JimTreasureTemplate.GetTemplate(mCurrentLevel);
-        GameApp.GameWorld.PlayerTown.ReductResources(temp.GetCost());
+        var template = JimTreasureTemplate.GetTemplate(mCurrentLevel);
+        GameApp.GameWorld.PlayerTown.ReductResources(template.GetCost());
     }
 
     /// <summary>
@@ -156,13 +156,13 @@ public class ChallengeJim
         // A result at or below the stars already held pays nothing.
         if (nowStar <= beforeStar) { return; }
 
-        var temp = JimTreasureTemplate.GetTemplate(mCurrentLevel);
+        var template = JimTreasureTemplate.GetTemplate(mCurrentLevel);
 
         // Pays star numbers beforeStar+1 to nowStar; from 0 to 2 that is stars 1 and 2. Unlike
         // CastleIntrude, there is no third-star extra.
         for (var i = beforeStar; i < nowStar; i++)
         {
-            mReward.AddReward(temp.GetReward(i + 1));
+            mReward.AddReward(template.GetReward(i + 1));
         }
     }
 
