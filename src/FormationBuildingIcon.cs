@@ -26,10 +26,10 @@ public class FormationBuildingIcon : MonoBehaviour
             return;
         }
 
-        BuildTemplate b = BuildTemplate.BuildDic[buildingClass.type];
-        FacilityTemplate f = FacilityTemplate.GetTemplate(b.Building);
-        SpriteIcon.spriteName = f.Face;
-        LocalizeName.SetKey(f.Names[1]);
+        BuildTemplate buildTemplate = BuildTemplate.BuildDic[buildingClass.type];
+        FacilityTemplate facilityTemplate = FacilityTemplate.GetTemplate(buildTemplate.Building);
+        SpriteIcon.spriteName = facilityTemplate.Face;
+        LocalizeName.SetKey(facilityTemplate.Names[1]);
         LabelLevel.gameObject.SetActive(true);
     }
 

@@ -23,16 +23,16 @@ public class FormationIcon : MonoBehaviour
         mFormationId = id;
 
         int unlockLevel = GameApp.FormationSystem.UnlockLevel(id);
-        FormationUseState stata = GameApp.FormationSystem.UseFormationState(id);
+        FormationUseState useState = GameApp.FormationSystem.UseFormationState(id);
         ObjReplace.SetActive(false);
         if (GameApp.FormationSystem.IsUnlocked(id))
         {
             LocalizeUnlockTips.gameObject.SetActive(false);
 
             // The extra tip appears only for an unlocked formation in the Uncomplete state.
-            LocalizeExtraTips.gameObject.SetActive(stata == FormationUseState.Uncomplete);
+            LocalizeExtraTips.gameObject.SetActive(useState == FormationUseState.Uncomplete);
 
-            ObjUsed.SetActive(stata == FormationUseState.Using);
+            ObjUsed.SetActive(useState == FormationUseState.Using);
         }
         else
         {

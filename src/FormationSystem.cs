@@ -138,12 +138,12 @@ public class FormationSystem : KernelSystem
         Dictionary<int, BuildingProfile> formation = new Dictionary<int, BuildingProfile>();
         foreach (var profile in layout)
         {
-            BuildingProfile p = new BuildingProfile();
-            p.bid = (int)profile.Key;
-            p.x = (int)profile.Value.x;
-            p.y = (int)profile.Value.y;
-            p.level = (int)profile.Value.level;
-            formation.Add(p.bid, p);
+            BuildingProfile building = new BuildingProfile();
+            building.bid = (int)profile.Key;
+            building.x = (int)profile.Value.x;
+            building.y = (int)profile.Value.y;
+            building.level = (int)profile.Value.level;
+            formation.Add(building.bid, building);
         }
         // A repeated profile id from the server makes Add throw.
         mFormations.Add(id, formation);
@@ -259,13 +259,13 @@ public class FormationSystem : KernelSystem
             {
                 return false;
             }
-            Facility fac = mAllFacilitys[profile.bid];
+            Facility facility = mAllFacilitys[profile.bid];
             //建筑行数不正确
             if (profile.x < 0 || profile.x > mTown.RowsNumber - 1)
             {
                 return false;
             }
-            FacilityTemplate template = fac.FacilityTemplate;
+            FacilityTemplate template = facility.FacilityTemplate;
             // Buildings span Tile cells along y from their origin column.
             for (int i = 0; i < template.Tile; i++)
             {
@@ -283,8 +283,8 @@ public class FormationSystem : KernelSystem
 
                 occupy[profile.x, profile.y + i] = profile.bid;
             }
-            // Type 121 is limited to one per row, and when complete, every row must have one.
-            if (template.Type == 121)
+            // Staircases are limited to one per row, and when complete, every row must have one.
+            if (template.Type == (int)EBuildingType.Staircase)
             {
                 if (exist[profile.x] != 0)
                 {
