@@ -215,13 +215,13 @@ public class ChatSystem : KernelSystem
     /// </summary>
     public static int CalculateInputCharacterCount(string str)
     {
-        byte[] sarr = System.Text.Encoding.Default.GetBytes(str);
-        sarr = Encoding.Convert(Encoding.Default, Encoding.UTF8, sarr);
+        byte[] bytes = System.Text.Encoding.Default.GetBytes(str);
+        bytes = Encoding.Convert(Encoding.Default, Encoding.UTF8, bytes);
 
-        int num = 0;
-        for (int i = 0; i < sarr.Length; )
+        int width = 0;
+        for (int i = 0; i < bytes.Length; )
         {
-            byte val = sarr[i];
+            byte val = bytes[i];
             // A set top bit marks the lead byte of a multi-byte sequence.
             if (val >> 7 != 0)
             {
@@ -233,15 +233,15 @@ public class ChatSystem : KernelSystem
                     count++;
                 }
                 // For "a中", a adds 1 and the 3-byte character adds 2, for a total of 3.
-                num += 2;
+                width += 2;
                 i += count;
             }
             else
             {
-                num += 1;
+                width += 1;
                 i += 1;
             }
         }
-        return num;
+        return width;
     }
 }

@@ -42,10 +42,10 @@ public class FirstPayIcon : MonoBehaviour {
             sprite_cons_bg.gameObject.SetActive(true);
             sprite_item.gameObject.SetActive(false);
 
-            ConsumablesTemplate tmp = item.mTemplate.ConsumablesTemplate;
+            ConsumablesTemplate consumable = item.mTemplate.ConsumablesTemplate;
 
-            sprite_cons_face.spriteName = tmp.Icon;
-            sprite_cons_bg.spriteName = tmp.BGName;
+            sprite_cons_face.spriteName = consumable.Icon;
+            sprite_cons_bg.spriteName = consumable.BGName;
             label_number.text = item.mCount.ToString();
         }
         else

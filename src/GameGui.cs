@@ -739,12 +739,12 @@ public class GameGui : KernelSystem
     
     public GuiController GetUI(EUiPanel panel)
     {
-        GameObject o = FindUI(panel);
-        if (o == null)
+        GameObject ui = FindUI(panel);
+        if (ui == null)
         {
             return null;
         }
-        return o.GetComponent<GuiController>();
+        return ui.GetComponent<GuiController>();
     }
 
     public void SendPanelMessage(EUiPanel uiPanel, XTable panelMsg)
@@ -2146,15 +2146,15 @@ public class GameGui : KernelSystem
             // extra slot. Example: 2 materials become 3, the last being MaterialFacilityChoised.
             // Restoring puts the saved array back.
             Material[] materials = arrayMeshRenderer[i].sharedMaterials;
-            Material[] temp = new Material[materials.Length + 1];
+            Material[] highlighted = new Material[materials.Length + 1];
             for (int j = 0; j < materials.Length; j++)
             {
-                temp[j] = materials[j];
+                highlighted[j] = materials[j];
             }
-            temp[materials.Length] = MaterialFacilityChoised;
+            highlighted[materials.Length] = MaterialFacilityChoised;
             // Assigning .materials gives the renderer its own material instances. sharedMaterials
             // is used for the saved copy so restoring goes back to the original assets.
-            arrayMeshRenderer[i].materials = temp;
+            arrayMeshRenderer[i].materials = highlighted;
             ChoiseFacilityBeforeMaterial.Add(arrayMeshRenderer[i], materials);
         }
     }

@@ -72,12 +72,12 @@ public class GuildAppointedIcon : MonoBehaviour
         LabelNumber.text = playerDic.Count + "/" + postionMaxCount;
         LocaizeInfo.SetKey(guildPositionTemplate.Info);
 
-        EGuildPostionType type2 = GameApp.GuildSystem.MyGuild.MyMemberInfo.PositionType;
+        EGuildPostionType myPositionType = GameApp.GuildSystem.MyGuild.MyMemberInfo.PositionType;
 
-        GuildPositionTemplate positionTemplate = GuildPositionTemplate.PositionDic[type2];
+        GuildPositionTemplate myPositionTemplate = GuildPositionTemplate.PositionDic[myPositionType];
 
         // Appointing is offered only when this position's PositionLevel is above the viewer's own.
-        ButtonAppoint.gameObject.SetActive(positionTemplate.PositionLevel < guildPositionTemplate.PositionLevel);
+        ButtonAppoint.gameObject.SetActive(myPositionTemplate.PositionLevel < guildPositionTemplate.PositionLevel);
 
     }
 

@@ -23,9 +23,9 @@ public class GuildRewardResource : MonoBehaviour
     {
         if (idWasItemId || lwr.Type >10000)
         {
-            ClientItemTemplate ctt = ClientItemTemplate.GetTemplate(lwr.Type);
-            ResourceIcon.spriteName = ctt.SmallIcon;
-            ResourceIcon.atlas = ctt.Atlas;
+            ClientItemTemplate itemTemplate = ClientItemTemplate.GetTemplate(lwr.Type);
+            ResourceIcon.spriteName = itemTemplate.SmallIcon;
+            ResourceIcon.atlas = itemTemplate.Atlas;
             Num.text = lwr.Num.ToString();
         }
         else

@@ -66,15 +66,15 @@ public class GuildSearchIcon : MonoBehaviour
         GameApp.GuildSystem.QueryGuildMembers(mGuildBase.GuildId,
         delegate(List<GuildMember> members, Guild guild)
         {
-            Dictionary<int, GuildMember> dict = new Dictionary<int, GuildMember>();
+            Dictionary<int, GuildMember> membersById = new Dictionary<int, GuildMember>();
             foreach (GuildMember member in members)
             {
                 // Dictionary.Add throws if the same PlayerId appears twice in the list.
-                dict.Add(member.PlayerId, member);
+                membersById.Add(member.PlayerId, member);
             }
             Guild searchGuild = new Guild();
             searchGuild.GuildBase = guild.GuildBase;
-            searchGuild.Members = dict;
+            searchGuild.Members = membersById;
             GameApp.GameGui.OpenUI(EUiPanel.GuildMembers, null, searchGuild);
         });
     }
