@@ -41,7 +41,7 @@ public class GuildAppointedIcon : MonoBehaviour
         }
         mChildrenIcon.Clear();
 
-        List<int> playerDic = GameApp.GuildSystem.MyGuild.PositionDic[type];
+        List<int> holderIds = GameApp.GuildSystem.MyGuild.PositionDic[type];
         int postionMaxCount = GameApp.GuildSystem.MyGuild.GetPositionCount(type);
 
         
@@ -50,9 +50,9 @@ public class GuildAppointedIcon : MonoBehaviour
         {
             int playerId = 0;
             string playerName = string.Empty;
-            if (playerDic.Count > i)
+            if (holderIds.Count > i)
             {
-                playerId = playerDic[i];
+                playerId = holderIds[i];
                 playerName = GameApp.GuildSystem.MyGuild.Members[playerId].PlayerName;
             }
 
@@ -69,7 +69,7 @@ public class GuildAppointedIcon : MonoBehaviour
         GuildPositionTemplate guildPositionTemplate = GuildPositionTemplate.PositionDic[type];
         LocalizePositionName.SetKey(guildPositionTemplate.Name);
         SpritePosition.spriteName = "pos" + (int)guildPositionTemplate.PositionType;
-        LabelNumber.text = playerDic.Count + "/" + postionMaxCount;
+        LabelNumber.text = holderIds.Count + "/" + postionMaxCount;
         LocaizeInfo.SetKey(guildPositionTemplate.Info);
 
         EGuildPostionType myPositionType = GameApp.GuildSystem.MyGuild.MyMemberInfo.PositionType;
@@ -89,9 +89,9 @@ public class GuildAppointedIcon : MonoBehaviour
         {
             child.InitInfo(0, string.Empty);
 
-            List<int> playerDic = GameApp.GuildSystem.MyGuild.PositionDic[mPostionType];
+            List<int> holderIds = GameApp.GuildSystem.MyGuild.PositionDic[mPostionType];
             int postionMaxCount = GameApp.GuildSystem.MyGuild.GetPositionCount(mPostionType);
-            LabelNumber.text = playerDic.Count + "/" + postionMaxCount;
+            LabelNumber.text = holderIds.Count + "/" + postionMaxCount;
         });
     }
 
