@@ -64,9 +64,9 @@ public partial class GameServer
         mChecksums[(int)EServerMsgId.JC_ENDJIMBATTLETABLE] = (d, o) => Decode<EndJim.request>(d, o).checksum;
         mChecksums[(int)GameApp.EGAME_SC_REQ_WARTAG.REQ_END_HERO_SAM] = (d, o) => Decode<EndHeroSam.request>(d, o).checksum;
         mChecksums[(int)ECaslteProtoID.PT_CS_REWARD_SHARE] = (d, o) => Decode<Share.request>(d, o).checksum;
-        mChecksums[304] = (d, o) => Decode<DailySign.request>(d, o).checksum;
-        mChecksums[307] = (d, o) => Decode<ClaimDailyQuest.request>(d, o).checksum;
-        mChecksums[308] = (d, o) => Decode<ClaimContinueSign.request>(d, o).checksum;
+        mChecksums[DAILY_SIGN_ID] = (d, o) => Decode<DailySign.request>(d, o).checksum;
+        mChecksums[CLAIM_DAILY_QUEST_ID] = (d, o) => Decode<ClaimDailyQuest.request>(d, o).checksum;
+        mChecksums[CLAIM_CONTINUE_SIGN_ID] = (d, o) => Decode<ClaimContinueSign.request>(d, o).checksum;
 
         mAnswers[(int)EServerMsgId.LC_TOWN_SEARCH_ENEMY] = (d, o) =>
         {
