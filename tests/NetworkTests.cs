@@ -73,7 +73,7 @@ namespace Game.Tests
 
             EngineHost.Frames(290, 1f);
             GameApp.ChatSystem.SendWorldChat("after");
-            Assert.True(TestGame.Wait(() => mGame.Count(530) == 1));
+            Assert.True(TestGame.Wait(() => mGame.Count(GameServer.SPEAK_ID) == 1));
             Assert.Empty(mServer.DelayReports);
             EngineHost.Frames(11, 1f);
             Assert.True(TestGame.Wait(() => mServer.DelayReports.Count == 1));
@@ -95,7 +95,7 @@ namespace Game.Tests
             mGame.Start();
             Assert.True(TestGame.Wait(() => mGame.Count(GameServer.PLATFORM_LOGIN_ID) > logins && !GameApp.AccountSystem.mIsStartLinsenlogin));
             GameApp.ChatSystem.SendWorldChat("after");
-            Assert.True(TestGame.Wait(() => mGame.Count(530) == 1));
+            Assert.True(TestGame.Wait(() => mGame.Count(GameServer.SPEAK_ID) == 1));
             Assert.True(GameApp.GameGui.IsOpenUi(EUiPanel.AccountLock));
             Assert.NotEqual(ELodingState.Finished, GameApp.GameWorld.mLoadingState);
             Assert.Equal(loads, mGame.Count((int)EServerMsgId.LC_LOAD_TOWN));

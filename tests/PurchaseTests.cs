@@ -321,7 +321,7 @@ namespace Game.Tests
             Assert.True(setting.WindowTwoButton.activeSelf);
             setting.ComfireButton.Click();
             Assert.Equal(840, LocalSaved.Instance.Flag);
-            Assert.True(TestGame.Wait(() => mGame.Count(175) == 1));
+            Assert.True(TestGame.Wait(() => mGame.Count(GameServer.UPDATE_COUNTRY_ID) == 1));
 
             // A second change is refused.
             setting.CountryFlagButton.Click();

@@ -166,7 +166,7 @@ namespace Game.Tests
             Assert.Equal(EDailyQuestState.WasGet, GameApp.DailyQuestSystem.Reward_2.State);
             Assert.Equal(EDailyQuestState.UnFinish, GameApp.DailyQuestSystem.Reward_3.State);
             EngineHost.Frames(20);
-            Assert.Equal(1, mGame.Count(307));
+            Assert.Equal(1, mGame.Count(GameServer.CLAIM_DAILY_QUEST_ID));
             NoErrors();
         }
 

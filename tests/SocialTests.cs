@@ -328,9 +328,9 @@ namespace Game.Tests
                 TestGame.Drag(from, to);
             }
             formation.ButtonUse.Click();
-            Assert.True(TestGame.Wait(() => mGame.Count(703) == 1));
+            Assert.True(TestGame.Wait(() => mGame.Count(GameServer.USE_LAYOUT_ID) == 1));
             formation.ButtonSave.Click();
-            Assert.True(TestGame.Wait(() => mGame.Count(701) == 1));
+            Assert.True(TestGame.Wait(() => mGame.Count(GameServer.SAVE_LAYOUT_ID) == 1));
             Assert.Equal(town.Facilities.Count, GameApp.FormationSystem.GetFormation(0).Count);
 
             formation.ButtonClose.Click();
