@@ -158,7 +158,7 @@ public partial class GameServer
         long y = 0;
         foreach (long[] b in mLayout)
         {
-            if (b[0] % 256 == 6 && b[0] / 256 > next)
+            if (b[0] % 256 == (long)EBuildingType.Worker && b[0] / 256 > next)
             {
                 next = b[0] / 256;
             }
@@ -167,7 +167,7 @@ public partial class GameServer
                 y = b[2] + 1;
             }
         }
-        mLayout.Add(new long[] { (next + 1) * 256 + 6, 2, y, 1 });
+        mLayout.Add(new long[] { (next + 1) * 256 + (long)EBuildingType.Worker, 2, y, 1 });
         KeepTown();
     }
 }

@@ -113,7 +113,7 @@ public partial class GameServer
             {
                 hutBusy |= upgrade[0] == request.worker_bid;
             }
-            if (LayoutOf(request.bid) == null || hut == null || hut[0] % 256 != 6 || hutBusy || mUpgrades.ContainsKey(request.bid))
+            if (LayoutOf(request.bid) == null || hut == null || hut[0] % 256 != (long)EBuildingType.Worker || hutBusy || mUpgrades.ContainsKey(request.bid))
             {
                 response.code = 1;
                 return response;
