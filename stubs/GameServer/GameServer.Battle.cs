@@ -102,7 +102,7 @@ public partial class GameServer
         mAnswers[(int)EServerMsgId.LC_RECORD_ACTION] = (d, o) =>
         {
             RecordAction.request request = Decode<RecordAction.request>(d, o);
-            if (request.action == 2 && request.values != null && request.values.Count >= 2)
+            if (request.action == (long)ERecordAction.PVEBattle && request.values != null && request.values.Count >= 2)
             {
                 lock (mLock)
                 {
