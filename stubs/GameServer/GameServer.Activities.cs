@@ -199,7 +199,7 @@ public partial class GameServer
         {
             lock (mLock)
             {
-                if (mSign7Day != Today && mSign7Got < 7 && mSign7Close == 0)
+                if (mSign7Day != Today && mSign7Got < SignSystem.Sign7Days && mSign7Close == 0)
                 {
                     mSign7Day = Today;
                     mSign7Got++;
@@ -262,7 +262,7 @@ public partial class GameServer
     // The 7-day state goes out while today's day is still to claim, else none.
     private stat.ContinueSign ContinueSign()
     {
-        if (mSign7Day == Today || mSign7Got >= 7 || mSign7Close != 0)
+        if (mSign7Day == Today || mSign7Got >= SignSystem.Sign7Days || mSign7Close != 0)
         {
             return null;
         }
