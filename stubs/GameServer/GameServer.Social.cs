@@ -269,12 +269,12 @@ public partial class GameServer
     // The profile as lists show it: member count and medal total follow the members.
     private union.GuildInfo InfoOf(SocialGuild guild)
     {
-        union.GuildInfo i = guild.Info;
+        union.GuildInfo info = guild.Info;
         return new union.GuildInfo
         {
-            guild_id = i.guild_id, name = i.name, description = i.description, banner = i.banner, member_count = guild.Members.Count,
-            member_max = i.member_max, country = i.country, invite_type = i.invite_type, medal_min = i.medal_min,
-            medal_total = MembersOf(guild).Sum(m => m.medal), level = i.level,
+            guild_id = info.guild_id, name = info.name, description = info.description, banner = info.banner, member_count = guild.Members.Count,
+            member_max = info.member_max, country = info.country, invite_type = info.invite_type, medal_min = info.medal_min,
+            medal_total = MembersOf(guild).Sum(m => m.medal), level = info.level,
         };
     }
 }
