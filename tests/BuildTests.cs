@@ -72,8 +72,8 @@ namespace Game.Tests
             defences.Find("*010/Item").GetComponent<UIButton>().Click();
             Assert.False(build.IsOpen);
             Assert.True(Gui.IsBuild);
-            Facility cannon = Gui.ChoisedFacility;
-            Assert.Equal(EBuildingType.Autoballista, cannon.FacilityTemplate.BuildType);
+            Facility autoballista = Gui.ChoisedFacility;
+            Assert.Equal(EBuildingType.Autoballista, autoballista.FacilityTemplate.BuildType);
             Assert.True(Panel<BuildOKorNoController>(EUiPanel.BuildOKorNo).IsOpen);
             Assert.True(GameObject.Find("Facilityrange").transform.Find("Facilityrange2").gameObject.activeSelf);
 
@@ -82,19 +82,19 @@ namespace Game.Tests
             FacilityLocation free = null;
             for (int r = town.RowsNumber - 1; r >= 0 && free == null; r--)
                 for (int c = town.ColumnsNumber - 1; c >= 0 && free == null; c--)
-                    if ((r != cannon.LocationRows || c != cannon.LocationColumns) && town.IsCanMoveToNewLocation(cannon, new FacilityLocation(r, c))) free = new FacilityLocation(r, c);
-            TestGame.Drag(ScreenOf(cannon.LocationRows, cannon.LocationColumns), ScreenOf(free.Rows, free.Columns));
+                    if ((r != autoballista.LocationRows || c != autoballista.LocationColumns) && town.IsCanMoveToNewLocation(autoballista, new FacilityLocation(r, c))) free = new FacilityLocation(r, c);
+            TestGame.Drag(ScreenOf(autoballista.LocationRows, autoballista.LocationColumns), ScreenOf(free.Rows, free.Columns));
             Assert.True(Gui.IsCanMoveNow);
             Panel<BuildOKorNoController>(EUiPanel.BuildOKorNo).ButtonOK.Click();
-            Assert.Equal(new[] { free.Rows, free.Columns }, new[] { cannon.LocationRows, cannon.LocationColumns });
+            Assert.Equal(new[] { free.Rows, free.Columns }, new[] { autoballista.LocationRows, autoballista.LocationColumns });
             Assert.False(Gui.IsBuild);
             Assert.False(Panel<BuildOKorNoController>(EUiPanel.BuildOKorNo).IsOpen);
-            Assert.Same(cannon, town.GetFacilityByID(cannon.FacilityId));
+            Assert.Same(autoballista, town.GetFacilityByID(autoballista.FacilityId));
             Assert.Equal(count + 1, town.Facilities.Count);
-            Assert.Same(cannon, town.GetFacilityByGameObject(cannon.GameObject));
-            Assert.True(TestGame.Wait(() => game.Server.BuildTown().layout.ContainsKey(cannon.FacilityId)));
-            SprotoType.town.BuildingProfile kept = game.Server.BuildTown().layout[cannon.FacilityId];
-            Assert.Equal(new long[] { cannon.LocationRows, cannon.LocationColumns, 1 }, new[] { kept.x, kept.y, kept.level });
+            Assert.Same(autoballista, town.GetFacilityByGameObject(autoballista.GameObject));
+            Assert.True(TestGame.Wait(() => game.Server.BuildTown().layout.ContainsKey(autoballista.FacilityId)));
+            SprotoType.town.BuildingProfile kept = game.Server.BuildTown().layout[autoballista.FacilityId];
+            Assert.Equal(new long[] { autoballista.LocationRows, autoballista.LocationColumns, 1 }, new[] { kept.x, kept.y, kept.level });
 
             // Another one, dropped with No.
             menu.ButtonBuild.Click();
@@ -111,7 +111,7 @@ namespace Game.Tests
 
             // The server keeps it: it stands there after a restart.
             game.Restart();
-            Facility built = GameApp.GameWorld.PlayerTown.GetFacilityByID(cannon.FacilityId);
+            Facility built = GameApp.GameWorld.PlayerTown.GetFacilityByID(autoballista.FacilityId);
             Assert.Equal(new[] { free.Rows, free.Columns }, new[] { built.LocationRows, built.LocationColumns });
         }
 

@@ -112,7 +112,7 @@ namespace Game.Tests
             Tap("Combat/BottomRight/Soldier/01Table/112ButtonHeroIcon(Clone)");
             Tap("CombatEnd/Botton/ButtonGoHome");
 
-            // The cannon from the guide's build row.
+            // The autoballista from the guide's build row.
             Tap("MainMenu/BottomLeft/Container_BL/ButtonBuild");
             Tap("Build/4_Defenses/ScrollView/Anchor/Grid/*010/Item");
             Tap("BuildOKorNo/ButtonOK");
