@@ -36,11 +36,6 @@ namespace Game.Tests
 
         private static MainMenuController Menu { get { return Panel<MainMenuController>(EUiPanel.MainMenu); } }
 
-        private bool Sent(int id)
-        {
-            return TestGame.Wait(() => mGame.Server.Requests.Contains(id));
-        }
-
         // The text of the message window, which is open; then the window is closed.
         private static string Message()
         {
