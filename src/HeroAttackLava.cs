@@ -141,63 +141,63 @@ public class HeroAttackLava : HeroAttack
     /// Forces each unit in the list to move toward and attack this hero; towers that can retarget
     /// drop their targets and aim at it.
     /// </summary>
-    public void StartEffect(List<AttackTarget> templist)
+    public void StartEffect(List<AttackTarget> units)
     {
-        foreach (AttackTarget temp in templist)
+        foreach (AttackTarget unit in units)
         {
-            if (temp.GetComponent<BattleUnit>().Type == BattleUnitType.Monster)
+            if (unit.GetComponent<BattleUnit>().Type == BattleUnitType.Monster)
             {
-                if (temp.GetComponent<Monster>().Template.MonsterType != EMonsterType.Shaman && !temp.GetComponent<Monster>().Template.IsItHero || (temp.GetComponent<Monster>().Template.IsItHero && temp.GetComponent<Monster>().Template.HeroType != EHeroType.JungleDrummer))
+                if (unit.GetComponent<Monster>().Template.MonsterType != EMonsterType.Shaman && !unit.GetComponent<Monster>().Template.IsItHero || (unit.GetComponent<Monster>().Template.IsItHero && unit.GetComponent<Monster>().Template.HeroType != EHeroType.JungleDrummer))
                 {
-                    MovementAgent tempmovement = temp.GetComponent<MovementAgent>();
-                    tempmovement.StopMove();
+                    MovementAgent movement = unit.GetComponent<MovementAgent>();
+                    movement.StopMove();
                     // int.MaxValue passed to StartMove, so the move is not cut short.
-                    tempmovement.StartMove(GetComponent<BattleUnit>().PosR, GetComponent<BattleUnit>().PosC, int.MaxValue);
-                    if (temp.GetComponent<Monster>().Template.MonsterType == EMonsterType.Pumpkin
-                    || temp.GetComponent<Monster>().Template.MonsterType == EMonsterType.Goblin
-                    || temp.GetComponent<Monster>().Template.MonsterType == EMonsterType.Ghost
+                    movement.StartMove(GetComponent<BattleUnit>().PosR, GetComponent<BattleUnit>().PosC, int.MaxValue);
+                    if (unit.GetComponent<Monster>().Template.MonsterType == EMonsterType.Pumpkin
+                    || unit.GetComponent<Monster>().Template.MonsterType == EMonsterType.Goblin
+                    || unit.GetComponent<Monster>().Template.MonsterType == EMonsterType.Ghost
                     )
                     {
                         // Pumpkin, Goblin and Ghost drop door and favored targets and get this
                         // hero as their only attack target; other monsters just lose their current
                         // target and re-pick.
-                        temp.GetComponent<MovableAttackerAI>().AttackFavor = null;
-                        temp.GetComponent<MovableAttackerAI>().mDoorTarget = null;
-                        for (int j = 0; j < temp.GetComponent<AIAgent>().AttackTargets.Count; j++)
+                        unit.GetComponent<MovableAttackerAI>().AttackFavor = null;
+                        unit.GetComponent<MovableAttackerAI>().mDoorTarget = null;
+                        for (int j = 0; j < unit.GetComponent<AIAgent>().AttackTargets.Count; j++)
                         {
-                            temp.GetComponent<AIAgent>().AttackTargets.Remove(temp.GetComponent<AIAgent>().AttackTargets[j]);
+                            unit.GetComponent<AIAgent>().AttackTargets.Remove(unit.GetComponent<AIAgent>().AttackTargets[j]);
                         }
-                        temp.GetComponent<AIAgent>().AttackTargets.Clear();
+                        unit.GetComponent<AIAgent>().AttackTargets.Clear();
                         // Index 0 makes this hero the first entry of AttackTargets.
-                        temp.GetComponent<AIAgent>().AttackTargets.Insert(0, GetComponent<AttackTarget>());
-                        temp.GetComponent<MovableAttackerAI>().mAttackTarget = GetComponent<AttackTarget>();
+                        unit.GetComponent<AIAgent>().AttackTargets.Insert(0, GetComponent<AttackTarget>());
+                        unit.GetComponent<MovableAttackerAI>().mAttackTarget = GetComponent<AttackTarget>();
                     }
                     else
                     {
-                        if (temp.GetComponent<MovableAttackerAI>() != null)
+                        if (unit.GetComponent<MovableAttackerAI>() != null)
                         {
-                            temp.GetComponent<MovableAttackerAI>().mApproachingTarget = null;
-                            temp.GetComponent<MovableAttackerAI>().mAttackTarget = null;
+                            unit.GetComponent<MovableAttackerAI>().mApproachingTarget = null;
+                            unit.GetComponent<MovableAttackerAI>().mAttackTarget = null;
                         }
                     }
                    
                 }
             }
-            if (temp.GetComponent<BattleUnit>().Type == BattleUnitType.Building)
+            if (unit.GetComponent<BattleUnit>().Type == BattleUnitType.Building)
             {
-                Facility building = GameApp.GameWorld.CurrentTown.GetFacilityByGameObject(temp.gameObject);
+                Facility building = GameApp.GameWorld.CurrentTown.GetFacilityByGameObject(unit.gameObject);
                 if (building.FacilityTemplate.BuildType == EBuildingType.Autoballista
                     || building.FacilityTemplate.BuildType == EBuildingType.Cannon
                     || building.FacilityTemplate.BuildType == EBuildingType.MagicStand
                     || building.FacilityTemplate.BuildType == EBuildingType.SwingingMace)
                 {
                 
-                    for (int i = 0; i < temp.GetComponent<AIAgent>().AttackTargets.Count; i++)
+                    for (int i = 0; i < unit.GetComponent<AIAgent>().AttackTargets.Count; i++)
                     {
-                        temp.GetComponent<AIAgent>().AttackTargets.Remove(temp.GetComponent<AIAgent>().AttackTargets[i]);
+                        unit.GetComponent<AIAgent>().AttackTargets.Remove(unit.GetComponent<AIAgent>().AttackTargets[i]);
                     }
-                    temp.GetComponent<AIAgent>().AttackTargets.Clear();
-                    temp.GetComponent<AIAgent>().AttackTargets.Insert(0, GetComponent<AttackTarget>());
+                    unit.GetComponent<AIAgent>().AttackTargets.Clear();
+                    unit.GetComponent<AIAgent>().AttackTargets.Insert(0, GetComponent<AttackTarget>());
                     // Only the SwingingMace retarget is written to the recorder, and only outside
                     // replays, so a replay can reproduce the turn.
                     if (GameApp.BattleSystem.Context.Settlement != null && building.FacilityTemplate.BuildType == EBuildingType.SwingingMace && GameApp.BattleSystem.Context.Settlement.BattleType != EBattleType.Replay)

@@ -86,7 +86,7 @@ public class HeroAttackM2 : HeroAttack
     {
         yield return new WaitForSeconds(1f);
        
-        List<AttackTarget> tempList = new List<AttackTarget>();
+        List<AttackTarget> missileTargets = new List<AttackTarget>();
         GetComponent<MovementAgent>().enabled = true;
         if (GameApp.BattleSystem.Context.Settlement != null && GameApp.BattleSystem.Context.Settlement.BattleType != EBattleType.Replay)
         {
@@ -105,65 +105,65 @@ public class HeroAttackM2 : HeroAttack
                 {
                     if (targetList != null && targetList.Count > 0)
                     {
-                        // Random.Range with ints excludes the upper bound, so num is always a
-                        // valid index; the same target may be picked more than once.
-                        int num = UnityEngine.Random.Range(0, targetList.Count);
-                        tempList.Add(targetList[num]);
+                        // Random.Range with ints excludes the upper bound, so targetIndex is
+                        // always a valid index; the same target may be picked more than once.
+                        int targetIndex = UnityEngine.Random.Range(0, targetList.Count);
+                        missileTargets.Add(targetList[targetIndex]);
 
                     }
                 }
-                GameApp.BattleSystem.Recorder.RecordMissileTargets(tempList);
+                GameApp.BattleSystem.Recorder.RecordMissileTargets(missileTargets);
             }
             else
             {
-                tempList = GameApp.BattleSystem.Player.mMissleTargets;
+                missileTargets = GameApp.BattleSystem.Player.mMissleTargets;
 
             }
         }
         else
         {
-            tempList = GameApp.BattleSystem.Player.mMissleTargets;
+            missileTargets = GameApp.BattleSystem.Player.mMissleTargets;
         }
-        if (tempList != null)
+        if (missileTargets != null)
         {
-            for (int i = 0; i < tempList.Count; i++)
+            for (int i = 0; i < missileTargets.Count; i++)
             {
-                if (tempList[i] != null)
+                if (missileTargets[i] != null)
                 {
                     // Each missile waits 0.1 s before launch, so ten missiles take one second to
                     // leave.
                     yield return new WaitForSeconds(0.1f);
-                    GameObject temp = GameApp.InstantiatePrefab("Effect/Prefabs/Bullet", "Missilec6");
+                    GameObject missile = GameApp.InstantiatePrefab("Effect/Prefabs/Bullet", "Missilec6");
                     Vector3 postart = GetComponent<BattleUnit>().transform.position;
-                    temp.transform.position = new Vector3(postart.x, postart.y, -350f);
-                    temp.SetActive(true);
-                    if (temp.GetComponent<EffectPrefab>() == null)
+                    missile.transform.position = new Vector3(postart.x, postart.y, -350f);
+                    missile.SetActive(true);
+                    if (missile.GetComponent<EffectPrefab>() == null)
                     {
-                        temp.AddComponent<EffectPrefab>().LifeTime = 5;
+                        missile.AddComponent<EffectPrefab>().LifeTime = 5;
                     }
 
-                    Vector3 forward = tempList[i].transform.position - temp.transform.position;
+                    Vector3 forward = missileTargets[i].transform.position - missile.transform.position;
 
                     forward.z = 0f;
 
-                    Vector3 upwards = tempList[i].transform.forward;
+                    Vector3 upwards = missileTargets[i].transform.forward;
 
                     // Atan only covers -90..90 degrees, so targets to the left get 180 subtracted
                     // to point the sprite backwards.
                     if (forward.x > 0f)
-                        temp.transform.localEulerAngles = new Vector3(0f, 0f,  (float)System.Math.Atan(forward.y / forward.x) / Mathf.PI * 180);
+                        missile.transform.localEulerAngles = new Vector3(0f, 0f,  (float)System.Math.Atan(forward.y / forward.x) / Mathf.PI * 180);
                     else
-                        temp.transform.localEulerAngles = new Vector3(0f, 0f,  (float)System.Math.Atan(forward.y / forward.x) / Mathf.PI * 180 - 180f);
-                    Vector2 startPos = temp.transform.position;
-                    Vector2 endPos = tempList[i].transform.position;
+                        missile.transform.localEulerAngles = new Vector3(0f, 0f,  (float)System.Math.Atan(forward.y / forward.x) / Mathf.PI * 180 - 180f);
+                    Vector2 startPos = missile.transform.position;
+                    Vector2 endPos = missileTargets[i].transform.position;
                     float distance = Vector2.Distance(startPos, endPos);
                     // Fixed speed of 75 units per second: a target 150 away is reached in 2 s.
                     float duration = distance / 75; //注意这个75的速度先写死的
-                    TweenPosition t = TweenPosition.Begin(temp, duration, new Vector3(endPos.x, endPos.y, -350f));
-                    BattleUnit target = tempList[i].GetComponent<BattleUnit>();
+                    TweenPosition tween = TweenPosition.Begin(missile, duration, new Vector3(endPos.x, endPos.y, -350f));
+                    BattleUnit target = missileTargets[i].GetComponent<BattleUnit>();
                     targets.Add(target);
-                    Effects.Add(temp);
-                    t.onFinished.Add(new EventDelegate(() => OnMovingFinished(target, temp)));
+                    Effects.Add(missile);
+                    tween.onFinished.Add(new EventDelegate(() => OnMovingFinished(target, missile)));
                 }
             }
            
@@ -180,8 +180,8 @@ public class HeroAttackM2 : HeroAttack
         {
             Vector3 pos = target.transform.position;
             DamgeOnTarget(target.GetComponent<AttackTarget>());
-            GameObject temp = GameApp.InstantiatePrefab("Effect/Prefabs/AttackFx", "Missilebullethit1");
-            temp.transform.position = new Vector3(pos.x, pos.y, -360f);
+            GameObject hitEffect = GameApp.InstantiatePrefab("Effect/Prefabs/AttackFx", "Missilebullethit1");
+            hitEffect.transform.position = new Vector3(pos.x, pos.y, -360f);
         }
         targets.Remove(target);
 

@@ -89,7 +89,7 @@ public class HeroAttackMissile : HeroAttack
     {
         yield return new WaitForSeconds(1.8f);
        
-        List<AttackTarget> tempList = new List<AttackTarget>();
+        List<AttackTarget> missileTargets = new List<AttackTarget>();
         GetComponent<MovementAgent>().enabled = true;
         if (GameApp.BattleSystem.Context.Settlement != null && GameApp.BattleSystem.Context.Settlement.BattleType != EBattleType.Replay)
         {
@@ -108,48 +108,48 @@ public class HeroAttackMissile : HeroAttack
                 {
                     if (targetList != null && targetList.Count > 0)
                     {
-                        // The int overload of Random.Range excludes the max, so num indexes
-                        // safely; duplicates are allowed.
-                        int num = UnityEngine.Random.Range(0, targetList.Count);
-                        tempList.Add(targetList[num]);
+                        // The int overload of Random.Range excludes the max, so targetIndex
+                        // indexes safely; duplicates are allowed.
+                        int targetIndex = UnityEngine.Random.Range(0, targetList.Count);
+                        missileTargets.Add(targetList[targetIndex]);
 
                     }
                 }
-                GameApp.BattleSystem.Recorder.RecordMissileTargets(tempList);
+                GameApp.BattleSystem.Recorder.RecordMissileTargets(missileTargets);
             }
             else
             {
-                tempList = GameApp.BattleSystem.Player.mMissleTargets;
+                missileTargets = GameApp.BattleSystem.Player.mMissleTargets;
 
             }
         }
         else
         {
-            tempList = GameApp.BattleSystem.Player.mMissleTargets;
+            missileTargets = GameApp.BattleSystem.Player.mMissleTargets;
         }
-        if (tempList != null)
+        if (missileTargets != null)
         {
-            for (int i = 0; i <  tempList.Count; i++)
+            for (int i = 0; i <  missileTargets.Count; i++)
             {
-                if (tempList[i] != null)
+                if (missileTargets[i] != null)
                 {
-                    GameObject temp = GameApp.InstantiatePrefab("Effect/Prefabs", "TeddyBullet6");
-                    temp.transform.position = GetComponent<BattleUnit>().transform.position;
-                    temp.SetActive(true);
-                    if (temp.GetComponent<EffectPrefab>() == null)
+                    GameObject bullet = GameApp.InstantiatePrefab("Effect/Prefabs", "TeddyBullet6");
+                    bullet.transform.position = GetComponent<BattleUnit>().transform.position;
+                    bullet.SetActive(true);
+                    if (bullet.GetComponent<EffectPrefab>() == null)
                     {
-                        temp.AddComponent<EffectPrefab>().LifeTime = 1;
+                        bullet.AddComponent<EffectPrefab>().LifeTime = 1;
                     }
-                    Vector2 startPos = temp.transform.position;
-                    Vector2 endPos = tempList[i].transform.position;
+                    Vector2 startPos = bullet.transform.position;
+                    Vector2 endPos = missileTargets[i].transform.position;
                     float distance = Vector2.Distance(startPos, endPos);
                     // Fixed speed of 100 units per second: a target 250 away takes 2.5 s.
                     float duration = distance / 100; //注意这个100的速度先写死的
-                    TweenPosition t = TweenPosition.Begin(temp, duration, endPos);
-                    BattleUnit target = tempList[i].GetComponent<BattleUnit>();
+                    TweenPosition tween = TweenPosition.Begin(bullet, duration, endPos);
+                    BattleUnit target = missileTargets[i].GetComponent<BattleUnit>();
                     targets.Add(target);
-                    Effects.Add(temp);
-                    t.onFinished.Add(new EventDelegate(() => OnMovingFinished(target, temp)));
+                    Effects.Add(bullet);
+                    tween.onFinished.Add(new EventDelegate(() => OnMovingFinished(target, bullet)));
                 }
             }
            
@@ -166,8 +166,8 @@ public class HeroAttackMissile : HeroAttack
         {
             Vector3 pos = target.transform.position;
             DamgeOnTarget(target.GetComponent<AttackTarget>());
-            GameObject temp = EffectControl.Instance.CreatNormalEffect("TeddyBullethit1");
-            temp.transform.position = pos;
+            GameObject hitEffect = EffectControl.Instance.CreatNormalEffect("TeddyBullethit1");
+            hitEffect.transform.position = pos;
         }
         targets.Remove(target);
 
