@@ -87,7 +87,7 @@ public class RankBossPlayerKidInfo : MonoBehaviour
         tab["PlayerId"] = this.PlayerId;
         tab["RegionName"] = this.RegionName;
         tab["VisitType"] = (int)EVisitType.CheckOther;
-        GameApp.GameGui.OpenUI((EUiPanel)EUiPanel.Curtain, tab);
+        GameApp.GameGui.OpenUI(EUiPanel.Curtain, tab);
     }
 }
 
@@ -299,7 +299,7 @@ public class RankFriendKidInfo : MonoBehaviour
         tab["PlayerId"] = this.mKid.mPlayerId;
 
         tab["VisitType"] = (int)EVisitType.CheckFriend;
-        GameApp.GameGui.OpenUI((EUiPanel)EUiPanel.Curtain, tab);
+        GameApp.GameGui.OpenUI(EUiPanel.Curtain, tab);
     }
 
     private void OnclickGet()
@@ -388,18 +388,18 @@ public class RankGuildKidInfo : MonoBehaviour
         {
             GameApp.GameGui.CloseUI(EUiPanel.BoxColliderWaitting);
             var memberMap = new Dictionary<int, GuildMember>();
-            foreach (var m in members)
+            foreach (var member in members)
             {
                 // Dictionary.Add throws on a duplicate PlayerId, which would leave the waiting
                 // panel open because it was already closed above.
-                memberMap.Add(m.PlayerId, m);
+                memberMap.Add(member.PlayerId, member);
             }
-            var g = new Guild();
-            g.GuildBase = guild.GuildBase;
-            g.Members = memberMap;
+            var guildWithMembers = new Guild();
+            guildWithMembers.GuildBase = guild.GuildBase;
+            guildWithMembers.Members = memberMap;
             var tab = new XTable();
             
-            GameApp.GameGui.OpenUI(EUiPanel.GuildMembers, tab, g);
+            GameApp.GameGui.OpenUI(EUiPanel.GuildMembers, tab, guildWithMembers);
 
             
         });
@@ -477,16 +477,16 @@ public class RankLeagueGuildKidInfo : MonoBehaviour
         {
             GameApp.GameGui.CloseUI(EUiPanel.BoxColliderWaitting);
             var memberMap = new Dictionary<int, GuildMember>();
-            foreach (var m in members)
+            foreach (var member in members)
             {
-                memberMap.Add(m.PlayerId, m);
+                memberMap.Add(member.PlayerId, member);
             }
-            var g = new Guild();
-            g.GuildBase = guild.GuildBase;
-            g.Members = memberMap;
+            var guildWithMembers = new Guild();
+            guildWithMembers.GuildBase = guild.GuildBase;
+            guildWithMembers.Members = memberMap;
             var tab = new XTable();
 
-            GameApp.GameGui.OpenUI(EUiPanel.GuildMembers, tab, g);
+            GameApp.GameGui.OpenUI(EUiPanel.GuildMembers, tab, guildWithMembers);
         });
     }
 }
@@ -597,7 +597,7 @@ public class RankTop100Kid : MonoBehaviour
         tab["PlayerId"] = this.mKid.mPlayerId;
         tab["RegionName"] = this.mKid.mRegionName;
         tab["VisitType"] = (int)EVisitType.CheckOther;
-        GameApp.GameGui.OpenUI((EUiPanel)EUiPanel.Curtain, tab);
+        GameApp.GameGui.OpenUI(EUiPanel.Curtain, tab);
     }
 }
 public class ReplayHeroIcon : MonoBehaviour
@@ -641,13 +641,13 @@ public class ReplayHeroIcon : MonoBehaviour
         {
             foreach (int skillId in skills)
             {
-                ReplaySkillIcon obj = GameObject.Instantiate(SkillIconModel, SkillIconModel.transform.position, Quaternion.identity) as ReplaySkillIcon;
-                obj.transform.parent = SkillIconModel.transform.parent;
-                obj.transform.localScale = SkillIconModel.transform.localScale;
-                obj.transform.position = SkillIconModel.transform.position;
-                obj.gameObject.SetActive(true);
-                obj.InitSkillInfo(skillId);
-                mSkillIconList.Add(obj);
+                ReplaySkillIcon skillIcon = GameObject.Instantiate(SkillIconModel, SkillIconModel.transform.position, Quaternion.identity) as ReplaySkillIcon;
+                skillIcon.transform.parent = SkillIconModel.transform.parent;
+                skillIcon.transform.localScale = SkillIconModel.transform.localScale;
+                skillIcon.transform.position = SkillIconModel.transform.position;
+                skillIcon.gameObject.SetActive(true);
+                skillIcon.InitSkillInfo(skillId);
+                mSkillIconList.Add(skillIcon);
 
             }
         }
@@ -657,9 +657,9 @@ public class ReplayHeroIcon : MonoBehaviour
 
     private void InitStar(int star)
     {
-        foreach (GameObject obj in mStarList)
+        foreach (GameObject starObject in mStarList)
         {
-            Object.Destroy(obj);
+            Object.Destroy(starObject);
         }
         mStarList.Clear();
 
@@ -667,12 +667,12 @@ public class ReplayHeroIcon : MonoBehaviour
         // One star clone is made per star; zero or fewer stars leaves the table empty.
         for (int i = 0; i < star; i++)
         {
-            GameObject obj = GameObject.Instantiate(ObjStarModel, ObjStarModel.transform.position, Quaternion.identity) as GameObject;
-            obj.transform.parent = ObjStarModel.transform.parent;
-            obj.transform.position = ObjStarModel.transform.position;
-            obj.transform.localScale = ObjStarModel.transform.localScale;
-            obj.SetActive(true);
-            mStarList.Add(obj);
+            GameObject starObject = GameObject.Instantiate(ObjStarModel, ObjStarModel.transform.position, Quaternion.identity) as GameObject;
+            starObject.transform.parent = ObjStarModel.transform.parent;
+            starObject.transform.position = ObjStarModel.transform.position;
+            starObject.transform.localScale = ObjStarModel.transform.localScale;
+            starObject.SetActive(true);
+            mStarList.Add(starObject);
         }
         TableStar.Reposition();
     }
@@ -770,16 +770,16 @@ public class ReplayListGuildInfo : MonoBehaviour
 		if (!ReplayPlayerDic.ContainsKey (replayId)) {
 
 			this.PlayerModel.gameObject.SetActive (false);
-			ReplayListPlayerInfo mReplayListPlayer = Instantiate (PlayerModel) as ReplayListPlayerInfo;
-			mReplayListPlayer.transform.parent = PlayerModel.transform.parent;
+			ReplayListPlayerInfo playerRow = Instantiate (PlayerModel) as ReplayListPlayerInfo;
+			playerRow.transform.parent = PlayerModel.transform.parent;
 
-			mReplayListPlayer.transform.localScale = PlayerModel.transform.localScale;
+			playerRow.transform.localScale = PlayerModel.transform.localScale;
 
-			mReplayListPlayer.gameObject.SetActive (true);
+			playerRow.gameObject.SetActive (true);
 
-			mReplayListPlayer.Init (logs, level, countryId, playerName,replayId, Uid);
+			playerRow.Init (logs, level, countryId, playerName,replayId, Uid);
 
-			ReplayPlayerDic.Add (replayId, mReplayListPlayer);
+			ReplayPlayerDic.Add (replayId, playerRow);
 
             // LastReplayId is set to the row count, not to an id: after three distinct replays it
             // is 3.
@@ -871,13 +871,13 @@ public class ReplayListPlayerInfo : MonoBehaviour
             int fightNum = battleUnit.mFightNumber;
             int loseNum = battleUnit.mLoseNumber;
             UIAtlas atlas = null;
-            string fact = string.Empty;
+            string face = string.Empty;
             int level = 0;
             ConsumablesTemplate consumablesTemplate = null;
 
             if (unitType == ECombatUnitType.Magic)
             {
-                fact = MagicTemplate.GetTemplate(templateID).Face;
+                face = MagicTemplate.GetTemplate(templateID).Face;
                 level = MagicTemplate.GetTemplate(templateID).Level;
                 // A loss count of -1 is passed for magic and items, which have no losses.
                 loseNum = -1;
@@ -885,38 +885,38 @@ public class ReplayListPlayerInfo : MonoBehaviour
             }
             else if (unitType == ECombatUnitType.Monster)
             {
-                fact = MonsterTemplate.GetTemplate(templateID).ExtendTemplate.Face;
+                face = MonsterTemplate.GetTemplate(templateID).ExtendTemplate.Face;
                 level = MonsterTemplate.GetTemplate(templateID).Level;
 
             }
             else if (unitType == ECombatUnitType.Item)
             {
                 consumablesTemplate = ConsumablesTemplate.GetTemplate(templateID);
-                fact = consumablesTemplate.Icon;
+                face = consumablesTemplate.Icon;
                 loseNum = -1;
             }
             else if (unitType == ECombatUnitType.Hero)
             {
-                fact = MonsterTemplate.GetTemplate(templateID).ExtendTemplate.Face;
+                face = MonsterTemplate.GetTemplate(templateID).ExtendTemplate.Face;
                 level = MonsterTemplate.GetTemplate(templateID).Level;
                 // Only heroes pass an atlas; the other types pass null.
-                atlas = GameGui.GetAtlas(12);
+                atlas = GameGui.GetAtlas((int)EAtlasType.Hero);
             }
             else if (unitType == ECombatUnitType.Dragon)
             {
-                fact = "SummonDragon";
+                face = "SummonDragon";
                 level = battleUnit.mLevel;
             }
 
             // The template stays hidden and only its clones show; each clone takes the template's
             // parent and scale before Table.Reposition lays them out.
             this.IconModel.gameObject.SetActive(false);
-            MailArmyIcon obj = GameObject.Instantiate(IconModel, IconModel.transform.position, Quaternion.identity) as MailArmyIcon;
-            obj.transform.parent = IconModel.transform.parent;
-            obj.transform.localScale = IconModel.transform.localScale;
-            obj.gameObject.SetActive(true);
-            obj.InitInfo(fact, fightNum.ToString(), loseNum, level, consumablesTemplate, atlas);
-            mIconList.Add(obj);
+            MailArmyIcon armyIcon = GameObject.Instantiate(IconModel, IconModel.transform.position, Quaternion.identity) as MailArmyIcon;
+            armyIcon.transform.parent = IconModel.transform.parent;
+            armyIcon.transform.localScale = IconModel.transform.localScale;
+            armyIcon.gameObject.SetActive(true);
+            armyIcon.InitInfo(face, fightNum.ToString(), loseNum, level, consumablesTemplate, atlas);
+            mIconList.Add(armyIcon);
         }
         Table.Reposition();
     }
