@@ -752,8 +752,7 @@ public class MainMenuController : GuiController
     /// </summary>
     public void UpdateLoginStatus()
     {
-        bool isKakaoChannel = CommonSettings.IsKakaoChannel;
-        if (isKakaoChannel)
+        if (CommonSettings.IsKakaoChannel)
         {
             if(null != KakaoGuest)
             {
@@ -944,7 +943,7 @@ public class MainMenuController : GuiController
     private void OnClickRank()
     {
         XTable tableParam = new XTable();
-        tableParam["Type"] = 1;
+        tableParam["Type"] = RankController.PLAYERS;
         GameApp.GameGui.OpenUI(EUiPanel.Rank, tableParam);
     }
 

@@ -113,12 +113,12 @@ public class SettingController : GuiController
     {
 		// Hard-coded false, so replayKitButton is always hidden and its click handler is never
 		// registered.
-		bool reolpayKitEnable = false;
+		bool replayKitEnabled = false;
 		if (null != replayKitButton) {
-			replayKitButton.gameObject.SetActive(reolpayKitEnable);
+			replayKitButton.gameObject.SetActive(replayKitEnabled);
 		}
 
-		if ((reolpayKitEnable == true) && (null != replayKitButton)) {
+		if ((replayKitEnabled == true) && (null != replayKitButton)) {
 			replayKitButton.onClick.Add (new EventDelegate (OnClickReplayButton));
 		}
 		
@@ -274,7 +274,7 @@ public class SettingController : GuiController
         }
         // Nothing here hides HideCountry again, so once shown it stays visible until the flag is
         // confirmed.
-        if (GameApp.GameWorld.PlayerTown.CountryNumber == 156)
+        if (GameApp.GameWorld.PlayerTown.CountryNumber == (int)ECountryCode.CN)
         {
             HideCountry.SetActive(true);
         }
@@ -448,7 +448,7 @@ public class SettingController : GuiController
         {
             LocalSaved.Instance.Flag = FlagCountryNumber;
             LocalSaved.Instance.SavedFile();
-            if (GameApp.GameWorld.PlayerTown.CountryNumber == 156)
+            if (GameApp.GameWorld.PlayerTown.CountryNumber == (int)ECountryCode.CN)
             {
                 HideCountry.SetActive(true);
             }
@@ -575,11 +575,11 @@ public class SettingController : GuiController
     }
     void OnchangeMusic()
     {
-        GameApp.SetMusicVolume((float)MusicSlider.value);
+        GameApp.SetMusicVolume(MusicSlider.value);
     }
     void OnchangeSound()
     {
-        GameApp.SetSoundVolume((float)SoundSlider.value);
+        GameApp.SetSoundVolume(SoundSlider.value);
     }
     
     /// <summary>
