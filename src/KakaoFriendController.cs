@@ -60,10 +60,10 @@ public class KakaoFriendController : GuiController {
         m_inviteFriendList.Add(InviteFriendTemplate);
         // Together with the template itself, this gives MAX_INVITE_ITEM (8) invite slots, created
         // once when the object awakes.
-        for (int i = 0; i < 8 - 1; i++) {
-            GameObject obj = NGUITools.AddChild(InviteFriendTemplate.transform.parent.gameObject, InviteFriendTemplate.gameObject);
-            m_inviteFriendList.Add(obj.GetComponent<InviteFriend>());
-            obj.SetActive(true);
+        for (int i = 0; i < MAX_INVITE_ITEM - 1; i++) {
+            GameObject inviteSlot = NGUITools.AddChild(InviteFriendTemplate.transform.parent.gameObject, InviteFriendTemplate.gameObject);
+            m_inviteFriendList.Add(inviteSlot.GetComponent<InviteFriend>());
+            inviteSlot.SetActive(true);
         }
 
         InviteFriendTemplate.gameObject.SetActive(true);

@@ -72,7 +72,7 @@ public class MagicBeanHarvestController : GuiController
 					ClientItemTemplate template = kvp.Key;
 					int count = kvp.Value;
 					
-					switch((EItemType)template.ItemType)
+					switch(template.ItemType)
 					{
 					case EItemType.Consumable:
 						RewardPlusQuality[i].gameObject.SetActive(true);
@@ -84,8 +84,8 @@ public class MagicBeanHarvestController : GuiController
 					case EItemType.Hero:
 						RewardHeros[i].gameObject.SetActive(true);
 						// A hero reward shows the face from entry 1 of that hero's template list.
-						MonsterExtendTemplate et = MonsterTemplate.HeroDic[(EHeroType)template.CSubTypeID][1].ExtendTemplate;
-                        RewardHeros[i].spriteName = et.Face;
+						MonsterExtendTemplate extend = MonsterTemplate.HeroDic[(EHeroType)template.CSubTypeID][1].ExtendTemplate;
+                        RewardHeros[i].spriteName = extend.Face;
 						break;
 						
 					default:
