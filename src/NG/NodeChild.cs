@@ -25,34 +25,34 @@ namespace NG
             return new NodeChild(NodeType.Save);
         }
 
-        public static NodeChild Hidden(string[] objs)
+        public static NodeChild Hidden(string[] objectPaths)
         {
             NodeChild child = new NodeChild(NodeType.Hidden);
-            child.mMessage.Add("Strs", objs);
+            child.mMessage.Add("Strs", objectPaths);
             return child;
         }
 
-        public static NodeChild Show(string[] objs)
+        public static NodeChild Show(string[] objectPaths)
         {
             NodeChild child = new NodeChild(NodeType.Show);
-            child.mMessage.Add("Strs", objs);
+            child.mMessage.Add("Strs", objectPaths);
             return child;
         }
 
         /// <summary>
         /// Holds until the player clicks the object at this path.
         /// </summary>
-        public static NodeChild Click(string obj)
+        public static NodeChild Click(string objectPath)
         {
             NodeChild child = new NodeChild(NodeType.Click);
-            child.mMessage.Add("Str", obj);
+            child.mMessage.Add("Str", objectPath);
             return child;
         }
 
-        public static NodeChild Play(string obj, string animationName)
+        public static NodeChild Play(string objectPath, string animationName)
         {
             NodeChild child = new NodeChild(NodeType.Play);
-            child.mMessage.Add("Str", obj);
+            child.mMessage.Add("Str", objectPath);
             child.mMessage.Add("Str2", animationName);
             return child;
         }
@@ -60,22 +60,22 @@ namespace NG
         /// <summary>
         /// Sets the localization key of the UILocalize on the object at this path.
         /// </summary>
-        public static NodeChild Say(string obj, string content)
+        public static NodeChild Say(string objectPath, string content)
         {
             NodeChild child = new NodeChild(NodeType.Say);
-            child.mMessage.Add("Str", obj);
+            child.mMessage.Add("Str", objectPath);
             child.mMessage.Add("Str2", content);
             return child;
         }
 
         /// <summary>
-        /// Moves obj onto tobj plus the offset, with the given absolute Euler rotation.
+        /// Moves objectPath onto targetPath plus the offset, with the given absolute Euler rotation.
         /// </summary>
-        public static NodeChild Move(string obj, string tobj, Vector3 offset, Vector3 rotation)
+        public static NodeChild Move(string objectPath, string targetPath, Vector3 offset, Vector3 rotation)
         {
             NodeChild child = new NodeChild(NodeType.Move);
-            child.mMessage.Add("Str", obj);
-            child.mMessage.Add("Str2", tobj);
+            child.mMessage.Add("Str", objectPath);
+            child.mMessage.Add("Str2", targetPath);
             child.mMessage.Add("Vector", offset);
             child.mMessage.Add("Vector2", rotation);
             return child;
@@ -101,17 +101,17 @@ namespace NG
             return child;
         }
 
-        public static NodeChild OpenBox(string[] objs)
+        public static NodeChild OpenBox(string[] objectPaths)
         {
             NodeChild child = new NodeChild(NodeType.OpenBox);
-            child.mMessage.Add("Strs", objs);
+            child.mMessage.Add("Strs", objectPaths);
             return child;
         }
 
-        public static NodeChild CloseBox(string[] objs)
+        public static NodeChild CloseBox(string[] objectPaths)
         {
             NodeChild child = new NodeChild(NodeType.CloseBox);
-            child.mMessage.Add("Strs", objs);
+            child.mMessage.Add("Strs", objectPaths);
             return child;
         }
 
@@ -173,10 +173,10 @@ namespace NG
         /// <summary>
         /// Enables or disables the UIScrollView on the object at this path.
         /// </summary>
-        public static NodeChild OCScrollView(string obj, bool enabled)
+        public static NodeChild OCScrollView(string objectPath, bool enabled)
         {
             NodeChild child = new NodeChild(NodeType.OCScrollView);
-            child.mMessage.Add("Str", obj);
+            child.mMessage.Add("Str", objectPath);
             child.mMessage.Add("Bool", enabled);
             return child;
         }
@@ -191,10 +191,10 @@ namespace NG
         /// <summary>
         /// Holds while the label at this path reads as a number at or above value.
         /// </summary>
-        public static NodeChild WaitLabel(string obj, int value)
+        public static NodeChild WaitLabel(string objectPath, int value)
         {
             NodeChild child = new NodeChild(NodeType.WaitLabel);
-            child.mMessage.Add("Str", obj);
+            child.mMessage.Add("Str", objectPath);
             child.mMessage.Add("Int", value);
             return child;
         }
@@ -212,10 +212,10 @@ namespace NG
         /// <summary>
         /// Sets the local scale of the object at this path.
         /// </summary>
-        public static NodeChild Translate(string obj, Vector3 scale)
+        public static NodeChild Translate(string objectPath, Vector3 scale)
         {
             NodeChild child = new NodeChild(NodeType.Translate);
-            child.mMessage.Add("Str", obj);
+            child.mMessage.Add("Str", objectPath);
             child.mMessage.Add("Vector", scale);
             return child;
         }
