@@ -90,8 +90,7 @@ public class LeFrame : MonoBehaviour {
         if (CBFinish.ContainsKey(frame)) {
             CBFinish[frame].Add(evt);
         } else {
-            List<LeFrameEvent> list = new List<LeFrameEvent>();
-            CBFinish.Add(frame, list);
+            CBFinish.Add(frame, new List<LeFrameEvent>());
             CBFinish[frame].Add(evt);
         }
         CBFrame.Add(evt);

@@ -161,15 +161,14 @@ public class SamHeroTreasure
     void Load()
     {
         List<int> heroList = new List<int>();
-        string str = LocalSaved.Instance.SamHeroMonsters;
-        string[] strs =
-            str.Split(new char[] { ',' });
-        for (int i = 0; i < strs.Length; i++)
+        string[] entries =
+            LocalSaved.Instance.SamHeroMonsters.Split(new char[] { ',' });
+        for (int i = 0; i < entries.Length; i++)
         {
             int id = 0;
             // Parse failures, including that trailing empty entry, become 0; GetHeros drops ids
             // with no matching hero.
-            int.TryParse(strs[i], out id);
+            int.TryParse(entries[i], out id);
             heroList.Add(id);
         }
         mHeroList = heroList;
@@ -405,17 +404,17 @@ public class SamHeroTreasure
     }
     public List<long> GetNeedHealHeros()
     {
-        List<long> hs = new List<long>();
+        List<long> injured = new List<long>();
         for (int i = 0; i < HeroList.Count; i++)
         {
             Hero hero = null;
             GameApp.GameWorld.PlayerTown.Heroes.TryGetValue((EHeroType)HeroList[i], out hero);
             if (hero != null && hero.mHpLife < 1)
             {
-                hs.Add(HeroList[i]);
+                injured.Add(HeroList[i]);
             }
         }
-        return hs;
+        return injured;
     }
 
     void ReductCost()

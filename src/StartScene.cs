@@ -31,12 +31,12 @@ public class StartScene : MonoBehaviour
     /// </summary>
     public static StartScene LoadScene(bool isReplay)
     {
-        GameObject obj = GameApp.InstantiatePrefab(PrefabPath);
-        obj.name = "StartScene";
-        StartScene scene = obj.GetComponent<StartScene>();
+        GameObject sceneObject = GameApp.InstantiatePrefab(PrefabPath);
+        sceneObject.name = "StartScene";
+        StartScene scene = sceneObject.GetComponent<StartScene>();
         if (scene == null)
         {
-            scene = obj.AddComponent<StartScene>();
+            scene = sceneObject.AddComponent<StartScene>();
         }
         scene.mIsReplay = isReplay;
         return scene;

@@ -262,17 +262,17 @@ public class ThridManager {
 	public void shareToFriend(string title,string content) {
 		// The Android Java classes need the Android runtime, so sharing is skipped in the editor.
 		if (!Application.isEditor) {
-			AndroidJavaClass intentObject = new AndroidJavaClass ("android.content.Intent");
-			AndroidJavaObject jo = new AndroidJavaObject ("android.content.Intent");
-			jo.Call<AndroidJavaObject> ("setAction", intentObject.GetStatic<string> ("ACTION_SEND"));
-			jo.Call<AndroidJavaObject> ("putExtra", intentObject.GetStatic<string> ("EXTRA_TEXT"), content);
-			jo.Call<AndroidJavaObject> ("setType", "text/plain");
-			AndroidJavaClass jc = new AndroidJavaClass ("com.unity3d.player.UnityPlayer");
-			AndroidJavaObject jo2 = jc.GetStatic<AndroidJavaObject> ("currentActivity");
+			AndroidJavaClass intentClass = new AndroidJavaClass ("android.content.Intent");
+			AndroidJavaObject intent = new AndroidJavaObject ("android.content.Intent");
+			intent.Call<AndroidJavaObject> ("setAction", intentClass.GetStatic<string> ("ACTION_SEND"));
+			intent.Call<AndroidJavaObject> ("putExtra", intentClass.GetStatic<string> ("EXTRA_TEXT"), content);
+			intent.Call<AndroidJavaObject> ("setType", "text/plain");
+			AndroidJavaClass unityPlayer = new AndroidJavaClass ("com.unity3d.player.UnityPlayer");
+			AndroidJavaObject currentActivity = unityPlayer.GetStatic<AndroidJavaObject> ("currentActivity");
 
-			AndroidJavaObject chooser = intentObject.CallStatic<AndroidJavaObject> ("createChooser", jo, title);
+			AndroidJavaObject chooser = intentClass.CallStatic<AndroidJavaObject> ("createChooser", intent, title);
 
-			jo2.Call ("startActivity", chooser);
+			currentActivity.Call ("startActivity", chooser);
 		}
 	}
 }

@@ -36,12 +36,12 @@ namespace ixteria
         {
             if(!show)
                 return;
-            GUIStyle bb = new GUIStyle
+            GUIStyle style = new GUIStyle
             {
                 normal = {textColor = new Color(255, 0, 0)},
                 fontSize = 80
             };
-            GUI.Label(new Rect(Screen.width - 400, Screen.height - 160,100,100), "FPS: " + m_FPS, bb);
+            GUI.Label(new Rect(Screen.width - 400, Screen.height - 160,100,100), "FPS: " + m_FPS, style);
         }
 
 
