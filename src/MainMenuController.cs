@@ -823,7 +823,7 @@ public class MainMenuController : GuiController
         else
         {
             XTable tableParam = new XTable();
-            tableParam["Type"] = 1;
+            tableParam["Type"] = (int)EUseDoubleType.Gold;
             tableParam["Gold"] = gold;
             tableParam["Action"] = 1;
             tableParam["TemplateId"] = 0;

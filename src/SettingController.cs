@@ -268,7 +268,7 @@ public class SettingController : GuiController
         LabelWPPlayerId.text = GameApp.GameWorld.PlayerTown.PlayerId + "";
         LabelOpenId.text = GameApp.AccountSystem.OpenId;
         CountryFlag.spriteName = GameApp.GetCountryName(LocalSaved.Instance.Flag);
-        if (GameApp.SignSystem.IsCloseSign7Day && GameApp.SignSystem.ProcessGetID7Day >= 7)
+        if (GameApp.SignSystem.IsCloseSign7Day && GameApp.SignSystem.ProcessGetID7Day >= SignSystem.Sign7Days)
         {
             Sign7DayObj.SetActive(false);
         }

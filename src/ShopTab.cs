@@ -47,7 +47,7 @@ public abstract class ShopTab : MonoBehaviour
         {
             ShopTemplate template = ShopTemplate.GetTemplate(id);
             List<Item> items = Item.LoadItemByString(template.Item);
-            if (items.Count == 0 || items[0].mTemplate == null || items[0].mTemplate.Type != 1)
+            if (items.Count == 0 || items[0].mTemplate == null || items[0].mTemplate.Type != (int)EItemType.Resource)
             {
                 continue;
             }
