@@ -359,8 +359,7 @@ public class MainMenuController : GuiController
             }
 
             // The badge sums unclaimed achievement points, finished tasks and finished daily
-            // quests. For example, 2 + 1 + 0 shows "2"... no, 3 items in total would show "3"; a
-            // sum of 0 hides the badge.
+            // quests. For example, 2 + 1 + 0 shows "3"; a sum of 0 hides the badge.
             int backStageNum = GameApp.AchievementSystem.mUnReceivePoint + GameApp.TaskSystem.mFinishPoint +
                                GameApp.DailyQuestSystem.mFinishPoint;
 
