@@ -660,9 +660,7 @@ public class BattlePlayer
                         {
                             if (!monster.Template.IsItHero && (int)monster.Template.MonsterType == int.Parse(fTarget[j]) && Side != BattleUnitSide.SideB)
                             {
-                                // The defence-list branch passes true to AddAttritubte, while the
-                                // defence hero branch passes false.
-                                BufferManager.GetInstance().AddAttritubte(monster.gameObject, BufferManager.GetInstance().DefenceBuffList[i], true);
+                                BufferManager.GetInstance().AddAttritubte(monster.gameObject, BufferManager.GetInstance().DefenceBuffList[i], false);
                             }
                         }
                     }

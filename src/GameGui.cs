@@ -2426,16 +2426,13 @@ public class GameGui : KernelSystem
                     Vector3 Pos = ChoisedFacility.GameObject.transform.position;
                     float PosMin = Pos.x - facility.FacilityTemplate.Range;
                     float PosMax = Pos.x + facility.FacilityTemplate.Range;
-                    // Unlike ShowHorizontal, the edge rooms are dereferenced before the null check
-                    // further down. The selected row must have rooms in column 0 and the last
-                    // column.
                     Room roomLeft = GameApp.GameWorld.CurrentTown.GetRoomByLocation(ChoisedLocation.Rows, 0);
                     Room roomRight = GameApp.GameWorld.CurrentTown.GetRoomByLocation(ChoisedLocation.Rows, TownColumns - 1);
-                    if (PosMin < roomLeft.PointLT.x)
+                    if (roomLeft != null && PosMin < roomLeft.PointLT.x)
                     {
                         PosMin = roomLeft.PointLT.x;
                     }
-                    if (PosMax > roomRight.PointRT.x)
+                    if (roomRight != null && PosMax > roomRight.PointRT.x)
                     {
                         PosMax = roomRight.PointRT.x;
                     }

@@ -985,8 +985,7 @@ public partial class Town {
         return numberOwn >= value ? true : false;
     }
     /// <summary>
-    /// Only positive amounts are checked. Point is not checked here even though
-    /// ReductResources(NpcReward) may deduct it.
+    /// Only positive amounts are checked.
     /// </summary>
     public bool IsEnoughCurrency(NpcReward resouces) {
         if (resouces.mCrystal > 0 && !IsEnoughCurrency(ECurrencyType.Crystal, resouces.mCrystal)) {
@@ -1030,7 +1029,10 @@ public partial class Town {
         }
         if (resouces.mActivity_Point > 0 && !IsEnoughCurrency(ECurrencyType.Activity_Point, resouces.mActivity_Point)) {
             return false;
-        }     
+        }
+        if (resouces.mPoint > 0 && !IsEnoughCurrency(ECurrencyType.Point, resouces.mPoint)) {
+            return false;
+        }
         return true;
     }
 

@@ -105,6 +105,11 @@ namespace Game.Tests
             Assert.Equal(gold - 500 + 1000, town.GoldStockTotal);
             Assert.Equal(2, GameApp.ActivitiesSystem.ChallengeJim.mCurrentLevel);
             Assert.True(TestGame.Wait(() => Kept(game).Contains("\"jim\":{\"level\":2,\"star\":0}")));
+
+            // A cost that also asks for more magic points than the town holds takes none of its gold.
+            gold = town.GoldStockTotal;
+            Assert.False(town.ReductResources(new NpcReward("1,500;11," + (town.PointNumber + 1))));
+            Assert.Equal(gold, town.GoldStockTotal);
             Assert.Empty(EngineHost.Exceptions);
         }
 
